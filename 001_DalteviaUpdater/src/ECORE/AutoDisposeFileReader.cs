@@ -1,0 +1,36 @@
+namespace DalteviaUpdater.ECORE
+{
+    using NAudio.Wave;
+
+    /// <summary>
+    /// Wraps an AudioFileReader so it disposes itself once the data ends. After that, Read always
+    /// returns 0 without touching the disposed reader.
+    /// </summary>
+    class AutoDisposeFileReader : ISampleProvider
+    {
+        private readonly AudioFileReader reader;
+        private bool isDisposed;
+
+        public AutoDisposeFileReader(AudioFileReader reader)
+        {
+            this.reader = reader;
+            this.WaveFormat = reader.WaveFormat;
+        }
+
+        public int Read(float[] buffer, int offset, int count)
+        {
+            if (isDisposed)
+                return 0;
+            int read = reader.Read(buffer, offset, count);
+            // A zero-length read marks the end of the file.
+            if (read == 0)
+            {
+                reader.Dispose();
+                isDisposed = true;
+            }
+            return read;
+        }
+
+        public WaveFormat WaveFormat { get; private set; }
+    }
+}

@@ -1,0 +1,1448 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Management;
+using System.Speech.Synthesis;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Xml;
+using NAudio.Wave;
+using PluginDesigner.Models;
+using PluginDesigner.Views;
+using SimpleWPF.Commands;
+using SimpleWPF.ValueConverters;
+using SimpleWPF.ViewModels;
+using INPUT = InputManager.INPUT;
+
+namespace PluginDesigner.ViewModels
+{
+    public partial class PluginDesignerViewModel : NavigationViewModelBase
+    {
+        /*Close any open Xpadder ICP/IGP Designer and report it*/
+        private bool ICPIGPAlreadyActive()
+        {
+            bool ICPIGPalreadyOpen = false;
+
+            Process[] objProcessesAll = Process.GetProcesses();
+            foreach (Process objProcessEvery in objProcessesAll)
+            {
+                // Every running process with either name is matched, not just the first. Each
+                // match shows its own message and is killed.
+                if (objProcessEvery.ProcessName == Strings.ICP_IGP_PROC_LAUNCHER_NAME())
+                {
+                    Errors.AlreadyLoadedError(Strings.ICPPlayer(), Strings.ICPLauncher(), Strings.ICPDesigner());
+                    objProcessEvery.Kill();
+                    ICPIGPalreadyOpen = true;
+                }
+                if (objProcessEvery.ProcessName == Strings.ICP_IGP_PROC_XPADDER_NAME())
+                {
+                    Errors.AlreadyLoadedError(Strings.ICPPlayer(), Strings.IGPLauncher(), Strings.IGPDesigner());
+                    objProcessEvery.Kill();
+                    ICPIGPalreadyOpen = true;
+                }
+            }
+
+            // True means at least one process was found and killed. Callers use this to abort
+            // their own work for this invocation.
+            if (ICPIGPalreadyOpen)
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        private async Task LoadPluginDesignerTask()
+        {
+            HelpContent = Strings.LoadingPluginDesignerStr();
+            ShowNotesView = true;
+            ShowErrorMessage = false;
+
+            /*Do not load if an Xpadder ICP/IGP Designer was open*/
+            if (ICPIGPAlreadyActive())
+                return;
+            else
+            {
+                /*Check/Set Theme*/
+                ThemeController.SetTheme();
+
+                /*Check valid Installation*/
+                if (DataWriter.IsValidInstallation())
+                {
+                    if (DataWriter.IsModesAvailable())
+                    {
+                        if (data.IsLauncherXPadApril2021())
+                        {
+                            /*Clear down any Categories Images from Program Directory*/
+                            EmptyDirectory(Strings.CMD_DIRECTORY_LOCATION);
+
+                            /*Run below on a background thread*/
+                            await Task.Run(() => QuadExeControls.InitialiseQuadExe());
+
+                            SoundPlayer.PlayVambientSound("WELDETRO.wav");
+
+                            /*Load the Categories on a background task*/
+                            await Task.Run(() => LoadCats(GetCategoryList()));
+
+                            DirectInputListener.StartDirectXListener(XPADDER_HANDLE);
+
+                            /*LOAD PLUGIN DATA*/
+                            ModeBeingEdited = ESelectedModeTypeBtn.Modes.ElementAt(0);
+                            // The mode file path is built as launcher folder, GP name, mode type,
+                            // mode name, plus the launcher extension.
+                            string filePath = Path.Combine(
+                                weldetroLauncherFilePath,
+                                ModeBeingEdited.GPName,
+                                ESelectedModeTypeBtn.ModeType,
+                                ModeBeingEdited.ModeName
+                                );
+                            filePath += Strings.LAUNCHER_FILETYPE();
+                            string fileName = ModeBeingEdited.ModeName + Strings.LAUNCHER_FILETYPE();
+                            try
+                            {
+                                data.LoadDaXML(filePath);
+
+                                /*Load Plugin Installs*/
+                                LoadInstalledPlugins();
+
+                                /*Gets user defined commands from loaded xml file*/
+                                LoadCmds(data.GetECommands());
+
+                                /*Get the Plugin details from loaded xml file*/
+                                LoadGPDetails(data.GetGPDetails());
+
+                                /*Load the Categories*/
+                                CatView = new CollectionViewSource { Source = ECategories }.View;
+                                OnPropertyChanged(nameof(CatView));
+
+                                /*Get selected Mode of GP*/
+                                GetModes(ModeBeingEdited.GPName);
+
+                                /*Populates the Plugin Command Screen when new Mode is selected*/
+                                LoadCmds(data.GetECommands());
+
+                                /*Populates Installed Plugins view*/
+                                LoadInstalledPlugins();
+
+                                /*Displays/stores the Category Images of SPKN shown*/
+                                List<int> categoryNoForCmds = new List<int>();
+                                // One entry per command, duplicates included. A category used by
+                                // three commands appears three times.
+                                foreach (var item in ECommands)
+                                    categoryNoForCmds.Add(item.CatNum);
+                                // Each call receives its own copy of the category numbers, so one
+                                // loader cannot change the list the other sees.
+                                LoadCatExeImages(categoryNoForCmds.ToList<int>());
+                                LoadCatXPadImages(categoryNoForCmds.ToList<int>());
+
+                                HelpContent = Strings.PluginDesignerHelpLoadedStr();
+                            }
+                            catch (Exception ex)
+                            {
+                                MessageBox.Show(Strings.OutdatedPluginStr() + Environment.NewLine + Strings.ContactSupportStr(), Strings.PluginDesignerStr());
+                                KeyXEntry.KeyXEntrySourceObject = Strings.PluginDesignerStr();
+                                App.Current.MainWindow.DataContext = new ViewModels.KeyXEntryViewModel(KeyXEntry.KeyXEntryView(Strings.BrokenFileInfo(fileName)));
+                            }
+                        }
+                        else
+                        {
+                            MessageBox.Show(Strings.OutdatedPluginStr() + Environment.NewLine + Strings.ContactSupportStr(), Strings.PluginDesignerStr());
+                            KeyXEntry.KeyXEntrySourceObject = Strings.PluginDesignerStr();
+                            App.Current.MainWindow.DataContext = new ViewModels.KeyXEntryViewModel(KeyXEntry.KeyXEntryView(Strings.MissingSpknsInd()));
+                        }
+                    }
+                    else
+                    {
+                        /*Display Mode Options with Main GP only*/
+                        ModeBeingEdited = CreateDefaultModeXml();
+                        // With no modes yet, the default mode is the first loaded one.
+                        IsFirstLoadedSelected = true;
+
+                        /*Clear down any Categories Images from Program Directory*/
+                        try
+                        {
+                            string path = Strings.CMD_DIRECTORY_LOCATION;
+                            if (Directory.Exists(path))
+                            {
+                                EmptyDirectory(path);
+                                // Directory.Delete here is non-recursive, so EmptyDirectory must
+                                // run first or the delete raises IOException.
+                                Directory.Delete(path);
+                            }
+                        }
+                        catch (IOException ex)
+                        {
+                            Errors.IOError(ex.Message, Strings.CMD_DIRECTORY_LOCATION);
+                        }
+
+                        SoundPlayer.PlayVambientSound("WELDETRO.wav");
+
+                        /*Run below on a background thread*/
+                        await Task.Run(() => QuadExeControls.InitialiseQuadExe());
+
+                        /*Load the Categories on a background task*/
+                        await Task.Run(() => LoadCats(GetCategoryList()));
+
+                        DirectInputListener.StartDirectXListener(XPADDER_HANDLE);
+                        CatView = new CollectionViewSource { Source = ECategories }.View;
+                        OnPropertyChanged(nameof(CatView));
+
+                        CheckFirstLoaded();
+                        if (data.CheckIsPluginChanged())
+                            data.UpdatePluginChangedStatus();
+                        LoadCmds(data.GetECommands());
+                        LoadInstalledPlugins();
+
+                        // MoveCurrentToFirst is skipped on an empty list, where there is nothing
+                        // to select.
+                        if (ECommands.Count != 0)
+                        {
+                            CmdView.MoveCurrentToFirst();
+                            ResetFilterCheckboxes();
+                        }
+
+                        List<int> categoryNoForCmds = new List<int>();
+                        foreach (var item in ECommands)
+                            categoryNoForCmds.Add(item.CatNum);
+                        LoadCatExeImages(categoryNoForCmds);
+                        LoadCatXPadImages(categoryNoForCmds.ToList<int>());
+
+                        HelpContent = Strings.PluginDesignerHelpDefLoadedStr();
+                    }
+
+                    ShowNewActionHeader = true;
+                    ShowEditActionHeader = false;
+                    RemoveBtnActionsHeaders.OnExecute(null);
+                    TitleText = Strings.PluginDesignerWelcomeTitle();
+                }
+                else
+                {
+                    MessageBox.Show(Strings.WelroZoPluginStr + Environment.NewLine + Strings.PluginDesignerStr() + Environment.NewLine + Strings.ContactSupportStr(), Strings.InvalidWELDETRO4XPadderInstallStr());
+                    // On an invalid installation the designer ends its own process immediately
+                    // after the message, so nothing after this point runs.
+                    Process.GetCurrentProcess().Kill();
+                }
+            }
+        }
+
+        private void ResetVars()
+        {
+            ShowCmdSetOptionBtn = true;
+            ShowCmdSetOpts = false;
+
+            /*Return to 1st loaded Collection for Filtered Collecton from 'IsDeleted' Property on GPDetail. Filter applied with SetIsDeleted XAML Converter*/
+            if (IsFirstLoadedSelected)
+            {
+                /*Return back to MODE we were on in XML that was the first loaded*/
+                if (ModeBeingEdited.FirstLoaded.Equals(true))
+                    IsFirstLoadedSelected = true;
+                else
+                    IsFirstLoadedSelected = false;
+            }
+            ShowEditModeNameView = false;
+            // The typed name is cleared so a later add or edit does not reuse it.
+            ESelectedModeName = string.Empty;
+            ShowNotesView = true;
+            IsUnlocked = true;
+            ModeHasChanged = false;
+            ShowErrorMessage = false;
+            InstalledPlugins.Clear();
+        }
+
+        private void CancelChangeMode()
+        {
+            ShowCmdSetOptionBtn = true;
+            ShowCmdSetOpts = false;
+            Modes.Clear();
+            ShowChangeModeView = false;
+            ESelectedMode = null;
+            ShowNotesView = true;
+            IsUnlocked = true;
+            // The mode type buttons are restored to the type of the mode still being edited.
+            SelectModeType(ModeBeingEdited.ModeType);
+            ShowErrorMessage = false;
+            InstalledPlugins.Clear();
+        }
+
+        private void LoadChangeMode()
+        {
+            if (ESelectedModeTypeBtn == null)
+            {
+                ErrorMessage = Strings.ModeTypeErrorChange();
+                ShowErrorMessage = true;
+            }
+            else if (ESelectedMode == null)
+            {
+                ErrorMessage = Strings.ModeErrorChange();
+                ShowErrorMessage = true;
+            }
+            else
+            {
+                ShowCmdSetOptionBtn = true;
+                ShowCmdSetOpts = false;
+                /*Get the file/path from the selected Mode from the DropDownList*/
+                string fileToLoad = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName, ESelectedModeTypeBtn.ModeType, ESelectedMode.ModeName);
+                fileToLoad += Strings.LAUNCHER_FILETYPE();
+
+                ShowNotesView = true;
+                IsUnlocked = true;
+
+                ShowChangeModeView = false;
+
+                /*Clear all previous data*/
+                GPDetails.Clear();
+                ECommands.Clear();
+                Modes.Clear();
+                InstalledPlugins.Clear();
+
+                /*Parse selected xml file and read dynamicList into CollectionView */
+                data.LoadDaXML(fileToLoad);
+
+                /*Load ICPFile Source into Collections*/
+                LoadCmds(data.GetECommands());
+                LoadGPDetails(data.GetGPDetails());
+
+                /*Capture the 1st Loaded GP SPKN Data details into the TextBoxes instead of ID selected to avoid emptying text boxes*/
+                ModeBeingEdited = GPDetails.ElementAt(0);
+
+                /*Load the Categories Combobox*/
+                LoadCats(GetCategoryList());
+                CatView = new CollectionViewSource { Source = ECategories }.View;
+                OnPropertyChanged(nameof(CatView));
+
+                /*Reset the Plugin Command Screen when new Mode is selected*/
+                ResetCmdList();
+
+                ShowErrorMessage = false;
+
+                /*Move Selected Command to first position in window*/
+                if (ECommands.Count != 0)
+                {
+                    if (CmdBeingEdited != null)
+                    {
+                        bool foundCmd = false;
+                        foreach (var item in ECommands)
+                        {
+                            // The loop does not stop at the first match. If several commands share
+                            // the same spoken text, the last one becomes current.
+                            if (item.SpknCmd == CmdBeingEdited.SpknCmd)
+                            {
+                                foundCmd = true;
+                                CmdView.MoveCurrentTo(item);
+                            }
+                        }
+                        // When the previously edited command is absent from the new mode, the
+                        // selection falls back to the first command.
+                        if (!foundCmd)
+                            CmdView.MoveCurrentToFirst();
+                    }
+                    else
+                        CmdView.MoveCurrentToFirst();
+                }
+            }
+        }
+
+
+        private void ShowEditModeNameViewToTrue()
+        {
+            ShowCmdSetOptionBtn = true;
+            ShowCmdSetOpts = false;
+            ShowNotesView = true;
+            EditModeActive = true;
+            AddModeActive = false;
+            IsUnlocked = true;
+            ShowDuplicateModeView = false;
+            ESelectedModeName = string.Empty;
+            ShowErrorMessage = false;
+            InstalledPlugins.Clear();
+        }
+        private async Task ScreenRestoreViewTask()
+        {
+            FileWriter fW = new FileWriter();
+            if (ECommands.Count == 0)
+                XPadControls.SendMissingCmdSuccessMsg();
+            else
+            {
+                string fileName = Path.GetFileName(data.GetDaXMLFileName());
+                string makeCopy = Path.Combine(WELDETROPluginFilePath, fileName);
+                string[] allfiles = Directory.GetFiles(InstalledMode1BindsPath1);
+                if (File.Exists(makeCopy))
+                {
+                    // The reference size comes from the copy of the currently loaded mode held in
+                    // the plugin folder. Without that copy nothing is restored and an error is
+                    // shown instead.
+                    long copyFileSize = fW.GetFileSize(makeCopy);
+                    foreach (string file in allfiles)
+                    {
+                        long checkedFileSize = fW.GetFileSize(file);
+                        // Backups are matched to installed files by byte size alone. Every
+                        // installed file whose size equals the copy's size is restored from it, so
+                        // several files can be overwritten in one run.
+                        if (checkedFileSize == copyFileSize)
+                        {
+                            ShowNotesView = true;
+                            EditModeActive = true;
+                            AddModeActive = false;
+
+                            IsUnlocked = false;
+                            ShowBackupsView = false;
+                            data.RestoreXPadLauncherXmlCopy(makeCopy, file);
+                            XPadControls.RestoreBackupSuccessMsg(fileName);
+                        }
+                    }
+                }
+                else
+                {
+                    ErrorMessage = Strings.ScreenRestoreNoFilesFound();
+                    ShowErrorMessage = true;
+                }
+            }
+        }
+
+        private void CancelNewMode()
+        {
+            ShowCmdSetOptionBtn = true;
+            ShowCmdSetOpts = false;
+            ShowNotesView = true;
+            EditModeActive = true;
+            AddModeActive = false;
+            IsUnlocked = true;
+            ShowNewModeView = false;
+            ESelectedModeName = string.Empty;
+            ShowErrorMessage = false;
+            InstalledPlugins.Clear();
+        }
+
+        private void ShowAddModeViewToTrue()
+        {
+            IsUnlocked = true;
+            EditModeActive = false;
+            AddModeActive = true;
+            ShowErrorMessage = false;
+            ShowDeleteModeView = false;
+            ShowCmdSetOptionBtn = true;
+            ShowCmdSetOpts = false;
+            InstalledPlugins.Clear();
+            ShowNotesView = true;
+        }
+
+        private async Task DeleteModeTask()
+        {
+            /*Check Numbers of Modes were on start: anything above 1 this is fine -- save remove of node for last*/
+            if (DataWriter.IsModesAvailable())
+            {
+                /*Remove the GP's detail nodes from all XML files in the Installation folder*/
+                IEnumerable<string> filesToDelete = Directory.EnumerateFiles(weldetroLauncherFilePath, Strings.XmlFileExt(), SearchOption.AllDirectories);
+                foreach (string file in filesToDelete)
+                {
+                    try
+                    {
+                        XmlDocument xmlDoc = new XmlDocument();
+                        xmlDoc.Load(file);
+                        string xNode = Strings.GPDetailPluginList();
+                        string xNodeTwo = Strings.GPDetail();
+                        string xPath = string.Format(xNode + ModeBeingEdited.GPName + xNodeTwo);
+                        XmlNodeList matchingNodes = xmlDoc.SelectNodes(xPath);
+                        // Nodes are removed from the last index down to the first, so each removal
+                        // cannot shift the index of a node still to be visited.
+                        for (int i = matchingNodes.Count - 1; i >= 0; i--)
+                        {
+                            matchingNodes[i].ParentNode.RemoveChild(matchingNodes[i]);
+                        }
+                        // Each file is saved even if no node matched. Only IOException is handled,
+                        // so malformed XML stops the loop.
+                        xmlDoc.Save(file);
+                        xmlDoc = null;
+                    }
+                    catch (IOException ex)
+                    {
+                        Errors.IOError(ex.Message, file);
+                    }
+                }
+
+                ShowCmdSetOptionBtn = true;
+                ShowCmdSetOpts = false;
+                data.SetETransfertoLauncher();
+
+                string settingsFilePath = Path.Combine(weldetroLauncherFilePath, Strings.LAUNCHER_SETTING_FILE(), Strings.XML_TYPES_FOLDER(), Strings.XML_SETTINGS());
+                // The whole GP folder for the edited mode is removed after its entries are
+                // stripped from every XML file.
+                string installLocation = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName);
+
+                DeleteGP(installLocation);
+
+                ShowErrorMessage = false;
+                ShowDeleteModeView = false;
+                ShowNotesView = true;
+                EditModeActive = false;
+                AddModeActive = true;
+                IsUnlocked = true;
+                IsDeletePluginChecked = false;
+
+                if (!File.Exists(settingsFilePath))
+                {
+                    // The error is reported, but the load below still runs on the same missing
+                    // path.
+                    Errors.MissedInstallError(Strings.ICPPluginDesigner());
+                    /*LOAD ANOTHER PLUGIN*/
+                    data.LoadDaXML(settingsFilePath);
+                }
+                else
+                {
+                    GPDetails.Clear();
+                    ECommands.Clear();
+                    Modes.Clear();
+                    InstalledPlugins.Clear();
+                    data.LoadDaXML(settingsFilePath);
+                }
+
+                /*Load ICPFile Source into Collections*/
+                LoadCmds(data.GetECommands());
+                LoadGPDetails(data.GetGPDetails());
+
+                /*Capture the 1st Loaded GP SPKN Data details into the TextBoxes instead of ID selected to avoid emptying text boxes*/
+                ModeBeingEdited = GPDetails.ElementAt(0);
+
+                LoadCats(GetCategoryList());
+                CatView = new CollectionViewSource { Source = ECategories }.View;
+                OnPropertyChanged(nameof(CatView));
+
+                /*Reset the Plugin Command Screen when new Mode is selected*/
+                ResetCmdList();
+
+                HelpContent = Strings.PluginDesignerHelpReloadModeStr();
+            }
+            else
+            {
+                /*Reset back to new Mode after Delete XPadder install and have no more installs available.. cannot delete last mode if last install!!*/
+                ModeBeingEdited = null;
+                // The default mode replaces the deleted one. It is marked first loaded below, so
+                // the screen reopens on it as the sole mode.
+                ModeBeingEdited = CreateDefaultModeXml();
+                GPDetails.Clear();
+                ECommands.Clear();
+                Modes.Clear();
+                InstalledPlugins.Clear();
+
+                ModeBeingEdited.FirstLoaded = true;
+                IsFirstLoadedSelected = true;
+
+                LoadCats(GetCategoryList());
+                CatView = new CollectionViewSource { Source = ECategories }.View;
+                OnPropertyChanged(nameof(CatView));
+
+                XPadControls.LastPluginDeletedMsg(ESelectedModeName);
+
+                /*Reset value back to empty after processing "NEW" mode and using delete*/
+                ESelectedModeName = string.Empty;
+
+                /*Setup for NEW for 1st Time use only when App has been removed from system or ...*/
+                ResetCmdList();
+
+                HelpContent = Strings.PluginDesignerHelpReloadMode1Str();
+            }
+        }
+
+        private void SaveMode()
+        {
+            if (AddModeActive)
+            {
+                /*Remove the GP's detail nodes from all XML files in the Installation folder*/
+                IEnumerable<string> filesToDelete = Directory.EnumerateFiles(weldetroLauncherFilePath, Strings.XmlFileExt(), SearchOption.AllDirectories);
+                foreach (string file in filesToDelete)
+                {
+                    try
+                    {
+                        XmlDocument xmlDoc = new XmlDocument();
+                        xmlDoc.Load(file);
+                        string xNode = Strings.GPDetailPluginList();
+                        string xNodeTwo = Strings.GPDetail();
+                        string xPath = string.Format(xNode + ModeBeingEdited.GPName + xNodeTwo);
+                        XmlNodeList matchingNodes = xmlDoc.SelectNodes(xPath);
+                        // Same reverse walk as in the delete path: removing from the end keeps the
+                        // remaining indices valid while nodes are detached.
+                        for (int i = matchingNodes.Count - 1; i >= 0; i--)
+                        {
+                            matchingNodes[i].ParentNode.RemoveChild(matchingNodes[i]);
+                        }
+                        xmlDoc.Save(file);
+                        xmlDoc = null;
+                    }
+                    catch (IOException ex)
+                    {
+                        Errors.IOError(ex.Message, file);
+                    }
+                }
+
+                ShowCmdSetOptionBtn = true;
+                ShowCmdSetOpts = false;
+                data.SetETransfertoLauncher();
+
+                string settingsFilePath = Path.Combine(weldetroLauncherFilePath, Strings.LAUNCHER_SETTING_FILE(), Strings.XML_TYPES_FOLDER(), Strings.XML_SETTINGS());
+                string installLocation = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName);
+
+                DeleteGP(installLocation);
+
+                ShowErrorMessage = false;
+                ShowDeleteModeView = false;
+                ShowNotesView = true;
+                EditModeActive = false;
+                AddModeActive = true;
+                IsUnlocked = true;
+                IsDeletePluginChecked = false;
+
+                if (!File.Exists(settingsFilePath))
+                {
+                    // Only the return value of this check is discarded. The settings file is then
+                    // loaded whether or not it exists.
+                    DataWriter.IsModesAvailable();
+                    data.LoadDaXML(settingsFilePath);
+                }
+                else
+                {
+                    GPDetails.Clear();
+                    ECommands.Clear();
+                    Modes.Clear();
+                    InstalledPlugins.Clear();
+                    data.LoadDaXML(settingsFilePath);
+                }
+
+                /*Load ICPFile Source into Collections*/
+                LoadCmds(data.GetECommands());
+                LoadGPDetails(data.GetGPDetails());
+
+                /*Capture the 1st Loaded GP SPKN Data details into the TextBoxes instead of ID selected to avoid emptying text boxes*/
+                ModeBeingEdited = GPDetails.ElementAt(0);
+
+                LoadCats(GetCategoryList());
+                CatView = new CollectionViewSource { Source = ECategories }.View;
+                OnPropertyChanged(nameof(CatView));
+
+                /*Reset the Plugin Command Screen when new Mode is selected*/
+                ResetCmdList();
+            }
+            else
+            {
+                ShowCmdSetOptionBtn = true;
+                ShowCmdSetOpts = false;
+                if (ESelectedMode != null)
+                {
+                    /*Edit existing mode*/
+                    string designerFile = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName);
+
+                    /*Loop through All XML files in the GP folder*/
+                    IEnumerable<string> filesToWrite = Directory.EnumerateFiles(designerFile, Strings.XmlFileExt(), SearchOption.AllDirectories);
+                    foreach (string file in filesToWrite)
+                    {
+                        try
+                        {
+                            XmlDocument xmlDoc = new XmlDocument();
+                            xmlDoc.Load(file);
+
+                            #region Clear down all old pluginlist AddPluginListOldClearDown
+                            /*Loop through all IDTypes-Tags 'GPList' -> 'SourceIDType'*/
+                            XmlNodeList nodesIDType = xmlDoc.DocumentElement.ChildNodes;
+
+                            foreach (XmlNode nodeIDType in nodesIDType)
+                            {
+                                if (nodeIDType.Name.Contains(Strings.GPList()))
+                                {
+                                    // GetNamedItem returns null when the attribute is absent, so
+                                    // every GPList child is expected to carry a GPName attribute.
+                                    // Every child of that list is likewise expected to carry
+                                    // Key_Name.
+                                    if (nodeIDType.Attributes.GetNamedItem(Strings.GPName()).Value == Strings.PluginListGPName())
+                                    {
+                                        /*Remove Installed Plugins from GPDetail List*/
+                                        foreach (XmlNode detailnode in nodeIDType.ChildNodes)
+                                        {
+                                            if (detailnode.Attributes.GetNamedItem(Strings.Key_Name()).Value == Strings.PluginList())
+                                            {
+                                                // Matching uses Contains, so any plugin entry whose
+                                                // CoreLoad merely includes the mode name is removed.
+                                                // For example, mode "Fly" also matches "Flying".
+                                                if (detailnode.Attributes.GetNamedItem(Strings.CoreLoad()).Value.Contains(ModeBeingEdited.ModeName))
+                                                {
+                                                    detailnode.ParentNode.RemoveChild(detailnode);
+                                                    // The flag is set by attribute position, not name,
+                                                    // so the tenth attribute of the GPList node must
+                                                    // stay in that place in the file.
+                                                    nodeIDType.Attributes[9].Value = Strings.FALSE_STR();
+                                                }
+                                            }
+                                            /*Remove Empty Set Installed Plugin from GPDetail List*/
+                                            if (detailnode.Attributes.GetNamedItem(Strings.Key_Name()).Value == Strings.GP_Detail())
+                                            {
+                                                // Contains is used here as well: an icon value that
+                                                // includes the mode name anywhere causes the detail
+                                                // entry to be removed.
+                                                if (detailnode.Attributes.GetNamedItem(Strings.GPIcon()).Value.Contains(ModeBeingEdited.ModeName))
+                                                {
+                                                    detailnode.ParentNode.RemoveChild(detailnode);
+                                                    nodeIDType.Attributes[9].Value = Strings.FALSE_STR();
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            xmlDoc.Save(file);
+                            xmlDoc = null;
+                        }
+                        catch (IOException ex)
+                        {
+                            Errors.IOError(ex.Message, file);
+                        }
+                    }
+                    #endregion Clear down all old pluginlist AddPluginListOldClearDown
+
+                    #region Save New GP Details GP EditPluginListNewSave
+                    /*SAVE EXISTING MODE DATA ONLY*/
+                    string filePath = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName);
+                    filePath += Strings.LAUNCHER_FILETYPE();
+                    
+                    string designerFile2 = Path.Combine(weldetroLauncherFilePath, ESelectedMode.GPName, ESelectedMode.ModeType, ESelectedMode.ModeName);
+                    designerFile2 += Strings.LAUNCHER_FILETYPE();
+                    
+                    /*Overwrite scenario to Default pluginPreset - if isFirstLoaded remove AFTER its been written to*/
+                    if (ModeBeingEdited.FirstLoaded)
+                    {
+                        // The new file is written with FirstLoaded true, so the first-loaded
+                        // marker moves with the mode to its new name before the old file is
+                        // removed.
+                        data.SaveNewModeXml(new GPDetail(ESelectedMode.GPName, ESelectedMode.GPIcon, ESelectedMode.ModeName, ESelectedMode.ModeType, ESelectedMode.LinkedTo, true, ESelectedMode.GPVideo, ESelectedMode.DIP, ESelectedMode.EID, ESelectedMode.PluginVersion, ESelectedMode.PluginDescription, ESelectedMode.PluginSetup, ESelectedMode.Ep1, ESelectedMode.Ep2, ESelectedMode.Ep3, ESelectedMode.Ep4, ESelectedMode.Ep5), FillNamesArraySavedMode());
+                        try
+                        {
+                            XmlDocument xmlDoc = new XmlDocument();
+                            xmlDoc.Load(designerFile2);
+
+                            /*EXISTING ONLY SET First to true. Write back to Original first loaded file pluginpreset*/
+                            XmlNode nodes = xmlDoc.SelectSingleNode(Strings.DetailsXmlPath());
+                            XmlElement attributeInfo = (XmlElement)nodes;
+                            // The flag is also set on the new file after writing, so it holds even
+                            // if the save did not carry it.
+                            attributeInfo.SetAttribute(Strings.FirstLoaded(), Convert.ToString(true));
+                            xmlDoc.Save(designerFile2);
+                            xmlDoc = null;
+                        }
+                        catch (IOException ex)
+                        {
+                            Errors.IOError(ex.Message, designerFile2);
+                        }
+
+                        try
+                        {
+                            // File.Delete does not throw when the file is missing, so a rename
+                            // that produced the same path would lose the file just written. Only
+                            // IO failures on an existing file reach the handler.
+                            File.Delete(filePath);
+                        }
+                        catch (IOException ex)
+                        {
+                            Errors.IOError(ex.Message, filePath);
+                        }
+                    }
+                    else
+                    {
+                        /*Normal overwrite scenario*/
+                        data.SaveNewModeXml(ESelectedMode, FillNamesArraySavedMode());
+                        try
+                        {
+                            // The old mode file is removed after the new one is saved, so a failed
+                            // save still leaves the original in place.
+                            File.Delete(filePath);
+                        }
+                        catch (IOException ex)
+                        {
+                            Errors.IOError(ex.Message, filePath);
+                        }
+                    }
+                    #endregion Save New GP Details GP EditPluginListNewSave
+
+                    ShowErrorMessage = false;
+                    ShowDeleteModeView = false;
+                    ShowNotesView = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    IsUnlocked = true;
+                    IsDeleteCmdSetChecked = false;
+                    GPDetails.Clear();
+                    ECommands.Clear();
+                    Modes.Clear();
+
+                    InstalledPlugins.Clear();
+
+                    /*LOAD NEW PLUGIN 'ESelectedMode'*/
+                    data.LoadDaXML(designerFile2);
+
+                    /*GET SELECTED MODELS FOR SELECTED GP ELSE EMPTY "Modes" after save edit*/
+                    GetModes(ModeBeingEdited.GPName);
+
+                    /*Load ICPFile Source into Collections*/
+                    LoadCmds(data.GetECommands());
+                    LoadGPDetails(data.GetGPDetails());
+
+                    /*Capture the 1st Loaded GP SPKN Data details into the TextBoxes instead of ID selected to avoid emptying text boxes*/
+                    ModeBeingEdited = GPDetails.ElementAt(0);
+
+                    LoadCats(GetCategoryList());
+                    CatView = new CollectionViewSource { Source = ECategories }.View;
+                    OnPropertyChanged(nameof(CatView));
+
+                    /*Reset the Plugin Command Screen when new Mode is selected*/
+                    ResetCmdList();
+                }
+                else
+                {
+                    ErrorMessage = Strings.ModeErrorChange();
+                    ShowErrorMessage = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Run Through Modes list and set isFirstLoaded to false in every mode file other than the selected one.
+        /// </summary>
+        private void SetSelectedAsFirstLoaded()
+        {
+            string selectedMode = ModeBeingEdited.ModeName;
+            foreach (var mod in Modes)
+            {
+                // Every mode except the selected one is set to false. The selected file itself is
+                // not written here, so it keeps whatever flag it already had.
+                if (mod.ModeName != selectedMode)
+                {
+                    /*Set the Default selection back to false*/
+                    string selFileToLoad = Path.Combine(weldetroLauncherFilePath, mod.GPName, mod.ModeType, mod.ModeName);
+                    selFileToLoad += Strings.LAUNCHER_FILETYPE();
+                    try
+                    {
+                        XmlDocument xmlDoc = new XmlDocument();
+                        xmlDoc.Load(selFileToLoad);
+                        XmlNode nodes = xmlDoc.SelectSingleNode(Strings.DetailsXmlPath());
+                        XmlElement attributeInfo = (XmlElement)nodes;
+                        // The flag is stored as the text of Convert.ToString(false).
+                        attributeInfo.SetAttribute(Strings.FirstLoaded(), Convert.ToString(false));
+                        xmlDoc.Save(selFileToLoad);
+                    }
+                    catch (IOException ex)
+                    {
+                        Errors.IOError(ex.Message, selFileToLoad);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Open Import and Export CMD Sets. Cancel import and export if either is open on Export Sets or Import Sets tab.
+        /// </summary>
+        private void AddModeCmdSet()
+        {
+            if (ShowImportCmdSetView)
+            {
+                ShowImportCmdSetView = false;
+                IsImportChecked = false;
+                IsUnlocked = true;
+                EditModeActive = false;
+                AddModeActive = true;
+                ShowNotesView = true;
+                ShowErrorMessage = false;
+                ShowNewActionHeader = true;
+            }
+            if (ShowExportCmdSetView)
+            {
+                ShowExportCmdSetView = false;
+                IsUnlocked = true;
+                EditModeActive = false;
+                AddModeActive = true;
+                ShowNotesView = true;
+                ShowErrorMessage = false;
+                ShowNewActionHeader = true;
+            }
+
+            ShowCmdSetOptionBtn = true;
+            ShowCmdSetOpts = false;
+            HelpContent = String.Format(Strings.AddSetStr());
+
+            // Runs on every toggle, so staged command-set files are cleared whether import or
+            // export was open.
+            AddSetExport();
+        }
+
+        /// <summary>
+        /// Opens Import SPKN Commandset View
+        /// </summary>
+        private void AddModeCmdSetOpenImport()
+        {
+            // Import opens only when no related launcher process was found and killed.
+            if (!ICPIGPAlreadyActive())
+            {
+                HelpContent = Strings.PluginDesignerCmdSetImportStr();
+                ShowImportCmdSetView = true;
+                IsImportChecked = false;
+                IsUnlocked = false;
+                EditModeActive = false;
+                AddModeActive = true;
+                ShowNotesView = false;
+                ShowErrorMessage = false;
+                ShowNewActionHeader = false;
+
+                GetModes(ModeBeingEdited.GPName);
+            }
+        }
+
+        private void AddModeCmdSetPerformImport()
+        {
+            var file = Dialogs.ImportDialog();
+            if (!String.IsNullOrEmpty(file))
+            {
+                ImportExportPath = file;
+                var extension = Path.GetExtension(ImportExportPath);
+
+                // The extension comparison is exact and case-sensitive, so an upper-case extension
+                // is rejected.
+                if (extension != Strings.ImportFileExt())
+                {
+                    ShowErrorMessage = true;
+                    ErrorMessage = Strings.FileIncorrectError();
+                    IsImportChecked = false;
+                }
+                else
+                {
+                    // The mode name comes from the archive's file name, so it must be unique among
+                    // existing modes before anything is extracted.
+                    string importModeName = Path.GetFileNameWithoutExtension(file);
+                    ESelectedModeName = importModeName;
+
+                    if (CheckDuplicateModeName())
+                    {
+                        ShowErrorMessage = true;
+                        ErrorMessage = Strings.ModeNameDuplicateError();
+                        IsImportChecked = false;
+                    }
+                    else
+                    {
+                        ShowErrorMessage = false;
+
+                        string destinationInfo = Strings.CMD_DIRECTORY_LOCATION;
+                        try
+                        {
+                            // ExtractToDirectory will not overwrite. A file already present in the
+                            // staging directory raises IOException, which is reported here while
+                            // the import carries on with whatever was extracted.
+                            ZipFile.ExtractToDirectory(ImportExportPath, destinationInfo);
+                        }
+                        catch (IOException ex)
+                        {
+                            Errors.IOError(ex.Message, destinationInfo);
+                        }
+
+                        string designerFileModeName = Path.GetFileNameWithoutExtension(file);
+                        string type = string.Empty;
+                        // An accepted archive must hold only files at its top level. Any extracted
+                        // subdirectory rejects the whole import, and the staging directory is
+                        // wiped below so no partial set is left behind.
+                        int countReadMes = Directory.EnumerateDirectories(Strings.CMD_DIRECTORY_LOCATION).Count();
+
+                        if (countReadMes != 0)
+                        {
+                            ShowErrorMessage = true;
+                            ErrorMessage = Strings.ImportCmdSetNoReadMeError();
+                            IsImportChecked = false;
+
+                            /*As there are errors delete any transferred files*/
+                            DirectoryInfo errorFile = new DirectoryInfo(Strings.CMD_DIRECTORY_LOCATION);
+                            foreach (var subFile in errorFile.GetFiles())
+                                subFile.Delete();
+                            foreach (var directorySub in errorFile.GetDirectories())
+                                directorySub.Delete(true);
+                        }
+                        else
+                        {
+                            string[] xmlinfo = Directory.GetFiles(Strings.CMD_DIRECTORY_LOCATION, Strings.CmdSetFilePattern(), SearchOption.AllDirectories);
+                            foreach (var xml in xmlinfo)
+                            {
+                                string xmlName = Path.GetFileNameWithoutExtension(xml);
+                                // Only the XML whose name equals the archive's file name is
+                                // rewritten. Its GP and icon are re-pointed to the current GP and
+                                // its type is captured for the destination path. If no file
+                                // matches, type stays empty and the mode lands directly in the GP
+                                // folder.
+                                if (xmlName == designerFileModeName)
+                                {
+                                    string tempXmlFile = Path.Combine(Strings.CMD_DIRECTORY_LOCATION, xmlName);
+                                    tempXmlFile += Strings.LAUNCHER_FILETYPE();
+
+                                    string designerFile = Path.Combine(ModeBeingEdited.GPName, ModeBeingEdited.GPName);
+                                    designerFile += Strings.ImportCmdIco();/*Add GPDetail Icon to XML as part of TempModify*/
+                                    try
+                                    {
+                                        XmlDocument xmlDoc = new XmlDocument();
+                                        xmlDoc.Load(tempXmlFile);
+                                        XmlNode nodes = xmlDoc.SelectSingleNode(Strings.DetailsXmlPath());
+                                        XmlElement attributeInfo = (XmlElement)nodes;
+                                        attributeInfo.SetAttribute(Strings.IDTypeGP(), ModeBeingEdited.GPName);
+                                        attributeInfo.SetAttribute(Strings.SourceIDTypeSource(), designerFile);
+
+                                        /*Get the Mode type from the imported file*/
+                                        type = attributeInfo.GetAttribute(Strings.IDTypeTypeCapital());
+
+                                        /*An imported mode is never the first loaded one*/
+                                        attributeInfo.SetAttribute(Strings.FirstLoaded(), Convert.ToString(false));
+                                        xmlDoc.Save(tempXmlFile);
+                                        xmlDoc = null;
+                                    }
+                                    catch (IOException ex)
+                                    {
+                                        Errors.IOError(ex.Message, tempXmlFile);
+                                    }
+                                }
+                            }
+                            string fileNameMove = Path.GetFileNameWithoutExtension(ImportExportPath);
+                            string controlPanelMoveLoc = Path.Combine(Strings.CMD_DIRECTORY_LOCATION, fileNameMove);
+                            controlPanelMoveLoc += Strings.LAUNCHER_FILETYPE();
+                            string controlPanelMoveLocSub = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName, type, fileNameMove);
+                            controlPanelMoveLocSub += Strings.LAUNCHER_FILETYPE();
+                            string savelocation = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName, type);
+                            // The mode type is read from inside the imported file, so the
+                            // destination is built from archive content. It is copied only if it
+                            // resolves inside this GP's folder. Otherwise the staging directory is
+                            // emptied and the import stops before anything is written to the
+                            // install.
+                            if (!IsPathWithinFolder(controlPanelMoveLocSub, Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName)))
+                            {
+                                ShowErrorMessage = true;
+                                ErrorMessage = Strings.FileIncorrectError();
+                                IsImportChecked = false;
+
+                                /*As there are errors delete any transferred files*/
+                                DirectoryInfo errorFile = new DirectoryInfo(Strings.CMD_DIRECTORY_LOCATION);
+                                foreach (var subFile in errorFile.GetFiles())
+                                    subFile.Delete();
+                                foreach (var directorySub in errorFile.GetDirectories())
+                                    directorySub.Delete(true);
+                                return;
+                            }
+                            if (!Directory.Exists(savelocation))
+                            {
+                                Directory.CreateDirectory(savelocation);
+                            }
+                            try
+                            {
+                                // File.Copy is called without overwrite, so a mode file of the
+                                // same name already at the destination raises IOException and is
+                                // reported here.
+                                File.Copy(controlPanelMoveLoc, controlPanelMoveLocSub);
+                            }
+                            catch (IOException ex)
+                            {
+                                Errors.IOError(ex.Message, controlPanelMoveLocSub);
+                            }
+
+                            GPDetails.Clear();
+                            ECommands.Clear();
+                            Modes.Clear();
+                            InstalledPlugins.Clear();
+
+                            data.LoadDaXML(controlPanelMoveLocSub);
+                            GetModes(ModeBeingEdited.GPName);/*Load previous selected mode may be other GP thus changes to mode collection*/
+
+                            /*Load the imported mode into the Collections*/
+                            LoadCmds(data.GetECommands());
+                            LoadGPDetails(data.GetGPDetails());
+
+                            /*Capture the 1st Loaded GP SPKN Data details into the TextBoxes instead of ID selected to avoid emptying text boxes*/
+                            ModeBeingEdited = GPDetails.ElementAt(0);
+
+                            LoadCats(GetCategoryList());
+                            CatView = new CollectionViewSource { Source = ECategories }.View;
+                            OnPropertyChanged(nameof(CatView));
+
+                            /*Reset the Plugin Command Screen when new Mode is selected*/
+                            ResetCmdList();
+
+                            ShowImportCmdSetView = false;
+                            IsImportChecked = false;
+                            IsUnlocked = true;
+                            EditModeActive = false;
+                            AddModeActive = true;
+                            ShowNotesView = true;
+                            ShowErrorMessage = false;
+                            ShowNewActionHeader = true;
+                            ShowCmdSetOptionBtn = true;
+                            ShowCmdSetOpts = false;
+                            AddSetExport();
+
+                            /*Delete the imported archive*/
+                            try
+                            {
+                                // The source archive chosen by the user is deleted after a
+                                // completed import.
+                                File.Delete(ImportExportPath);
+                            }
+                            catch (IOException ex)
+                            {
+                                Errors.IOError(ex.Message, ImportExportPath);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns true only when path resolves to a location inside folder. Both sides go through
+        /// GetFullPath, so ".." segments and relative parts are resolved before comparing. The
+        /// comparison ignores case, as Windows paths do.
+        /// </summary>
+        private static bool IsPathWithinFolder(string path, string folder)
+        {
+            // A single trailing separator is forced onto the folder so a sibling with the same
+            // prefix is not accepted. For example, folder "C:\L\GP" becomes "C:\L\GP\", which
+            // matches "C:\L\GP\Voice\a.xml" but not "C:\L\GP2\a.xml".
+            string fullFolder = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return Path.GetFullPath(path).StartsWith(fullFolder, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// Opens ExportSetView
+        /// </summary>
+        private void AddModeCmdSetOpenExport()
+        {
+            // Export opens only when no related launcher process was found and killed. A locked or
+            // non-matching license shows help text only.
+            if (!ICPIGPAlreadyActive())
+            {
+                if (IsWELDETROLocked)
+                {
+                    HelpContent = Strings.PluginDesignerCmdSetExportLockedStr();
+                }
+                else if (licenseController.LicenseStatus == Strings.NonWELDETROLicenseStatus())
+                {
+                    HelpContent = String.Format(Strings.WELDETROExportNonWELDETROStr());
+                }
+                else
+                {
+                    HelpContent = Strings.PluginDesignerCmdSetExportStr();
+
+                    /*Clear the Dir before anything inserted*/
+                    AddSetExport();
+
+                    /*Prepare for Export view*/
+                    ShowExportCmdSetView = true;
+                    IsUnlocked = false;
+                    IsImportChecked = false;
+                    IsUnlocked = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowNotesView = true;
+                    ShowErrorMessage = false;
+                    ShowNewActionHeader = false;
+
+                    /*Copy the mode file into the command set directory*/
+                    string designerFileModeName = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName);
+                    designerFileModeName += Strings.LAUNCHER_FILETYPE();
+
+                    string moveDestination = Path.Combine(Strings.CMD_DIRECTORY_LOCATION, ModeBeingEdited.ModeName);
+                    moveDestination += Strings.LAUNCHER_FILETYPE();
+                    try
+                    {
+                        // Copy does not overwrite. AddSetExport runs just above to empty the
+                        // directory, so a stale file of the same name should not be present.
+                        File.Copy(designerFileModeName, moveDestination);
+                    }
+                    catch (IOException ex)
+                    {
+                        Errors.IOError(ex.Message, moveDestination);
+                    }
+                }
+            }
+        }
+
+        private void AddSetExport()
+        {
+            // Files are cleared first so the folder pass below finds directories emptied where
+            // possible.
+            string[] filepaths = Directory.GetFiles(Strings.CMD_DIRECTORY_LOCATION, Strings.CmdSetFilePattern(), SearchOption.AllDirectories);
+            foreach (var file in filepaths)
+            {
+                /*Clear down any file left in the directory*/
+                try
+                {
+                    File.Delete(file);
+                }
+                catch (IOException ex)
+                {
+                    Errors.IOError(ex.Message, Strings.CMD_DIRECTORY_LOCATION);
+                }
+            }
+            string[] dirPath = Directory.GetDirectories(Strings.CMD_DIRECTORY_LOCATION, Strings.CmdSetDirPattern(), SearchOption.AllDirectories);
+            foreach (var dir in dirPath)
+            {
+                /*Picks up empty folder if Exists then clears down*/
+                try
+                {
+                    // Directory.Delete without recursion removes only empty folders. A non-empty
+                    // one raises IOException, which is reported and left in place.
+                    Directory.Delete(dir);
+                }
+                catch (IOException ex)
+                {
+                    Errors.IOError(ex.Message, Strings.CMD_DIRECTORY_LOCATION);
+                }
+            }
+        }
+
+        private void MouseSettings()
+        {
+            MouseLabel = Strings.MouseModeStr();
+            ShowMouseTypes = true;
+            ShowMouseBackBtn = false;
+            ShowMouseBtns = false;
+            ShowScrollBox = false;
+            ShowMouseMoveBox = false;
+            ShowScaleAdjust = false;
+            ShowScaleAdjustEnd = false;
+            ShowMouseInstructions = false;
+            ShowMouseRecBox = false;
+            ShowMouseAddBtn = false;
+            ShowAbsMouseRecBtn = false;
+
+            // End is reset before start, and both run before the coordinates are zeroed below.
+            EndLocation(); StartLocation();
+            KeyLockStatus = false;
+            ESelectedKey = string.Empty;
+            MouseButtonsEnabled = true;
+            // Every recorded position and scale is zeroed so a new recording does not start from
+            // the previous one's values.
+            EMousePosX = 0; EMousePosY = 0; EStartPosX = 0; EStartPosY = 0; EEndPosX = 0; EEndPosY = 0; XScaleEnd = 0.00; YScaleEnd = 0.00; XScale = 0; YScale = 0;
+            ShowMouseRecBtn = true;
+            ShowMouseStopBtn = false;
+        }
+
+        private void ReselectCmdFiltered()
+        {
+            // Nothing is selected and no view changes when there are no commands.
+            if (ECommands.Count != 0)
+            {
+                CmdBeingEdited = ESelectedCmd;
+                ShowCategoryView = true;
+                ShowCmdList = false;
+                ShowFilterButton = false;
+                ShowFilterReset = true;
+            }
+        }
+
+        private void QuitApp()
+        {
+            Quitter.Quit();
+        }
+
+        private async Task CancelModeChangesTask()
+        {
+            ResetVars();
+
+            if (InstallErrorFound)
+            {
+                if (!DataWriter.IsModesAvailable())
+                {
+                    ESelectedModeTypeBtn = null;
+                    if (Modes.Count != 0) Modes.Clear();
+                    // With no modes installed, the default XML is loaded so the collections below
+                    // fill from a known file rather than from the last loaded one.
+                    data.LoadDaXML(DEFAULT_XML_FILEPATH);
+                    ModeBeingEdited = CreateDefaultModeXml();
+                    GPDetails.Clear();
+                    ECommands.Clear();
+                    InstalledPlugins.Clear();
+
+                    ModeBeingEdited.FirstLoaded = true;
+                    IsFirstLoadedSelected = true;
+                }
+            }
+
+            /*Load ICPFile Source into Collections*/
+            LoadCmds(data.GetECommands());
+            LoadGPDetails(data.GetGPDetails());
+            /*Capture the 1st Loaded GP SPKN Data details into the TextBoxes instead of ID selected to avoid emptying text boxes*/
+            ModeBeingEdited = GPDetails.ElementAt(0);
+            // ElementAt(0) throws when no GP details were loaded. The file just loaded must
+            // therefore contain at least one detail entry.
+            LoadCats(GetCategoryList());
+            CatView = new CollectionViewSource { Source = ECategories }.View;
+            OnPropertyChanged(nameof(CatView));
+
+            /*Reset the Plugin Command Screen when new Mode is selected*/
+            ResetCmdList();
+        }
+
+        private async Task DuplicateModeConfirmTask()
+        {
+            // Without a chosen target mode nothing is cleared or reloaded, and the current list
+            // stays as it was.
+            if (ESelectedMode != null)
+            {
+                string designerFile = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName);
+
+                IEnumerable<string> filesToWriteDup = Directory.EnumerateFiles(designerFile, Strings.XmlFileExt(), SearchOption.AllDirectories);
+                foreach (string file in filesToWriteDup)
+                {
+                    try
+                    {
+                        XmlDocument xmlDoc = new XmlDocument();
+                        xmlDoc.Load(file);
+
+                        #region Clear down all old pluginlist Duplicate
+                        /*Loop through all IDTypes-Tags 'GPList' -> 'SourceIDType'*/
+                        XmlNodeList nodesIDType = xmlDoc.DocumentElement.ChildNodes;
+
+                        foreach (XmlNode nodeIDType in nodesIDType)
+                        {
+                            if (nodeIDType.Name.Contains(Strings.GPList()))
+                            {
+                                if (nodeIDType.Attributes.GetNamedItem(Strings.GPName()).Value == Strings.PluginListGPName())
+                                {
+                                    /*Remove Installed Plugins from GPDetail List*/
+                                    foreach (XmlNode detailnode in nodeIDType.ChildNodes)
+                                    {
+                                        if (detailnode.Attributes.GetNamedItem(Strings.Key_Name()).Value == Strings.PluginList())
+                                        {
+                                            if (detailnode.Attributes.GetNamedItem(Strings.CoreLoad()).Value.Contains(ModeBeingEdited.ModeName))
+                                            {
+                                                detailnode.ParentNode.RemoveChild(detailnode);
+                                                // Same positional write as in SaveMode: the tenth
+                                                // attribute of the GPList node is set to the false
+                                                // string.
+                                                nodeIDType.Attributes[9].Value = Strings.FALSE_STR();
+                                            }
+                                        }
+                                        /*Remove Empty Set Installed Plugin from GPDetail List*/
+                                        if (detailnode.Attributes.GetNamedItem(Strings.Key_Name()).Value == Strings.GP_Detail())
+                                        {
+                                            if (detailnode.Attributes.GetNamedItem(Strings.GPIcon()).Value.Contains(ModeBeingEdited.ModeName))
+                                            {
+                                                detailnode.ParentNode.RemoveChild(detailnode);
+                                                nodeIDType.Attributes[9].Value = Strings.FALSE_STR();
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        xmlDoc.Save(file);
+                        xmlDoc = null;
+                        #endregion Clear down all old pluginlist Duplicate
+                    }
+                    catch (IOException ex)
+                    {
+                        Errors.IOError(ex.Message, file);
+                    }
+                }
+
+                ShowCmdSetOptionBtn = true;
+                ShowCmdSetOpts = false;
+
+                string designerFile2 = Path.Combine(weldetroLauncherFilePath, ESelectedMode.GPName, ESelectedMode.ModeType, ESelectedMode.ModeName);
+                designerFile2 += Strings.LAUNCHER_FILETYPE();
+
+                ShowErrorMessage = false;
+                ShowDeleteModeView = false;
+                ShowNotesView = true;
+                EditModeActive = false;
+                AddModeActive = true;
+                IsUnlocked = true;
+                IsDeleteCmdSetChecked = false;
+                GPDetails.Clear();
+                ECommands.Clear();
+                Modes.Clear();
+                InstalledPlugins.Clear();
+
+                // The duplicate target file is expected to exist already. This only reloads it
+                // after the old plugin entries are cleared.
+                data.LoadDaXML(designerFile2);
+
+                /*GET SELECTED MODELS FOR SELECTED GP*/
+                GetModes(ModeBeingEdited.GPName);
+
+                /*Load ICPFile Source into Collections*/
+                LoadCmds(data.GetECommands());
+                LoadGPDetails(data.GetGPDetails());
+                /*Capture the 1st Loaded GP SPKN Data details into the TextBoxes instead of ID selected to avoid emptying text boxes*/
+                ModeBeingEdited = GPDetails.ElementAt(0);
+                LoadCats(GetCategoryList());
+                CatView = new CollectionViewSource { Source = ECategories }.View;
+                OnPropertyChanged(nameof(CatView));
+
+                /*Reset the Plugin Command Screen when new Mode is selected*/
+                ResetCmdList();
+            }
+            else
+            {
+                /*Use current mode list as before*/
+                ErrorMessage = Strings.ModeErrorCopy();
+                ShowErrorMessage = true;
+            }
+        }
+
+        private void DecreaseXScale()
+        {
+            // The guard keeps the value within -1 to 1. From -0.99 one more step gives -1.00, and
+            // no further decrease is allowed.
+            if (XScale > -1)
+            {
+                XScale -= 0.01;
+                // Each step is rounded to two places so repeated 0.01 steps do not drift. For
+                // example, 0.1 + 0.01 gives 0.11000000000000001, which is stored as 0.11.
+                XScale = Math.Round(XScale, 2);
+            }
+        }
+
+        private void IncreaseXScale()
+        {
+            // Upper bound of the same -1 to 1 range. From 0.99 one step reaches 1.00 and then
+            // stops.
+            if (XScale < 1)
+            {
+                XScale += 0.01;
+                XScale = Math.Round(XScale, 2);
+            }
+        }
+
+        private void DecreaseYScale()
+        {
+            // Same bounded, two-place step as the X scale, applied to Y.
+            if (YScale > -1)
+            {
+                YScale -= 0.01;
+                YScale = Math.Round(YScale, 2);
+            }
+        }
+
+        private void IncreaseYScale()
+        {
+            // Upper bound for Y, with the same 0.01 step rounded to two places.
+            if (YScale < 1)
+            {
+                YScale += 0.01;
+                YScale = Math.Round(YScale, 2);
+            }
+        }
+
+        private void DecreaseXScaleEnd()
+        {
+            // Same bounded, two-place step applied to the end-point X scale.
+            if (XScaleEnd > -1)
+            {
+                XScaleEnd -= 0.01;
+                XScaleEnd = Math.Round(XScaleEnd, 2);
+            }
+        }
+    }
+}

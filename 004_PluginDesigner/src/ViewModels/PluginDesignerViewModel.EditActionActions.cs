@@ -1,0 +1,956 @@
+using Global;
+using Images;
+using PluginDesigner.Models;
+using PluginDesigner.Models.ECommand;
+using SimpleWPF.ViewModels;
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Management;
+using System.Speech.Synthesis;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Threading;
+using PluginDesigner.Views;
+
+namespace PluginDesigner.ViewModels
+{
+    public partial class PluginDesignerViewModel : NavigationViewModelBase
+    {
+        private void ApplyActionEdit()
+        {
+            // The editor unlocks before validation, so it stays unlocked even when an error
+            // message is shown.
+            IsUnlocked = true;
+            if (ShowKeyView)
+            {
+                // A press-and-release step needs a key and at least one modifier. Other key types
+                // need only a key.
+                if (KeyType == "Press && Release")
+                {
+                    if (string.IsNullOrWhiteSpace(ESelectedKey))
+                    {
+                        ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputIsEmpty;
+                        ShowErrorMessage = true;
+                    }
+                    else if (!LShiftToggle && !RShiftToggle && !LCtrlToggle && !RCtrlToggle && !LAltToggle && !RAltToggle)
+                    {
+                        // Key is set to press and release
+                        ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputEmptyMods;
+                        ShowErrorMessage = true;
+                    }
+                    else
+                    {
+                        // Builds the six-slot value "shift,alt,ctrl,key,holdBefore,holdAfter".
+                        // Unused modifier slots stay empty so every field keeps its position. For
+                        // example, LShift with A and holds of 5 and 5 gives "LShiftDown,,,A,5,5".
+                        var keyValue = new string[6];
+                        if (LShiftToggle || RShiftToggle)
+                        {
+                            if (LShiftToggle) { keyValue[0] = "LShiftDown"; }
+                            // If both shift toggles are on, this right-side assignment comes
+                            // second and wins. The same holds for alt and ctrl below.
+                            if (RShiftToggle) { keyValue[0] = "RShiftDown"; }
+                        }
+                        else
+                        {
+                            keyValue[0] = string.Empty;
+                        }
+
+                        if (LAltToggle || RAltToggle)
+                        {
+                            if (LAltToggle) { keyValue[1] = "LAltDown"; }
+                            if (RAltToggle) { keyValue[1] = "RAltDown"; }
+                        }
+                        else
+                        {
+                            keyValue[1] = string.Empty;
+                        }
+
+                        if (LCtrlToggle || RCtrlToggle)
+                        {
+                            if (LCtrlToggle) { keyValue[2] = "LControlKeyDown"; }
+                            if (RCtrlToggle) { keyValue[2] = "RControlKeyDown"; }
+                        }
+                        else
+                        {
+                            keyValue[2] = string.Empty;
+                        }
+
+                        keyValue[3] = ESelectedKey;
+
+                        keyValue[4] = HoldBefore.ToString();
+                        keyValue[5] = HoldAfter.ToString();
+                        
+                        ESelectedAction.EValue = string.Join(",", keyValue);
+                        ESelectedAction.EType = KeyType;
+                        ESelectedAction.EHold = HoldBetween;
+                        ESelectedAction.ERepeat = Repeat;
+
+                        ShowKeyView = false;
+                        IsUnlocked = true;
+                        EditModeActive = false;
+                        AddModeActive = true;
+                        ShowNotesView = true;
+                        ShowNotesView = true;
+                        ShowErrorMessage = false;
+                        RefreshAfterActionEdit();
+                    }
+                }
+                else if (ResetAllKeyMonitors)
+                {
+                    ESelectedAction.EValue = ESelectedKey;
+                    ESelectedAction.EType = KeyType;
+                    ESelectedAction.EHold = HoldBetween;
+                    ESelectedAction.ERepeat = Repeat;
+                    ESelectedAction.KeyLock = KeyLockStatus.ToString();
+
+                    ShowKeyView = false;
+                    IsUnlocked = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowNotesView = true;
+                    ShowNotesView = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+                else if (ResetAllCmdLocks)
+                {
+                    ESelectedAction.EValue = ESelectedKey;
+                    ESelectedAction.EType = KeyType;
+                    ESelectedAction.EHold = HoldBetween;
+                    ESelectedAction.ERepeat = Repeat;
+                    ESelectedAction.KeyLock = KeyLockStatus.ToString();
+
+                    ShowKeyView = false;
+                    IsUnlocked = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowNotesView = true;
+                    ShowNotesView = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+                else if (string.IsNullOrWhiteSpace(ESelectedKey))
+                {
+                    // Key is set to something other than press and release
+                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputIsEmpty;
+                    ShowErrorMessage = true;
+                }
+                else
+                {
+                    ESelectedAction.EValue = ESelectedKey;
+                    ESelectedAction.EType = KeyType;
+                    ESelectedAction.EHold = HoldBetween;
+                    ESelectedAction.ERepeat = Repeat;
+                    ESelectedAction.KeyLock = KeyLockStatus.ToString();
+
+                    ShowKeyView = false;
+                    IsUnlocked = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowNotesView = true;
+                    ShowNotesView = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+            }
+            // Each view is checked with its own if, so one call handles every view that is open.
+            if (ShowMouseView)
+            {
+                if (MouseType == "Mouse Click")
+                {
+                    if(ShowMouseStopBtn){
+                        ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.MouseInputStopBtn;
+                        ShowErrorMessage = true;
+                    } else {
+                        // Restores the general help text, since click edits do not use the
+                        // mouse-position help.
+                        HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppHelpContent);
+                        var tmpNum1 = Convert.ToString(EMousePosX);
+                        var tmpNum2 = Convert.ToString(EMousePosY);
+                        // Clicks store the point as "x,y" unscaled and leave Flag1/Flag2
+                        // untouched.
+                        ESelectedKey = string.Join(",", tmpNum1, tmpNum2);
+                        ESelectedAction.EValue = ESelectedKey;
+
+                        //finish edit
+                        FinishMouseEdit();
+                    }
+                }
+                else if (MouseType == "Mouse Move")
+                {
+                    HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppMouseHelpContent);
+                    //figure out mouse position according to multi monitor drag relationship
+                    double flag1 = Convert.ToDouble(ESelectedAction.Flag1);
+                    double flag2 = Convert.ToDouble(ESelectedAction.Flag2);
+                    double xScaleDifference = flag1 - XScale;
+                    double yScaleDifference = flag2 - YScale;
+
+                    // Rescales the recorded point from the scale saved in Flag1/Flag2 to the
+                    // current one: new = pos - pos * (old - current). For example, Flag1 1.5,
+                    // XScale 1.25 and X 800 give a difference of 0.25, so 800 - 200 = 600. When
+                    // either current scale is zero the raw point is stored instead and the saved
+                    // flags keep their old values.
+                    if (XScale != 0 && YScale != 0)
+                    {
+                        double valCalcX = EMousePosX * xScaleDifference;
+                        double valCalcY = EMousePosY * yScaleDifference;
+
+                        EMousePosX = (int)Math.Round(EMousePosX - valCalcX);
+                        EMousePosY = (int)Math.Round(EMousePosY - valCalcY);
+
+                        var tmpNum1 = Convert.ToString(EMousePosX);
+                        var tmpNum2 = Convert.ToString(EMousePosY);
+                        ESelectedKey = string.Join(",", tmpNum1, tmpNum2);
+                        ESelectedAction.EValue = ESelectedKey;
+
+                        ESelectedAction.Flag1 = XScale.ToString();
+                        ESelectedAction.Flag2 = YScale.ToString();
+                    }
+                    else
+                    {
+                        ESelectedKey = string.Join(",", EMousePosX, EMousePosY);
+                        ESelectedAction.EValue = ESelectedKey;
+                    }
+
+                    //finish edit
+                    FinishMouseEdit();
+                }
+                else if (MouseType == "Mouse Move Return")
+                {
+                    HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppMouseHelpContent);
+
+                    //adjust back mouse position to center of screen
+                    if (ReturnToCords is not null)
+                    {
+                        // Negates the recorded offset so the matching "Mouse Move" steps send the
+                        // pointer back the way it came. For example, 300,-120 becomes -300,120.
+                        // The steps are matched on Flag1 here, but on KeyLock in the later
+                        // branches.
+                        int revAdjValX = EMousePosX * -1;
+                        int revAdjValY = EMousePosY * -1;
+                        var revAdjDragDest = string.Join(",", revAdjValX, revAdjValY);
+                        foreach (var pair in ESelectedCmd!.ActionList)
+                        {
+                            if (pair.Flag1 == ESelectedAction.Flag1 && pair.EType == "Mouse Move") {
+                                pair.EValue = revAdjDragDest;
+                            }
+                        }
+                    }
+
+                    //figure out mouse position according to multi monitor drag relationship
+                    double flag1 = Convert.ToDouble(ESelectedAction.Flag1);
+                    double flag2 = Convert.ToDouble(ESelectedAction.Flag2);
+                    double xScaleDifference = flag1 - XScale;
+                    double yScaleDifference = flag2 - YScale;
+
+                    if (XScale != 0 && YScale != 0)
+                    {
+                        double valCalcX = EMousePosX * xScaleDifference;
+                        double valCalcY = EMousePosY * yScaleDifference;
+
+                        EMousePosX = (int)Math.Round(EMousePosX - valCalcX);
+                        EMousePosY = (int)Math.Round(EMousePosY - valCalcY);
+
+                        var tmpNum1 = Convert.ToString(EMousePosX);
+                        var tmpNum2 = Convert.ToString(EMousePosY);
+                        ESelectedKey = string.Join(",", tmpNum1, tmpNum2);
+                        ESelectedAction.EValue = ESelectedKey;
+
+                        ESelectedAction.Flag1 = XScale.ToString();
+                        ESelectedAction.Flag2 = YScale.ToString();
+
+                        // Linked "Mouse Move" steps with the same KeyLock are rescaled with the
+                        // same difference and take the new scale. Each EValue must split on ','
+                        // into at least two numbers, or the index or conversion throws.
+                        foreach (var pair in ESelectedCmd!.ActionList)
+                        {
+                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                                // This reads the value the reverse-offset loop above just wrote.
+                                // That loop must stay before this one, or the un-negated value
+                                // would be rescaled.
+                                var tmpEValue = pair.EValue!;
+                                var tmpEValX = tmpEValue.Split(',')[0];
+                                var tmpEValY = tmpEValue.Split(',')[1];
+                                var tmpEValXNum = Convert.ToDouble(tmpEValX);
+                                var tmpEValYNum = Convert.ToDouble(tmpEValY);
+                                double tmpEXCalc = tmpEValXNum * xScaleDifference;
+                                double tmpEYCalc = tmpEValYNum * yScaleDifference;
+                                tmpEValXNum = (int)Math.Round(tmpEValXNum - tmpEXCalc);
+                                tmpEValYNum = (int)Math.Round(tmpEValYNum - tmpEYCalc);
+                                var tmpNum6 = Convert.ToString(tmpEValXNum);
+                                var tmpNum7 = Convert.ToString(tmpEValYNum);
+                                // ESelectedKey ends up holding the last linked step's value, not
+                                // this step's own point.
+                                ESelectedKey = string.Join(",", tmpNum6, tmpNum7);
+                                pair.EValue = ESelectedKey;
+                                pair.Flag1 = XScale.ToString();
+                                pair.Flag2 = YScale.ToString();
+                            }
+                        }
+                    }
+                    else
+                    {
+                        ESelectedKey = string.Join(",", EMousePosX, EMousePosY);
+                        ESelectedAction.EValue = ESelectedKey;
+                    }
+
+                    //finish edit
+                    FinishMouseEdit();
+                }
+                else if (MouseType == Resources.Strings.MiscSelvedorValues.MouseMoveReleaseLabel) {
+                    HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppMouseHelpContent);
+
+                    //adjust back mouse position to center of screen
+                    int revAdjValX = EMousePosX * -1;
+                    int revAdjValY = EMousePosY * -1;
+                    var revAdjDragDest = string.Join(",", revAdjValX, revAdjValY);
+                    foreach (var pair in ESelectedCmd!.ActionList)
+                    {
+                        if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                            pair.EValue = revAdjDragDest;
+                        }
+                    }
+
+                    //figure out mouse position according to multi monitor drag relationship
+                    double flag1 = Convert.ToDouble(ESelectedAction.Flag1);
+                    double flag2 = Convert.ToDouble(ESelectedAction.Flag2);
+                    double xScaleDifference = flag1 - XScale;
+                    double yScaleDifference = flag2 - YScale;
+
+                    if (XScale != 0 && YScale != 0)
+                    {
+                        double valCalcX = EMousePosX * xScaleDifference;
+                        double valCalcY = EMousePosY * yScaleDifference;
+
+                        EMousePosX = (int)Math.Round(EMousePosX - valCalcX);
+                        EMousePosY = (int)Math.Round(EMousePosY - valCalcY);
+
+                        var tmpNum1 = Convert.ToString(EMousePosX);
+                        var tmpNum2 = Convert.ToString(EMousePosY);
+                        ESelectedKey = string.Join(",", tmpNum1, tmpNum2);
+                        ESelectedAction.EValue = ESelectedKey;
+
+                        ESelectedAction.Flag1 = XScale.ToString();
+                        ESelectedAction.Flag2 = YScale.ToString();
+
+                        foreach (var pair in ESelectedCmd!.ActionList)
+                        {
+                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                                var tmpEValue = pair.EValue!;
+                                var tmpEValX = tmpEValue.Split(',')[0];
+                                var tmpEValY = tmpEValue.Split(',')[1];
+                                var tmpEValXNum = Convert.ToDouble(tmpEValX);
+                                var tmpEValYNum = Convert.ToDouble(tmpEValY);
+                                double tmpEXCalc = tmpEValXNum * xScaleDifference;
+                                double tmpEYCalc = tmpEValYNum * yScaleDifference;
+                                tmpEValXNum = (int)Math.Round(tmpEValXNum - tmpEXCalc);
+                                tmpEValYNum = (int)Math.Round(tmpEValYNum - tmpEYCalc);
+                                var tmpNum6 = Convert.ToString(tmpEValXNum);
+                                var tmpNum7 = Convert.ToString(tmpEValYNum);
+                                ESelectedKey = string.Join(",", tmpNum6, tmpNum7);
+                                pair.EValue = ESelectedKey;
+                                pair.Flag1 = XScale.ToString();
+                                pair.Flag2 = YScale.ToString();
+                            }
+                        }
+                    }
+                    else
+                    {
+                        ESelectedKey = string.Join(",", EMousePosX, EMousePosY);
+                        ESelectedAction.EValue = ESelectedKey;
+                    }
+
+                    ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.MouseMoveReleaseLabel;
+                    ShowMouseView = false;
+                    IsUnlocked = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowNotesView = true;
+                    LMouseToggle = false;
+                    RMouseToggle = false;
+                    MMouseToggle = false;
+                    ShowNotesView = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+                else if (MouseType == Resources.Strings.MiscSelvedorValues.MouseMovePressLabel) {
+                    HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppMouseHelpContent);
+
+                    //adjust back mouse position to center of screen
+                    int revAdjValX = EMousePosX * -1;
+                    int revAdjValY = EMousePosY * -1;
+                    var revAdjDragDest = string.Join(",", revAdjValX, revAdjValY);
+                    foreach (var pair in ESelectedCmd!.ActionList)
+                    {
+                        if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                            pair.EValue = revAdjDragDest;
+                        }
+                    }
+
+                    //figure out mouse position according to multi monitor drag relationship
+                    double flag1 = Convert.ToDouble(ESelectedAction.Flag1);
+                    double flag2 = Convert.ToDouble(ESelectedAction.Flag2);
+                    // The press variant scales against the end-point scale, not the start scale.
+                    // Its Flag1/Flag2 then record XScaleEnd/YScaleEnd.
+                    double xScaleDifference = flag1 - XScaleEnd;
+                    double yScaleDifference = flag2 - YScaleEnd;
+
+                    if (XScaleEnd != 0 && YScaleEnd != 0)
+                    {
+                        double valCalcX = EMousePosX * xScaleDifference;
+                        double valCalcY = EMousePosY * yScaleDifference;
+
+                        EMousePosX = (int)Math.Round(EMousePosX - valCalcX);
+                        EMousePosY = (int)Math.Round(EMousePosY - valCalcY);
+
+                        var tmpNum1 = Convert.ToString(EMousePosX);
+                        var tmpNum2 = Convert.ToString(EMousePosY);
+                        ESelectedKey = string.Join(",", tmpNum1, tmpNum2);
+                        ESelectedAction.EValue = ESelectedKey;
+
+                        ESelectedAction.Flag1 = XScaleEnd.ToString();
+                        ESelectedAction.Flag2 = YScaleEnd.ToString();
+
+                        foreach (var pair in ESelectedCmd!.ActionList)
+                        {
+                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                                var tmpEValue = pair.EValue!;
+                                var tmpEValX = tmpEValue.Split(',')[0];
+                                var tmpEValY = tmpEValue.Split(',')[1];
+                                var tmpEValXNum = Convert.ToDouble(tmpEValX);
+                                var tmpEValYNum = Convert.ToDouble(tmpEValY);
+                                double tmpEXCalc = tmpEValXNum * xScaleDifference;
+                                double tmpEYCalc = tmpEValYNum * yScaleDifference;
+                                tmpEValXNum = (int)Math.Round(tmpEValXNum - tmpEXCalc);
+                                tmpEValYNum = (int)Math.Round(tmpEValYNum - tmpEYCalc);
+                                var tmpNum6 = Convert.ToString(tmpEValXNum);
+                                var tmpNum7 = Convert.ToString(tmpEValYNum);
+                                ESelectedKey = string.Join(",", tmpNum6, tmpNum7);
+                                pair.EValue = ESelectedKey;
+                                pair.Flag1 = XScaleEnd.ToString();
+                                pair.Flag2 = YScaleEnd.ToString();
+                            }
+                        }
+                    }
+                    else
+                    {
+                        ESelectedKey = string.Join(",", EMousePosX, EMousePosY);
+                        ESelectedAction.EValue = ESelectedKey;
+                    }
+
+                    ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.MouseMovePressLabel;
+                    ShowMouseView = false;
+                    IsUnlocked = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowNotesView = true;
+                    LMouseToggle = false;
+                    RMouseToggle = false;
+                    MMouseToggle = false;
+                    ShowNotesView = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+                else if (MouseType == Resources.Strings.MiscSelvedorValues.MouseDragLabel) {
+                    HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppMouseHelpContent);
+
+                    //figure out mouse position according to multi monitor drag relationship
+                    double flag1 = Convert.ToDouble(ESelectedAction.Flag1);
+                    double flag2 = Convert.ToDouble(ESelectedAction.Flag2);
+                    double xScaleDifference = flag1 - XScale;
+                    double yScaleDifference = flag2 - YScale;
+
+                    if (XScale != 0 && YScale != 0)
+                    {
+                        double valCalcX = EMousePosX * xScaleDifference;
+                        double valCalcY = EMousePosY * yScaleDifference;
+
+                        EMousePosX = (int)Math.Round(EMousePosX - valCalcX);
+                        EMousePosY = (int)Math.Round(EMousePosY - valCalcY);
+
+                        var tmpNum1 = Convert.ToString(EMousePosX);
+                        var tmpNum2 = Convert.ToString(EMousePosY);
+                        ESelectedKey = string.Join(",", tmpNum1, tmpNum2);
+                        ESelectedAction.EValue = ESelectedKey;
+
+                        ESelectedAction.Flag1 = XScale.ToString();
+                        ESelectedAction.Flag2 = YScale.ToString();
+                    }
+                    else
+                    {
+                        ESelectedKey = string.Join(",", EMousePosX, EMousePosY);
+                        ESelectedAction.EValue = ESelectedKey;
+                    }
+
+                    //finish edit
+                    FinishMouseEdit();
+                }
+                else if (MouseType == "Scroll Wheel")
+                {
+                    // With neither direction chosen this only shows the error. The branches below
+                    // leave the view open in that case.
+                    if (ScrollUpToggle == false && ScrollDownToggle == false)
+                    {
+                        ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.ScrollWhlBtn;
+                        ShowErrorMessage = true;
+                    }
+                    if(ScrollUpToggle){
+                        ESelectedKey = Resources.Strings.MiscSelvedorValues.MouseWheelUpButton;
+                        ESelectedAction.EValue = ESelectedKey;
+                        FinishMouseEdit();
+                    }
+                    if(ScrollDownToggle){
+                        ESelectedKey = Resources.Strings.MiscSelvedorValues.MouseWheelDownButton;
+                        ESelectedAction.EValue = ESelectedKey;
+                        FinishMouseEdit();
+                    }
+                }
+                else if (LMouseToggle == false && MMouseToggle == false && RMouseToggle == false)
+                {
+                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.MouseClickBtn;
+                    ShowErrorMessage = true;
+                }
+                else if (LMouseToggle == true)
+                {
+                    ESelectedKey = Resources.Strings.MiscSelvedorValues.LMouseButton;
+                    ESelectedAction.EValue = ESelectedKey;
+                    FinishMouseEdit();
+                }
+                else if (RMouseToggle == true)
+                {
+                    ESelectedKey = Resources.Strings.MiscSelvedorValues.RMouseButton;
+                    ESelectedAction.EValue = ESelectedKey;
+                    FinishMouseEdit();
+                }
+                else if (MMouseToggle == true)
+                {
+                    ESelectedKey = Resources.Strings.MiscSelvedorValues.MMouseButton;
+                    ESelectedAction.EValue = ESelectedKey;
+                    FinishMouseEdit();
+                }
+            }
+            if (ShowHoldView)
+            {
+                if (string.IsNullOrEmpty(ESelectedKey))
+                {
+                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputEmptyNum;
+                    ShowErrorMessage = true;
+                }
+                else
+                {
+                    // Keeps only characters found in ECMDKeyList. Input made only of other
+                    // characters stores an empty string.
+                    var allowedNumbers = ESelectedKey.Where(ch => PluginDesignerModel.ECMDKeyList.Contains(ch));
+                    var timeValue = String.Concat(allowedNumbers);
+                    ESelectedAction.EValue = timeValue;
+                    ShowHoldView = false;
+                    ShowNotesView = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+            }
+            if (ShowLoadAppView)
+            {
+                if (string.IsNullOrEmpty(ESelectedKey))
+                {
+                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputEmptyPath;
+                    ShowErrorMessage = true;
+                }
+                else
+                {
+                    ESelectedAction.EValue = ESelectedKey;
+                    ShowLoadAppView = false;
+                    ShowNotesView = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+            }
+            if (ShowLoadWebsiteView)
+            {
+                if (string.IsNullOrEmpty(ESelectedKey))
+                {
+                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputEmptyWeb;
+                    ShowErrorMessage = true;
+                }
+                else
+                {
+                    ESelectedAction.EValue = ESelectedKey;
+                    ShowLoadWebsiteView = false;
+                    ShowNotesView = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+            }
+            if (ShowChangeToView)
+            {
+                if (IsLoadLastActiveChecked)
+                {
+                    ESelectedAction.EValue = Resources.Strings.MiscSelvedorValues.ChangeToPrevTempMode;
+                    ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.ChangeToPrevTempModeLabel;
+                    ESelectedAction.KeyLock = IsClearKeyMonitorsChecked.ToString();
+                    // The mode list is cleared once the step is saved, so it is filled afresh the
+                    // next time the view opens.
+                    Modes!.Clear();
+
+                    ShowChangeToView = false;
+                    ShowNotesView = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+                else if (IsLoadLastMasterChecked)
+                {
+                    ESelectedAction.EValue = Resources.Strings.MiscSelvedorValues.ChangeToPrevMasterMode;
+                    ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.ChangeToPrevMasterLabel;
+                    ESelectedAction.KeyLock = IsClearKeyMonitorsChecked.ToString();
+                    Modes!.Clear();
+
+                    ShowChangeToView = false;
+                    ShowNotesView = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+                else if (IsMasterCmdSetChecked)
+                {
+                    if(ESelectedMode is not null){
+                        // The target mode is stored as the relative path
+                        // GPName\ModeType\ModeName.cmd, using the plugin of the mode being edited.
+                        var eValAppend = System.IO.Path.Combine(ModeBeingEdited!.GPName!, ESelectedMode.ModeType!, ESelectedMode.ModeName!);
+                        eValAppend += ".cmd";
+
+                        // A master switch also records the absolute path of the mode being edited,
+                        // under APPDATA, so it can return there.
+                        var lastMasterPath = System.IO.Path.Combine(PluginDesignerModel.APPDATA, ModeBeingEdited!.GPName!, ModeBeingEdited.ModeType!, ModeBeingEdited.ModeName!);
+                        lastMasterPath += ".cmd";
+                        ESelectedAction.EValue = eValAppend;
+                        ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.ChangeToModeLabel;
+                        ESelectedAction.Flag1 = lastMasterPath;
+                        ESelectedAction.KeyLock = IsClearKeyMonitorsChecked.ToString();
+                        Modes!.Clear();
+
+                        ShowChangeToView = false;
+                        ShowNotesView = true;
+                        EditModeActive = false;
+                        AddModeActive = true;
+                        ShowErrorMessage = false;
+                        RefreshAfterActionEdit();
+                    }
+                    else
+                    {
+                        ErrorMessage = PluginDesigner.Resources.Strings.ChangeToInputErrors.NoMode;
+                        ShowErrorMessage = true;
+                    }
+                }
+                else
+                {
+                    if (ESelectedMode is not null)
+                    {
+                        var eValAppend = System.IO.Path.Combine(ModeBeingEdited!.GPName!, ESelectedMode.ModeType!, ESelectedMode.ModeName!);
+                        eValAppend += ".cmd";
+
+                        ESelectedAction.EValue = eValAppend;
+                        ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.ChangeToModeLabel;
+                        ESelectedAction.KeyLock = IsClearKeyMonitorsChecked.ToString();
+                        Modes!.Clear();
+
+                        ShowChangeToView = false;
+                        ShowNotesView = true;
+                        EditModeActive = false;
+                        AddModeActive = true;
+                        ShowErrorMessage = false;
+                        RefreshAfterActionEdit();
+                    }
+                    else
+                    {
+                        ErrorMessage = PluginDesigner.Resources.Strings.ChangeToInputErrors.NoMode;
+                        ShowErrorMessage = true;
+                    }
+                }
+            }
+            if (ShowLoadPluginView)
+            {
+                if (ESelectedGamePlugin is not null)
+                {
+                    var selectedCmdAppend= System.IO.Path.Combine(ESelectedGamePlugin!.GPName!, ESelectedGamePlugin.ModeType!, ESelectedGamePlugin.ModeName!);
+                    selectedCmdAppend += ".cmd";
+                    ESelectedAction.EValue = selectedCmdAppend;
+                    InstalledPlugins!.Clear();
+
+                    ShowLoadPluginView = false;
+                    ShowNotesView = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+                else
+                {
+                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.SelectionEmpty;
+                    ShowErrorMessage = true;
+                }
+            }
+            if (ShowSendTextView)
+            {
+                if (string.IsNullOrEmpty(ESelectedKey))
+                {
+                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputEmptyText;
+                    ShowErrorMessage = true;
+                }
+                else
+                {
+                    ESelectedAction.ERepeat = Repeat;
+                    ESelectedAction.EValue = ESelectedKey;
+                    ShowSendTextView = false;
+                    ShowNotesView = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+            }
+            if (ShowMp3View)
+            {
+                if (string.IsNullOrEmpty(ESelectedKey))
+                {
+                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputEmptyMp3;
+                    ShowErrorMessage = true;
+                }
+                else
+                {
+                    ESelectedAction.EValue = ESelectedKey;
+                    ESelectedAction.ERepeat = Repeat;
+                    // The random option is stored as the text "True" or "False".
+                    ESelectedAction.Flag1 = IsRandomMp3Checked.ToString();
+                    ShowMp3View = false;
+                    ShowNotesView = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+            }
+            if (ShowExecuteCmdView)
+            {
+                if (ESelectedExecCmd is not null)
+                {
+                    // Holds are updated before ECDelay is copied into EHold.
+                    UpdateExecCmdHolds();
+                    ESelectedAction.EValue = ESelectedExecCmd.SpknCmd;
+                    ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.ExecuteCmdLabel;
+                    ESelectedAction.EHold = ECDelay;
+                    ESelectedAction.ERepeat = Repeat;
+                    ShowExecuteCmdView = false;
+                    ShowNotesView = true;
+                    EditModeActive = false;
+                    AddModeActive = true;
+                    ShowErrorMessage = false;
+                    RefreshAfterActionEdit();
+                }
+                else
+                {
+                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.NullValue;
+                    ShowErrorMessage = true;
+                }
+            }
+        }
+        /// <summary>
+        /// Shared ending for mouse edits. It stores the type, hold, repeat and lock state, hides
+        /// the mouse view, clears the button toggles and refreshes.
+        /// </summary>
+        private void FinishMouseEdit()
+        {
+            ESelectedAction.EType = MouseType;
+            ESelectedAction.EHold = HoldBetween;
+            ESelectedAction.ERepeat = Repeat;
+            ESelectedAction.KeyLock = KeyLockStatus.ToString();
+            ShowMouseView = false;
+            IsUnlocked = true;
+            EditModeActive = false;
+            AddModeActive = true;
+            ShowNotesView = true;
+            LMouseToggle = false;
+            RMouseToggle = false;
+            MMouseToggle = false;
+            ShowNotesView = true;
+            ShowErrorMessage = false;
+            RefreshAfterActionEdit();
+        }
+        /// <summary>
+        /// Abandons the edit without touching ESelectedAction. It resets each open view's inputs to
+        /// their defaults.
+        /// </summary>
+        private void CancelActionEdit()
+        {
+            IsUnlocked = true;
+            EditModeActive = false;
+            AddModeActive = true;
+            ShowErrorMessage = false;
+            if (ShowKeyView)
+            {
+                ShowKeyView = false;
+                ESelectedKey = string.Empty;
+                PressAndReleaseToggle = true;
+                ESuppressKeyToggleCheck();
+                // These are the defaults a new key step starts from: 5 for each hold and 0 for
+                // repeat.
+                HoldBetween = 5;
+                Repeat = 0;
+                HoldBefore = 5;
+                HoldAfter = 5;
+                KeyLockStatus = false;
+                ResetAllKeyMonitors = false;
+                ResetAllCmdLocks = false;
+            }
+            if (ShowMouseView)
+            {
+                ShowMouseView = false;
+                MPressAndReleaseToggle = true;
+                LMouseToggle = false;
+                RMouseToggle = false;
+                MMouseToggle = false;
+                KeyLockStatus = false;
+                ESelectedKey = string.Empty;
+                MouseButtonsEnabled = true;
+                // Recorded positions return to zero, so a later edit starts without stale
+                // coordinates.
+                EMousePosX = 0;
+                EMousePosY = 0;
+                EStartPosX = 0;
+                EStartPosY = 0;
+                EEndPosX = 0;
+                EEndPosY = 0;
+                ShowMouseRecBtn = true;
+                ShowMouseStopBtn = false;
+            }
+            if (ShowHoldView)
+            {
+                ShowHoldView = false;
+                ESelectedKey = string.Empty;
+            }
+            if (ShowLoadAppView)
+            {
+                ShowLoadAppView = false;
+                ESelectedKey = string.Empty;
+            }
+            if (ShowLoadWebsiteView)
+            {
+                ShowLoadWebsiteView = false;
+                ESelectedKey = string.Empty;
+            }
+            if (ShowChangeToView)
+            {
+                Modes!.Clear();
+                IsLoadLastActiveChecked = false;
+                IsLoadLastMasterChecked = false;
+                IsMasterCmdSetChecked = false;
+                IsClearKeyMonitorsChecked = false;
+                ShowChangeToView = false;
+            }
+            if (ShowCopyCmdToModeView)
+            {
+                InstalledPlugins!.Clear();
+                ShowCopyCmdToModeView = false;
+            }
+            if (ShowLoadPluginView)
+            {
+                InstalledPlugins!.Clear();
+                ShowLoadPluginView = false;
+                // The selection is cleared so a later save in this view reports an empty
+                // selection.
+                ESelectedGamePlugin = null;
+            }
+            if (ShowSendTextView)
+            {
+                ShowSendTextView = false;
+            }
+            if (ShowMp3View)
+            {
+                ShowMp3View = false;
+            }
+            if (ShowExecuteCmdView)
+            {
+                ShowExecuteCmdView = false;
+                ESelectedExecCmd = null;
+            }
+            if (ShowDuplicateModeView)
+            {
+                ESelectedModeName = string.Empty;
+                ShowDuplicateModeView = false;
+            }
+            ShowNotesView = true;
+            HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppHelpContent);
+            // Moving to the first item and then back forces a current-item change, so the view
+            // reselects the edited command.
+            CmdBeingEdited = ESelectedCmd;
+            CmdView.MoveCurrentToFirst();
+            CmdView.MoveCurrentTo(CmdBeingEdited);
+        }
+        /// <summary>
+        /// Duplicates the selected step by appending a copy to the end of the command's action
+        /// list. The copy then becomes the selection. Flag1 and Flag2 are not copied.
+        /// </summary>
+        private void AdvancedOptions() {
+            // While locked, the help text explains why and nothing is duplicated.
+            if (IsWGILocked)
+            {
+                HelpContent = PluginDesigner.Resources.Strings.InfoContent.LockedHelpContent;
+                return;
+            }
+            if (ESelectedAction.EType == Resources.Strings.MiscSelvedorValues.KeyCommandLabel)
+            {
+                var newAction = new EAction
+                {
+                    EType = ESelectedAction.EType,
+                    EValue = ESelectedAction.EValue,
+                    EHold = ESelectedAction.EHold,
+                    ERepeat = ESelectedAction.ERepeat,
+                    KeyLock = KeyLockStatus.ToString()
+                };
+                ESelectedCmd!.ActionList.Add(newAction);
+                ESelectedAction = newAction;
+                RefreshAfterActionEdit();
+            }
+            else if (ESelectedAction.EType == Resources.Strings.MiscSelvedorValues.MouseCmdLabel)
+            {
+                var newAction = new EAction
+                {
+                    EType = ESelectedAction.EType,
+                    EValue = ESelectedAction.EValue,
+                    EHold = ESelectedAction.EHold,
+                    ERepeat = ESelectedAction.ERepeat,
+                    KeyLock = KeyLockStatus.ToString()
+                };
+                ESelectedCmd!.ActionList.Add(newAction);
+                ESelectedAction = newAction;
+                RefreshAfterActionEdit();
+            }
+            else
+            {
+                // Other step types copy without a KeyLock value.
+                var newAction = new EAction
+                {
+                    EType = ESelectedAction.EType,
+                    EValue = ESelectedAction.EValue,
+                    EHold = ESelectedAction.EHold,
+                    ERepeat = ESelectedAction.ERepeat
+                };
+                ESelectedCmd!.ActionList.Add(newAction);
+                ESelectedAction = newAction;
+                RefreshAfterActionEdit();
+            }
+        }
+    }
+}
