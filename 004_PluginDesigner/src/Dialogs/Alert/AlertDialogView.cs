@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using SimpleWPF.Dialog.Dialogs;
 
 namespace PluginDesigner.Dialogs.Alert
 {

@@ -1,7 +1,5 @@
-using ControllerCommon.Managers;
 using System.Windows;
 using System.Windows.Controls;
-using SimpleWPF.Dialog.Dialogs;
 
 namespace PluginDesigner.Dialogs.DeviceDisconnect
 {
