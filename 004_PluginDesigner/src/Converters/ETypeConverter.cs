@@ -1,5 +1,4 @@
 using System.Globalization;
-using a = 쨅.짡.짙;
 
 namespace PluginDesigner.Converters
 {

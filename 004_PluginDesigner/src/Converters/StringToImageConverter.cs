@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using ErrorHandler = 쨅.짡.쨛쨘;
+using PluginDesigner;
 
 namespace PluginDesigner.Converters
 {
@@ -34,7 +34,7 @@ namespace PluginDesigner.Converters
                 }
                 catch (System.IO.IOException except)
                 {
-                    ErrorHandler.IOError(except.Message, valString);
+                    Globals.Errors.IOError(except.Message, valString);
                 }
             }
 

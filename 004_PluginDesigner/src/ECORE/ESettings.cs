@@ -1,4 +1,3 @@
-using NAudio.Codecs;
 using SimpleWPF.Components;
 using System;
 using System.IO;

@@ -45,7 +45,7 @@ namespace PluginDesigner.Services
             }
             catch (IOException e)
             {
-                Utility.Common.MessageManager.IOError(e.Message, path);
+                Globals.Errors.IOError(e.Message, path);
             }
         }
 
@@ -103,7 +103,7 @@ namespace PluginDesigner.Services
             {
                 // The missing-file case only shows a message; the save below still runs and
                 // rewrites the destination unchanged.
-                Utility.Common.MessageManager.IOError(Res.Strings.CopyCmdMissing(), tempFile);
+                Globals.Errors.IOError(Res.Strings.CopyCmdMissing(), tempFile);
             }
             try
             {
@@ -112,7 +112,7 @@ namespace PluginDesigner.Services
             catch (Exception IOException)
             {
                 // The error names the temp file, not the destination path that failed to save.
-                Utility.Common.MessageManager.IOError(Res.Strings.SaveFailed() + IOException.Message, tempFile);
+                Globals.Errors.IOError(Res.Strings.SaveFailed() + IOException.Message, tempFile);
             }
         }
 
@@ -136,7 +136,7 @@ namespace PluginDesigner.Services
                     GPInformation.GPName = gamepad.Attributes.GetNamedItem(Res.Strings.GPNameAttribute()).Value;
                     // The icon is stored relative to the plugin folder and made absolute here;
                     // SaveXml turns it back into a relative path.
-                    GPInformation.GPIcon = System.IO.Path.Combine(Utility.Common.PluginPath, gamepad.Attributes.GetNamedItem(Res.Strings.GPIconAttribute()).Value);
+                    GPInformation.GPIcon = System.IO.Path.Combine(Globals.PluginsDirectory, gamepad.Attributes.GetNamedItem(Res.Strings.GPIconAttribute()).Value);
                     GPInformation.ModeName = gamepad.Attributes.GetNamedItem(Res.Strings.ModeNameAttribute()).Value;
                     GPInformation.ModeType = gamepad.Attributes.GetNamedItem(Res.Strings.ModeTypeAttribute()).Value;
                     // Convert.ToBoolean accepts only "True" or "False" (any case); other text
@@ -325,11 +325,11 @@ namespace PluginDesigner.Services
             }
             catch (IOException e)
             {
-                Utility.Common.MessageManager.IOError(e.Message, path);
+                Globals.Errors.IOError(e.Message, path);
             }
             catch (UnauthorizedAccessException e)
             {
-                Utility.Common.MessageManager.AccessError(e.Message, path);
+                Globals.Errors.AccessError(e.Message, path);
             }
         }
 
@@ -393,7 +393,7 @@ namespace PluginDesigner.Services
             {
                 // Only IOException is reported here; UnauthorizedAccessException reaches the
                 // caller.
-                Utility.Common.MessageManager.IOError(e.Message, daPath);
+                Globals.Errors.IOError(e.Message, daPath);
             }
         }
 
@@ -443,11 +443,11 @@ namespace PluginDesigner.Services
             }
             catch (IOException e)
             {
-                Utility.Common.MessageManager.IOError(e.Message, daxmlPath);
+                Globals.Errors.IOError(e.Message, daxmlPath);
             }
             catch (UnauthorizedAccessException e)
             {
-                Utility.Common.MessageManager.AccessError(e.Message, daxmlPath);
+                Globals.Errors.AccessError(e.Message, daxmlPath);
             }
         }
 
@@ -495,11 +495,11 @@ namespace PluginDesigner.Services
             }
             catch (IOException e)
             {
-                Utility.Common.MessageManager.IOError(e.Message, Utility.Paths.TransferCmd());
+                Globals.Errors.IOError(e.Message, Utility.Paths.TransferCmd());
             }
             catch (UnauthorizedAccessException e)
             {
-                Utility.Common.MessageManager.AccessError(e.Message, Utility.Paths.TransferCmd());
+                Globals.Errors.AccessError(e.Message, Utility.Paths.TransferCmd());
             }
         }
 

@@ -92,7 +92,7 @@ namespace PluginDesigner.Services
         public string LoadMp3Dialog()
         {
             OpenFileDialog dialog = new OpenFileDialog();
-            dialog.InitialDirectory = Utility.Common.SpeechPath;
+            dialog.InitialDirectory = Globals.SoundsFolder;
             dialog.Title = Res.Strings.Mp3Title();
             dialog.DefaultExt = Res.Strings.Mp3DefaultExt();
             dialog.Multiselect = false;

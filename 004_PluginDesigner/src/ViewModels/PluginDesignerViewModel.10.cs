@@ -1150,7 +1150,7 @@ namespace PluginDesigner.ViewModels
                     // The file name is appended directly to the mode name without a separator. For
                     // example, ".../GP/Type/Mode" becomes ".../GP/Type/Mode" followed by the
                     // commands-file suffix.
-                    string xmlForTaskUrl = Path.Combine(AppSettingsCore.AppPath + AppSettingsCore.PluginPath, ESelectedMode.GPName, ESelectedMode.ModeType, ESelectedMode.ModeName);
+                    string xmlForTaskUrl = Path.Combine(AppSettingsCore.AppPath + Globals.PluginsDirectory, ESelectedMode.GPName, ESelectedMode.ModeType, ESelectedMode.ModeName);
                     xmlForTaskUrl = xmlForTaskUrl + Properties.Resources.CommandsDotxml;
                     try
                     {
@@ -1182,7 +1182,7 @@ namespace PluginDesigner.ViewModels
 
                     catch (IOException ex)
                     {
-                        GlobalVars.SMessage.IOError(ex.Message, xmlForTaskUrl);
+                        Globals.Errors.IOError(ex.Message, xmlForTaskUrl);
                     }
 
                 }

@@ -16,8 +16,6 @@ using System.Xml;
 using NAudio.Wave;
 using PluginDesigner.Models;
 using PluginDesigner.Views;
-using SimpleWPF.Commands;
-using SimpleWPF.ValueConverters;
 using SimpleWPF.ViewModels;
 using INPUT = InputManager.INPUT;
 
@@ -37,13 +35,13 @@ namespace PluginDesigner.ViewModels
                 // match shows its own message and is killed.
                 if (objProcessEvery.ProcessName == Strings.ICP_IGP_PROC_LAUNCHER_NAME())
                 {
-                    Errors.AlreadyLoadedError(Strings.ICPPlayer(), Strings.ICPLauncher(), Strings.ICPDesigner());
+                    Globals.Errors.AlreadyLoadedError(Strings.ICPPlayer(), Strings.ICPLauncher(), Strings.ICPDesigner());
                     objProcessEvery.Kill();
                     ICPIGPalreadyOpen = true;
                 }
                 if (objProcessEvery.ProcessName == Strings.ICP_IGP_PROC_XPADDER_NAME())
                 {
-                    Errors.AlreadyLoadedError(Strings.ICPPlayer(), Strings.IGPLauncher(), Strings.IGPDesigner());
+                    Globals.Errors.AlreadyLoadedError(Strings.ICPPlayer(), Strings.IGPLauncher(), Strings.IGPDesigner());
                     objProcessEvery.Kill();
                     ICPIGPalreadyOpen = true;
                 }
@@ -98,7 +96,7 @@ namespace PluginDesigner.ViewModels
                             // The mode file path is built as launcher folder, GP name, mode type,
                             // mode name, plus the launcher extension.
                             string filePath = Path.Combine(
-                                weldetroLauncherFilePath,
+                                Globals.PluginsDirectory,
                                 ModeBeingEdited.GPName,
                                 ESelectedModeTypeBtn.ModeType,
                                 ModeBeingEdited.ModeName
@@ -179,7 +177,7 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException ex)
                         {
-                            Errors.IOError(ex.Message, Strings.CMD_DIRECTORY_LOCATION);
+                            Globals.Errors.IOError(ex.Message, Strings.CMD_DIRECTORY_LOCATION);
                         }
 
                         SoundPlayer.PlayVambientSound("WELDETRO.wav");
@@ -288,7 +286,7 @@ namespace PluginDesigner.ViewModels
                 ShowCmdSetOptionBtn = true;
                 ShowCmdSetOpts = false;
                 /*Get the file/path from the selected Mode from the DropDownList*/
-                string fileToLoad = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName, ESelectedModeTypeBtn.ModeType, ESelectedMode.ModeName);
+                string fileToLoad = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ESelectedModeTypeBtn.ModeType, ESelectedMode.ModeName);
                 fileToLoad += Strings.LAUNCHER_FILETYPE();
 
                 ShowNotesView = true;
@@ -439,7 +437,7 @@ namespace PluginDesigner.ViewModels
             if (DataWriter.IsModesAvailable())
             {
                 /*Remove the GP's detail nodes from all XML files in the Installation folder*/
-                IEnumerable<string> filesToDelete = Directory.EnumerateFiles(weldetroLauncherFilePath, Strings.XmlFileExt(), SearchOption.AllDirectories);
+                IEnumerable<string> filesToDelete = Directory.EnumerateFiles(Globals.PluginsDirectory, Strings.XmlFileExt(), SearchOption.AllDirectories);
                 foreach (string file in filesToDelete)
                 {
                     try
@@ -463,7 +461,7 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException ex)
                     {
-                        Errors.IOError(ex.Message, file);
+                        Globals.Errors.IOError(ex.Message, file);
                     }
                 }
 
@@ -471,10 +469,10 @@ namespace PluginDesigner.ViewModels
                 ShowCmdSetOpts = false;
                 data.SetETransfertoLauncher();
 
-                string settingsFilePath = Path.Combine(weldetroLauncherFilePath, Strings.LAUNCHER_SETTING_FILE(), Strings.XML_TYPES_FOLDER(), Strings.XML_SETTINGS());
+                string settingsFilePath = Path.Combine(Globals.PluginsDirectory, Strings.LAUNCHER_SETTING_FILE(), Strings.XML_TYPES_FOLDER(), Strings.XML_SETTINGS());
                 // The whole GP folder for the edited mode is removed after its entries are
                 // stripped from every XML file.
-                string installLocation = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName);
+                string installLocation = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName);
 
                 DeleteGP(installLocation);
 
@@ -490,7 +488,7 @@ namespace PluginDesigner.ViewModels
                 {
                     // The error is reported, but the load below still runs on the same missing
                     // path.
-                    Errors.MissedInstallError(Strings.ICPPluginDesigner());
+                    Globals.Errors.MissedInstallError(Strings.ICPPluginDesigner());
                     /*LOAD ANOTHER PLUGIN*/
                     data.LoadDaXML(settingsFilePath);
                 }
@@ -555,7 +553,7 @@ namespace PluginDesigner.ViewModels
             if (AddModeActive)
             {
                 /*Remove the GP's detail nodes from all XML files in the Installation folder*/
-                IEnumerable<string> filesToDelete = Directory.EnumerateFiles(weldetroLauncherFilePath, Strings.XmlFileExt(), SearchOption.AllDirectories);
+                IEnumerable<string> filesToDelete = Directory.EnumerateFiles(Globals.PluginsDirectory, Strings.XmlFileExt(), SearchOption.AllDirectories);
                 foreach (string file in filesToDelete)
                 {
                     try
@@ -577,7 +575,7 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException ex)
                     {
-                        Errors.IOError(ex.Message, file);
+                        Globals.Errors.IOError(ex.Message, file);
                     }
                 }
 
@@ -585,8 +583,8 @@ namespace PluginDesigner.ViewModels
                 ShowCmdSetOpts = false;
                 data.SetETransfertoLauncher();
 
-                string settingsFilePath = Path.Combine(weldetroLauncherFilePath, Strings.LAUNCHER_SETTING_FILE(), Strings.XML_TYPES_FOLDER(), Strings.XML_SETTINGS());
-                string installLocation = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName);
+                string settingsFilePath = Path.Combine(Globals.PluginsDirectory, Strings.LAUNCHER_SETTING_FILE(), Strings.XML_TYPES_FOLDER(), Strings.XML_SETTINGS());
+                string installLocation = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName);
 
                 DeleteGP(installLocation);
 
@@ -635,7 +633,7 @@ namespace PluginDesigner.ViewModels
                 if (ESelectedMode != null)
                 {
                     /*Edit existing mode*/
-                    string designerFile = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName);
+                    string designerFile = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName);
 
                     /*Loop through All XML files in the GP folder*/
                     IEnumerable<string> filesToWrite = Directory.EnumerateFiles(designerFile, Strings.XmlFileExt(), SearchOption.AllDirectories);
@@ -698,17 +696,17 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException ex)
                         {
-                            Errors.IOError(ex.Message, file);
+                            Globals.Errors.IOError(ex.Message, file);
                         }
                     }
                     #endregion Clear down all old pluginlist AddPluginListOldClearDown
 
                     #region Save New GP Details GP EditPluginListNewSave
                     /*SAVE EXISTING MODE DATA ONLY*/
-                    string filePath = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName);
+                    string filePath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName);
                     filePath += Strings.LAUNCHER_FILETYPE();
                     
-                    string designerFile2 = Path.Combine(weldetroLauncherFilePath, ESelectedMode.GPName, ESelectedMode.ModeType, ESelectedMode.ModeName);
+                    string designerFile2 = Path.Combine(Globals.PluginsDirectory, ESelectedMode.GPName, ESelectedMode.ModeType, ESelectedMode.ModeName);
                     designerFile2 += Strings.LAUNCHER_FILETYPE();
                     
                     /*Overwrite scenario to Default pluginPreset - if isFirstLoaded remove AFTER its been written to*/
@@ -734,7 +732,7 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException ex)
                         {
-                            Errors.IOError(ex.Message, designerFile2);
+                            Globals.Errors.IOError(ex.Message, designerFile2);
                         }
 
                         try
@@ -746,7 +744,7 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException ex)
                         {
-                            Errors.IOError(ex.Message, filePath);
+                            Globals.Errors.IOError(ex.Message, filePath);
                         }
                     }
                     else
@@ -761,7 +759,7 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException ex)
                         {
-                            Errors.IOError(ex.Message, filePath);
+                            Globals.Errors.IOError(ex.Message, filePath);
                         }
                     }
                     #endregion Save New GP Details GP EditPluginListNewSave
@@ -820,7 +818,7 @@ namespace PluginDesigner.ViewModels
                 if (mod.ModeName != selectedMode)
                 {
                     /*Set the Default selection back to false*/
-                    string selFileToLoad = Path.Combine(weldetroLauncherFilePath, mod.GPName, mod.ModeType, mod.ModeName);
+                    string selFileToLoad = Path.Combine(Globals.PluginsDirectory, mod.GPName, mod.ModeType, mod.ModeName);
                     selFileToLoad += Strings.LAUNCHER_FILETYPE();
                     try
                     {
@@ -834,7 +832,7 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException ex)
                     {
-                        Errors.IOError(ex.Message, selFileToLoad);
+                        Globals.Errors.IOError(ex.Message, selFileToLoad);
                     }
                 }
             }
@@ -941,7 +939,7 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException ex)
                         {
-                            Errors.IOError(ex.Message, destinationInfo);
+                            Globals.Errors.IOError(ex.Message, destinationInfo);
                         }
 
                         string designerFileModeName = Path.GetFileNameWithoutExtension(file);
@@ -1001,22 +999,22 @@ namespace PluginDesigner.ViewModels
                                     }
                                     catch (IOException ex)
                                     {
-                                        Errors.IOError(ex.Message, tempXmlFile);
+                                        Globals.Errors.IOError(ex.Message, tempXmlFile);
                                     }
                                 }
                             }
                             string fileNameMove = Path.GetFileNameWithoutExtension(ImportExportPath);
                             string controlPanelMoveLoc = Path.Combine(Strings.CMD_DIRECTORY_LOCATION, fileNameMove);
                             controlPanelMoveLoc += Strings.LAUNCHER_FILETYPE();
-                            string controlPanelMoveLocSub = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName, type, fileNameMove);
+                            string controlPanelMoveLocSub = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, type, fileNameMove);
                             controlPanelMoveLocSub += Strings.LAUNCHER_FILETYPE();
-                            string savelocation = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName, type);
+                            string savelocation = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, type);
                             // The mode type is read from inside the imported file, so the
                             // destination is built from archive content. It is copied only if it
                             // resolves inside this GP's folder. Otherwise the staging directory is
                             // emptied and the import stops before anything is written to the
                             // install.
-                            if (!IsPathWithinFolder(controlPanelMoveLocSub, Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName)))
+                            if (!IsPathWithinFolder(controlPanelMoveLocSub, Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName)))
                             {
                                 ShowErrorMessage = true;
                                 ErrorMessage = Strings.FileIncorrectError();
@@ -1043,7 +1041,7 @@ namespace PluginDesigner.ViewModels
                             }
                             catch (IOException ex)
                             {
-                                Errors.IOError(ex.Message, controlPanelMoveLocSub);
+                                Globals.Errors.IOError(ex.Message, controlPanelMoveLocSub);
                             }
 
                             GPDetails.Clear();
@@ -1089,7 +1087,7 @@ namespace PluginDesigner.ViewModels
                             }
                             catch (IOException ex)
                             {
-                                Errors.IOError(ex.Message, ImportExportPath);
+                                Globals.Errors.IOError(ex.Message, ImportExportPath);
                             }
                         }
                     }
@@ -1147,7 +1145,7 @@ namespace PluginDesigner.ViewModels
                     ShowNewActionHeader = false;
 
                     /*Copy the mode file into the command set directory*/
-                    string designerFileModeName = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName);
+                    string designerFileModeName = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName);
                     designerFileModeName += Strings.LAUNCHER_FILETYPE();
 
                     string moveDestination = Path.Combine(Strings.CMD_DIRECTORY_LOCATION, ModeBeingEdited.ModeName);
@@ -1160,7 +1158,7 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException ex)
                     {
-                        Errors.IOError(ex.Message, moveDestination);
+                        Globals.Errors.IOError(ex.Message, moveDestination);
                     }
                 }
             }
@@ -1180,7 +1178,7 @@ namespace PluginDesigner.ViewModels
                 }
                 catch (IOException ex)
                 {
-                    Errors.IOError(ex.Message, Strings.CMD_DIRECTORY_LOCATION);
+                    Globals.Errors.IOError(ex.Message, Strings.CMD_DIRECTORY_LOCATION);
                 }
             }
             string[] dirPath = Directory.GetDirectories(Strings.CMD_DIRECTORY_LOCATION, Strings.CmdSetDirPattern(), SearchOption.AllDirectories);
@@ -1195,7 +1193,7 @@ namespace PluginDesigner.ViewModels
                 }
                 catch (IOException ex)
                 {
-                    Errors.IOError(ex.Message, Strings.CMD_DIRECTORY_LOCATION);
+                    Globals.Errors.IOError(ex.Message, Strings.CMD_DIRECTORY_LOCATION);
                 }
             }
         }
@@ -1289,7 +1287,7 @@ namespace PluginDesigner.ViewModels
             // stays as it was.
             if (ESelectedMode != null)
             {
-                string designerFile = Path.Combine(weldetroLauncherFilePath, ModeBeingEdited.GPName);
+                string designerFile = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName);
 
                 IEnumerable<string> filesToWriteDup = Directory.EnumerateFiles(designerFile, Strings.XmlFileExt(), SearchOption.AllDirectories);
                 foreach (string file in filesToWriteDup)
@@ -1342,14 +1340,14 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException ex)
                     {
-                        Errors.IOError(ex.Message, file);
+                        Globals.Errors.IOError(ex.Message, file);
                     }
                 }
 
                 ShowCmdSetOptionBtn = true;
                 ShowCmdSetOpts = false;
 
-                string designerFile2 = Path.Combine(weldetroLauncherFilePath, ESelectedMode.GPName, ESelectedMode.ModeType, ESelectedMode.ModeName);
+                string designerFile2 = Path.Combine(Globals.PluginsDirectory, ESelectedMode.GPName, ESelectedMode.ModeType, ESelectedMode.ModeName);
                 designerFile2 += Strings.LAUNCHER_FILETYPE();
 
                 ShowErrorMessage = false;

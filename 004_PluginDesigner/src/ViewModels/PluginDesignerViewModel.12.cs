@@ -1,4 +1,3 @@
-using SimpleWPF.Commanding;
 using SimpleWPF.ViewModels;
 using PluginDesigner.Helpers;
 using PluginDesigner.Models;
@@ -19,20 +18,14 @@ using InputManager;
 using SharpDX.XInput;
 using SharpDX.DirectInput;
 using System.Windows;
-using MainApp;
-using PluginDesigner.Messaging;
 using system = System.Windows;
 using SharpDX;
 using DirectInputDevice = SharpDX.DirectInput.Joystick;
-using SharpDX.Multimedia;
-using System.Windows.Forms.VisualStyles;
 using System.IO;
 using System.Management;
 using System.Threading.Tasks;
-using PluginDesigner.Enums;
 using System.Threading;
 using PluginDesigner.ECORE;
-using SharpDX.Win32;
 
 namespace PluginDesigner.ViewModels
 {
@@ -371,7 +364,7 @@ namespace PluginDesigner.ViewModels
                 {
                     // Any failure, including a null CmdsCopy entry or a missing view, ends the
                     // reset silently apart from this log line.
-                    AppLog.Logger.Error("Error in RemoveCmdsFilter: " + er.ToString());               
+                    System.Diagnostics.Trace.TraceError("Error in RemoveCmdsFilter: " + er.ToString());               
                 }
             });
         }
@@ -872,7 +865,7 @@ namespace PluginDesigner.ViewModels
             // playback failure only raises a notifier and never stops the recording.
             if (MouseType == BtnSound())
             {
-                string path = Path.Combine(AppPaths.SoundFolder(), "ButtonRecordStart.mp3");
+                string path = Path.Combine(Globals.SoundsFolder(), "ButtonRecordStart.mp3");
                 if (File.Exists(path))
                 {
                     try
@@ -882,17 +875,17 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        MainApp.App.ErrorNotifier.Mp3PlaybackError();
+                        Globals.Errors.Mp3PlaybackError();
                     }
                 }
                 else
                 {
-                    MainApp.App.ErrorNotifier.CantFindMp3Error(path);
+                    Globals.Errors.CantFindMp3Error(path);
                 }
             }
             else
             {
-                string path = Path.Combine(AppPaths.SoundFolder(), "MouseRecordStart.mp3");
+                string path = Path.Combine(Globals.SoundsFolder(), "MouseRecordStart.mp3");
                 if (File.Exists(path))
                 {
                     try
@@ -902,12 +895,12 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        MainApp.App.ErrorNotifier.Mp3PlaybackError();
+                        Globals.Errors.Mp3PlaybackError();
                     }
                 }
                 else
                 {
-                    MainApp.App.ErrorNotifier.CantFindMp3Error(path);
+                    Globals.Errors.CantFindMp3Error(path);
                 }
             }
         }
@@ -963,7 +956,7 @@ namespace PluginDesigner.ViewModels
                                 }
                                 catch (Exception er)
                                 {
-                                    AppLog.Logger.Error("Error in ListenFor: " + er.ToString());                                                         
+                                    System.Diagnostics.Trace.TraceError("Error in ListenFor: " + er.ToString());                                                         
                                 }           
            
        });
@@ -1159,7 +1152,7 @@ namespace PluginDesigner.ViewModels
                 {
                     // A buffered entry counts as a press when its offset name contains this text
                     // and its value is 128. If several match in one buffer, the last one wins.
-                    if (state.Offset.ToString().Contains("快") && state.Value == 128)
+                    if (state.Offset.ToString().Contains("Buttons") && state.Value == 128)
                     {
                         CBBJoyButton = state.Offset.ToString();
                         JoyButtonPress = true;

@@ -50,7 +50,7 @@ namespace PluginDesigner.ViewModels
                     // A press matching the button already saved in settings is rejected. The field
                     // is cleared and listening keeps running, so the user can press another
                     // button.
-                    if (Settings.Default.LastJoyButton == CBBJoyButton)
+                    if (Globals.Settings.LastJoyButton == CBBJoyButton)
                     {
                         CBBJoyButton = string.Empty;
                         ErrorMessage = Strings.Joy_ConflictingButtons;
@@ -100,7 +100,7 @@ namespace PluginDesigner.ViewModels
                     ShowErrorMessage = false;
                     // The index selects the device GUID chosen in the list, and must be within
                     // GUIDList.
-                    ActiveJoystick1 = new Joystick(dInput, GUIDList[Joy1Index]);
+                    ActiveJoystick1 = new Joystick(directInput, GUIDList[Joy1Index]);
                     // This buffer holds up to 128 input events between ticks. Events beyond that
                     // are lost.
                     ActiveJoystick1.Properties.BufferSize = 128;
@@ -126,7 +126,7 @@ namespace PluginDesigner.ViewModels
                     HelpContent = string.Format(Strings.onListeningHelp);
                     TogglesEnabled = false;
                     ShowErrorMessage = false;
-                    ActiveJoystick2 = new Joystick(dInput, GUIDList[Joy2Index]);
+                    ActiveJoystick2 = new Joystick(directInput, GUIDList[Joy2Index]);
                     ActiveJoystick2.Properties.BufferSize = 128;
                     ActiveJoystick2.Acquire();
                     ListeningForJoy2 = true;
@@ -188,7 +188,7 @@ namespace PluginDesigner.ViewModels
         {
             // AppLang must be a valid culture name. A speech recognizer for that culture must be
             // installed, or the engine constructor throws.
-            var culture = new CultureInfo(Settings.Default.AppLang, false);
+            var culture = new CultureInfo(Globals.Settings.AppLang, false);
             recognizer = new SpeechRecognitionEngine(culture);
             recognizer.RequestRecognizerUpdate(culture);
             // Short end-silence timeouts make single-word commands complete quickly.
@@ -219,7 +219,7 @@ namespace PluginDesigner.ViewModels
             }
             catch (InvalidOperationException)
             {
-                Logger.SetVolumeError();
+                Globals.Errors.SetVolumeError();
                 return false;
             }
 
@@ -241,7 +241,7 @@ namespace PluginDesigner.ViewModels
         private void recognizer_SpeechRecognized_Tasks(object sender, SpeechRecognizedEventArgs e)
         {
             // Cancel recognition if confidence is too low
-            if (e.Result.Confidence < Settings.Default.ConfLevel / 100f)
+            if (e.Result.Confidence < Globals.Settings.ConfLevel / 100f)
                 return;
 
             // The commands are checked with independent ifs, not else-if. Each compares against
@@ -269,7 +269,7 @@ namespace PluginDesigner.ViewModels
                     LastCords.Add(DaMousePoint);
                     // A missing or failing sound is only logged. The position is still recorded
                     // and the step is still added either way.
-                    string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaManager);
+                    string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaManager);
                     if (File.Exists(sound))
                     {
                         try
@@ -277,12 +277,12 @@ namespace PluginDesigner.ViewModels
                             AudioPlaybackEngine.Instance.PlaySound(sound);
                         } catch (Exception ex)
                         {
-                            Logger.Mp3PlaybackError();
+                            Globals.Errors.Mp3PlaybackError();
                         }
                     }
                     else
                     {
-                        Logger.CantFindMp3Error(sound);
+                        Globals.Errors.CantFindMp3Error(sound);
                     }
                     if (AddModeActive)
                     {                        
@@ -332,7 +332,7 @@ namespace PluginDesigner.ViewModels
                     }
                     DaMousePoint = string.Join(", ", EMousePosX, EMousePosY);
 
-                    string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaManager);
+                    string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaManager);
                     if (File.Exists(sound))
                     {
                         try
@@ -340,12 +340,12 @@ namespace PluginDesigner.ViewModels
                             AudioPlaybackEngine.Instance.PlaySound(sound);
                         } catch (Exception ex)
                         {
-                            Logger.Mp3PlaybackError();
+                            Globals.Errors.Mp3PlaybackError();
                         }
                     }
                     else
                     {
-                        Logger.CantFindMp3Error(sound);
+                        Globals.Errors.CantFindMp3Error(sound);
                     }
 
                     if (ODDIsActive)
@@ -388,7 +388,7 @@ namespace PluginDesigner.ViewModels
 
                     DaMousePoint = string.Join(", ", EMousePosX, EMousePosY);
 
-                    string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaManager);
+                    string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaManager);
                     if (File.Exists(sound))
                     {
                         try
@@ -396,12 +396,12 @@ namespace PluginDesigner.ViewModels
                             AudioPlaybackEngine.Instance.PlaySound(sound);
                         } catch (Exception ex)
                         {
-                            Logger.Mp3PlaybackError();
+                            Globals.Errors.Mp3PlaybackError();
                         }
                     }
                     else
                     {
-                        Logger.CantFindMp3Error(sound);
+                        Globals.Errors.CantFindMp3Error(sound);
                     }
                     if (AddModeActive)
                     {
@@ -415,7 +415,7 @@ namespace PluginDesigner.ViewModels
                 }
                 else if (MouseType == Strings.MouseType_Drag)
                 {
-                    string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaDrag);
+                    string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaDrag);
                     if (File.Exists(sound))
                     {
                         try
@@ -423,12 +423,12 @@ namespace PluginDesigner.ViewModels
                             AudioPlaybackEngine.Instance.PlaySound(sound);
                         } catch (Exception ex)
                         {
-                            Logger.Mp3PlaybackError();
+                            Globals.Errors.Mp3PlaybackError();
                         }
                     }
                     else
                     {
-                        Logger.CantFindMp3Error(sound);
+                        Globals.Errors.CantFindMp3Error(sound);
                     }
                 }
                 // This is a separate if, not part of the else-if chain above, so it is tested
@@ -491,7 +491,7 @@ namespace PluginDesigner.ViewModels
                     // Appending the offset makes it the base for the next toolbar-relative point,
                     // so the points chain one after another.
                     LastCords.Add(DaMousePoint);
-                    string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaManager);
+                    string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaManager);
                     if (File.Exists(sound))
                     {
                         try
@@ -499,12 +499,12 @@ namespace PluginDesigner.ViewModels
                             AudioPlaybackEngine.Instance.PlaySound(sound);
                         } catch (Exception ex)
                         {
-                            Logger.Mp3PlaybackError();
+                            Globals.Errors.Mp3PlaybackError();
                         }
                     }
                     else
                     {
-                        Logger.CantFindMp3Error(sound);
+                        Globals.Errors.CantFindMp3Error(sound);
                     }
                     if (AddModeActive)
                     {
@@ -521,7 +521,7 @@ namespace PluginDesigner.ViewModels
                 // This empties the chain of points, so a later toolbar-relative point has no base
                 // until a new point is added.
                 LastCords.Clear();
-                string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaCan);
+                string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaCan);
                 if (File.Exists(sound))
                 {
                     try
@@ -529,12 +529,12 @@ namespace PluginDesigner.ViewModels
                         AudioPlaybackEngine.Instance.PlaySound(sound);
                     } catch (Exception ex)
                     {
-                        Logger.Mp3PlaybackError();
+                        Globals.Errors.Mp3PlaybackError();
                     }
                 }
                 else
                 {
-                    Logger.CantFindMp3Error(sound);
+                    Globals.Errors.CantFindMp3Error(sound);
                 }
                 if (ODDIsActive)
                 {
@@ -583,7 +583,7 @@ namespace PluginDesigner.ViewModels
                             EStartPosY = relativeY;
                         }
                         DaStartPoint = string.Join(", ", EStartPosX, EStartPosY);
-                        string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaAdic);
+                        string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaAdic);
                         if (File.Exists(sound))
                         {
                             try
@@ -591,12 +591,12 @@ namespace PluginDesigner.ViewModels
                                 AudioPlaybackEngine.Instance.PlaySound(sound);
                             } catch (Exception ex)
                             {
-                                Logger.Mp3PlaybackError();
+                                Globals.Errors.Mp3PlaybackError();
                             }
                         }
                         else
                         {
-                            Logger.CantFindMp3Error(sound);
+                            Globals.Errors.CantFindMp3Error(sound);
                         }
                         // The capture timer starts only after the start point is stored.
                         triCapture.Start();
@@ -631,7 +631,7 @@ namespace PluginDesigner.ViewModels
                     EEndPosY = relativeY;
                 }
                 DaEndPoint = string.Join(", ", EEndPosX, EEndPosY);
-                string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaDone);
+                string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaDone);
                 if (File.Exists(sound))
                 {
                     try
@@ -639,12 +639,12 @@ namespace PluginDesigner.ViewModels
                         AudioPlaybackEngine.Instance.PlaySound(sound);
                     } catch (Exception ex)
                     {
-                        Logger.Mp3PlaybackError();
+                        Globals.Errors.Mp3PlaybackError();
                     }
                 }
                 else
                 {
-                    Logger.CantFindMp3Error(sound);
+                    Globals.Errors.CantFindMp3Error(sound);
                 }
                 if (AddModeActive)
                 {

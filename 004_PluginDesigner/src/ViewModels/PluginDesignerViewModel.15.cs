@@ -1,6 +1,5 @@
 using a;
 
-using 쨅;
 
 using PluginDesigner.Models;
 

@@ -1,6 +1,5 @@
 using PluginDesigner.Models;
 using SharpDX.DirectInput;
-using SimpleWPF.ValidationRules;
 using SimpleWPF.ViewModels;
 using System;
 using System.Collections.ObjectModel;
@@ -10,13 +9,11 @@ using System.Speech.Synthesis;
 using System.Threading.Tasks;
 using System.Windows.Data;
 using System.Xml;
-using PluginDesigner.Common;
 using a;
 using System.Collections.Concurrent;
 using System.Windows;
 using SharpDX.XInput;
 using System.Runtime.CompilerServices;
-using SimpleWPF.Commands;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
@@ -62,10 +59,10 @@ namespace PluginDesigner.ViewModels
             ShowCmdSetOpts = false;
             ShowErrorMessage = false;
 
-            string currpath = Path.Combine(Globals.PluginsPath, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName); // Path for Mode being copied
+            string currpath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName); // Path for Mode being copied
             currpath += bn.쩃쨨();
 
-            string dest = Path.Combine(Globals.PluginsPath, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ESelectedModeName); // Path for new mode name designated by user
+            string dest = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ESelectedModeName); // Path for new mode name designated by user
             dest += bn.쩃쨨();
 
             try
@@ -78,10 +75,10 @@ namespace PluginDesigner.ViewModels
             }
             catch (IOException iox)
             {
-                Globals.ErrorHandler.IOError(iox.Message, dest);
+                Globals.Errors.IOError(iox.Message, dest);
             }
 
-            string path = Path.Combine(Globals.PluginsPath, ModeBeingEdited.GPName, ModeBeingEdited.ModeType); // Path for designated GamePlay/ModeType folder
+            string path = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType); // Path for designated GamePlay/ModeType folder
 
             string[] currFiles = Directory.GetFiles(path, bn.짡쨑());      // Get all current mode file paths
 
@@ -110,7 +107,7 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException ix)
                     {
-                        Globals.ErrorHandler.IOError(ix.Message, s);
+                        Globals.Errors.IOError(ix.Message, s);
                     }
                 }
             }

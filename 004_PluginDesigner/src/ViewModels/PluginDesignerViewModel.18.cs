@@ -247,8 +247,8 @@ namespace PluginDesigner.ViewModels
                     {
                         // The selected spoken command is stored as E3 in settings before the
                         // command data is saved.
-                        MyUC.Settings.E3 = ESelectedCmd.SpknCmd;
-                        MyUC.Settings.SaveESettings();
+                        Globals.Settings.E3 = ESelectedCmd.SpknCmd;
+                        Globals.Settings.SaveESettings();
                         await Task.Delay(400);
                     }
 

@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Controls;
-using SimpleWPF.Commands;
 using SimpleWPF.ViewModels;
 using PluginDesigner.Models;
 using System.Windows.Forms;
@@ -70,7 +69,7 @@ namespace PluginDesigner.ViewModels
                 ShowErrorMessage = false;
 
                 //Declare path data
-                string path = Path.Combine(Game.GamePath, ModeBeingEdited.GPName, ESelectedNewModeType.ModeType);
+                string path = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ESelectedNewModeType.ModeType);
 
                 //if directory does not exist the make the directory
                 if (Directory.Exists(path) == false)
@@ -82,16 +81,16 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException ex)
                     {
-                        Game.DataException.IOError(ex.Message, path);
+                        Globals.Errors.IOError(ex.Message, path);
                     }
                     catch (UnauthorizedAccessException uaEx)
                     {
-                        Game.DataException.AccessError(uaEx.Message, path);
+                        Globals.Errors.AccessError(uaEx.Message, path);
                     }
                 }
 
                 //complete path data - add new mode name and file extention
-                string fileName = Path.Combine(Game.GamePath, ModeBeingEdited.GPName, ESelectedNewModeType.ModeType, ESelectedModeName);
+                string fileName = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ESelectedNewModeType.ModeType, ESelectedModeName);
                 // The file name is the mode name plus the extension held in Localization.TA, so a
                 // mode is found on disk by its name and the rename below has to move the file to
                 // match.
@@ -167,11 +166,11 @@ namespace PluginDesigner.ViewModels
                 }
                 catch (IOException ex)
                 {
-                    Game.DataException.IOError(ex.Message, fileName);
+                    Globals.Errors.IOError(ex.Message, fileName);
                 }
                 catch (UnauthorizedAccessException uaEx)
                 {
-                    Game.DataException.AccessError(uaEx.Message, fileName);
+                    Globals.Errors.AccessError(uaEx.Message, fileName);
                 }
 
                 ShowNotesView = true;
@@ -231,10 +230,10 @@ namespace PluginDesigner.ViewModels
                 if (ESelectedCmd != null)
                 {
                     //save the spoken command to the settings
-                    Game.Settings.E3 = ESelectedCmd.SpknCmd;
+                    Globals.Settings.E3 = ESelectedCmd.SpknCmd;
                     // The spoken command is only stored in the settings when a command is
                     // selected; the XML is saved in both cases.
-                    Game.Settings.SaveESettings();
+                    Globals.Settings.SaveESettings();
 
                     //and add a delay to allow the saving graphic to be displayed
                     await Task.Delay(20);
@@ -283,11 +282,11 @@ namespace PluginDesigner.ViewModels
                 ShowErrorMessage = false;
 
                 //Get the original mode file name and path
-                string path = Path.Combine(Game.GamePath, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName);
+                string path = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName);
                 path = path + Localization.TA;
 
                 //get the new mode name and file name
-                string newModeName = Path.Combine(Game.GamePath, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ESelectedModeName);
+                string newModeName = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ESelectedModeName);
                 newModeName = newModeName + Localization.TA;
 
                 //rename the file
@@ -300,7 +299,7 @@ namespace PluginDesigner.ViewModels
                 }
                 catch (IOException ex)
                 {
-                    Game.DataException.IOError(ex.Message, newModeName);
+                    Globals.Errors.IOError(ex.Message, newModeName);
                 }
 
                 await Task.Delay(100);
@@ -319,7 +318,7 @@ namespace PluginDesigner.ViewModels
                 }
 
                 //get the selected mode type path
-                string newPath = Path.Combine(Game.GamePath, ModeBeingEdited.GPName, ModeBeingEdited.ModeType);
+                string newPath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType);
 
                 //Get all the TA files in the directory
                 string[] fileArray = Directory.GetFiles(newPath, Localization.TAPattern);
@@ -361,7 +360,7 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException ex)
                         {
-                            Game.DataException.IOError(ex.Message, file);
+                            Globals.Errors.IOError(ex.Message, file);
                         }
                     }
                 }
@@ -371,7 +370,7 @@ namespace PluginDesigner.ViewModels
                 await Task.Delay(100);
                 // This pass runs after the rename, while ModeBeingEdited still holds the old name,
                 // which the Contains test below relies on.
-                string pluginsDir = Path.Combine(Game.GamePath, ModeBeingEdited.GPName);
+                string pluginsDir = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName);
                 // Every mode file under the plugin folder, in all type subfolders, is searched,
                 // because any mode may point at the renamed one.
                 IEnumerable<string> xmlFiles = Directory.EnumerateFiles(pluginsDir, Localization.TAPattern, SearchOption.AllDirectories);
@@ -412,7 +411,7 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException ex)
                     {
-                        Game.DataException.IOError(ex.Message, file);
+                        Globals.Errors.IOError(ex.Message, file);
                     }
 
                 }

@@ -10,7 +10,6 @@ using System.Windows.Input;
 using PluginDesigner.Models;
 using SharpDX.DirectInput;
 using SharpDX.XInput;
-using SimpleWPF;
 using SimpleWPF.Input;
 using SimpleWPF.ViewModels;
 using Timer = System.Threading.Timer;

@@ -12,8 +12,6 @@ namespace PluginDesigner.ViewModels
     using InputManager;
     using NAudio.Wave;
     using PluginDesigner.Models;
-    using PluginDesigner.UI;
-    using PluginDesigner.Utilities;
     using SharpDX.DirectInput;
     using SharpDX.XInput;
     using SimpleWPF.ViewModels;
@@ -818,7 +816,7 @@ namespace PluginDesigner.ViewModels
                     {
                         Interval = TimeSpan.FromMilliseconds(100),
                     };
-                    XBoxPollTimer.Tick += this.CheckForNextXBoxKeyPress;
+                    XBoxPollTimer.Tick += this.XboxListenTick;
                     XBoxPollTimer.Start();
                 }
                 else
@@ -848,7 +846,7 @@ namespace PluginDesigner.ViewModels
                     {
                         Interval = TimeSpan.FromMilliseconds(100),
                     };
-                    Joy1PollTimer.Tick += this.CheckForNextJoy1KeyPress;
+                    Joy1PollTimer.Tick += this.JoyListenTick;
                     Joy1PollTimer.Start();
                 }
                 else
@@ -878,7 +876,7 @@ namespace PluginDesigner.ViewModels
                     {
                         Interval = TimeSpan.FromMilliseconds(100),
                     };
-                    Joy2PollTimer.Tick += this.CheckForNextJoy2KeyPress;
+                    Joy2PollTimer.Tick += (s, e) => this.triJoystick_Tick();
                     Joy2PollTimer.Start();
                 }
                 else
@@ -1036,8 +1034,8 @@ namespace PluginDesigner.ViewModels
 
                     // The handlers are attached before the hook is installed, so the first key
                     // event after installation is not missed.
-                    KeyboardHook.KeyUp += this.KeyboardHook_KeyUp;
-                    KeyboardHook.KeyDown += this.KeyboardHook_KeyDown;
+                    KeyboardHook.KeyUp += this.KeyPressed;
+                    KeyboardHook.KeyDown += this.KeyDown;
                     KeyboardHook.InstallHook();
                 }
                 else
@@ -1047,8 +1045,8 @@ namespace PluginDesigner.ViewModels
                     // The hook is removed before the handlers are detached, so no event arrives
                     // while the handlers are being detached.
                     KeyboardHook.UninstallHook();
-                    KeyboardHook.KeyUp -= this.KeyboardHook_KeyUp;
-                    KeyboardHook.KeyDown -= this.KeyboardHook_KeyDown;
+                    KeyboardHook.KeyUp -= this.KeyPressed;
+                    KeyboardHook.KeyDown -= this.KeyDown;
                 }
             }
         }

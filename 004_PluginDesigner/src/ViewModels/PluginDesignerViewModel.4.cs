@@ -8,21 +8,12 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using SimpleWPF.ViewModels;
 using static PluginDesigner.Models.ECommand;
-using static PluginDesigner.Models.MouseRecord;
 using PluginDesigner.Models;
-using SimpleWPF;
 using PluginDesigner;
 using static PluginDesigner.Models.ModeModel;
-using PluginDesigner.Managers;
-using PluginDesigner.Models.Messages;
 using System.Windows;
-using SimpleWPF.Extensions.LibXboxControllerExtension.ViewModels;
-using SimpleWPF.Extensions.LibXboxControllerExtension.Models;
-using PluginDesigner.Managers.Controllers;
 using System.Drawing;
 using System.IO.Compression;
-using SimpleWPF.Extensions.LibXboxControllerExtension.Managers.WindowsGamingInput;
-using SimpleWPF.Enums;
 #endregion
 
 namespace PluginDesigner.ViewModels

@@ -6,7 +6,6 @@ namespace PluginDesigner.ViewModels
     using System.Windows.Input;
     using System.Windows.Media;
     using System.Xml.XPath;
-    using SimpleWPF.Commands;
     using SimpleWPF.ViewModels;
     using System.Windows.Controls;
     using System.Windows.Media.Animation;
@@ -17,7 +16,6 @@ namespace PluginDesigner.ViewModels
     using NAudio.Wave;
     using System.Speech.Synthesis;
     using System.Windows.Controls.Primitives;
-    using AutoKey3.Helpers;
     #endregion
 
     public partial class PluginDesignerViewModel : NavigationViewModelBase

@@ -991,7 +991,7 @@ namespace PluginDesigner.ViewModels
             {
                 // The return path is absolute because it is rooted at the plugins directory, for
                 // example Plugins/Game/Type/Mode.xml.
-                string modeFilePath = Path.Combine(AppPaths.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName);
+                string modeFilePath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName);
                 modeFilePath += ".xml";
 
                 if (IsClearKeyMonitorsChecked == true)
@@ -1046,7 +1046,7 @@ namespace PluginDesigner.ViewModels
                     string modeLoadFilePath = Path.Combine(ModeBeingEdited.GPName, ESelectedMode.ModeType, ESelectedMode.ModeName);
                     modeLoadFilePath += ".xml";
 
-                    string modeToReturnFilePath = Path.Combine(AppPaths.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName);
+                    string modeToReturnFilePath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName);
                     modeToReturnFilePath += ".xml";
 
                     if (IsClearKeyMonitorsChecked == true)

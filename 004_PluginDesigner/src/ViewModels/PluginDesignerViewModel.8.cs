@@ -4,17 +4,13 @@ using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Controls;
 using PluginDesigner.Models;
-using SimpleWPF.Common.Utility;
-using SimpleWPF.HelperClasses;
-using SimpleWPF.Models;
 using SimpleWPF.ViewModels;
-using SimpleWPF.UserControls;
 
 namespace PluginDesigner.ViewModels
 {
     public partial class PluginDesignerViewModel : NavigationViewModelBase
     {
-        private void EditActionCommand()
+        private void OnEditAction()
         {
             // While locked, nothing changes except the help text; no panel opens and the mode
             // flags keep their values.

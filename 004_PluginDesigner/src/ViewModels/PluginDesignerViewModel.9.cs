@@ -4,7 +4,6 @@ using PluginDesigner.Services;
 using PluginDesigner.Views;
 using SharpDX.DirectInput;
 using SharpDX.XInput;
-using SimpleWPF.Extensions;
 using SimpleWPF.ViewModels;
 using System;
 using System.Collections.Generic;
@@ -71,7 +70,7 @@ namespace PluginDesigner.ViewModels
                     if (count == 1) //Only one use of this mp3 in the selected command
                     {
                         string mp3samplename = ESelectedAction.EValue;
-                        string mp3samplelocation = Path.Combine(GardaNor.appPathwmp3, mp3samplename);
+                        string mp3samplelocation = Path.Combine(Globals.SoundsFolder, mp3samplename);
                         bool deletemp3 = false;
 
                         // This search runs before the selected action is removed, so it covers the
@@ -106,7 +105,7 @@ namespace PluginDesigner.ViewModels
                             }
                             catch (IOException iox)
                             {
-                                GardaNor.Main.IOError(iox.Message, mp3samplelocation);
+                                Globals.Errors.IOError(iox.Message, mp3samplelocation);
                             }
                         }
                         ESelectedCmd.ActionList.Remove(ESelectedAction);

@@ -1,7 +1,6 @@
-using Global;
-using Images;
+using PluginDesigner.Properties;
 using PluginDesigner.Models;
-using PluginDesigner.Models.ECommand;
+using static PluginDesigner.Models.ECommand;
 using SimpleWPF.ViewModels;
 using System;
 using System.IO;
@@ -32,13 +31,13 @@ namespace PluginDesigner.ViewModels
                 {
                     if (string.IsNullOrWhiteSpace(ESelectedKey))
                     {
-                        ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputIsEmpty;
+                        ErrorMessage = Properties.Resources.KeyInputIsEmpty;
                         ShowErrorMessage = true;
                     }
                     else if (!LShiftToggle && !RShiftToggle && !LCtrlToggle && !RCtrlToggle && !LAltToggle && !RAltToggle)
                     {
                         // Key is set to press and release
-                        ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputEmptyMods;
+                        ErrorMessage = Properties.Resources.KeyInputEmptyMods;
                         ShowErrorMessage = true;
                     }
                     else
@@ -136,7 +135,7 @@ namespace PluginDesigner.ViewModels
                 else if (string.IsNullOrWhiteSpace(ESelectedKey))
                 {
                     // Key is set to something other than press and release
-                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputIsEmpty;
+                    ErrorMessage = Properties.Resources.KeyInputIsEmpty;
                     ShowErrorMessage = true;
                 }
                 else
@@ -163,12 +162,12 @@ namespace PluginDesigner.ViewModels
                 if (MouseType == "Mouse Click")
                 {
                     if(ShowMouseStopBtn){
-                        ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.MouseInputStopBtn;
+                        ErrorMessage = Properties.Resources.MouseInputStopBtn;
                         ShowErrorMessage = true;
                     } else {
                         // Restores the general help text, since click edits do not use the
                         // mouse-position help.
-                        HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppHelpContent);
+                        HelpContent = string.Format(Properties.Resources.SelvedorInAppHelpContent);
                         var tmpNum1 = Convert.ToString(EMousePosX);
                         var tmpNum2 = Convert.ToString(EMousePosY);
                         // Clicks store the point as "x,y" unscaled and leave Flag1/Flag2
@@ -182,7 +181,7 @@ namespace PluginDesigner.ViewModels
                 }
                 else if (MouseType == "Mouse Move")
                 {
-                    HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppMouseHelpContent);
+                    HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
                     //figure out mouse position according to multi monitor drag relationship
                     double flag1 = Convert.ToDouble(ESelectedAction.Flag1);
                     double flag2 = Convert.ToDouble(ESelectedAction.Flag2);
@@ -221,7 +220,7 @@ namespace PluginDesigner.ViewModels
                 }
                 else if (MouseType == "Mouse Move Return")
                 {
-                    HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppMouseHelpContent);
+                    HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
 
                     //adjust back mouse position to center of screen
                     if (ReturnToCords is not null)
@@ -302,7 +301,7 @@ namespace PluginDesigner.ViewModels
                     FinishMouseEdit();
                 }
                 else if (MouseType == Resources.Strings.MiscSelvedorValues.MouseMoveReleaseLabel) {
-                    HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppMouseHelpContent);
+                    HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
 
                     //adjust back mouse position to center of screen
                     int revAdjValX = EMousePosX * -1;
@@ -378,7 +377,7 @@ namespace PluginDesigner.ViewModels
                     RefreshAfterActionEdit();
                 }
                 else if (MouseType == Resources.Strings.MiscSelvedorValues.MouseMovePressLabel) {
-                    HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppMouseHelpContent);
+                    HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
 
                     //adjust back mouse position to center of screen
                     int revAdjValX = EMousePosX * -1;
@@ -456,7 +455,7 @@ namespace PluginDesigner.ViewModels
                     RefreshAfterActionEdit();
                 }
                 else if (MouseType == Resources.Strings.MiscSelvedorValues.MouseDragLabel) {
-                    HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppMouseHelpContent);
+                    HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
 
                     //figure out mouse position according to multi monitor drag relationship
                     double flag1 = Convert.ToDouble(ESelectedAction.Flag1);
@@ -495,7 +494,7 @@ namespace PluginDesigner.ViewModels
                     // leave the view open in that case.
                     if (ScrollUpToggle == false && ScrollDownToggle == false)
                     {
-                        ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.ScrollWhlBtn;
+                        ErrorMessage = Properties.Resources.ScrollWhlBtn;
                         ShowErrorMessage = true;
                     }
                     if(ScrollUpToggle){
@@ -511,7 +510,7 @@ namespace PluginDesigner.ViewModels
                 }
                 else if (LMouseToggle == false && MMouseToggle == false && RMouseToggle == false)
                 {
-                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.MouseClickBtn;
+                    ErrorMessage = Properties.Resources.MouseClickBtn;
                     ShowErrorMessage = true;
                 }
                 else if (LMouseToggle == true)
@@ -537,7 +536,7 @@ namespace PluginDesigner.ViewModels
             {
                 if (string.IsNullOrEmpty(ESelectedKey))
                 {
-                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputEmptyNum;
+                    ErrorMessage = Properties.Resources.KeyInputEmptyNum;
                     ShowErrorMessage = true;
                 }
                 else
@@ -559,7 +558,7 @@ namespace PluginDesigner.ViewModels
             {
                 if (string.IsNullOrEmpty(ESelectedKey))
                 {
-                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputEmptyPath;
+                    ErrorMessage = Properties.Resources.KeyInputEmptyPath;
                     ShowErrorMessage = true;
                 }
                 else
@@ -577,7 +576,7 @@ namespace PluginDesigner.ViewModels
             {
                 if (string.IsNullOrEmpty(ESelectedKey))
                 {
-                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputEmptyWeb;
+                    ErrorMessage = Properties.Resources.KeyInputEmptyWeb;
                     ShowErrorMessage = true;
                 }
                 else
@@ -629,12 +628,12 @@ namespace PluginDesigner.ViewModels
                         // The target mode is stored as the relative path
                         // GPName\ModeType\ModeName.cmd, using the plugin of the mode being edited.
                         var eValAppend = System.IO.Path.Combine(ModeBeingEdited!.GPName!, ESelectedMode.ModeType!, ESelectedMode.ModeName!);
-                        eValAppend += ".cmd";
+                        eValAppend += Properties.Resources.ModeFileExtension;
 
                         // A master switch also records the absolute path of the mode being edited,
                         // under APPDATA, so it can return there.
                         var lastMasterPath = System.IO.Path.Combine(PluginDesignerModel.APPDATA, ModeBeingEdited!.GPName!, ModeBeingEdited.ModeType!, ModeBeingEdited.ModeName!);
-                        lastMasterPath += ".cmd";
+                        lastMasterPath += Properties.Resources.ModeFileExtension;
                         ESelectedAction.EValue = eValAppend;
                         ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.ChangeToModeLabel;
                         ESelectedAction.Flag1 = lastMasterPath;
@@ -650,7 +649,7 @@ namespace PluginDesigner.ViewModels
                     }
                     else
                     {
-                        ErrorMessage = PluginDesigner.Resources.Strings.ChangeToInputErrors.NoMode;
+                        ErrorMessage = Properties.Resources.NoMode;
                         ShowErrorMessage = true;
                     }
                 }
@@ -659,7 +658,7 @@ namespace PluginDesigner.ViewModels
                     if (ESelectedMode is not null)
                     {
                         var eValAppend = System.IO.Path.Combine(ModeBeingEdited!.GPName!, ESelectedMode.ModeType!, ESelectedMode.ModeName!);
-                        eValAppend += ".cmd";
+                        eValAppend += Properties.Resources.ModeFileExtension;
 
                         ESelectedAction.EValue = eValAppend;
                         ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.ChangeToModeLabel;
@@ -675,7 +674,7 @@ namespace PluginDesigner.ViewModels
                     }
                     else
                     {
-                        ErrorMessage = PluginDesigner.Resources.Strings.ChangeToInputErrors.NoMode;
+                        ErrorMessage = Properties.Resources.NoMode;
                         ShowErrorMessage = true;
                     }
                 }
@@ -685,7 +684,7 @@ namespace PluginDesigner.ViewModels
                 if (ESelectedGamePlugin is not null)
                 {
                     var selectedCmdAppend= System.IO.Path.Combine(ESelectedGamePlugin!.GPName!, ESelectedGamePlugin.ModeType!, ESelectedGamePlugin.ModeName!);
-                    selectedCmdAppend += ".cmd";
+                    selectedCmdAppend += Properties.Resources.ModeFileExtension;
                     ESelectedAction.EValue = selectedCmdAppend;
                     InstalledPlugins!.Clear();
 
@@ -698,7 +697,7 @@ namespace PluginDesigner.ViewModels
                 }
                 else
                 {
-                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.SelectionEmpty;
+                    ErrorMessage = Properties.Resources.SelectionEmpty;
                     ShowErrorMessage = true;
                 }
             }
@@ -706,7 +705,7 @@ namespace PluginDesigner.ViewModels
             {
                 if (string.IsNullOrEmpty(ESelectedKey))
                 {
-                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputEmptyText;
+                    ErrorMessage = Properties.Resources.KeyInputEmptyText;
                     ShowErrorMessage = true;
                 }
                 else
@@ -725,7 +724,7 @@ namespace PluginDesigner.ViewModels
             {
                 if (string.IsNullOrEmpty(ESelectedKey))
                 {
-                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.KeyInputEmptyMp3;
+                    ErrorMessage = Properties.Resources.KeyInputEmptyMp3;
                     ShowErrorMessage = true;
                 }
                 else
@@ -761,7 +760,7 @@ namespace PluginDesigner.ViewModels
                 }
                 else
                 {
-                    ErrorMessage = PluginDesigner.Resources.Strings.KeyInputErrors.NullValue;
+                    ErrorMessage = Properties.Resources.NullValue;
                     ShowErrorMessage = true;
                 }
             }
@@ -891,7 +890,7 @@ namespace PluginDesigner.ViewModels
                 ShowDuplicateModeView = false;
             }
             ShowNotesView = true;
-            HelpContent = string.Format(PluginDesigner.Resources.Strings.EditView.SelvedorInAppHelpContent);
+            HelpContent = string.Format(Properties.Resources.SelvedorInAppHelpContent);
             // Moving to the first item and then back forces a current-item change, so the view
             // reselects the edited command.
             CmdBeingEdited = ESelectedCmd;
@@ -906,7 +905,7 @@ namespace PluginDesigner.ViewModels
             // While locked, the help text explains why and nothing is duplicated.
             if (IsWGILocked)
             {
-                HelpContent = PluginDesigner.Resources.Strings.InfoContent.LockedHelpContent;
+                HelpContent = Properties.Resources.LockedHelpContent;
                 return;
             }
             if (ESelectedAction.EType == Resources.Strings.MiscSelvedorValues.KeyCommandLabel)

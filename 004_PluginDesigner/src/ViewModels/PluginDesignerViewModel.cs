@@ -1,7 +1,6 @@
 using Microsoft.Win32;
 using PluginDesigner.Helpers;
 using PluginDesigner.Models;
-using SimpleWPF.Commands;
 using SimpleWPF.Input;
 using PluginDesigner.Services;
 using InputManager;
@@ -18,25 +17,20 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using static PluginDesigner.Models.ECommand;
 using static SharpDX.XInput.Controller;
-using static PluginDesigner.Services.PlayMusic;
 using System.Diagnostics.Eventing.Reader;
-using PluginDesigner.Views.Dialogs;
 using System.Reflection.Emit;
 using SharpDX.DirectInput;
 using SimpleWPF.ViewModels;
+using SimpleWPF.Navigation;
 using SharpDX.XInput;
 using System.Windows.Media;
 using System.Windows.Automation;
 using SharpDX;
-using Button = SharpDX.DirectInput.Button;
-using SharpDX.DirectInput.Hints;
 using System.Xml.Serialization;
 using System.Speech.Recognition;
 using System.Globalization;
 using Application = System.Windows.Application;
-using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window;
 using Microsoft.Win32.SafeHandles;
-using static PluginDesigner.Helpers.KeyMouseActionHelper;
 using System.Windows.Media.Animation;
 using System.ComponentModel.Design;
 
@@ -346,7 +340,6 @@ namespace PluginDesigner.ViewModels
         public ObservableCollection<GPDetail> gpDetailss { get; set; }
         public ObservableCollection<ECommand> ECommandsAdded { get; set; }
         public ObservableCollection<GPDetail> GPDetailsAdded { get; set; }
-        public ObservableCollection<ModeModel> Modes { get; set; }
         public ObservableCollection<GPDetail> GpDetailsEdit { get; set; }
         public ObservableCollection<GPDetail> KeypadCommandEdit { get; set; }
         public ObservableCollection<Category> aCategories { get; set; }
@@ -497,7 +490,6 @@ namespace PluginDesigner.ViewModels
         public ICollectionView XPCatCmdsView { get => _xpCatCmdsView; set { _xpCatCmdsView = value; OnPropertyChanged(); } }
         public ICollectionView JSDefCmdsView { get => _jsDefCmdsView; set { _jsDefCmdsView = value; OnPropertyChanged(); } }
         public ICollectionView JSCatCmdsView { get => _jsCatCmdsView; set { _jsCatCmdsView = value; OnPropertyChanged(); } }
-        public ICollectionView CatView { get => _catView; set { _catView = value; OnPropertyChanged(); } }
         public ICollectionView CatListView { get => _catListView; set { _catListView = value; OnPropertyChanged(); } }
         public string ActionHelpTxt { get => _actionHelpTxt; set { _actionHelpTxt = value; OnPropertyChanged(); } }
         public ECommand ECommandToAdd { get => _eCommandToAdd; set { _eCommandToAdd = value; OnPropertyChanged(); } }

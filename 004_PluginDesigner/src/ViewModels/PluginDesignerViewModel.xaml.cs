@@ -1,10 +1,7 @@
+using Resourses = PluginDesigner.Properties.Resources;
 using PluginDesigner.Models;
-using PluginDesigner.Models.CatEnum;
+using static PluginDesigner.Models.CatEnum;
 using static PluginDesigner.Models.ECommand;
-using PluginDesignerLocalization;
-using SimpleWPF.MessageBoxes;
-using SimpleWPF.MessageBoxes.MessageBoxBase.Enums;
-using SimpleWPF.MessageBoxes.MessageBoxBase.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -287,9 +284,9 @@ namespace PluginDesigner.ViewModels
 
                 // Copy file to SoundFiles and Change settings to full relative path:
                 string fileName = Path.GetFileName(loadedFile);
-                string fullPath = Path.Combine(globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, fileName);
+                string fullPath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, fileName);
                 string relativePath = Path.Combine(ModeBeingEdited.GPName, Resourses.SoundFiles, fileName);
-                string directoryPath = Path.Combine(globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles);
+                string directoryPath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles);
 
                 // The folder is created first because both File.Copy and the .wav writer need the
                 // target directory to exist. A failure here is only reported, and the copy or
@@ -302,7 +299,7 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException e)
                     {
-                        globals.ErrorHandler.IOError(e.Message, directoryPath);
+                        Globals.Errors.IOError(e.Message, directoryPath);
                     }
                 }
 
@@ -310,7 +307,7 @@ namespace PluginDesigner.ViewModels
                 if (!File.Exists(fullPath))
                 {
                     // If the file is inside the program folder, copy it as is and set the rel path
-                    if (loadedFile.Contains(globals.ProgramDirectory))
+                    if (loadedFile.Contains(Globals.ProgramDirectory))
                     {
                         try
                         {
@@ -318,7 +315,7 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException e)
                         {
-                            globals.ErrorHandler.IOError(e.Message, directoryPath);
+                            Globals.Errors.IOError(e.Message, directoryPath);
                         }
                         // The key is set even when the copy above failed and was only reported, so
                         // it can point to a file that is not there.
@@ -341,7 +338,7 @@ namespace PluginDesigner.ViewModels
                             using (var resampler = new NAudio.Wave.MediaFoundationResampler(reader, 44100))
                             {
                                 string rawName = Path.GetFileNameWithoutExtension(fileName);
-                                string path = Path.Combine(globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
+                                string path = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
                                 path += Resourses.WavFormat;
                                 tmpFile = path;
                                 NAudio.Wave.WaveFileWriter.CreateWaveFile(path, resampler);
@@ -351,7 +348,7 @@ namespace PluginDesigner.ViewModels
                             using (var reader = new NAudio.Wave.MediaFoundationReader(tmpFile))
                             {
                                 string rawName = Path.GetFileNameWithoutExtension(fileName);
-                                string path = Path.Combine(globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
+                                string path = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
                                 path += Resourses.MpThreeFormat;
                                 NAudio.Wave.MediaFoundationEncoder.EncodeToMp3(reader, path, 192000);
                                 // The stored key is relative to the plugins directory, as plugin
@@ -370,7 +367,7 @@ namespace PluginDesigner.ViewModels
                             }
                             catch (IOException e)
                             {
-                                globals.ErrorHandler.IOError(e.Message, directoryPath);
+                                Globals.Errors.IOError(e.Message, directoryPath);
                             }
 
                             // Set to rel path
@@ -378,7 +375,7 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException e)
                         {
-                            globals.ErrorHandler.IOError(e.Message, fullPath);
+                            Globals.Errors.IOError(e.Message, fullPath);
                         }
                     }
                 }
@@ -403,9 +400,9 @@ namespace PluginDesigner.ViewModels
 
                 // Copy file to SoundFiles and Change settings to full relative path:
                 string fileName = Path.GetFileName(loadedFile);
-                string fullPath = Path.Combine(globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, fileName);
+                string fullPath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, fileName);
                 string relativePath = Path.Combine(ModeBeingEdited.GPName, Resourses.SoundFiles, fileName);
-                string directoryPath = Path.Combine(globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles);
+                string directoryPath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles);
 
                 if (!Directory.Exists(directoryPath))
                 {
@@ -415,7 +412,7 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException e)
                     {
-                        globals.ErrorHandler.IOError(e.Message, directoryPath);
+                        Globals.Errors.IOError(e.Message, directoryPath);
                     }
                 }
 
@@ -423,7 +420,7 @@ namespace PluginDesigner.ViewModels
                 if (!File.Exists(fullPath))
                 {
                     // If the file is inside the program folder, copy it as is and set the rel path
-                    if (loadedFile.Contains(globals.ProgramDirectory))
+                    if (loadedFile.Contains(Globals.ProgramDirectory))
                     {
                         try
                         {
@@ -431,7 +428,7 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException e)
                         {
-                            globals.ErrorHandler.IOError(e.Message, directoryPath);
+                            Globals.Errors.IOError(e.Message, directoryPath);
                         }
                         ESelectedOppositeMp3 = relativePath;
                     }
@@ -449,7 +446,7 @@ namespace PluginDesigner.ViewModels
                             using (var resampler = new NAudio.Wave.MediaFoundationResampler(reader, 44100))
                             {
                                 string rawName = Path.GetFileNameWithoutExtension(fileName);
-                                string path = Path.Combine(globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
+                                string path = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
                                 path += Resourses.WavFormat;
                                 tmpFile = path;
                                 NAudio.Wave.WaveFileWriter.CreateWaveFile(path, resampler);
@@ -459,7 +456,7 @@ namespace PluginDesigner.ViewModels
                             using (var reader = new NAudio.Wave.MediaFoundationReader(tmpFile))
                             {
                                 string rawName = Path.GetFileNameWithoutExtension(fileName);
-                                string path = Path.Combine(globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
+                                string path = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
                                 path += Resourses.MpThreeFormat;
                                 NAudio.Wave.MediaFoundationEncoder.EncodeToMp3(reader, path, 192000);
                                 string returnPath = Path.Combine(ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
@@ -475,7 +472,7 @@ namespace PluginDesigner.ViewModels
                             }
                             catch (IOException e)
                             {
-                                globals.ErrorHandler.IOError(e.Message, directoryPath);
+                                Globals.Errors.IOError(e.Message, directoryPath);
                             }
 
                             // Set to rel path
@@ -483,7 +480,7 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException e)
                         {
-                            globals.ErrorHandler.IOError(e.Message, fullPath);
+                            Globals.Errors.IOError(e.Message, fullPath);
                         }
                     }
                 }
@@ -508,9 +505,9 @@ namespace PluginDesigner.ViewModels
 
                 // Copy file to SoundFiles and Change settings to full relative path:
                 string fileName = Path.GetFileName(loadedFile);
-                string fullPath = Path.Combine(globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, fileName);
+                string fullPath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, fileName);
                 string relativePath = Path.Combine(ModeBeingEdited.GPName, Resourses.SoundFiles, fileName);
-                string directoryPath = Path.Combine(globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles);
+                string directoryPath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles);
 
                 if (!Directory.Exists(directoryPath))
                 {
@@ -520,7 +517,7 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException e)
                     {
-                        globals.ErrorHandler.IOError(e.Message, directoryPath);
+                        Globals.Errors.IOError(e.Message, directoryPath);
                     }
                 }
 
@@ -528,7 +525,7 @@ namespace PluginDesigner.ViewModels
                 if (!File.Exists(fullPath))
                 {
                     // If the file is inside the program folder, copy it as is and set the rel path
-                    if (loadedFile.Contains(globals.ProgramDirectory))
+                    if (loadedFile.Contains(Globals.ProgramDirectory))
                     {
                         try
                         {
@@ -536,7 +533,7 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException e)
                         {
-                            globals.ErrorHandler.IOError(e.Message, directoryPath);
+                            Globals.Errors.IOError(e.Message, directoryPath);
                         }
                         ESelectedPrimaryMp3 = relativePath;
                     }
@@ -554,7 +551,7 @@ namespace PluginDesigner.ViewModels
                             using (var resampler = new NAudio.Wave.MediaFoundationResampler(reader, 44100))
                             {
                                 string rawName = Path.GetFileNameWithoutExtension(fileName);
-                                string path = Path.Combine(globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
+                                string path = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
                                 path += Resourses.WavFormat;
                                 tmpFile = path;
                                 NAudio.Wave.WaveFileWriter.CreateWaveFile(path, resampler);
@@ -564,7 +561,7 @@ namespace PluginDesigner.ViewModels
                             using (var reader = new NAudio.Wave.MediaFoundationReader(tmpFile))
                             {
                                 string rawName = Path.GetFileNameWithoutExtension(fileName);
-                                string path = Path.Combine(globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
+                                string path = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
                                 path += Resourses.MpThreeFormat;
                                 NAudio.Wave.MediaFoundationEncoder.EncodeToMp3(reader, path, 192000);
                                 string returnPath = Path.Combine(ModeBeingEdited.GPName, Resourses.SoundFiles, rawName);
@@ -580,7 +577,7 @@ namespace PluginDesigner.ViewModels
                             }
                             catch (IOException e)
                             {
-                                globals.ErrorHandler.IOError(e.Message, directoryPath);
+                                Globals.Errors.IOError(e.Message, directoryPath);
                             }
 
                             // Set to rel path
@@ -588,7 +585,7 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException e)
                         {
-                            globals.ErrorHandler.IOError(e.Message, fullPath);
+                            Globals.Errors.IOError(e.Message, fullPath);
                         }
                     }
                 }
@@ -640,11 +637,11 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException e)
                     {
-                        globals.ErrorHandler.IOError(e.Message, file);
+                        Globals.Errors.IOError(e.Message, file);
                     }
                     catch (UnauthorizedAccessException e)
                     {
-                        globals.ErrorHandler.AccessError(e.Message, file);
+                        Globals.Errors.AccessError(e.Message, file);
                     }
 
                 }
@@ -660,11 +657,11 @@ namespace PluginDesigner.ViewModels
                         }
                         catch (IOException e)
                         {
-                            globals.ErrorHandler.IOError(e.Message, file);
+                            Globals.Errors.IOError(e.Message, file);
                         }
                         catch (UnauthorizedAccessException e)
                         {
-                            globals.ErrorHandler.AccessError(e.Message, file);
+                            Globals.Errors.AccessError(e.Message, file);
                         }
                     }
 
@@ -675,11 +672,11 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException e)
                     {
-                        globals.ErrorHandler.IOError(e.Message, subDir);
+                        Globals.Errors.IOError(e.Message, subDir);
                     }
                     catch (UnauthorizedAccessException e)
                     {
-                        globals.ErrorHandler.AccessError(e.Message, subDir);
+                        Globals.Errors.AccessError(e.Message, subDir);
                     }
 
                 }
@@ -691,20 +688,20 @@ namespace PluginDesigner.ViewModels
                 }
                 catch (IOException e)
                 {
-                    globals.ErrorHandler.IOError(e.Message, folder);
+                    Globals.Errors.IOError(e.Message, folder);
                 }
                 catch (UnauthorizedAccessException e)
                 {
-                    globals.ErrorHandler.AccessError(e.Message, folder);
+                    Globals.Errors.AccessError(e.Message, folder);
                 }
             }
             catch (IOException e)
             {
-                globals.ErrorHandler.IOError(e.Message, Resourses.ExpectedFolderPath);
+                Globals.Errors.IOError(e.Message, Resourses.ExpectedFolderPath);
             }
             catch (UnauthorizedAccessException e)
             {
-                globals.ErrorHandler.AccessError(e.Message, Resourses.EmptyString);
+                Globals.Errors.AccessError(e.Message, Resourses.EmptyString);
             }
         }
 
@@ -748,28 +745,28 @@ namespace PluginDesigner.ViewModels
             // Add a category for each name of the mode type's category enum
             List<Category> EnumValues = new List<Category>();
             #region Import Selected Modes Availible Catagory Enumerable Options
-            if(ModeBeingEdited.ModeType == globals.LightIn)
+            if(ModeBeingEdited.ModeType == Globals.LightIn)
             foreach (string value in Enum.GetNames(typeof(CharacterCats)))
             {
                 Category tempCategory = new Category();
                 tempCategory.CatName = value;
                 EnumValues.Add(tempCategory);
             }
-            if (ModeBeingEdited.ModeType == globals.Lm)
+            if (ModeBeingEdited.ModeType == Globals.Lm)
                 foreach (string value in Enum.GetNames(typeof(VehicleCats)))
                 {
                     Category tempCategory = new Category();
                     tempCategory.CatName = value;
                     EnumValues.Add(tempCategory);
                 }
-            if (ModeBeingEdited.ModeType == globals.ByeIn)
+            if (ModeBeingEdited.ModeType == Globals.ByeIn)
                 foreach (string value in Enum.GetNames(typeof(InterfaceCats)))
                 {
                     Category tempCategory = new Category();
                     tempCategory.CatName = value;
                     EnumValues.Add(tempCategory);
                 }
-            if (ModeBeingEdited.ModeType == globals.ModeDes)
+            if (ModeBeingEdited.ModeType == Globals.ModeDes)
                 foreach (string value in Enum.GetNames(typeof(MiscCats)))
                 {
                     Category tempCategory = new Category();
@@ -800,28 +797,28 @@ namespace PluginDesigner.ViewModels
             // Add a category for each name of the mode type's category enum
             List<Category> EnumValues = new List<Category>();
             #region Import Selected Modes Availible Catagory Enumerable Options
-            if (ESelectedMode.ModeType == globals.LightIn)
+            if (ESelectedMode.ModeType == Globals.LightIn)
                 foreach (string value in Enum.GetNames(typeof(CharacterCats)))
                 {
                     Category tempCategory = new Category();
                     tempCategory.CatName = value;
                     EnumValues.Add(tempCategory);
                 }
-            if (ESelectedMode.ModeType == globals.Lm)
+            if (ESelectedMode.ModeType == Globals.Lm)
                 foreach (string value in Enum.GetNames(typeof(VehicleCats)))
                 {
                     Category tempCategory = new Category();
                     tempCategory.CatName = value;
                     EnumValues.Add(tempCategory);
                 }
-            if (ESelectedMode.ModeType == globals.ByeIn)
+            if (ESelectedMode.ModeType == Globals.ByeIn)
                 foreach (string value in Enum.GetNames(typeof(InterfaceCats)))
                 {
                     Category tempCategory = new Category();
                     tempCategory.CatName = value;
                     EnumValues.Add(tempCategory);
                 }
-            if (ESelectedMode.ModeType == globals.ModeDes)
+            if (ESelectedMode.ModeType == Globals.ModeDes)
                 foreach (string value in Enum.GetNames(typeof(MiscCats)))
                 {
                     Category tempCategory = new Category();
@@ -871,7 +868,7 @@ namespace PluginDesigner.ViewModels
             bool installed;
             
             // Will call File Not Found exception and not just return empty list.
-            IEnumerable<string> filePaths = Directory.EnumerateFiles(globals.PluginsDirectory, Resourses.XmlFormatPattern, SearchOption.AllDirectories);
+            IEnumerable<string> filePaths = Directory.EnumerateFiles(Globals.PluginsDirectory, Resourses.XmlFormatPattern, SearchOption.AllDirectories);
 
             foreach (string OpenFilePath in filePaths)
             {
@@ -899,7 +896,7 @@ namespace PluginDesigner.ViewModels
                                 // The stored path is joined to the plugins directory. If the
                                 // attribute holds a rooted path, Path.Combine returns that path
                                 // unchanged.
-                                string EXPath = Path.Combine(globals.PluginsDirectory, reader.GetAttribute(Resourses.EXPath));
+                                string EXPath = Path.Combine(Globals.PluginsDirectory, reader.GetAttribute(Resourses.EXPath));
                                 string GPIconPath = reader.GetAttribute(Resourses.PosIconPath);
                                 string GPDesc = reader.GetAttribute(Resourses.PluginDescr);
                                 string EXPrimaryMp3Key = reader.GetAttribute(Resourses.TheEXPkey);
@@ -918,9 +915,9 @@ namespace PluginDesigner.ViewModels
                                 // Comparing strings will always be faster than casting.
                                 installed = false;
                                 // The installed flag is compared as text against
-                                // globals.ActiveInstalled, so its casing and spelling must match
+                                // Globals.ActiveInstalled, so its casing and spelling must match
                                 // exactly. Only records that match are added.
-                                if (reader.GetAttribute(Resourses.pINstalled).Equals(globals.ActiveInstalled))
+                                if (reader.GetAttribute(Resourses.pINstalled).Equals(Globals.ActiveInstalled))
                                 {
                                     installed = true;
                                     InstalledPlugins.Add(new GPDetail(GPName, EXPath, GPIconPath, GPDesc, 
@@ -936,11 +933,11 @@ namespace PluginDesigner.ViewModels
                 }
                 catch (IOException e)
                 {
-                    globals.ErrorHandler.IOError(e.Message, OpenFilePath);
+                    Globals.Errors.IOError(e.Message, OpenFilePath);
                 }
                 catch (UnauthorizedAccessException e)
                 {
-                    globals.ErrorHandler.AccessError(e.Message, OpenFilePath);
+                    Globals.Errors.AccessError(e.Message, OpenFilePath);
                 }
             }
         }
@@ -950,7 +947,7 @@ namespace PluginDesigner.ViewModels
         {
             // The file list is copied into a List up front, so the whole folder is enumerated
             // before any file is parsed.
-            List<string> filePaths = new List<string>(Directory.EnumerateFiles(globals.PluginsDirectory, Resourses.XmlFormatPattern, SearchOption.AllDirectories));
+            List<string> filePaths = new List<string>(Directory.EnumerateFiles(Globals.PluginsDirectory, Resourses.XmlFormatPattern, SearchOption.AllDirectories));
 
             foreach (string OpenFilePath in filePaths)
             {
@@ -971,7 +968,7 @@ namespace PluginDesigner.ViewModels
                             if (reader.MoveToAttribute(Resourses.PluginAttr))
                             {
                                 string GPName = reader.GetAttribute(Resourses.PluginAttr);
-                                string EXPath = Path.Combine(globals.PluginsDirectory, reader.GetAttribute(Resourses.EXPath));
+                                string EXPath = Path.Combine(Globals.PluginsDirectory, reader.GetAttribute(Resourses.EXPath));
                                 string GPIconPath = reader.GetAttribute(Resourses.PosIconPath);
                                 string GPDesc = reader.GetAttribute(Resourses.PluginDescr);
                                 // Convert.ToBoolean turns a missing attribute (null) into false.
@@ -1003,7 +1000,7 @@ namespace PluginDesigner.ViewModels
                 }
                 catch (IOException e)
                 {
-                    globals.ErrorHandler.IOError(e.Message, OpenFilePath);
+                    Globals.Errors.IOError(e.Message, OpenFilePath);
                 }
             }
         }
@@ -1013,7 +1010,7 @@ namespace PluginDesigner.ViewModels
         {
             // The folder is taken from the name of the plugin being edited, and all its .xml files
             // are listed, subfolders included.
-            string modesDir = Path.Combine(globals.PluginsDirectory, ModeBeingEdited.GPName);
+            string modesDir = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName);
 
             List<string> filePaths = new List<string>(Directory.EnumerateFiles(modesDir, Resourses.XmlFormatPattern, SearchOption.AllDirectories));
             string GPName = string.Empty;
@@ -1030,7 +1027,7 @@ namespace PluginDesigner.ViewModels
         public void GetModes(string daGPFolderName) // a parameter is used for when changing the mod from the combo box
         {
             // Will call File Not Found exception and not just return empty list.
-            string modesDir = Path.Combine(globals.PluginsDirectory, daGPFolderName);
+            string modesDir = Path.Combine(Globals.PluginsDirectory, daGPFolderName);
             // A missing plugin folder throws here, outside the per-file try.
             IEnumerable<string> filePaths = Directory.EnumerateFiles(modesDir, Resourses.XmlFormatPattern, SearchOption.AllDirectories);
 
@@ -1053,7 +1050,7 @@ namespace PluginDesigner.ViewModels
                             if (reader.MoveToAttribute(Resourses.PluginAttr))
                             {
                                 string GPName = reader.GetAttribute(Resourses.PluginAttr);
-                                string EXPath = Path.Combine(globals.PluginsDirectory, reader.GetAttribute(Resourses.EXPath));
+                                string EXPath = Path.Combine(Globals.PluginsDirectory, reader.GetAttribute(Resourses.EXPath));
                                 string GPIconPath = reader.GetAttribute(Resourses.PosIconPath);
                                 string GPDesc = reader.GetAttribute(Resourses.PluginDescr);
                                 string EXPrimaryMp3Key = reader.GetAttribute(Resourses.TheEXPkey);
@@ -1086,11 +1083,11 @@ namespace PluginDesigner.ViewModels
                 }
                 catch (IOException e)
                 {
-                    globals.ErrorHandler.IOError(e.Message, OpenFilePath);
+                    Globals.Errors.IOError(e.Message, OpenFilePath);
                 }
                 catch (UnauthorizedAccessException e)
                 {
-                    globals.ErrorHandler.AccessError(e.Message, OpenFilePath);
+                    Globals.Errors.AccessError(e.Message, OpenFilePath);
                 }
             }
         }

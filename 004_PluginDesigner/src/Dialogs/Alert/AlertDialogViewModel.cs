@@ -1,7 +1,6 @@
 using SimpleWPF.Dialog;
 using SimpleWPF.Input;
 using System.Windows.Input;
-using SimpleWPF.Dialog.Dialogs;
 
 namespace PluginDesigner.Dialogs.Alert
 {

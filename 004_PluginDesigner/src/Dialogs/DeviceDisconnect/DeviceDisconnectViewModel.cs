@@ -1,7 +1,5 @@
-using ControllerCommon.Managers;
 using PluginDesigner.ECORE;
 using SimpleWPF.Dialog;
-using SimpleWPF.Dialog.Dialogs;
 using SimpleWPF.Input;
 using System.Windows.Input;
 

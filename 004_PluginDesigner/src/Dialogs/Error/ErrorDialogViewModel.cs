@@ -1,7 +1,6 @@
 using PluginDesigner.ECORE;
 using SimpleWPF.Dialog;
 using SimpleWPF.Input;
-using SimpleWPF.Utilities;
 using System;
 using System.IO;
 using System.Windows.Input;
@@ -21,7 +20,7 @@ namespace PluginDesigner.Dialogs.Error
         public ErrorDialogViewModel(string title, string message, string solution)
             : base(title, message, solution)
         {
-            var txt = Path.Combine(FileDirectories.StreamDir(), "SerializationFailure.mp3");
+            var txt = Path.Combine(Globals.SoundsFolder, "SerializationFailure.mp3");
 
             // A missing sound file is only logged, so the dialog still opens without audio.
             if (File.Exists(txt))
@@ -34,12 +33,12 @@ namespace PluginDesigner.Dialogs.Error
                 }
                 catch (Exception)
                 {
-                    Log.Error.Mp3PlaybackError();
+                    Globals.Errors.Mp3PlaybackError();
                 }
             }
             else
             {
-                Log.Error.CantFindMp3Error(txt);
+                Globals.Errors.CantFindMp3Error(txt);
             }
 
             // Each command receives the dialog window as its parameter, which the view must bind,
