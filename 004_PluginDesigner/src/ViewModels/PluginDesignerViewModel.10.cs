@@ -515,7 +515,7 @@ namespace PluginDesigner.ViewModels
                     // Selection moves to the new sub-command, so later edits act on it and not on
                     // the parent.
                     ESelectedCmd = NewSimCmd;
-                    RefreshCmdList();
+                    ResetCmdList();
                     ShowSaveButton = false;
                 }
             }
@@ -576,7 +576,7 @@ namespace PluginDesigner.ViewModels
                 // not kept anywhere.
                 ESelectedCmd.SpknCmd = string.Join("-", ESelectedMainCmd.SpknCmd, ESelectedKey);
                 ESelectedCmd.Partof = ESelectedMainCmd.SpknCmd;
-                RefreshCmdList();
+                ResetCmdList();
             }
         }
 

@@ -82,9 +82,9 @@ namespace PluginDesigner.ViewModels
             ECommand command = new ECommand
             {
                 SpknCmd = Partof,
-                Cat = SelectedCat.CatName.ToString(),
+                Cat = ESelectedCat.CatName.ToString(),
                 SimCmd = false,
-                Partof = SelectedCat.CatName.ToString(),
+                Partof = ESelectedCat.CatName.ToString(),
                 HasSimCmds = false
             };
             ESelectedMainCmd = command;
@@ -1172,7 +1172,7 @@ namespace PluginDesigner.ViewModels
                     else
                     {
                         ShowErrorMessage = false;
-                        StopJoyListen();
+                        StopJoystickListening();
                     }
                 }
             }
@@ -1182,7 +1182,7 @@ namespace PluginDesigner.ViewModels
                 // swallowed, and non-SharpDX exceptions reach the ListenFor loop and end it.
                 if (er.ResultCode == SharpDX.DirectInput.ResultCode.NotAcquired || er.ResultCode == SharpDX.DirectInput.ResultCode.InputLost)
                 {
-                    StopJoyListen();
+                    StopJoystickListening();
                     ListenFor();
                     ErrorMessage = "The connection to the joystick was lost.";
                     ShowErrorMessage = true;

@@ -71,7 +71,7 @@ namespace PluginDesigner.ViewModels
                 if (ex.ResultCode == ResultCode.NotAcquired || ex.ResultCode == ResultCode.InputLost)
                 {
                     StopJoystickListening();
-                    StopCaptureJoystick();
+                    StopJoystickListening();
                     ErrorMessage = Strings.Joy_CommErr;
                     ShowErrorMessage = true;
                 }
@@ -81,7 +81,7 @@ namespace PluginDesigner.ViewModels
         private void StartCaptureJoystick()
         {
             // Any previous capture is released first, so a device is never acquired twice.
-            StopCaptureJoystick();
+            StopJoystickListening();
             if (Joy1Toggle)
             {
                 if (Joy1Connected != true)
@@ -189,17 +189,17 @@ namespace PluginDesigner.ViewModels
             // AppLang must be a valid culture name. A speech recognizer for that culture must be
             // installed, or the engine constructor throws.
             var culture = new CultureInfo(Globals.Settings.AppLang, false);
-            recognizer = new SpeechRecognitionEngine(culture);
-            recognizer.RequestRecognizerUpdate(culture);
+            _recognizer = new SpeechRecognitionEngine(culture);
+            _recognizer.RequestRecognizerUpdate(culture);
             // Short end-silence timeouts make single-word commands complete quickly.
-            recognizer.EndSilenceTimeout = TimeSpan.FromMilliseconds(150);
-            recognizer.EndSilenceTimeoutAmbiguous = TimeSpan.FromMilliseconds(200);
+            _recognizer.EndSilenceTimeout = TimeSpan.FromMilliseconds(150);
+            _recognizer.EndSilenceTimeoutAmbiguous = TimeSpan.FromMilliseconds(200);
             // Zero turns off the initial-silence and babble timeouts, so continuous recognition
             // does not stop on silence or noise.
-            recognizer.InitialSilenceTimeout = TimeSpan.FromMilliseconds(0);
-            recognizer.BabbleTimeout = TimeSpan.FromMilliseconds(0);
+            _recognizer.InitialSilenceTimeout = TimeSpan.FromMilliseconds(0);
+            _recognizer.BabbleTimeout = TimeSpan.FromMilliseconds(0);
             // Only the best match is kept. The handler reads only Result.Text.
-            recognizer.MaxAlternates = 1;
+            _recognizer.MaxAlternates = 1;
             Choices activationPhrases = new Choices();
             // Only these exact phrases can be recognized. The handler must compare against the
             // same resource strings.
@@ -209,13 +209,13 @@ namespace PluginDesigner.ViewModels
             gb.Append(activationPhrases);
             var g = new Grammar(gb);
             // The grammar loads asynchronously and may not be ready when recognition starts below.
-            recognizer.LoadGrammarAsync(g);
+            _recognizer.LoadGrammarAsync(g);
 
             try
             {
                 // This throws InvalidOperationException when no audio input device exists.
                 // Returning false leaves IsListening false, so a later start can retry.
-                recognizer.SetInputToDefaultAudioDevice();
+                _recognizer.SetInputToDefaultAudioDevice();
             }
             catch (InvalidOperationException)
             {
@@ -225,11 +225,11 @@ namespace PluginDesigner.ViewModels
 
             // Recognition runs in Multiple mode, so it continues after each result until it is
             // stopped.
-            recognizer.RecognizeAsync(RecognizeMode.Multiple);
+            _recognizer.RecognizeAsync(RecognizeMode.Multiple);
             // Handlers are attached to the new engine each time it is created, because the
             // previous engine is disposed when listening stops.
-            recognizer.SpeechRecognized += recognizer_SpeechRecognized_Tasks;
-            recognizer.SpeechRecognitionRejected += recognizer_SpeechRejected;
+            __recognizer.SpeechRecognized += recognizer_SpeechRecognized_Tasks;
+            __recognizer.SpeechRecognitionRejected += recognizer_SpeechRejected;
             IsListening = true;
             return true;
         }
@@ -662,11 +662,11 @@ namespace PluginDesigner.ViewModels
         {
             // The recognizer is null until the first successful start. After Dispose it must not
             // be reused; a new one is built on the next start.
-            if (recognizer != null)
+            if (_recognizer != null)
             {
-                recognizer.RecognizeAsyncStop();
-                recognizer.UnloadAllGrammars();
-                recognizer.Dispose();
+                _recognizer.RecognizeAsyncStop();
+                _recognizer.UnloadAllGrammars();
+                _recognizer.Dispose();
             }
             // The flag is cleared even with no recognizer, which lets StartTasksListening run
             // again.

@@ -63,54 +63,5 @@ namespace PluginDesigner.ViewModels
         /// Compares against PrimaryCmd directly rather than the spoken text of a selected command.
         /// </summary>
         private bool PrimaryCmdFilter(object e) => ((ECommand)e).SpknCmd != PrimaryCmd && !((ECommand)e).HasRevCmd && !((ECommand)e).SimCmd && !((ECommand)e).HasChangeMode && !((ECommand)e).HasSimCmds && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromPrimary1) && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromPrimary2) && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromPrimary3) && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromPrimary4);
-
-        /// <summary>
-        /// Each handler ignores its command parameter and only awaits its matching operation, so
-        /// exceptions surface through the returned task.
-        /// </summary>
-        private async Task ExecuteFirstCommand(object e)
-        {
-            await FirstCommandAsync();
-        }
-
-        private async Task ExecuteSecondCommand(object e)
-        {
-            await SecondCommandAsync();
-        }
-
-        private async Task ExecuteThirdCommand(object e)
-        {
-            await ThirdCommandAsync();
-        }
-
-        private async Task ExecuteFourthCommand(object e)
-        {
-            await FourthCommandAsync();
-        }
-
-        private async Task ExecuteFifthCommand(object e)
-        {
-            await FifthCommandAsync();
-        }
-
-        private async Task ExecuteSixthCommand(object e)
-        {
-            await SixthCommandAsync();
-        }
-
-        private async Task ExecuteSeventhCommand(object e)
-        {
-            await SeventhCommandAsync();
-        }
-
-        private async Task ExecuteEighthCommand(object e)
-        {
-            await EighthCommandAsync();
-        }
-
-        private async Task ExecuteNinthCommand(object e)
-        {
-            await NinthCommandAsync();
-        }
     }
 }

@@ -259,7 +259,7 @@ namespace PluginDesigner.ViewModels
                     // from the earlier list stays selected for deletion.
                     ESelectedMode = null;
                     GetModes(ModeBeingEdited.GPName);
-                    RefreshModeView();
+                    RefreshDaModeView();
                     // If the group has no modes, there is nothing to delete, so the screen goes
                     // back to add mode while the delete view stays shown.
                     if (ModeView.IsEmpty)

@@ -457,7 +457,7 @@ namespace PluginDesigner.ViewModels
                             // being edited is reloaded and the selection cleared, so the user must
                             // pick a mode again.
                             GetModes(ModeBeingEdited.GPName);
-                            RefreshModeList();
+                            RefreshDaModeView();
                             ESelectedMode = null;
                             IsFirstLoadedSelected = false;
                             ShowChangeToView = true;
@@ -468,7 +468,7 @@ namespace PluginDesigner.ViewModels
                     case DesignerText.SwitchToMode:
                         {
                             GetModes(ModeBeingEdited.GPName);
-                            RefreshModeList();
+                            RefreshDaModeView();
                             IsFirstLoadedSelected = false;
                             ESelectedMode = null;
                             ShowChangeToView = true;
@@ -479,7 +479,7 @@ namespace PluginDesigner.ViewModels
                     case DesignerText.LoadMode:
                         {
                             GetModes(ModeBeingEdited.GPName);
-                            RefreshModeList();
+                            RefreshDaModeView();
                             IsFirstLoadedSelected = false;
                             ESelectedMode = null;
                             ShowChangeToView = true;

@@ -792,11 +792,9 @@ namespace PluginDesigner.ViewModels
         public bool FirstMovementPass { get => _firstMovementPass; set { _firstMovementPass = value; OnPropertyChanged(); } }
         public bool processExists { get => _processExists; set { _processExists = value; OnPropertyChanged(); } }
         /// <summary>
-        /// This field initialiser runs before the base constructor and before the constructor body.
-        /// If no installed recognizer supports the en-US culture, System.Speech throws here and the
-        /// view model is never created. No other culture is tried.
+        /// Made by StartTasksListening for the culture of the settings' AppLang.
         /// </summary>
-        private SpeechRecognitionEngine _recognizer = new SpeechRecognitionEngine(new CultureInfo("en-US"));
+        private SpeechRecognitionEngine _recognizer;
         /// <summary>
         /// The navigation store goes to the base class. Every other member set here is created
         /// fresh for each view model instance.

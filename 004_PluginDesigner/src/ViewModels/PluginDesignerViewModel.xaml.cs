@@ -248,7 +248,7 @@ namespace PluginDesigner.ViewModels
         /// </summary>
         private void LoadPluginIcon()
         {
-            string loadedFile = FileDialogs.LoadImageDialog();
+            string loadedFile = _dialogService.LoadImageDialog();
 
             if (!string.IsNullOrEmpty(loadedFile))
             {
@@ -265,7 +265,7 @@ namespace PluginDesigner.ViewModels
         /// </summary>
         private void LoadApp()
         {
-            string loadedFile = FileDialogs.LoadAppDialog();
+            string loadedFile = _dialogService.LoadAppDialog();
 
             if (!string.IsNullOrWhiteSpace(loadedFile))
             {
@@ -276,7 +276,7 @@ namespace PluginDesigner.ViewModels
 
         private void LoadSoundFile()
         {
-            string loadedFile = FileDialogs.LoadMp3Dialog();
+            string loadedFile = _dialogService.LoadMp3Dialog();
 
             if (!string.IsNullOrWhiteSpace(loadedFile))
             {
@@ -392,7 +392,7 @@ namespace PluginDesigner.ViewModels
         /// </summary>
         private void LoadOppositeMp3()
         {
-            string loadedFile = FileDialogs.LoadMp3Dialog();
+            string loadedFile = _dialogService.LoadMp3Dialog();
 
             if (!string.IsNullOrWhiteSpace(loadedFile))
             {
@@ -497,7 +497,7 @@ namespace PluginDesigner.ViewModels
         /// </summary>
         private void LoadPrimaryMp3()
         {
-            string loadedFile = FileDialogs.LoadMp3Dialog();
+            string loadedFile = _dialogService.LoadMp3Dialog();
 
             if (!string.IsNullOrWhiteSpace(loadedFile))
             {
@@ -1103,7 +1103,7 @@ namespace PluginDesigner.ViewModels
             // a non-empty search switches the panels to the filtered command list.
             if(!String.IsNullOrEmpty(SearchText))
             {
-                CmdView.Filter = FilterCommand;
+                CmdView.Filter = SearchFilter;
                 ShowCategoryView = false;
                 ShowCmdList = true;
                 ShowSimCmdStuff = false;
