@@ -1,0 +1,6 @@
+namespace PluginManager
+{
+    public partial class App : System.Windows.Application
+    {
+    }
+}
