@@ -61,3 +61,16 @@ namespace Dot
         public static string EL() => System.IO.Path.Combine(Global.LocalAppDir(), "ExtraSettings.xml");
     }
 }
+
+namespace Dot.Errors
+{
+    /// <summary>
+    /// The program's error helper, for code that reports errors without holding it.
+    /// </summary>
+    public static class GlobalErrors
+    {
+        public static void IOError(string daMessage, string daPath) => PluginManager.Functions.Errors.IOError(daMessage, daPath);
+        public static void Mp3PlaybackError() => PluginManager.Functions.Errors.Mp3PlaybackError();
+        public static void CantFindMp3Error(string daValue) => PluginManager.Functions.Errors.CantFindMp3Error(daValue);
+    }
+}

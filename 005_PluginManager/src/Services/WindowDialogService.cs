@@ -7,6 +7,11 @@ namespace PluginManager.Services
 {
     public partial class WindowDialogService : IDialogService
     {
+        public T OpenDialog<T>(DialogViewModelBase<T> viewModel)
+        {
+            return new DialogService(new DialogWindow()).OpenDialog(viewModel);
+        }
+
         /// <summary>
         /// Each dialog below returns the chosen full path, or null when it is cancelled or closed;
         /// GetValueOrDefault treats a null result as a cancel.

@@ -1860,7 +1860,7 @@ namespace PluginManager.ViewModels
                                 string xPluginDescription = oReader[Strings.ePluginListDetailNodeAttribute10];
                                 string xPluginSetup = oReader[Strings.ePluginListDetailNodeAttribute11];
 
-                                AvailablePlugins.Add(new IPDetail(xGPName, xGPIcon, xGPS3Location, xModeName, xModeType, xAuthor, xGPVideo, xDIP, xPluginVersion, xPluginDescription, xPluginSetup));
+                                AvailablePlugins.Add(new IPDetail(xGPName, xAuthor, xPluginVersion, xGPS3Location, xGPIcon, xPluginDescription, xModeName, xModeType, xGPVideo, xDIP, xPluginSetup));
                             }
                         }
                     }
