@@ -699,7 +699,7 @@ namespace PluginManager.ViewModels
                 ShowHelp = false;
             }
 
-            if (!string.IsNullOrWhiteSpace(GlobalTools.eSettingsFile.LastActiveMode))
+            if (!string.IsNullOrWhiteSpace(Path.GetDirectoryName(GlobalTools.eSettingsFile.LastActiveMode)))
             {
                 string strGPName = Path.GetDirectoryName(GlobalTools.eSettingsFile.LastActiveMode);
                 string strGPName2 = Path.GetDirectoryName(strGPName);
