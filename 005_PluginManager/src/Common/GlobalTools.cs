@@ -91,10 +91,10 @@ namespace PluginManager
         public static string ActiveModeXmlPath() => Path.Combine(ECORE.App.LocalAppPath, "ActiveMode.xml");
         /// <summary>The icon a new plugin gets until the user picks one.</summary>
         public static string StringPluginIconPath() => Path.Combine(Dot.Paths.CurrentDirectory(), "PluginIcon.png");
-        /// <summary>Ends with a separator: names are appended to it directly.</summary>
-        public static string eTempDirectory() => Path.GetTempPath();
+        /// <summary>The program's own temporary folder, made if missing. Ends with a separator: names are appended to it directly.</summary>
+        public static string eTempDirectory() => Directory.CreateDirectory(Path.Combine(ECORE.App.LocalAppPath, "Temp")).FullName + Path.DirectorySeparatorChar;
         /// <summary>Where a plugin is zipped before it is submitted.</summary>
-        public static string eDirDestination() => Path.GetTempPath();
+        public static string eDirDestination() => eTempDirectory();
     }
 
     public static class SettingsStore
