@@ -1884,6 +1884,8 @@ namespace PluginManager.ViewModels
             PluginBeingEdited = ESelectedGamePlugin;
             string daPluginName = PluginBeingEdited.GPName;
             string daPluginS3Location = string.Empty;
+            // The library screen strips installed plugins from the list and clears it on leaving, so it is read again here.
+            await GetPluginData();
             foreach (IPDetail avplugin in AvailablePlugins)
             {
                 if (avplugin.GPName == PluginBeingEdited.GPName)
