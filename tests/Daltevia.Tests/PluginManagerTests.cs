@@ -37,7 +37,7 @@ namespace Daltevia.Tests
         public PluginManagerTests()
         {
             App.LocalAppPath = Path.Combine(temp, "Local");
-            plugins = Path.Combine(temp, "Plugins");
+            plugins = Strings.GamePath();
             Directory.CreateDirectory(plugins);
             Functions.GamePath = plugins;
             Functions.Settings = new ESettings();
@@ -148,6 +148,23 @@ namespace Daltevia.Tests
             Assert.Equal("Main", installed[1].ModeName);
             Assert.Equal("2.0.0", installed[0].PluginVersion);
             Assert.Equal("Custom", installed[0].EID);
+        }
+
+        [Fact]
+        public void StartWritesTheBuiltInPluginWhichIsListedButLocked()
+        {
+            MakePlugin("Foo");
+            typeof(Functions).GetMethod("InitializePaths", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            typeof(Functions).GetMethod("EnsureCoreXml", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+
+            var vm = ViewModel();
+
+            Assert.Equal(new[] { "Daltevia", "Foo" }, vm.InstalledPlugins.Select(p => p.GPName).OrderBy(n => n));
+            Select(vm, "Daltevia");
+            Assert.Equal(Windows(Path.Combine(plugins, "Daltevia", "Daltevia.png")), Windows(vm.ESelectedGamePlugin.GPIcon));
+            WithProcessLookup(() => vm.NewEditPlugin());
+            Assert.Equal(Strings.HelpContentEditInProgramPlugin, vm.HelpContent);
+            Assert.False(vm.ShowEditPluginView);
         }
 
         [Fact]
