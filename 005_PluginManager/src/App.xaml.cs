@@ -25,6 +25,9 @@ namespace PluginManager
                 core.Startup(new AppViewModel(), new PluginManagerViewModel(), true);
                 var templateManager = new DataTemplateManager();
                 templateManager.LoadDataTemplatesByConvention();
+                // Set here: the error helper's dialog window, made first, would otherwise count as the main window.
+                MainWindow = new MainWindow();
+                MainWindow.Show();
             }
             else
             {

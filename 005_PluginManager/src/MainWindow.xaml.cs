@@ -15,8 +15,6 @@ namespace PluginManager
         public MainWindow()
         {
             InitializeComponent();
-            // The error helper's dialog window was made first and would otherwise count as the main window.
-            Application.Current.MainWindow = this;
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
