@@ -367,6 +367,24 @@ namespace Daltevia.Tests
             Assert.Equal(new[] { "Foo" }, Directory.GetDirectories(plugins).Select(Path.GetFileName));
         }
 
+        [Theory]
+        [InlineData("", "me@example.org", "Racer", "Cars", Strings.ErrorMessageSubmitNoHandle)]
+        [InlineData("Me", "", "Racer", "Cars", Strings.ErrorMessageSubmitNoEmail)]
+        [InlineData("Me", "me@example.org", "", "Cars", Strings.ErrorMessageSubmitNoMadeFor)]
+        [InlineData("Me", "me@example.org", "Racer", "", Strings.ErrorMessageSubmitNoDescription)]
+        public async Task SubmitNeedsHandleEmailGameAndDescription(string handle, string email, string madeFor, string description, string error)
+        {
+            MakePlugin("Foo");
+            var vm = ViewModel();
+            vm.EUserData = new SubmitDetail(handle, email, madeFor, "Foo", description);
+
+            await (Task)Run(vm, "UploadToS3");
+
+            Assert.Equal(error, vm.ErrorMessage);
+            Assert.True(vm.ShowErrorMessage);
+            Assert.Equal(new[] { "Main.xml", "Other.xml" }, Directory.GetFiles(Path.Combine(plugins, "Foo"), "*.xml", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n));
+        }
+
         [Fact]
         public void EditKeepingItsOwnNameIsNoDuplicateButAnotherPluginsNameIs()
         {
