@@ -104,6 +104,9 @@ namespace PluginDesigner.Models
                 this.OnPropertyChanged(ref _firstLoaded, value);
             }
         }
+
+        /// <summary>Set while the mode's commands differ from its file; a reset clears it.</summary>
+        public bool HasBeenEdited { get; set; }
       
         public string LinkedTo
         {

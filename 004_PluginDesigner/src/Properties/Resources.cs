@@ -9,6 +9,11 @@ namespace PluginDesigner.Properties
         internal static string BtnMainPress => ResourceManager.GetString(nameof(BtnMainPress), resourceCulture);
         internal static string BtnMainUp => ResourceManager.GetString(nameof(BtnMainUp), resourceCulture);
         internal static string CatViewProperty => ResourceManager.GetString(nameof(CatViewProperty), resourceCulture);
+        internal static string ChangeToModeLabel => ResourceManager.GetString(nameof(ChangeToModeLabel), resourceCulture);
+        internal static string ChangeToPrevMasterLabel => ResourceManager.GetString(nameof(ChangeToPrevMasterLabel), resourceCulture);
+        internal static string ChangeToPrevMasterMode => ResourceManager.GetString(nameof(ChangeToPrevMasterMode), resourceCulture);
+        internal static string ChangeToPrevTempMode => ResourceManager.GetString(nameof(ChangeToPrevTempMode), resourceCulture);
+        internal static string ChangeToPrevTempModeLabel => ResourceManager.GetString(nameof(ChangeToPrevTempModeLabel), resourceCulture);
         internal static string CmdCatSimUnspec => ResourceManager.GetString(nameof(CmdCatSimUnspec), resourceCulture);
         internal static string CmdSetViewProperty => ResourceManager.GetString(nameof(CmdSetViewProperty), resourceCulture);
         internal static string CmdSortProperty => ResourceManager.GetString(nameof(CmdSortProperty), resourceCulture);
@@ -17,6 +22,7 @@ namespace PluginDesigner.Properties
         internal static string CommandsDotxml => ResourceManager.GetString(nameof(CommandsDotxml), resourceCulture);
         internal static string DefaultPluginName => ResourceManager.GetString(nameof(DefaultPluginName), resourceCulture);
         internal static string DefaultScale => ResourceManager.GetString(nameof(DefaultScale), resourceCulture);
+        internal static string Designer => ResourceManager.GetString(nameof(Designer), resourceCulture);
         internal static string DesignerHelp => ResourceManager.GetString(nameof(DesignerHelp), resourceCulture);
         internal static string EXPath => ResourceManager.GetString(nameof(EXPath), resourceCulture);
         internal static string EmptyString => ResourceManager.GetString(nameof(EmptyString), resourceCulture);
@@ -39,6 +45,7 @@ namespace PluginDesigner.Properties
         internal static string ExMinSpeed => ResourceManager.GetString(nameof(ExMinSpeed), resourceCulture);
         internal static string ExMinVOL => ResourceManager.GetString(nameof(ExMinVOL), resourceCulture);
         internal static string ExcCmdViewProperty => ResourceManager.GetString(nameof(ExcCmdViewProperty), resourceCulture);
+        internal static string ExecuteCmdLabel => ResourceManager.GetString(nameof(ExecuteCmdLabel), resourceCulture);
         internal static string ExpectedFolderPath => ResourceManager.GetString(nameof(ExpectedFolderPath), resourceCulture);
         internal static string GPViewProperty => ResourceManager.GetString(nameof(GPViewProperty), resourceCulture);
         internal static string HelpAddSimCmd => ResourceManager.GetString(nameof(HelpAddSimCmd), resourceCulture);
@@ -61,6 +68,7 @@ namespace PluginDesigner.Properties
         internal static string HelpSimCmdAdded => ResourceManager.GetString(nameof(HelpSimCmdAdded), resourceCulture);
         internal static string HoldAddHelp => ResourceManager.GetString(nameof(HoldAddHelp), resourceCulture);
         internal static string KeyAddHelp => ResourceManager.GetString(nameof(KeyAddHelp), resourceCulture);
+        internal static string KeyCommandLabel => ResourceManager.GetString(nameof(KeyCommandLabel), resourceCulture);
         internal static string KeyInputEmptyMods => ResourceManager.GetString(nameof(KeyInputEmptyMods), resourceCulture);
         internal static string KeyInputEmptyMp3 => ResourceManager.GetString(nameof(KeyInputEmptyMp3), resourceCulture);
         internal static string KeyInputEmptyNum => ResourceManager.GetString(nameof(KeyInputEmptyNum), resourceCulture);
@@ -68,6 +76,7 @@ namespace PluginDesigner.Properties
         internal static string KeyInputEmptyText => ResourceManager.GetString(nameof(KeyInputEmptyText), resourceCulture);
         internal static string KeyInputEmptyWeb => ResourceManager.GetString(nameof(KeyInputEmptyWeb), resourceCulture);
         internal static string KeyInputIsEmpty => ResourceManager.GetString(nameof(KeyInputIsEmpty), resourceCulture);
+        internal static string LMouseButton => ResourceManager.GetString(nameof(LMouseButton), resourceCulture);
         internal static string LinkedActionType1 => ResourceManager.GetString(nameof(LinkedActionType1), resourceCulture);
         internal static string LinkedActionType2 => ResourceManager.GetString(nameof(LinkedActionType2), resourceCulture);
         internal static string LinkedActionType3 => ResourceManager.GetString(nameof(LinkedActionType3), resourceCulture);
@@ -76,14 +85,21 @@ namespace PluginDesigner.Properties
         internal static string LockCommandsButton => ResourceManager.GetString(nameof(LockCommandsButton), resourceCulture);
         internal static string LockedHelpContent => ResourceManager.GetString(nameof(LockedHelpContent), resourceCulture);
         internal static string LoopTipMessage => ResourceManager.GetString(nameof(LoopTipMessage), resourceCulture);
+        internal static string MMouseButton => ResourceManager.GetString(nameof(MMouseButton), resourceCulture);
         internal static string MainCmdPrefix => ResourceManager.GetString(nameof(MainCmdPrefix), resourceCulture);
         internal static string ModeFileExtension => ResourceManager.GetString(nameof(ModeFileExtension), resourceCulture);
         internal static string ModeTypesViewProperty => ResourceManager.GetString(nameof(ModeTypesViewProperty), resourceCulture);
         internal static string ModeViewProperty => ResourceManager.GetString(nameof(ModeViewProperty), resourceCulture);
         internal static string MouseAddHelp => ResourceManager.GetString(nameof(MouseAddHelp), resourceCulture);
         internal static string MouseClickBtn => ResourceManager.GetString(nameof(MouseClickBtn), resourceCulture);
+        internal static string MouseCmdLabel => ResourceManager.GetString(nameof(MouseCmdLabel), resourceCulture);
         internal static string MouseDefaultLabel => ResourceManager.GetString(nameof(MouseDefaultLabel), resourceCulture);
+        internal static string MouseDragLabel => ResourceManager.GetString(nameof(MouseDragLabel), resourceCulture);
         internal static string MouseInputStopBtn => ResourceManager.GetString(nameof(MouseInputStopBtn), resourceCulture);
+        internal static string MouseMovePressLabel => ResourceManager.GetString(nameof(MouseMovePressLabel), resourceCulture);
+        internal static string MouseMoveReleaseLabel => ResourceManager.GetString(nameof(MouseMoveReleaseLabel), resourceCulture);
+        internal static string MouseWheelDownButton => ResourceManager.GetString(nameof(MouseWheelDownButton), resourceCulture);
+        internal static string MouseWheelUpButton => ResourceManager.GetString(nameof(MouseWheelUpButton), resourceCulture);
         internal static string MpThreeFormat => ResourceManager.GetString(nameof(MpThreeFormat), resourceCulture);
         internal static string NamePrefix => ResourceManager.GetString(nameof(NamePrefix), resourceCulture);
         internal static string NoCommands => ResourceManager.GetString(nameof(NoCommands), resourceCulture);
@@ -94,6 +110,7 @@ namespace PluginDesigner.Properties
         internal static string PluginAttr => ResourceManager.GetString(nameof(PluginAttr), resourceCulture);
         internal static string PluginDescr => ResourceManager.GetString(nameof(PluginDescr), resourceCulture);
         internal static string PosIconPath => ResourceManager.GetString(nameof(PosIconPath), resourceCulture);
+        internal static string RMouseButton => ResourceManager.GetString(nameof(RMouseButton), resourceCulture);
         internal static string ResetKeyMonitors => ResourceManager.GetString(nameof(ResetKeyMonitors), resourceCulture);
         internal static string RevCmdViewProperty => ResourceManager.GetString(nameof(RevCmdViewProperty), resourceCulture);
         internal static string ReverseTipMessage => ResourceManager.GetString(nameof(ReverseTipMessage), resourceCulture);
@@ -113,5 +130,6 @@ namespace PluginDesigner.Properties
         internal static string WavFormat => ResourceManager.GetString(nameof(WavFormat), resourceCulture);
         internal static string XmlFormatPattern => ResourceManager.GetString(nameof(XmlFormatPattern), resourceCulture);
         internal static string pINstalled => ResourceManager.GetString(nameof(pINstalled), resourceCulture);
+        internal static string resx => ResourceManager.GetString(nameof(resx), resourceCulture);
     }
 }

@@ -286,19 +286,6 @@ namespace PluginDesigner.ViewModels
             }
         }
 
-        private bool CheckIfNewCmdIsReq()
-        {
-            // True as soon as any command holds an action matching IsPhraseReleaseAction. False
-            // when ECommands is empty.
-            foreach (ECommand commandinlist in ECommands)
-            {
-                if (commandinlist.ActionList.ToList().Any(IsPhraseReleaseAction))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
 
         /// <summary>
         /// Opens the reverse-command view for the given command and loads the current sound for
@@ -641,21 +628,6 @@ namespace PluginDesigner.ViewModels
             return false;
         }
 
-        /// <summary>
-        /// False as soon as any command holds an action matching IsMainCmdAction. True when
-        /// ECommands is empty.
-        /// </summary>
-        private bool CheckIfnotused()
-        {
-            foreach (ECommand commandinlist in ECommands)
-            {
-                if (commandinlist.ActionList.ToList().Any(IsMainCmdAction))
-                {
-                    return false;
-                }
-            }
-            return true;
-        }
 
         /// <summary>
         /// Only commands with the same Xbox button (ignoring case) are considered. The answer is
@@ -1134,61 +1106,5 @@ namespace PluginDesigner.ViewModels
             return false;
         }
 
-        /// <summary>
-        /// Reads the selected mode's commands file from disk. It returns true if any command
-        /// element's name attribute equals daName exactly, case included.
-        /// </summary>
-        public bool CheckDuplicateCmdNameinOtherMode(string daName)
-        {
-            foreach (GPDetail modeinlist in InstalledPlugins)
-            {
-                // The file path is built from ESelectedMode, not from the matched entry. Every
-                // installed entry with that mode name reads the same file.
-                if (modeinlist.ModeName.Equals(ESelectedMode.ModeName, StringComparison.OrdinalIgnoreCase))
-                {
-
-                    // The file name is appended directly to the mode name without a separator. For
-                    // example, ".../GP/Type/Mode" becomes ".../GP/Type/Mode" followed by the
-                    // commands-file suffix.
-                    string xmlForTaskUrl = Path.Combine(AppSettingsCore.AppPath + Globals.PluginsDirectory, ESelectedMode.GPName, ESelectedMode.ModeType, ESelectedMode.ModeName);
-                    xmlForTaskUrl = xmlForTaskUrl + Properties.Resources.CommandsDotxml;
-                    try
-                    {
-                        XmlReaderSettings settings = new XmlReaderSettings();
-                        settings.IgnoreWhitespace = true;
-                        settings.IgnoreComments = true;
-                        settings.CloseInput = true;
-                        XmlReader reader = XmlReader.Create(xmlForTaskUrl, settings);
-
-                        while (reader.Read())
-                        {
-                            // Both the element name and the node type are checked, so end tags
-                            // with the same name are skipped.
-                            if (reader.Name.Equals(Properties.Resources.CommandElementName)
-                                && reader.NodeType == XmlNodeType.Element)
-                            {
-                                var cmdForNameia = reader.GetAttribute(Properties.Resources.NamePrefix);
-                                if (cmdForNameia == daName) 
-                                {
-                                    return true;
-                                }
-
-                            }
-
-                        }
-                        reader.Close();
-                        reader.Dispose();
-                    }
-
-                    catch (IOException ex)
-                    {
-                        Globals.Errors.IOError(ex.Message, xmlForTaskUrl);
-                    }
-
-                }
-
-            }
-            return false;
-        }
     }
 }

@@ -57,178 +57,6 @@ namespace PluginDesigner.ViewModels
             return false;
         }
 
-        private async Task LoadPluginDesignerTask()
-        {
-            HelpContent = Strings.LoadingPluginDesignerStr();
-            ShowNotesView = true;
-            ShowErrorMessage = false;
-
-            /*Do not load if an Xpadder ICP/IGP Designer was open*/
-            if (ICPIGPAlreadyActive())
-                return;
-            else
-            {
-                /*Check/Set Theme*/
-                ThemeController.SetTheme();
-
-                /*Check valid Installation*/
-                if (DataWriter.IsValidInstallation())
-                {
-                    if (DataWriter.IsModesAvailable())
-                    {
-                        if (data.IsLauncherXPadApril2021())
-                        {
-                            /*Clear down any Categories Images from Program Directory*/
-                            EmptyDirectory(Strings.CMD_DIRECTORY_LOCATION);
-
-                            /*Run below on a background thread*/
-                            await Task.Run(() => QuadExeControls.InitialiseQuadExe());
-
-                            SoundPlayer.PlayVambientSound("WELDETRO.wav");
-
-                            /*Load the Categories on a background task*/
-                            await Task.Run(() => LoadCats(GetCategoryList()));
-
-                            DirectInputListener.StartDirectXListener(XPADDER_HANDLE);
-
-                            /*LOAD PLUGIN DATA*/
-                            ModeBeingEdited = ESelectedModeTypeBtn.Modes.ElementAt(0);
-                            // The mode file path is built as launcher folder, GP name, mode type,
-                            // mode name, plus the launcher extension.
-                            string filePath = Path.Combine(
-                                Globals.PluginsDirectory,
-                                ModeBeingEdited.GPName,
-                                ESelectedModeTypeBtn.ModeType,
-                                ModeBeingEdited.ModeName
-                                );
-                            filePath += Strings.LAUNCHER_FILETYPE();
-                            string fileName = ModeBeingEdited.ModeName + Strings.LAUNCHER_FILETYPE();
-                            try
-                            {
-                                data.LoadDaXML(filePath);
-
-                                /*Load Plugin Installs*/
-                                LoadInstalledPlugins();
-
-                                /*Gets user defined commands from loaded xml file*/
-                                LoadCmds(data.GetECommands());
-
-                                /*Get the Plugin details from loaded xml file*/
-                                LoadGPDetails(data.GetGPDetails());
-
-                                /*Load the Categories*/
-                                CatView = new CollectionViewSource { Source = ECategories }.View;
-                                OnPropertyChanged(nameof(CatView));
-
-                                /*Get selected Mode of GP*/
-                                GetModes(ModeBeingEdited.GPName);
-
-                                /*Populates the Plugin Command Screen when new Mode is selected*/
-                                LoadCmds(data.GetECommands());
-
-                                /*Populates Installed Plugins view*/
-                                LoadInstalledPlugins();
-
-                                /*Displays/stores the Category Images of SPKN shown*/
-                                List<int> categoryNoForCmds = new List<int>();
-                                // One entry per command, duplicates included. A category used by
-                                // three commands appears three times.
-                                foreach (var item in ECommands)
-                                    categoryNoForCmds.Add(item.CatNum);
-                                // Each call receives its own copy of the category numbers, so one
-                                // loader cannot change the list the other sees.
-                                LoadCatExeImages(categoryNoForCmds.ToList<int>());
-                                LoadCatXPadImages(categoryNoForCmds.ToList<int>());
-
-                                HelpContent = Strings.PluginDesignerHelpLoadedStr();
-                            }
-                            catch (Exception ex)
-                            {
-                                MessageBox.Show(Strings.OutdatedPluginStr() + Environment.NewLine + Strings.ContactSupportStr(), Strings.PluginDesignerStr());
-                                KeyXEntry.KeyXEntrySourceObject = Strings.PluginDesignerStr();
-                                App.Current.MainWindow.DataContext = new ViewModels.KeyXEntryViewModel(KeyXEntry.KeyXEntryView(Strings.BrokenFileInfo(fileName)));
-                            }
-                        }
-                        else
-                        {
-                            MessageBox.Show(Strings.OutdatedPluginStr() + Environment.NewLine + Strings.ContactSupportStr(), Strings.PluginDesignerStr());
-                            KeyXEntry.KeyXEntrySourceObject = Strings.PluginDesignerStr();
-                            App.Current.MainWindow.DataContext = new ViewModels.KeyXEntryViewModel(KeyXEntry.KeyXEntryView(Strings.MissingSpknsInd()));
-                        }
-                    }
-                    else
-                    {
-                        /*Display Mode Options with Main GP only*/
-                        ModeBeingEdited = CreateDefaultModeXml();
-                        // With no modes yet, the default mode is the first loaded one.
-                        IsFirstLoadedSelected = true;
-
-                        /*Clear down any Categories Images from Program Directory*/
-                        try
-                        {
-                            string path = Strings.CMD_DIRECTORY_LOCATION;
-                            if (Directory.Exists(path))
-                            {
-                                EmptyDirectory(path);
-                                // Directory.Delete here is non-recursive, so EmptyDirectory must
-                                // run first or the delete raises IOException.
-                                Directory.Delete(path);
-                            }
-                        }
-                        catch (IOException ex)
-                        {
-                            Globals.Errors.IOError(ex.Message, Strings.CMD_DIRECTORY_LOCATION);
-                        }
-
-                        SoundPlayer.PlayVambientSound("WELDETRO.wav");
-
-                        /*Run below on a background thread*/
-                        await Task.Run(() => QuadExeControls.InitialiseQuadExe());
-
-                        /*Load the Categories on a background task*/
-                        await Task.Run(() => LoadCats(GetCategoryList()));
-
-                        DirectInputListener.StartDirectXListener(XPADDER_HANDLE);
-                        CatView = new CollectionViewSource { Source = ECategories }.View;
-                        OnPropertyChanged(nameof(CatView));
-
-                        CheckFirstLoaded();
-                        if (data.CheckIsPluginChanged())
-                            data.UpdatePluginChangedStatus();
-                        LoadCmds(data.GetECommands());
-                        LoadInstalledPlugins();
-
-                        // MoveCurrentToFirst is skipped on an empty list, where there is nothing
-                        // to select.
-                        if (ECommands.Count != 0)
-                        {
-                            CmdView.MoveCurrentToFirst();
-                            ResetFilterCheckboxes();
-                        }
-
-                        List<int> categoryNoForCmds = new List<int>();
-                        foreach (var item in ECommands)
-                            categoryNoForCmds.Add(item.CatNum);
-                        LoadCatExeImages(categoryNoForCmds);
-                        LoadCatXPadImages(categoryNoForCmds.ToList<int>());
-
-                        HelpContent = Strings.PluginDesignerHelpDefLoadedStr();
-                    }
-
-                    ShowNewActionHeader = true;
-                    ShowEditActionHeader = false;
-                    RemoveBtnActionsHeaders.OnExecute(null);
-                    TitleText = Strings.PluginDesignerWelcomeTitle();
-                }
-                else
-                {
-                    MessageBox.Show(Strings.WelroZoPluginStr + Environment.NewLine + Strings.PluginDesignerStr() + Environment.NewLine + Strings.ContactSupportStr(), Strings.InvalidWELDETRO4XPadderInstallStr());
-                    // On an invalid installation the designer ends its own process immediately
-                    // after the message, so nothing after this point runs.
-                    Process.GetCurrentProcess().Kill();
-                }
-            }
-        }
 
         private void ResetVars()
         {
@@ -361,48 +189,6 @@ namespace PluginDesigner.ViewModels
             ShowErrorMessage = false;
             InstalledPlugins.Clear();
         }
-        private async Task ScreenRestoreViewTask()
-        {
-            FileWriter fW = new FileWriter();
-            if (ECommands.Count == 0)
-                XPadControls.SendMissingCmdSuccessMsg();
-            else
-            {
-                string fileName = Path.GetFileName(data.GetDaXMLFileName());
-                string makeCopy = Path.Combine(WELDETROPluginFilePath, fileName);
-                string[] allfiles = Directory.GetFiles(InstalledMode1BindsPath1);
-                if (File.Exists(makeCopy))
-                {
-                    // The reference size comes from the copy of the currently loaded mode held in
-                    // the plugin folder. Without that copy nothing is restored and an error is
-                    // shown instead.
-                    long copyFileSize = fW.GetFileSize(makeCopy);
-                    foreach (string file in allfiles)
-                    {
-                        long checkedFileSize = fW.GetFileSize(file);
-                        // Backups are matched to installed files by byte size alone. Every
-                        // installed file whose size equals the copy's size is restored from it, so
-                        // several files can be overwritten in one run.
-                        if (checkedFileSize == copyFileSize)
-                        {
-                            ShowNotesView = true;
-                            EditModeActive = true;
-                            AddModeActive = false;
-
-                            IsUnlocked = false;
-                            ShowBackupsView = false;
-                            data.RestoreXPadLauncherXmlCopy(makeCopy, file);
-                            XPadControls.RestoreBackupSuccessMsg(fileName);
-                        }
-                    }
-                }
-                else
-                {
-                    ErrorMessage = Strings.ScreenRestoreNoFilesFound();
-                    ShowErrorMessage = true;
-                }
-            }
-        }
 
         private void CancelNewMode()
         {
@@ -434,7 +220,7 @@ namespace PluginDesigner.ViewModels
         private async Task DeleteModeTask()
         {
             /*Check Numbers of Modes were on start: anything above 1 this is fine -- save remove of node for last*/
-            if (DataWriter.IsModesAvailable())
+            if (IsModesAvailable())
             {
                 /*Remove the GP's detail nodes from all XML files in the Installation folder*/
                 IEnumerable<string> filesToDelete = Directory.EnumerateFiles(Globals.PluginsDirectory, Strings.XmlFileExt(), SearchOption.AllDirectories);
@@ -474,7 +260,7 @@ namespace PluginDesigner.ViewModels
                 // stripped from every XML file.
                 string installLocation = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName);
 
-                DeleteGP(installLocation);
+                DeleteModeFolder(installLocation);
 
                 ShowErrorMessage = false;
                 ShowDeleteModeView = false;
@@ -488,7 +274,7 @@ namespace PluginDesigner.ViewModels
                 {
                     // The error is reported, but the load below still runs on the same missing
                     // path.
-                    Globals.Errors.MissedInstallError(Strings.ICPPluginDesigner());
+                    Globals.Errors.PluginLoadError(Strings.ICPPluginDesigner());
                     /*LOAD ANOTHER PLUGIN*/
                     data.LoadDaXML(settingsFilePath);
                 }
@@ -536,7 +322,7 @@ namespace PluginDesigner.ViewModels
                 CatView = new CollectionViewSource { Source = ECategories }.View;
                 OnPropertyChanged(nameof(CatView));
 
-                XPadControls.LastPluginDeletedMsg(ESelectedModeName);
+                LastPluginDeletedMsg(ESelectedModeName);
 
                 /*Reset value back to empty after processing "NEW" mode and using delete*/
                 ESelectedModeName = string.Empty;
@@ -548,262 +334,6 @@ namespace PluginDesigner.ViewModels
             }
         }
 
-        private void SaveMode()
-        {
-            if (AddModeActive)
-            {
-                /*Remove the GP's detail nodes from all XML files in the Installation folder*/
-                IEnumerable<string> filesToDelete = Directory.EnumerateFiles(Globals.PluginsDirectory, Strings.XmlFileExt(), SearchOption.AllDirectories);
-                foreach (string file in filesToDelete)
-                {
-                    try
-                    {
-                        XmlDocument xmlDoc = new XmlDocument();
-                        xmlDoc.Load(file);
-                        string xNode = Strings.GPDetailPluginList();
-                        string xNodeTwo = Strings.GPDetail();
-                        string xPath = string.Format(xNode + ModeBeingEdited.GPName + xNodeTwo);
-                        XmlNodeList matchingNodes = xmlDoc.SelectNodes(xPath);
-                        // Same reverse walk as in the delete path: removing from the end keeps the
-                        // remaining indices valid while nodes are detached.
-                        for (int i = matchingNodes.Count - 1; i >= 0; i--)
-                        {
-                            matchingNodes[i].ParentNode.RemoveChild(matchingNodes[i]);
-                        }
-                        xmlDoc.Save(file);
-                        xmlDoc = null;
-                    }
-                    catch (IOException ex)
-                    {
-                        Globals.Errors.IOError(ex.Message, file);
-                    }
-                }
-
-                ShowCmdSetOptionBtn = true;
-                ShowCmdSetOpts = false;
-                data.SetETransfertoLauncher();
-
-                string settingsFilePath = Path.Combine(Globals.PluginsDirectory, Strings.LAUNCHER_SETTING_FILE(), Strings.XML_TYPES_FOLDER(), Strings.XML_SETTINGS());
-                string installLocation = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName);
-
-                DeleteGP(installLocation);
-
-                ShowErrorMessage = false;
-                ShowDeleteModeView = false;
-                ShowNotesView = true;
-                EditModeActive = false;
-                AddModeActive = true;
-                IsUnlocked = true;
-                IsDeletePluginChecked = false;
-
-                if (!File.Exists(settingsFilePath))
-                {
-                    // Only the return value of this check is discarded. The settings file is then
-                    // loaded whether or not it exists.
-                    DataWriter.IsModesAvailable();
-                    data.LoadDaXML(settingsFilePath);
-                }
-                else
-                {
-                    GPDetails.Clear();
-                    ECommands.Clear();
-                    Modes.Clear();
-                    InstalledPlugins.Clear();
-                    data.LoadDaXML(settingsFilePath);
-                }
-
-                /*Load ICPFile Source into Collections*/
-                LoadCmds(data.GetECommands());
-                LoadGPDetails(data.GetGPDetails());
-
-                /*Capture the 1st Loaded GP SPKN Data details into the TextBoxes instead of ID selected to avoid emptying text boxes*/
-                ModeBeingEdited = GPDetails.ElementAt(0);
-
-                LoadCats(GetCategoryList());
-                CatView = new CollectionViewSource { Source = ECategories }.View;
-                OnPropertyChanged(nameof(CatView));
-
-                /*Reset the Plugin Command Screen when new Mode is selected*/
-                ResetCmdList();
-            }
-            else
-            {
-                ShowCmdSetOptionBtn = true;
-                ShowCmdSetOpts = false;
-                if (ESelectedMode != null)
-                {
-                    /*Edit existing mode*/
-                    string designerFile = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName);
-
-                    /*Loop through All XML files in the GP folder*/
-                    IEnumerable<string> filesToWrite = Directory.EnumerateFiles(designerFile, Strings.XmlFileExt(), SearchOption.AllDirectories);
-                    foreach (string file in filesToWrite)
-                    {
-                        try
-                        {
-                            XmlDocument xmlDoc = new XmlDocument();
-                            xmlDoc.Load(file);
-
-                            #region Clear down all old pluginlist AddPluginListOldClearDown
-                            /*Loop through all IDTypes-Tags 'GPList' -> 'SourceIDType'*/
-                            XmlNodeList nodesIDType = xmlDoc.DocumentElement.ChildNodes;
-
-                            foreach (XmlNode nodeIDType in nodesIDType)
-                            {
-                                if (nodeIDType.Name.Contains(Strings.GPList()))
-                                {
-                                    // GetNamedItem returns null when the attribute is absent, so
-                                    // every GPList child is expected to carry a GPName attribute.
-                                    // Every child of that list is likewise expected to carry
-                                    // Key_Name.
-                                    if (nodeIDType.Attributes.GetNamedItem(Strings.GPName()).Value == Strings.PluginListGPName())
-                                    {
-                                        /*Remove Installed Plugins from GPDetail List*/
-                                        foreach (XmlNode detailnode in nodeIDType.ChildNodes)
-                                        {
-                                            if (detailnode.Attributes.GetNamedItem(Strings.Key_Name()).Value == Strings.PluginList())
-                                            {
-                                                // Matching uses Contains, so any plugin entry whose
-                                                // CoreLoad merely includes the mode name is removed.
-                                                // For example, mode "Fly" also matches "Flying".
-                                                if (detailnode.Attributes.GetNamedItem(Strings.CoreLoad()).Value.Contains(ModeBeingEdited.ModeName))
-                                                {
-                                                    detailnode.ParentNode.RemoveChild(detailnode);
-                                                    // The flag is set by attribute position, not name,
-                                                    // so the tenth attribute of the GPList node must
-                                                    // stay in that place in the file.
-                                                    nodeIDType.Attributes[9].Value = Strings.FALSE_STR();
-                                                }
-                                            }
-                                            /*Remove Empty Set Installed Plugin from GPDetail List*/
-                                            if (detailnode.Attributes.GetNamedItem(Strings.Key_Name()).Value == Strings.GP_Detail())
-                                            {
-                                                // Contains is used here as well: an icon value that
-                                                // includes the mode name anywhere causes the detail
-                                                // entry to be removed.
-                                                if (detailnode.Attributes.GetNamedItem(Strings.GPIcon()).Value.Contains(ModeBeingEdited.ModeName))
-                                                {
-                                                    detailnode.ParentNode.RemoveChild(detailnode);
-                                                    nodeIDType.Attributes[9].Value = Strings.FALSE_STR();
-                                                }
-                                            }
-                                        }
-                                    }
-                                }
-                            }
-                            xmlDoc.Save(file);
-                            xmlDoc = null;
-                        }
-                        catch (IOException ex)
-                        {
-                            Globals.Errors.IOError(ex.Message, file);
-                        }
-                    }
-                    #endregion Clear down all old pluginlist AddPluginListOldClearDown
-
-                    #region Save New GP Details GP EditPluginListNewSave
-                    /*SAVE EXISTING MODE DATA ONLY*/
-                    string filePath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName);
-                    filePath += Strings.LAUNCHER_FILETYPE();
-                    
-                    string designerFile2 = Path.Combine(Globals.PluginsDirectory, ESelectedMode.GPName, ESelectedMode.ModeType, ESelectedMode.ModeName);
-                    designerFile2 += Strings.LAUNCHER_FILETYPE();
-                    
-                    /*Overwrite scenario to Default pluginPreset - if isFirstLoaded remove AFTER its been written to*/
-                    if (ModeBeingEdited.FirstLoaded)
-                    {
-                        // The new file is written with FirstLoaded true, so the first-loaded
-                        // marker moves with the mode to its new name before the old file is
-                        // removed.
-                        data.SaveNewModeXml(new GPDetail(ESelectedMode.GPName, ESelectedMode.GPIcon, ESelectedMode.ModeName, ESelectedMode.ModeType, ESelectedMode.LinkedTo, true, ESelectedMode.GPVideo, ESelectedMode.DIP, ESelectedMode.EID, ESelectedMode.PluginVersion, ESelectedMode.PluginDescription, ESelectedMode.PluginSetup, ESelectedMode.Ep1, ESelectedMode.Ep2, ESelectedMode.Ep3, ESelectedMode.Ep4, ESelectedMode.Ep5), FillNamesArraySavedMode());
-                        try
-                        {
-                            XmlDocument xmlDoc = new XmlDocument();
-                            xmlDoc.Load(designerFile2);
-
-                            /*EXISTING ONLY SET First to true. Write back to Original first loaded file pluginpreset*/
-                            XmlNode nodes = xmlDoc.SelectSingleNode(Strings.DetailsXmlPath());
-                            XmlElement attributeInfo = (XmlElement)nodes;
-                            // The flag is also set on the new file after writing, so it holds even
-                            // if the save did not carry it.
-                            attributeInfo.SetAttribute(Strings.FirstLoaded(), Convert.ToString(true));
-                            xmlDoc.Save(designerFile2);
-                            xmlDoc = null;
-                        }
-                        catch (IOException ex)
-                        {
-                            Globals.Errors.IOError(ex.Message, designerFile2);
-                        }
-
-                        try
-                        {
-                            // File.Delete does not throw when the file is missing, so a rename
-                            // that produced the same path would lose the file just written. Only
-                            // IO failures on an existing file reach the handler.
-                            File.Delete(filePath);
-                        }
-                        catch (IOException ex)
-                        {
-                            Globals.Errors.IOError(ex.Message, filePath);
-                        }
-                    }
-                    else
-                    {
-                        /*Normal overwrite scenario*/
-                        data.SaveNewModeXml(ESelectedMode, FillNamesArraySavedMode());
-                        try
-                        {
-                            // The old mode file is removed after the new one is saved, so a failed
-                            // save still leaves the original in place.
-                            File.Delete(filePath);
-                        }
-                        catch (IOException ex)
-                        {
-                            Globals.Errors.IOError(ex.Message, filePath);
-                        }
-                    }
-                    #endregion Save New GP Details GP EditPluginListNewSave
-
-                    ShowErrorMessage = false;
-                    ShowDeleteModeView = false;
-                    ShowNotesView = true;
-                    EditModeActive = false;
-                    AddModeActive = true;
-                    IsUnlocked = true;
-                    IsDeleteCmdSetChecked = false;
-                    GPDetails.Clear();
-                    ECommands.Clear();
-                    Modes.Clear();
-
-                    InstalledPlugins.Clear();
-
-                    /*LOAD NEW PLUGIN 'ESelectedMode'*/
-                    data.LoadDaXML(designerFile2);
-
-                    /*GET SELECTED MODELS FOR SELECTED GP ELSE EMPTY "Modes" after save edit*/
-                    GetModes(ModeBeingEdited.GPName);
-
-                    /*Load ICPFile Source into Collections*/
-                    LoadCmds(data.GetECommands());
-                    LoadGPDetails(data.GetGPDetails());
-
-                    /*Capture the 1st Loaded GP SPKN Data details into the TextBoxes instead of ID selected to avoid emptying text boxes*/
-                    ModeBeingEdited = GPDetails.ElementAt(0);
-
-                    LoadCats(GetCategoryList());
-                    CatView = new CollectionViewSource { Source = ECategories }.View;
-                    OnPropertyChanged(nameof(CatView));
-
-                    /*Reset the Plugin Command Screen when new Mode is selected*/
-                    ResetCmdList();
-                }
-                else
-                {
-                    ErrorMessage = Strings.ModeErrorChange();
-                    ShowErrorMessage = true;
-                }
-            }
-        }
 
         /// <summary>
         /// Run Through Modes list and set isFirstLoaded to false in every mode file other than the selected one.
@@ -898,7 +428,7 @@ namespace PluginDesigner.ViewModels
 
         private void AddModeCmdSetPerformImport()
         {
-            var file = Dialogs.ImportDialog();
+            var file = _dialogService.ImportDialog();
             if (!String.IsNullOrEmpty(file))
             {
                 ImportExportPath = file;
@@ -1118,11 +648,11 @@ namespace PluginDesigner.ViewModels
             // non-matching license shows help text only.
             if (!ICPIGPAlreadyActive())
             {
-                if (IsWELDETROLocked)
+                if (IsWGILocked)
                 {
                     HelpContent = Strings.PluginDesignerCmdSetExportLockedStr();
                 }
-                else if (licenseController.LicenseStatus == Strings.NonWELDETROLicenseStatus())
+                else if (Globals.Settings.LicenseStatus == Strings.NonWELDETROLicenseStatus())
                 {
                     HelpContent = String.Format(Strings.WELDETROExportNonWELDETROStr());
                 }
@@ -1238,156 +768,8 @@ namespace PluginDesigner.ViewModels
             }
         }
 
-        private void QuitApp()
-        {
-            Quitter.Quit();
-        }
 
-        private async Task CancelModeChangesTask()
-        {
-            ResetVars();
 
-            if (InstallErrorFound)
-            {
-                if (!DataWriter.IsModesAvailable())
-                {
-                    ESelectedModeTypeBtn = null;
-                    if (Modes.Count != 0) Modes.Clear();
-                    // With no modes installed, the default XML is loaded so the collections below
-                    // fill from a known file rather than from the last loaded one.
-                    data.LoadDaXML(DEFAULT_XML_FILEPATH);
-                    ModeBeingEdited = CreateDefaultModeXml();
-                    GPDetails.Clear();
-                    ECommands.Clear();
-                    InstalledPlugins.Clear();
-
-                    ModeBeingEdited.FirstLoaded = true;
-                    IsFirstLoadedSelected = true;
-                }
-            }
-
-            /*Load ICPFile Source into Collections*/
-            LoadCmds(data.GetECommands());
-            LoadGPDetails(data.GetGPDetails());
-            /*Capture the 1st Loaded GP SPKN Data details into the TextBoxes instead of ID selected to avoid emptying text boxes*/
-            ModeBeingEdited = GPDetails.ElementAt(0);
-            // ElementAt(0) throws when no GP details were loaded. The file just loaded must
-            // therefore contain at least one detail entry.
-            LoadCats(GetCategoryList());
-            CatView = new CollectionViewSource { Source = ECategories }.View;
-            OnPropertyChanged(nameof(CatView));
-
-            /*Reset the Plugin Command Screen when new Mode is selected*/
-            ResetCmdList();
-        }
-
-        private async Task DuplicateModeConfirmTask()
-        {
-            // Without a chosen target mode nothing is cleared or reloaded, and the current list
-            // stays as it was.
-            if (ESelectedMode != null)
-            {
-                string designerFile = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName);
-
-                IEnumerable<string> filesToWriteDup = Directory.EnumerateFiles(designerFile, Strings.XmlFileExt(), SearchOption.AllDirectories);
-                foreach (string file in filesToWriteDup)
-                {
-                    try
-                    {
-                        XmlDocument xmlDoc = new XmlDocument();
-                        xmlDoc.Load(file);
-
-                        #region Clear down all old pluginlist Duplicate
-                        /*Loop through all IDTypes-Tags 'GPList' -> 'SourceIDType'*/
-                        XmlNodeList nodesIDType = xmlDoc.DocumentElement.ChildNodes;
-
-                        foreach (XmlNode nodeIDType in nodesIDType)
-                        {
-                            if (nodeIDType.Name.Contains(Strings.GPList()))
-                            {
-                                if (nodeIDType.Attributes.GetNamedItem(Strings.GPName()).Value == Strings.PluginListGPName())
-                                {
-                                    /*Remove Installed Plugins from GPDetail List*/
-                                    foreach (XmlNode detailnode in nodeIDType.ChildNodes)
-                                    {
-                                        if (detailnode.Attributes.GetNamedItem(Strings.Key_Name()).Value == Strings.PluginList())
-                                        {
-                                            if (detailnode.Attributes.GetNamedItem(Strings.CoreLoad()).Value.Contains(ModeBeingEdited.ModeName))
-                                            {
-                                                detailnode.ParentNode.RemoveChild(detailnode);
-                                                // Same positional write as in SaveMode: the tenth
-                                                // attribute of the GPList node is set to the false
-                                                // string.
-                                                nodeIDType.Attributes[9].Value = Strings.FALSE_STR();
-                                            }
-                                        }
-                                        /*Remove Empty Set Installed Plugin from GPDetail List*/
-                                        if (detailnode.Attributes.GetNamedItem(Strings.Key_Name()).Value == Strings.GP_Detail())
-                                        {
-                                            if (detailnode.Attributes.GetNamedItem(Strings.GPIcon()).Value.Contains(ModeBeingEdited.ModeName))
-                                            {
-                                                detailnode.ParentNode.RemoveChild(detailnode);
-                                                nodeIDType.Attributes[9].Value = Strings.FALSE_STR();
-                                            }
-                                        }
-                                    }
-                                }
-                            }
-                        }
-                        xmlDoc.Save(file);
-                        xmlDoc = null;
-                        #endregion Clear down all old pluginlist Duplicate
-                    }
-                    catch (IOException ex)
-                    {
-                        Globals.Errors.IOError(ex.Message, file);
-                    }
-                }
-
-                ShowCmdSetOptionBtn = true;
-                ShowCmdSetOpts = false;
-
-                string designerFile2 = Path.Combine(Globals.PluginsDirectory, ESelectedMode.GPName, ESelectedMode.ModeType, ESelectedMode.ModeName);
-                designerFile2 += Strings.LAUNCHER_FILETYPE();
-
-                ShowErrorMessage = false;
-                ShowDeleteModeView = false;
-                ShowNotesView = true;
-                EditModeActive = false;
-                AddModeActive = true;
-                IsUnlocked = true;
-                IsDeleteCmdSetChecked = false;
-                GPDetails.Clear();
-                ECommands.Clear();
-                Modes.Clear();
-                InstalledPlugins.Clear();
-
-                // The duplicate target file is expected to exist already. This only reloads it
-                // after the old plugin entries are cleared.
-                data.LoadDaXML(designerFile2);
-
-                /*GET SELECTED MODELS FOR SELECTED GP*/
-                GetModes(ModeBeingEdited.GPName);
-
-                /*Load ICPFile Source into Collections*/
-                LoadCmds(data.GetECommands());
-                LoadGPDetails(data.GetGPDetails());
-                /*Capture the 1st Loaded GP SPKN Data details into the TextBoxes instead of ID selected to avoid emptying text boxes*/
-                ModeBeingEdited = GPDetails.ElementAt(0);
-                LoadCats(GetCategoryList());
-                CatView = new CollectionViewSource { Source = ECategories }.View;
-                OnPropertyChanged(nameof(CatView));
-
-                /*Reset the Plugin Command Screen when new Mode is selected*/
-                ResetCmdList();
-            }
-            else
-            {
-                /*Use current mode list as before*/
-                ErrorMessage = Strings.ModeErrorCopy();
-                ShowErrorMessage = true;
-            }
-        }
 
         private void DecreaseXScale()
         {

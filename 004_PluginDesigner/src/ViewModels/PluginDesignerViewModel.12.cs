@@ -1,3 +1,4 @@
+using AudioPlaybackEngine = PluginManager.ECORE.AudioPlaybackEngine;
 using SimpleWPF.ViewModels;
 using PluginDesigner.Helpers;
 using PluginDesigner.Models;
@@ -256,7 +257,7 @@ namespace PluginDesigner.ViewModels
                     var CmdsCopy = ECommands.Select(x => x);
                     string catname;
 
-                    ModeBeingEdited = new Mode();
+                    ModeBeingEdited = new GPDetail();
                     CmdBeingEdited = new ECommand();
 
                     var result = InputBox.ShowDialog("You are about to reset all commands back to the way they were when the plugin is first loaded, if edited commands are resetted you will get a notifcation if you would like to save. Please enter signature to continue.");
@@ -272,9 +273,9 @@ namespace PluginDesigner.ViewModels
                             // sets, so later edits do not change StartingCmds or
                             // StartingGPListReset.
                             ECommands = DeepCopy(StartingCmds);
-                            GPList = DeepCopy(StartingGPListReset);
+                            GPDetails = DeepCopy(StartingGPListReset);
 
-                            foreach (var modeloop in GPList)
+                            foreach (var modeloop in GPDetails)
                             {
                                 modeloop.HasBeenEdited = false;
                             }
@@ -518,39 +519,6 @@ namespace PluginDesigner.ViewModels
             ESelectedModeTypeBtn = (ModeModel)ModeTypesView.CurrentItem;
         }   
 
-        private void ShowModeNameInfo(string GP)
-        {
-            ShowModeNameMainButtons = true;
-
-            Modes.Clear();
-            GetModes(ModeBeingEdited.GPName);
-
-            var daModeBeignEditedName = ModeBeingEdited.ModeName;
-
-
-            ModeView = (CollectionView)new CollectionViewSource { Source = Modes }.View;
-            OnPropertyChanged(nameof(ModeView));
-
-            ModeView.Refresh();
-            ModeView.Filter = mode => ((Mode)mode).GPName == GP;
-
-            ModeView.SortDescriptions.Add(new SortDescription(nameof(Mode.ModeName), ListSortDirection.Ascending));
-            OnPropertyChanged(nameof(ModeView));
-
-            // With no modes for this GP, the edit state is turned on and the add state off.
-            // Otherwise it is the reverse.
-            if (ModeView.IsEmpty)
-            {
-
-                EditModeActive = true;
-                AddModeActive = false;
-            }
-            else
-            {
-                EditModeActive = false; 
-                AddModeActive = true;
-            }
-        }
 
         private  void RefreshDaModeView()
         {
@@ -559,8 +527,8 @@ namespace PluginDesigner.ViewModels
 
             ModeView.Refresh();
             // This lists every mode except the one being edited, matched by name.
-            ModeView.Filter = GPInfo => ((Mode)GPInfo).ModeName != ModeBeingEdited.ModeName;
-            ModeView.SortDescriptions.Add(new SortDescription(nameof(Mode.ModeName), ListSortDirection.Ascending));
+            ModeView.Filter = GPInfo => ((GPDetail)GPInfo).ModeName != ModeBeingEdited.ModeName;
+            ModeView.SortDescriptions.Add(new SortDescription(nameof(GPDetail.ModeName), ListSortDirection.Ascending));
             OnPropertyChanged(nameof(ModeView));
         }
 
@@ -850,13 +818,10 @@ namespace PluginDesigner.ViewModels
                 LastCords.Add(cords);
             }
 
-            // When ODDIsActive, the gamepad mouse is stopped instead of the listening tasks being
-            // started. StopMouseRecording mirrors this by skipping StopTasksListening.
-            if (ODDIsActive)
-            {
-                MainApp.App.GamepadMouseStop();
-            }
-            else
+            // When ODDIsActive the listening tasks already run (they start with the designer), so
+            // they are started here only otherwise. StopMouseRecording mirrors this by skipping
+            // StopTasksListening.
+            if (!ODDIsActive)
             {
                 StartTasksListening();
             }
@@ -865,7 +830,7 @@ namespace PluginDesigner.ViewModels
             // playback failure only raises a notifier and never stops the recording.
             if (MouseType == BtnSound())
             {
-                string path = Path.Combine(Globals.SoundsFolder(), "ButtonRecordStart.mp3");
+                string path = Path.Combine(Globals.SoundsFolder, "ButtonRecordStart.mp3");
                 if (File.Exists(path))
                 {
                     try
@@ -885,7 +850,7 @@ namespace PluginDesigner.ViewModels
             }
             else
             {
-                string path = Path.Combine(Globals.SoundsFolder(), "MouseRecordStart.mp3");
+                string path = Path.Combine(Globals.SoundsFolder, "MouseRecordStart.mp3");
                 if (File.Exists(path))
                 {
                     try
@@ -974,7 +939,7 @@ namespace PluginDesigner.ViewModels
 
         private void AddCMD(object sender, EventArgs e)
         {
-            CMD();
+            ExecuteCMD();
         }
 
         private void GetXboxButton()
@@ -1093,7 +1058,7 @@ namespace PluginDesigner.ViewModels
         {
             // Choosing the same button as ButtonSettings.LastXboxButton is rejected by clearing
             // the choice and showing an error.
-            if (MainApp.App.ButtonSettings.LastXboxButton == CBBXboxButton)
+            if (Globals.Settings.LastXboxButton == CBBXboxButton)
             {
                 CBBXboxButton = string.Empty;
                 ErrorMessage = "That button is already in use.";
@@ -1163,7 +1128,7 @@ namespace PluginDesigner.ViewModels
                 {
                     // The same button as ButtonSettings.LastJoyButton is rejected, and listening
                     // continues so another button can be pressed.
-                    if (MainApp.App.ButtonSettings.LastJoyButton == CBBJoyButton)
+                    if (Globals.Settings.LastJoyButton == CBBJoyButton)
                     {
                         CBBJoyButton = string.Empty;
                         ErrorMessage = "That button is already in use.";

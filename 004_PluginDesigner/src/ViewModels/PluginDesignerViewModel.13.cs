@@ -1,3 +1,4 @@
+using AudioPlaybackEngine = PluginManager.ECORE.AudioPlaybackEngine;
 using PluginDesigner;
 using PluginDesigner.ECORE;
 using PluginDesigner.Models;
@@ -228,8 +229,8 @@ namespace PluginDesigner.ViewModels
             _recognizer.RecognizeAsync(RecognizeMode.Multiple);
             // Handlers are attached to the new engine each time it is created, because the
             // previous engine is disposed when listening stops.
-            __recognizer.SpeechRecognized += recognizer_SpeechRecognized_Tasks;
-            __recognizer.SpeechRecognitionRejected += recognizer_SpeechRejected;
+            _recognizer.SpeechRecognized += recognizer_SpeechRecognized_Tasks;
+            _recognizer.SpeechRecognitionRejected += recognizer_SpeechRejected;
             IsListening = true;
             return true;
         }
@@ -248,10 +249,6 @@ namespace PluginDesigner.ViewModels
             // exactly the texts loaded into the grammar.
             if (e.Result.Text == Strings.Speak_Wait)
             {
-                if (ODDIsActive)
-                {
-                    PlayMyMacro_Click();
-                }
             }
 
             // Mouse commands count only while mouse capture is active, which is when the stop
@@ -286,7 +283,7 @@ namespace PluginDesigner.ViewModels
                     }
                     if (AddModeActive)
                     {                        
-                        AddListBox();
+                        AddMoveMouseAction();
                     }
                     else if (EditModeActive)
                     {
@@ -295,10 +292,6 @@ namespace PluginDesigner.ViewModels
                     }
                     // Running the macro happens after the list is updated, so it includes the new
                     // step.
-                    if (ODDIsActive)
-                    {
-                        MainWindow.CallMyMacro();
-                    }
                 }
                 else if (MouseType == Strings.MouseType_CenterScreen) // Converts current position to relative to center of screen
                 {
@@ -348,16 +341,12 @@ namespace PluginDesigner.ViewModels
                         Globals.Errors.CantFindMp3Error(sound);
                     }
 
-                    if (ODDIsActive)
-                    {
-                        MainWindow.CallMyMacro();
-                    }
                     // Center-relative points are added only in add mode. Edit mode is left
                     // unchanged here.
                     if (AddModeActive)
                     {
                         ClearEditCollection();
-                        CenterRelativeSet();
+                        AddMoveMouseToAction();
                     }
                 }
                 else if (MouseType == Strings.MouseType_CursorRel)
@@ -406,11 +395,7 @@ namespace PluginDesigner.ViewModels
                     if (AddModeActive)
                     {
                         ClearEditCollection();
-                        CursorRelativeSet();
-                    }
-                    if (ODDIsActive)
-                    {
-                        MainWindow.CallMyMacro();
+                        AddMouseDownAction();
                     }
                 }
                 else if (MouseType == Strings.MouseType_Drag)
@@ -508,11 +493,7 @@ namespace PluginDesigner.ViewModels
                     }
                     if (AddModeActive)
                     {
-                        AddNewCenter();
-                    }
-                    if (ODDIsActive)
-                    {
-                        MainWindow.CallMyMacro();
+                        AddMoveMouseToAction();
                     }
                 }
             }
@@ -536,14 +517,10 @@ namespace PluginDesigner.ViewModels
                 {
                     Globals.Errors.CantFindMp3Error(sound);
                 }
-                if (ODDIsActive)
-                {
-                    MainWindow.CallMyMacro();
-                }
                 if (AddModeActive)
                 {
                     ClearEditCollection();
-                    CenterRelativeSet();
+                    AddMoveMouseToAction();
                 }
                 else if (EditModeActive)
                 {
@@ -649,11 +626,7 @@ namespace PluginDesigner.ViewModels
                 if (AddModeActive)
                 {
                     ClearEditCollection();
-                    AddNewDrag();
-                }
-                if (ODDIsActive)
-                {
-                    MainWindow.CallMyMacro();
+                    AddMouseAction();
                 }
             }
         }

@@ -42,12 +42,6 @@ namespace PluginDesigner.ViewModels
         private bool SearchFilter(object e) => (e as ECommand).SpknCmd.IndexOf(SearchText, StringComparison.OrdinalIgnoreCase) >= 0 && !((ECommand)e).SimCmd && !((ECommand)e).IsOppositeCmd;
 
         /// <summary>
-        /// Hides the controller whose EID is the active mapping's, plus any entry HasDuplicate
-        /// reports against the view's whole source collection, so each pad is offered once.
-        /// </summary>
-        private bool GPFilter(object e) => ((GPDetail)e).EID != AppServices.Mapping.GetActiveEID() && !HasDuplicate((IEnumerable<GPDetail>)GPView.SourceCollection, (GPDetail)e);
-
-        /// <summary>
         /// A command can be chosen as main only if it differs from the selected main command, has
         /// no reverse, change mode or simultaneous parts, and none of its actions meet an
         /// ExcludesFromMain test.

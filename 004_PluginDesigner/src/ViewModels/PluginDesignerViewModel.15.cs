@@ -14,84 +14,18 @@ namespace PluginDesigner.ViewModels
 {
     public partial class PluginDesignerViewModel : NavigationViewModelBase
     {
-        /// <summary>
-        /// Links the selected command with its opposite: the selected command takes the primary
-        /// clip, the opposite takes the opposite clip, and each records the other's spoken text.
-        /// </summary>
-        private async Task SaveReverseCommandAsync()
-        {
-            // All three checks run before any state changes, so a missing choice or clip leaves
-            // both commands untouched.
-            if (ESelectedRevCmd is null)
-            {
-                ErrorMessage = bn.쩃쨠();
-                ShowErrorMessage = true;
-                return;
-            }
-            if (string.IsNullOrWhiteSpace(ESelectedPrimaryMp3))
-            {
-                ErrorMessage = bn.쩃짒();
-                ShowErrorMessage = true;
-                return;
-            }
-            if (string.IsNullOrWhiteSpace(ESelectedOppositeMp3))
-            {
-                ErrorMessage = bn.쩃쩅();
-                ShowErrorMessage = true;
-                return;
-            }
-            // When 쨩() is true the pairing is refused; the error stays visible for four seconds
-            // and then hides itself.
-            if (쨩())
-            {
-                ErrorMessage = string.Format(ESelectedRevCmd.SpknCmd + bn.짻짊());
-                ShowErrorMessage = true;
-                HelpContent = string.Format(bn.짻짿());
-                await Task.Delay(4_000);
-                ShowErrorMessage = false;
-                return;
-            }
-            else
-            {
-                HelpContent = string.Format(bn.짻쩂());
-                ShowErrorMessage = false;
-                ShowRevCmdView = false;
-            }
-            IsUnlocked = true;
-            EditModeActive = false;
-            AddModeActive = true;
-            ShowNotesView = true;
-            ESelectedCmd.RevCmd = ESelectedRevCmd.SpknCmd;
-            ESelectedCmd.HasRevCmd = true;
-            ESelectedCmd.RevMp3 = ESelectedPrimaryMp3;
-            // Every command whose spoken text matches is marked, so duplicate spoken texts all
-            // become opposites.
-            foreach (ECommand e in ECommands)
-            {
-                if (e.SpknCmd == ESelectedRevCmd.SpknCmd)
-                {
-                    e.HasRevCmd = true;
-                    e.IsOppositeCmd = true;
-                    e.RevCmd = ESelectedCmd.SpknCmd;
-                    e.RevMp3 = ESelectedOppositeMp3;
-                }
-            }
-            await Task.Delay(200);
-            CmdBeingEdited = ESelectedCmd;
-            쨑쨛();
-        }
 
         /// <summary>
         /// The file-exists check returns early, so an existing archive is never overwritten.
         /// </summary>
         private async Task ExportCommandSetAsync()
         {
-            string exportPath = 쨑짮.ExportDialog(ModeBeingEdited.ModeName + bn.짡쨰());
+            string exportPath = _dialogService.ExportDialog(ModeBeingEdited.ModeName + bn.짡쨰());
             // An empty path means the dialog was cancelled, and nothing changes.
             if (string.IsNullOrEmpty(exportPath))
                 return;
             ImportExportPath = exportPath;
-            string tmpDir = global::쨅.쨅.쨉();
+            string tmpDir = StageExport();
             if (File.Exists(ImportExportPath))
             {
                 ShowErrorMessage = true;
@@ -110,7 +44,7 @@ namespace PluginDesigner.ViewModels
             {
                 // An IOException is reported, and the view state below is reset whether or not the
                 // archive was written.
-                global::쨅.짡.쨛쨘.IOError(e.Message, ImportExportPath);
+                Globals.Errors.IOError(e.Message, ImportExportPath);
             }
             ShowExportCmdSetView = false;
             IsUnlocked = true;
@@ -121,7 +55,7 @@ namespace PluginDesigner.ViewModels
             ShowNewActionHeader = true;
             ShowCmdSetOptionBtn = true;
             ShowCmdSetOpts = false;
-            쨏();
+            AddSetExport();
         }
     }
 }

@@ -199,51 +199,6 @@ namespace PluginDesigner.ViewModels
             }
         }
 
-        private async Task SaveModeAsync(ECommand e, ECommand.EAction action)
-        {
-            // Saving is refused while a sim command edit is open; the message shows for three
-            // seconds and then the header returns.
-            if (IsSimCmdEditActive)
-            {
-                ShowNewActionHeader = false;
-                ShowErrorMessage = true;
-                ErrorMessage = bn.짡짜();
-                await Task.Delay(3000).ConfigureAwait(true);
-                ShowErrorMessage = false;
-                ShowNewActionHeader = true;
-                return;
-            }
-
-            // The flag is set before the block check and is not cleared here, so it stays set even
-            // when the save is blocked.
-            Globals.SaveInProgress = true;
-
-            if (!IsSaveBlocked())
-            {
-                ShowSavingIndicator = true;
-
-                // The selected spoken command is stored in settings so it can be restored later;
-                // with no selection that step is skipped.
-                if (ESelectedCmd != null)
-                {
-                    Globals.Settings.E3 = ESelectedCmd.SpknCmd;
-                    Globals.Settings.SaveESettings();
-                    await Task.Delay(400).ConfigureAwait(true);
-                }
-
-                // The existing mode is written first, then the new-mode file is written with the
-                // generated commands; Globals.Cleanup runs only after both.
-                data.SaveXml(GPDetails, ECommands);
-                await Task.Delay(400).ConfigureAwait(true);
-                data.SaveNewModeXml(ModeBeingEdited, E1CmdCreator.CreateCommands());
-                ShowSavingIndicator = false;
-                await Task.Delay(200).ConfigureAwait(true);
-                Globals.Cleanup();
-
-            }
-
-            return;
-        }
 
         private async Task ShowChangeModeAsync(ECommand e, ECommand.EAction action)
         {
@@ -288,14 +243,14 @@ namespace PluginDesigner.ViewModels
                 }
                 else
                 {
-                    if (CanChangeMode())
+                    if (!IsWGILocked)
                     {
                         ShowNotesView = false;
                         EditModeActive = false;
                         AddModeActive = true;
                         IsUnlocked = false;
                         GetModes(ModeBeingEdited.GPName);
-                        FilterModes();
+                        RefreshDaModeView();
                         // If filtering leaves no modes to switch to, the editor is unlocked again
                         // and an error is shown instead of opening an empty picker.
                         if (!ModeView.IsEmpty)

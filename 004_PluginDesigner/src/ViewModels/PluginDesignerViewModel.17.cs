@@ -22,7 +22,7 @@ namespace PluginDesigner.ViewModels
                 HelpContent = "Modes for input profile are locked by another Configurator! Wait a second and try again!";
                 return;
             }
-            ResetViews();
+            CancelCmdViews();
             // This yields briefly after ResetViews so the cleared views are applied before the
             // duplicate view's flags are set.
             await Task.Delay(10);
@@ -277,7 +277,7 @@ namespace PluginDesigner.ViewModels
         /// </summary>
         public async Task DuplicateWebsite()
         {
-            if (NotLocked())
+            if (!IsWGILocked)
             {
                 ShowNotesView = false;
                 EditModeActive = false;
@@ -314,7 +314,7 @@ namespace PluginDesigner.ViewModels
         /// </summary>
         public async Task LoadWebsite()
         {
-            if (NotLocked())
+            if (!IsWGILocked)
             {
                 ShowNotesView = false;
                 EditModeActive = false;
@@ -351,7 +351,7 @@ namespace PluginDesigner.ViewModels
         {
             if (ESelectedCmd != null)
             {
-                if (NotLocked() == true)
+                if (!IsWGILocked == true)
                 {
                     ShowNotesView = false;
                     EditModeActive = false;
@@ -360,7 +360,7 @@ namespace PluginDesigner.ViewModels
                     // The short yield lets the flags set just above take effect before ResetEvent
                     // runs.
                     await Task.Delay(5);
-                    ResetEvent();
+                    ESelectedExecCmd = null;
                     Repeat = 0;
                     ESelectedExecCmd = null;
                     ShowExecuteCmdView = true;

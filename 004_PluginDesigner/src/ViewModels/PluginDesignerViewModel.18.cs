@@ -28,7 +28,7 @@ namespace PluginDesigner.ViewModels
             else
             {
                 // The mode named by MM0 cannot be edited, so the only effect is a help message.
-                if (ModeBeingEdited.GPName == MM0)
+                if (ModeBeingEdited.GPName == Properties.Resources.DefaultPluginName)
                 {
                     HelpContent = EnglishStatics.CANT_EDIT_MODE_MESSAGE;
                 }
@@ -57,85 +57,6 @@ namespace PluginDesigner.ViewModels
             }
         }
 
-        private async void CloneModeCmd()
-        {
-            if (IsSimCmdEditActive)
-            {
-                ShowNewActionHeader = false;
-                ShowErrorMessage = true;
-                ErrorMessage = EnglishStatics.CANT_CLONE_COMMAND_MESSAGE;
-
-                await Task.Delay(3000);
-                ShowErrorMessage = false;
-                ShowNewActionHeader = true;
-            }
-            else if (ESelectedCmd != null)
-            {
-                if (CanUseExAdvCommands())
-                {
-                    // Set when any action of the selected command has the PF_D action type; those
-                    // commands are not offered for cloning.
-                    var flag = false;
-
-                    foreach (var action in ESelectedCmd.ActionList)
-                    {
-                        if (action.EType == EnglishStatics.PF_D_ACTION_TYPE)
-                        {
-                            flag = true;
-                        }
-                    }
-
-                    if (flag)
-                    {
-                        ShowNewActionHeader = false;
-                        ShowErrorMessage = true;
-                        ErrorMessage = EnglishStatics.UNSPPORTED_CMD;
-                        // This message is shown for four seconds, longer than the three-second
-                        // banners elsewhere.
-                        await Task.Delay(4000);
-                        ShowErrorMessage = false;
-                        ShowNewActionHeader = true;
-                    }
-                    else
-                    {
-                        ShowNotesView = false;
-                        EditModeActive = false;
-                        AddModeActive = true;
-                        IsUnlocked = false;
-                        ESelectedAction = new ECommand.EAction();
-                        // A short yield lets the UI apply the mode flags before the plugin list is
-                        // filled.
-                        await Task.Delay(5);
-
-                        HelpContent = string.Format(EnglishStatics.ENTER_CMD_NAME_FOR_CLONING);
-                        ShowLoadPluginView = true;
-
-                        // Cleared before GetPluginData so the list is rebuilt rather than appended
-                        // to.
-                        InstalledPlugins.Clear();
-
-                        GetPluginData();
-                        ClonedFrom();
-                        // Cleared after ClonedFrom so the user has to pick a target plugin.
-                        ESelectedGamePlugin = null;
-                    }
-                }
-                else
-                {
-                    ShowNewActionHeader = false;
-                    ShowErrorMessage = true;
-                    ErrorMessage = EnglishStatics.CANT_CLONE_COMMAND_MESSAGE;
-                    // Unlike the path above, the editor stays unlocked when cloning is refused.
-                    IsUnlocked = true;
-                    EditModeActive = false;
-                    AddModeActive = true;
-                    HelpContent = string.Format(EnglishStatics.ENTER_CMD_NAME_FOR_CLONING);
-                    await Task.Delay(3000);
-                    ShowErrorMessage = false;
-                    ShowNewActionHeader = true;
-                }
-            }
-        }
         private async void UpdateMode()
         {
             if (IsSimCmdEditActive)
@@ -153,7 +74,7 @@ namespace PluginDesigner.ViewModels
             }
             else
             {
-                if (ModeBeingEdited.GPName == MM0)
+                if (ModeBeingEdited.GPName == Properties.Resources.DefaultPluginName)
                 {
                     HelpContent = EnglishStatics.CANT_EDIT_MODE_MESSAGE;
                 }
@@ -223,107 +144,7 @@ namespace PluginDesigner.ViewModels
                 }
             }
         }
-        private async void EditExVa()
-        {
-            if (IsSimCmdEditActive)
-            {
-                ShowNewActionHeader = false;
-                ShowErrorMessage = true;
-                ErrorMessage = EnglishStatics.CANT_CHANGE_MODE;
-                await Task.Delay(3000);
-                ShowErrorMessage = false;
-                ShowNewActionHeader = true;
-            }
-            else
-            {
-                // Set before the busy check, so it applies even when nothing is saved.
-                MyUC.EnableDS3PnP = true;
 
-                if (!IsEditorBusy())
-                {
-                    ShowSavingIndicator = true;
-
-                    if (ESelectedCmd != null)
-                    {
-                        // The selected spoken command is stored as E3 in settings before the
-                        // command data is saved.
-                        Globals.Settings.E3 = ESelectedCmd.SpknCmd;
-                        Globals.Settings.SaveESettings();
-                        await Task.Delay(400);
-                    }
-
-                    data.SaveXml(GPDetails, ECommands);
-                    await Task.Delay(400);
-                    ShowSavingIndicator = false;
-                    await Task.Delay(200);
-
-                    // Runs only after the indicator is hidden and a further 200 ms has passed.
-                    MyUC.DisableAutoMapConfig();
-                }
-            }
-        }
-
-        private async void ExecuteHelp()
-        {
-            IsCmdsFiltered = false;
-            ShowFilterButton = true;
-            ShowFilterReset = false;
-            ShowCategoryView = false;
-            ShowCmdList = true;
-
-            ESelectedCat = null;
-
-            // A one-millisecond yield lets the category view close before the command view is
-            // refreshed.
-            await Task.Delay(1);
-
-            // With DeferRefresh the filter and sort are applied in a single refresh when the block
-            // ends.
-            using (CmdView.DeferRefresh())
-            {
-                // Items that are not ECommand always pass; commands pass only when EnableBtn is
-                // not null.
-                CmdView.Filter = item => !(item is ECommand cmd) || cmd.EnableBtn != null;
-                // A sort description is added on every call, so repeated calls stack duplicate
-                // sorts on EC1.
-                CmdView.SortDescriptions.Add(
-                    new SortDescription(EC1, ListSortDirection.Ascending));
-                OnPropertyChanged(nameof(ESelectedCmd));
-            }
-
-            // Forcing selection update to ensure details pane is sync'd.
-            if (ESelectedCmd != null)
-            {
-                // When the selection is the command being edited, the view goes to the first item
-                // and then back to that command so the current-item change is raised again.
-                if (ESelectedCmd.SpknCmd == CmdBeingEdited.SpknCmd)
-                {
-                    foreach (var cmd in ECommands)
-                    {
-                        if (cmd.SpknCmd == CmdBeingEdited.SpknCmd)
-                        {
-                            CmdView.MoveCurrentToFirst();
-                            CmdView.MoveCurrentTo(CmdBeingEdited);
-                        }
-                    }
-                }
-                else
-                {
-                    // Captured before the moves, because moving the current item can change
-                    // ESelectedCmd.
-                    var selected = ESelectedCmd;
-
-                    foreach (var cmd in ECommands)
-                    {
-                        if (cmd.SpknCmd == ESelectedCmd.SpknCmd)
-                        {
-                            CmdView.MoveCurrentToFirst();
-                            CmdView.MoveCurrentTo(selected);
-                        }
-                    }
-                }
-            }
-        }
         private async void EnableEditor()
         {
             ShowSavingIndicator = true;

@@ -197,7 +197,7 @@ namespace PluginDesigner.ViewModels
                 CatView = (CollectionView)new CollectionViewSource { Source = ECategories }.View;
                 OnPropertyChanged(Localization.Temp);
                 ResetCmdList();
-                CheckAndOpenFiles(ModeBeingEdited.ModeType);
+                SelectModeType(ModeBeingEdited.ModeType);
             }
         }
         #endregion
@@ -244,9 +244,9 @@ namespace PluginDesigner.ViewModels
                 await Task.Delay(20);
                 // The details and commands are saved first, then the mode file, with a short wait
                 // between the two saves.
-                data.SaveNewModeXml(ModeBeingEdited, AppPaths.GetGamePath());
+                data.SaveNewModeXml(ModeBeingEdited, Globals.DefaultPluginFile);
                 //and rehighlight the buttons
-                Game.ReHighLight();
+                ReselectCmdFiltered();
             }
         }
 
@@ -446,7 +446,7 @@ namespace PluginDesigner.ViewModels
                 //if this mode is the new first loaded mode then update the screen
                 if (IsFirstLoadedSelected == true)
                 {
-                    LoadFL();
+                    SetSelectedAsFirstLoaded();
                 }
                 // The checkbox is cleared so the next rename starts unchecked.
                 IsFirstLoadedSelected = false;

@@ -40,7 +40,7 @@ namespace PluginDesigner.ViewModels
                     if (FirstLoadofPluginDesigner == true)
                         FirstLoadofPluginDesigner = false;
                     else
-                        ChangeInputMode(ESelectedModeTypeBtn.ModeType);
+                        ShowModeTypeModes(ESelectedModeTypeBtn.ModeType);
             }
         }
 
@@ -199,7 +199,7 @@ namespace PluginDesigner.ViewModels
                 // The lock state is recomputed on every assignment. Only an EID of exactly "WGI"
                 // locks it, and any other EID unlocks it.
                 OnPropertyChanged<GPDetail>(ref modeBeingEdited, value, o => o.ModeBeingEdited);
-                if (ModeBeingEdited.EID == "WGI")
+                if (ModeBeingEdited?.EID == "WGI")
                     IsWGILocked = true;
                 else
                     IsWGILocked = false;

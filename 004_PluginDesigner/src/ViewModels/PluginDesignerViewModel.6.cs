@@ -1,3 +1,4 @@
+using AudioPlaybackEngine = PluginManager.ECORE.AudioPlaybackEngine;
 using PluginDesigner.Properties;
 using System;
 using System.Collections.Generic;
@@ -12,6 +13,7 @@ using System.Windows.Data;
 using System.Windows.Threading;
 using SimpleWPF.Input;
 using SimpleWPF.ViewModels;
+using SimpleWPF.Navigation;
 using System.IO;
 using System.Windows;
 using PluginDesigner.ECORE;
@@ -32,7 +34,7 @@ namespace PluginDesigner.ViewModels
 
 		public bool IsListening = false;
 
-		public PluginDesignerViewModel()
+		public PluginDesignerViewModel() : this(NavigationStore.Default)
 		{
 			this.TogglesEnabled = true;
 			this.Joy1Connected = false;
@@ -405,7 +407,7 @@ namespace PluginDesigner.ViewModels
 				}
 				else if (text2 == "MouseAction")
 				{
-					this.PrepareMouseView();
+					this.MouseSettings();
 					this.MouseLabel = Resources.MouseDefaultLabel;
 					this.HelpContent = string.Format(Resources.MouseAddHelp, Array.Empty<object>());
 					this.ShowMouseView = true;
@@ -497,11 +499,11 @@ namespace PluginDesigner.ViewModels
 				}
 				else if (text2 == "ExecuteCommand")
 				{
-					this.OpenExecuteCmdView();
+					_ = this.ExecuteCommand();
 				}
 				else if (text2 == "LoadApplication")
 				{
-					this.OpenLoadAppView();
+					_ = this.LoadWebsite();
 				}
 				else if (text2 == "SendText")
 				{

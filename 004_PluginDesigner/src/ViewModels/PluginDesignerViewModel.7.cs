@@ -546,7 +546,7 @@ namespace PluginDesigner.ViewModels
                 ShowNotesView = true;
                 // AddMouseStartAction runs after the view flags are set but before the refresh, so
                 // the refresh sees its actions.
-                AddMouseStartAction();
+                AddMoveMouseToAction();
                 ShowErrorMessage = false;
                 RefreshAfterActionEdit();
             }

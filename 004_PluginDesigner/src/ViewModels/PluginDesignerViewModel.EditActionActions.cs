@@ -300,7 +300,7 @@ namespace PluginDesigner.ViewModels
                     //finish edit
                     FinishMouseEdit();
                 }
-                else if (MouseType == Resources.Strings.MiscSelvedorValues.MouseMoveReleaseLabel) {
+                else if (MouseType == Resources.MouseMoveReleaseLabel) {
                     HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
 
                     //adjust back mouse position to center of screen
@@ -363,7 +363,7 @@ namespace PluginDesigner.ViewModels
                         ESelectedAction.EValue = ESelectedKey;
                     }
 
-                    ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.MouseMoveReleaseLabel;
+                    ESelectedAction.EType = Resources.MouseMoveReleaseLabel;
                     ShowMouseView = false;
                     IsUnlocked = true;
                     EditModeActive = false;
@@ -376,7 +376,7 @@ namespace PluginDesigner.ViewModels
                     ShowErrorMessage = false;
                     RefreshAfterActionEdit();
                 }
-                else if (MouseType == Resources.Strings.MiscSelvedorValues.MouseMovePressLabel) {
+                else if (MouseType == Resources.MouseMovePressLabel) {
                     HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
 
                     //adjust back mouse position to center of screen
@@ -441,7 +441,7 @@ namespace PluginDesigner.ViewModels
                         ESelectedAction.EValue = ESelectedKey;
                     }
 
-                    ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.MouseMovePressLabel;
+                    ESelectedAction.EType = Resources.MouseMovePressLabel;
                     ShowMouseView = false;
                     IsUnlocked = true;
                     EditModeActive = false;
@@ -454,7 +454,7 @@ namespace PluginDesigner.ViewModels
                     ShowErrorMessage = false;
                     RefreshAfterActionEdit();
                 }
-                else if (MouseType == Resources.Strings.MiscSelvedorValues.MouseDragLabel) {
+                else if (MouseType == Resources.MouseDragLabel) {
                     HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
 
                     //figure out mouse position according to multi monitor drag relationship
@@ -498,12 +498,12 @@ namespace PluginDesigner.ViewModels
                         ShowErrorMessage = true;
                     }
                     if(ScrollUpToggle){
-                        ESelectedKey = Resources.Strings.MiscSelvedorValues.MouseWheelUpButton;
+                        ESelectedKey = Resources.MouseWheelUpButton;
                         ESelectedAction.EValue = ESelectedKey;
                         FinishMouseEdit();
                     }
                     if(ScrollDownToggle){
-                        ESelectedKey = Resources.Strings.MiscSelvedorValues.MouseWheelDownButton;
+                        ESelectedKey = Resources.MouseWheelDownButton;
                         ESelectedAction.EValue = ESelectedKey;
                         FinishMouseEdit();
                     }
@@ -515,19 +515,19 @@ namespace PluginDesigner.ViewModels
                 }
                 else if (LMouseToggle == true)
                 {
-                    ESelectedKey = Resources.Strings.MiscSelvedorValues.LMouseButton;
+                    ESelectedKey = Resources.LMouseButton;
                     ESelectedAction.EValue = ESelectedKey;
                     FinishMouseEdit();
                 }
                 else if (RMouseToggle == true)
                 {
-                    ESelectedKey = Resources.Strings.MiscSelvedorValues.RMouseButton;
+                    ESelectedKey = Resources.RMouseButton;
                     ESelectedAction.EValue = ESelectedKey;
                     FinishMouseEdit();
                 }
                 else if (MMouseToggle == true)
                 {
-                    ESelectedKey = Resources.Strings.MiscSelvedorValues.MMouseButton;
+                    ESelectedKey = Resources.MMouseButton;
                     ESelectedAction.EValue = ESelectedKey;
                     FinishMouseEdit();
                 }
@@ -594,8 +594,8 @@ namespace PluginDesigner.ViewModels
             {
                 if (IsLoadLastActiveChecked)
                 {
-                    ESelectedAction.EValue = Resources.Strings.MiscSelvedorValues.ChangeToPrevTempMode;
-                    ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.ChangeToPrevTempModeLabel;
+                    ESelectedAction.EValue = Resources.ChangeToPrevTempMode;
+                    ESelectedAction.EType = Resources.ChangeToPrevTempModeLabel;
                     ESelectedAction.KeyLock = IsClearKeyMonitorsChecked.ToString();
                     // The mode list is cleared once the step is saved, so it is filled afresh the
                     // next time the view opens.
@@ -610,8 +610,8 @@ namespace PluginDesigner.ViewModels
                 }
                 else if (IsLoadLastMasterChecked)
                 {
-                    ESelectedAction.EValue = Resources.Strings.MiscSelvedorValues.ChangeToPrevMasterMode;
-                    ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.ChangeToPrevMasterLabel;
+                    ESelectedAction.EValue = Resources.ChangeToPrevMasterMode;
+                    ESelectedAction.EType = Resources.ChangeToPrevMasterLabel;
                     ESelectedAction.KeyLock = IsClearKeyMonitorsChecked.ToString();
                     Modes!.Clear();
 
@@ -635,7 +635,7 @@ namespace PluginDesigner.ViewModels
                         var lastMasterPath = System.IO.Path.Combine(PluginDesignerModel.APPDATA, ModeBeingEdited!.GPName!, ModeBeingEdited.ModeType!, ModeBeingEdited.ModeName!);
                         lastMasterPath += Properties.Resources.ModeFileExtension;
                         ESelectedAction.EValue = eValAppend;
-                        ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.ChangeToModeLabel;
+                        ESelectedAction.EType = Resources.ChangeToModeLabel;
                         ESelectedAction.Flag1 = lastMasterPath;
                         ESelectedAction.KeyLock = IsClearKeyMonitorsChecked.ToString();
                         Modes!.Clear();
@@ -661,7 +661,7 @@ namespace PluginDesigner.ViewModels
                         eValAppend += Properties.Resources.ModeFileExtension;
 
                         ESelectedAction.EValue = eValAppend;
-                        ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.ChangeToModeLabel;
+                        ESelectedAction.EType = Resources.ChangeToModeLabel;
                         ESelectedAction.KeyLock = IsClearKeyMonitorsChecked.ToString();
                         Modes!.Clear();
 
@@ -746,9 +746,9 @@ namespace PluginDesigner.ViewModels
                 if (ESelectedExecCmd is not null)
                 {
                     // Holds are updated before ECDelay is copied into EHold.
-                    UpdateExecCmdHolds();
+                    ExecuteCMD();
                     ESelectedAction.EValue = ESelectedExecCmd.SpknCmd;
-                    ESelectedAction.EType = Resources.Strings.MiscSelvedorValues.ExecuteCmdLabel;
+                    ESelectedAction.EType = Resources.ExecuteCmdLabel;
                     ESelectedAction.EHold = ECDelay;
                     ESelectedAction.ERepeat = Repeat;
                     ShowExecuteCmdView = false;
@@ -802,7 +802,7 @@ namespace PluginDesigner.ViewModels
                 ShowKeyView = false;
                 ESelectedKey = string.Empty;
                 PressAndReleaseToggle = true;
-                ESuppressKeyToggleCheck();
+                ClearKeyToggles();
                 // These are the defaults a new key step starts from: 5 for each hold and 0 for
                 // repeat.
                 HoldBetween = 5;
@@ -908,7 +908,7 @@ namespace PluginDesigner.ViewModels
                 HelpContent = Properties.Resources.LockedHelpContent;
                 return;
             }
-            if (ESelectedAction.EType == Resources.Strings.MiscSelvedorValues.KeyCommandLabel)
+            if (ESelectedAction.EType == Resources.KeyCommandLabel)
             {
                 var newAction = new EAction
                 {
@@ -922,7 +922,7 @@ namespace PluginDesigner.ViewModels
                 ESelectedAction = newAction;
                 RefreshAfterActionEdit();
             }
-            else if (ESelectedAction.EType == Resources.Strings.MiscSelvedorValues.MouseCmdLabel)
+            else if (ESelectedAction.EType == Resources.MouseCmdLabel)
             {
                 var newAction = new EAction
                 {

@@ -1,3 +1,4 @@
+using AudioPlaybackEngine = PluginManager.ECORE.AudioPlaybackEngine;
 using PluginDesigner.ECORE;
 using SimpleWPF.Dialog;
 using SimpleWPF.Input;
