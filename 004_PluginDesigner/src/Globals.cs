@@ -16,17 +16,26 @@ namespace PluginDesigner
         /// <summary>The settings file, read when first used.</summary>
         public static ESettings Settings => settings ?? (settings = new ESettings());
 
-        public static ErrorHelper Errors { get; } = new ErrorHelper();
+        private static ErrorHelper errors;
+
+        /// <summary>The error reporter, made when first used (it makes the dialog window).</summary>
+        public static ErrorHelper Errors => errors ?? (errors = new ErrorHelper());
 
         public static string ProgramDirectory => AppDomain.CurrentDomain.BaseDirectory;
 
-        /// <summary>Each plugin has a folder here, with a folder per mode type holding its mode files.</summary>
-        public static string PluginsDirectory => Path.Combine(ProgramDirectory, "Plugins");
+        /// <summary>
+        /// The plugins folder shared with the plugin manager: a folder per plugin, with a folder per
+        /// mode type holding its mode files.
+        /// </summary>
+        public static string PluginsDirectory => Path.Combine(C.DalteviaPath, "Plugins");
 
         public static string SoundsFolder => Path.Combine(ProgramDirectory, "Sounds");
 
-        /// <summary>The default plugin file that names the plugin and mode the designer opens with.</summary>
-        public static string DefaultPluginFile => Path.Combine(PluginsDirectory, "DefaultPlugin.xml");
+        /// <summary>
+        /// Names the plugin and mode the designer opens with (its first GPDetails); shipped with the
+        /// designer, and rewritten with the edited mode on each save.
+        /// </summary>
+        public static string DefaultPluginFile => Path.Combine(ProgramDirectory, "DefaultPlugin.xml");
 
         public static bool SaveInProgress { get; set; }
 

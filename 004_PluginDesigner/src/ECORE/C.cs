@@ -8,10 +8,10 @@ namespace PluginDesigner.ECORE
     /// </summary>
     public static class C
     {
-        /// <summary>The folder shared by the programs for their settings, under the local application data.</summary>
-        public static readonly string DalteviaPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Daltevia");
-        public static readonly string GlobalSettingsPath = DalteviaPath;
-        public static readonly string DalteviaSettingsFilePath = Path.Combine(DalteviaPath, "ESettings.xml");
+        /// <summary>The data folder shared by the programs (settings, plugins, temp), under the local application data.</summary>
+        public static string DalteviaPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Daltevia");
+        public static string GlobalSettingsPath => DalteviaPath;
+        public static string DalteviaSettingsFilePath => Path.Combine(DalteviaPath, "ESettings.xml");
         public const string Empty = "False";
         public const string Zero = "0";
         public const string Off = "Off";

@@ -7,7 +7,7 @@ namespace PluginDesigner
     {
         public static string AddSetStr() => "Add set str.";
         public const string BrokenFileInfo = "Broken file info.";
-        public static readonly string CMD_DIRECTORY_LOCATION = Path.Combine(Path.GetTempPath(), "PluginDesigner", "CommandSet");
+        public static readonly string CMD_DIRECTORY_LOCATION = Path.Combine(PluginDesigner.ECORE.C.DalteviaPath, "Temp", "CommandSet");
         public static string CmdSetDirPattern() => "*";
         public static string CmdSetFilePattern() => "*.xml";
         public static string ContactSupportStr() => "Contact support str.";

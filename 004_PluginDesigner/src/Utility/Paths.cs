@@ -7,12 +7,12 @@ namespace Utility
     {
         public static string TempFolder()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "PluginDesigner");
+            string folder = Path.Combine(PluginDesigner.ECORE.C.DalteviaPath, "Temp");
             Directory.CreateDirectory(folder);
             return folder;
         }
 
         /// <summary>The file that hands the edited commands to the main program.</summary>
-        public static string TransferCmd() => Path.Combine(PluginDesigner.Globals.PluginsDirectory, "Transfer.xml");
+        public static string TransferCmd() => Path.Combine(TempFolder(), "Transfer.xml");
     }
 }
