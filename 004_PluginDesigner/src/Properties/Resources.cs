@@ -22,7 +22,6 @@ namespace PluginDesigner.Properties
         internal static string CommandsDotxml => ResourceManager.GetString(nameof(CommandsDotxml), resourceCulture);
         internal static string DefaultPluginName => ResourceManager.GetString(nameof(DefaultPluginName), resourceCulture);
         internal static string DefaultScale => ResourceManager.GetString(nameof(DefaultScale), resourceCulture);
-        internal static string Designer => ResourceManager.GetString(nameof(Designer), resourceCulture);
         internal static string DesignerHelp => ResourceManager.GetString(nameof(DesignerHelp), resourceCulture);
         internal static string EXPath => ResourceManager.GetString(nameof(EXPath), resourceCulture);
         internal static string EmptyString => ResourceManager.GetString(nameof(EmptyString), resourceCulture);
@@ -130,6 +129,5 @@ namespace PluginDesigner.Properties
         internal static string WavFormat => ResourceManager.GetString(nameof(WavFormat), resourceCulture);
         internal static string XmlFormatPattern => ResourceManager.GetString(nameof(XmlFormatPattern), resourceCulture);
         internal static string pINstalled => ResourceManager.GetString(nameof(pINstalled), resourceCulture);
-        internal static string resx => ResourceManager.GetString(nameof(resx), resourceCulture);
     }
 }

@@ -38,7 +38,7 @@ namespace PluginDesigner.ViewModels
                 {
                     // A combo is stored as six pipe-separated fields in a fixed order: shift, alt,
                     // ctrl, main key, hold before, hold after. Unused modifier slots stay empty,
-                    // so "LShiftKey||LControlKey|A|50|100" keeps six fields.
+                    // so "LShiftKey,,LControlKey,A,50,100" keeps six fields.
                     string[] fullComboArray = new string[6];
                     // Each modifier slot holds only one name. When both sides are toggled, the
                     // right-hand check runs second and overwrites the left, so the right key is
@@ -100,7 +100,7 @@ namespace PluginDesigner.ViewModels
                     ECommand.EAction NewAction = new ECommand.EAction
                     {
                         EType = KeyType,
-                        EValue = string.Join("|", fullComboArray),
+                        EValue = string.Join(",", fullComboArray),
                         EHold = HoldBetween,
                         ERepeat = Repeat,
                         KeyLock = KeyLockStatus.ToString()
@@ -206,7 +206,7 @@ namespace PluginDesigner.ViewModels
                 // last matching check sets the help text.
                 if (ReleaseToggle == true)
                 {
-                    HelpContent = string.Format("\"Press and Release\" selected.");
+                    HelpContent = string.Format("\"Release\" selected.");
                 }
                 if (PressAndHoldToggle == true)
                 {
@@ -238,9 +238,9 @@ namespace PluginDesigner.ViewModels
             int lock1 = rnd.Next(1, 10000);
             int lock2 = rnd.Next(1, 10000);
 
-            // The command keeps all four scale values, pipe-joined, in ModeToChangeTo, for example
-            // "1.5|1.5|2|2".
-            ESelectedCmd.ModeToChangeTo = string.Join("|", XScale, YScale, XScaleEnd, YScaleEnd);
+            // The command keeps all four scale values, comma-joined, in ModeToChangeTo, for example
+            // "1.5,1.5,2,2".
+            ESelectedCmd.ModeToChangeTo = string.Join(",", XScale, YScale, XScaleEnd, YScaleEnd);
 
             ECommand.EAction NewAction = new ECommand.EAction
             {
@@ -269,12 +269,11 @@ namespace PluginDesigner.ViewModels
             // throws after two actions have already been added to the list.
             int count = Convert.ToInt32(DaStartPoint.Split(',')[0]);
             int count2 = Convert.ToInt32(DaStartPoint.Split(',')[1]);
-            // The move stores the negated start point, so "120,40" becomes "-120|-40", undoing the
+            // The move stores the negated start point, so "120,40" becomes "-120,-40", undoing the
             // offset. Negating int.MinValue overflows silently in unchecked code.
             int result1 = count * -1;
             int result2 = count2 * -1;
-            // The result is joined with "|" even though the input point uses ",".
-            string finalOutput = string.Join("|", result1, result2);
+            string finalOutput = string.Join(",", result1, result2);
 
             ECommand.EAction NewAction3 = new ECommand.EAction
             {
@@ -328,7 +327,7 @@ namespace PluginDesigner.ViewModels
             int count4 = Convert.ToInt32(DaEndPoint.Split(',')[1]);
             int result3 = count3 * -1;
             int result4 = count4 * -1;
-            string finalOutput2 = string.Join("|", result3, result4);
+            string finalOutput2 = string.Join(",", result3, result4);
 
             ECommand.EAction NewAction7 = new ECommand.EAction
             {
@@ -384,7 +383,7 @@ namespace PluginDesigner.ViewModels
             Random rnd = new Random();
             int lock1 = rnd.Next(1, 10000);
             // Only two scale values are stored here, unlike the four stored in AddMouseAction.
-            ESelectedCmd.ModeToChangeTo = string.Join("|", XScale, YScale);
+            ESelectedCmd.ModeToChangeTo = string.Join(",", XScale, YScale);
 
             ECommand.EAction NewAction = new ECommand.EAction
             {
@@ -415,10 +414,10 @@ namespace PluginDesigner.ViewModels
 
             ESelectedCmd.ActionList.Add(NewAction2);
 
-            // For example, "300,200" becomes the move "-300|-200".
+            // For example, "300,200" becomes the move "-300,-200".
             int result1 = count * -1;
             int result2 = count2 * -1;
-            string finalOutput = string.Join("|", result1, result2);
+            string finalOutput = string.Join(",", result1, result2);
 
             ECommand.EAction NewAction3 = new ECommand.EAction
             {
@@ -468,7 +467,7 @@ namespace PluginDesigner.ViewModels
         private void AddMoveMouseToAction()
         {
             HelpContent = string.Format("In this button setup there is no hold time between clicks,\nyou can adjust the time between each key with \"Hold Between\"");
-            ESelectedCmd.ModeToChangeTo = string.Join("|", XScale, YScale);
+            ESelectedCmd.ModeToChangeTo = string.Join(",", XScale, YScale);
 
             ECommand.EAction NewAction = new ECommand.EAction
             {
@@ -565,8 +564,8 @@ namespace PluginDesigner.ViewModels
 
                     string xPos = Convert.ToString(EMousePosX);
                     string yPos = Convert.ToString(EMousePosY);
-                    // The current mouse position is stored as "x|y", for example "640|360".
-                    var finalPoint = string.Join("|", new string[] { xPos, yPos });
+                    // The current mouse position is stored as "x,y", for example "640,360".
+                    var finalPoint = string.Join(",", new string[] { xPos, yPos });
 
                     ECommand.EAction NewAction = new ECommand.EAction
                     {
@@ -605,7 +604,7 @@ namespace PluginDesigner.ViewModels
 
                     string xPos = Convert.ToString(EMousePosX);
                     string yPos = Convert.ToString(EMousePosY);
-                    var finalPoint = string.Join("|", new string[] { xPos, yPos });
+                    var finalPoint = string.Join(",", new string[] { xPos, yPos });
 
                     ECommand.EAction NewAction = new ECommand.EAction
                     {
@@ -670,8 +669,7 @@ namespace PluginDesigner.ViewModels
                 }
                 if (ScrollDownToggle == true)
                 {
-                    // The help text reads "scroll up" on the down path too.
-                    HelpContent = string.Format("You will now scroll up according to the values set in the repeat & hold between sections");
+                    HelpContent = string.Format("You will now scroll down according to the values set in the repeat & hold between sections");
                     ESelectedKey = "-2000";
                     ShowErrorMessage = false;
                     AddMouseAction2();
@@ -758,7 +756,7 @@ namespace PluginDesigner.ViewModels
             }
             if (MReleaseToggle == true)
             {
-                HelpContent = "\"Press and Release\" selected.";
+                HelpContent = "\"Release\" selected.";
             }
             RefreshAfterActionEdit();
         }

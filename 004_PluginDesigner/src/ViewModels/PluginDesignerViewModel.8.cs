@@ -513,11 +513,11 @@ namespace PluginDesigner.ViewModels
                             ShowMp3View = true;
                             ESelectedKey = ESelectedAction.EValue;
                             Repeat = ESelectedAction.ERepeat;
-                            // An empty Flag1 means the random option was never stored and reads as
-                            // unchecked; any other text must parse as a boolean.
+                            // Flag1 holds "RandomMp3List" for a random sound from the list and
+                            // "KeyLoad" for the one file, as AddMp3Action writes it.
                             if (ESelectedAction.Flag1 != string.Empty)
                             {
-                                IsRandomMp3Checked = Convert.ToBoolean(ESelectedAction.Flag1);
+                                IsRandomMp3Checked = ESelectedAction.Flag1 == "RandomMp3List";
                             }
                             else { IsRandomMp3Checked = false; }
                             break;

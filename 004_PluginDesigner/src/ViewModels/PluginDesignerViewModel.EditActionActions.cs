@@ -25,9 +25,9 @@ namespace PluginDesigner.ViewModels
             IsUnlocked = true;
             if (ShowKeyView)
             {
-                // A press-and-release step needs a key and at least one modifier. Other key types
-                // need only a key.
-                if (KeyType == "Press && Release")
+                // A key combo step needs a key and at least one modifier. Other key types need only
+                // a key.
+                if (KeyType == DesignerText.KeyCombo)
                 {
                     if (string.IsNullOrWhiteSpace(ESelectedKey))
                     {
@@ -44,14 +44,14 @@ namespace PluginDesigner.ViewModels
                     {
                         // Builds the six-slot value "shift,alt,ctrl,key,holdBefore,holdAfter".
                         // Unused modifier slots stay empty so every field keeps its position. For
-                        // example, LShift with A and holds of 5 and 5 gives "LShiftDown,,,A,5,5".
+                        // example, LShift with A and holds of 5 and 5 gives "LShiftKey,,,A,5,5".
                         var keyValue = new string[6];
                         if (LShiftToggle || RShiftToggle)
                         {
-                            if (LShiftToggle) { keyValue[0] = "LShiftDown"; }
+                            if (LShiftToggle) { keyValue[0] = DesignerText.LeftShift; }
                             // If both shift toggles are on, this right-side assignment comes
                             // second and wins. The same holds for alt and ctrl below.
-                            if (RShiftToggle) { keyValue[0] = "RShiftDown"; }
+                            if (RShiftToggle) { keyValue[0] = DesignerText.RightShift; }
                         }
                         else
                         {
@@ -60,8 +60,8 @@ namespace PluginDesigner.ViewModels
 
                         if (LAltToggle || RAltToggle)
                         {
-                            if (LAltToggle) { keyValue[1] = "LAltDown"; }
-                            if (RAltToggle) { keyValue[1] = "RAltDown"; }
+                            if (LAltToggle) { keyValue[1] = DesignerText.LeftAlt; }
+                            if (RAltToggle) { keyValue[1] = DesignerText.RightAlt; }
                         }
                         else
                         {
@@ -70,8 +70,8 @@ namespace PluginDesigner.ViewModels
 
                         if (LCtrlToggle || RCtrlToggle)
                         {
-                            if (LCtrlToggle) { keyValue[2] = "LControlKeyDown"; }
-                            if (RCtrlToggle) { keyValue[2] = "RControlKeyDown"; }
+                            if (LCtrlToggle) { keyValue[2] = DesignerText.LeftCtrl; }
+                            if (RCtrlToggle) { keyValue[2] = DesignerText.RightCtrl; }
                         }
                         else
                         {
@@ -732,7 +732,7 @@ namespace PluginDesigner.ViewModels
                     ESelectedAction.EValue = ESelectedKey;
                     ESelectedAction.ERepeat = Repeat;
                     // The random option is stored as the text "True" or "False".
-                    ESelectedAction.Flag1 = IsRandomMp3Checked.ToString();
+                    ESelectedAction.Flag1 = IsRandomMp3Checked ? "RandomMp3List" : "KeyLoad";
                     ShowMp3View = false;
                     ShowNotesView = true;
                     EditModeActive = false;
