@@ -27,18 +27,18 @@ namespace PluginDesigner.Helpers
             var result = _dialogService.OpenDialog<DialogResults>(dialog);
             // The result is matched by its ToString name. Empty branches mean the dialog only
             // informs; no choice does anything.
-            if (result.ToString()               == "OKClicked") { }
-            if (result.ToString()               == "CancelClicked") { }
+            if (result.ToString()               == "OK") { }
+            if (result.ToString()               == "No") { }
         }
 
         public void AlertError()
         {
             AlertDialogViewModel dialog = new AlertDialogViewModel("UnsavedDoc", "SaveQuestion");
             var result = _dialogService.OpenDialog<DialogResults>(dialog);
-            if (result.ToString()               == "CancelClicked") { }
-            // Only SaveClicked acts here: it shuts the application down, and nothing is saved in
+            if (result.ToString()               == "No") { }
+            // Only Yes acts here: it shuts the application down, and nothing is saved in
             // this method.
-            if (result.ToString()               == "SaveClicked") { App.Current.Shutdown(); }
+            if (result.ToString()               == "Yes") { App.Current.Shutdown(); }
         }
 
         public void PluginLoadError(string daPath)
@@ -48,9 +48,9 @@ namespace PluginDesigner.Helpers
             string daFileLocation           = string.Join("\r\n\r\n", new string[] { "FileNotLoaded", daPath });
             ErrorDialogViewModel dialog     = new ErrorDialogViewModel("Problem", daFileLocation, "PluginFileError");
             var result                      = _dialogService.OpenDialog<DialogResults>(dialog);
-            if (result.ToString()           == "OKClicked") { }
-            // ExitClicked is the one choice that acts: it opens the support page.
-            if (result.ToString()           == "ExitClicked") {GotoSupportSite(); }
+            if (result.ToString()           == "OK") { }
+            // Contact is the one choice that acts: it opens the support page.
+            if (result.ToString()           == "Contact") {GotoSupportSite(); }
         }
 
         public void IOError(string daMessage, string daPath)
@@ -58,8 +58,8 @@ namespace PluginDesigner.Helpers
             string daFileLocation           = string.Join("\r\n\r\n", new string[] { "FileNotLoaded", daPath });
             ErrorDialogViewModel dialog     = new ErrorDialogViewModel("IOError", daFileLocation, daMessage);
             var result                      = _dialogService.OpenDialog<DialogResults>(dialog);
-            if (result.ToString()           == "OKClicked") { }
-            if (result.ToString()           == "ExitClicked") { GotoSupportSite(); }
+            if (result.ToString()           == "OK") { }
+            if (result.ToString()           == "Contact") { GotoSupportSite(); }
         }
 
         public void GeneralError(string daMessage, string daRef)
@@ -68,8 +68,8 @@ namespace PluginDesigner.Helpers
             string daRefString              = string.Join("\r\n\r\n", new string[] {daRef});
             ErrorDialogViewModel dialog     = new ErrorDialogViewModel("GeneralError", daRefString, daMessage);
             var result                      = _dialogService.OpenDialog<DialogResults>(dialog);
-            if (result.ToString()           == "OKClicked") { }
-            if (result.ToString()           == "ExitClicked") { GotoSupportSite(); }
+            if (result.ToString()           == "OK") { }
+            if (result.ToString()           == "Contact") { GotoSupportSite(); }
         }
 
         public void AccessError(string daMessage, string daPath)
@@ -78,24 +78,24 @@ namespace PluginDesigner.Helpers
             // Uses the same "IOError" title as IOError, so the two dialogs look alike.
             ErrorDialogViewModel dialog     = new ErrorDialogViewModel("IOError", daFileLocation, daMessage);
             var result                      = _dialogService.OpenDialog<DialogResults>(dialog);
-            if (result.ToString()           == "OKClicked") { }
-            if (result.ToString()           == "ExitClicked") { GotoSupportSite(); }
+            if (result.ToString()           == "OK") { }
+            if (result.ToString()           == "Contact") { GotoSupportSite(); }
         }
 
         public void SetVolumeError()
         {
             DeviceDisconnectViewModel dialog    = new DeviceDisconnectViewModel("DoneWithSetVolumeTitle", "DoneWithSetVolumeMessage", "DoneWithSetVolumeSolution");
             var result                          = _dialogService.OpenDialog<DialogResults>(dialog);
-            if (result.ToString()               == "OKClicked") { }
-            if (result.ToString()               == "CancelClicked") { }
+            if (result.ToString()               == "OK") { }
+            if (result.ToString()               == "No") { }
         }
 
         public void NoControllerOnRefreshError()
         {
             DeviceDisconnectViewModel dialog    = new DeviceDisconnectViewModel("NoControllerTitle", "NoControllerMessage", "NoControllerSolution");
             var result                          = _dialogService.OpenDialog<DialogResults>(dialog);
-            if (result.ToString()               == "OKClicked") { }
-            if (result.ToString()               == "CancelClicked") { }
+            if (result.ToString()               == "OK") { }
+            if (result.ToString()               == "No") { }
         }
 
         public void NoControllerOnRecordError()
@@ -103,16 +103,16 @@ namespace PluginDesigner.Helpers
             DeviceDisconnectViewModel dialog    = new DeviceDisconnectViewModel("NoControllerTitle", "NoControllerMessage", "NoControllerSolution");
             var result                          = _dialogService.OpenDialog<DialogResults>(dialog);
             // The same dialog as NoControllerOnRefreshError; neither outcome triggers any action.
-            if (result.ToString()               == "CancelClicked") { }
-            if (result.ToString()               == "OKClicked") { }
+            if (result.ToString()               == "No") { }
+            if (result.ToString()               == "OK") { }
         }
 
         public void UpdateFailedError()
         {
             ErrorDialogViewModel dialog = new ErrorDialogViewModel("ProblemUpdatingTitle", "ProblemUpdatingMessage", "TryAgain");
             var result                  = _dialogService.OpenDialog<DialogResults>(dialog);
-            if (result.ToString()       == "OKClicked") { }
-            if (result.ToString()       == "ExitClicked") { GotoSupportSite(); }
+            if (result.ToString()       == "OK") { }
+            if (result.ToString()       == "Contact") { GotoSupportSite(); }
         }
 
         public void CantFindMp3Error(string daValue)
@@ -120,16 +120,16 @@ namespace PluginDesigner.Helpers
             string daFileLocation           = string.Join("\r\n\r\n", new string[] {"CantFindMp3Message", daValue});
             ErrorDialogViewModel dialog     = new ErrorDialogViewModel("Mp3PlaybackErrorTitle", daFileLocation , "FileNotFoundTitle");
             var result                      = _dialogService.OpenDialog<DialogResults>(dialog);
-            if (result.ToString()           == "OKClicked") { }
-            if (result.ToString()           == "ExitClicked") { GotoSupportSite(); }
+            if (result.ToString()           == "OK") { }
+            if (result.ToString()           == "Contact") { GotoSupportSite(); }
         }
 
         public void Mp3PlaybackError()
         {
             ErrorDialogViewModel dialog = new ErrorDialogViewModel("Mp3PlaybackErrorTitle", "Mp3PlaybackErrorMessage", "Mp3PlaybackErrorSolution");
             var result                  = _dialogService.OpenDialog<DialogResults>(dialog);
-            if (result.ToString()       == "OKClicked") { }
-            if (result.ToString()       == "ExitClicked") { GotoSupportSite();}
+            if (result.ToString()       == "OK") { }
+            if (result.ToString()       == "Contact") { GotoSupportSite();}
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace PluginDesigner.Helpers
             }
             catch (Exception ex)
             {
-                // Failures are shown in a GeneralError dialog. Its ExitClicked calls back into
+                // Failures are shown in a GeneralError dialog. Its Contact choice calls back into
                 // this method, so a repeated failure can chain dialogs.
                 GeneralError(ex.Message, "open");
             }

@@ -24,8 +24,7 @@ namespace PluginDesigner.Services
             // Off, so choosing an existing file is returned without a prompt and the caller must
             // handle overwriting.
             dialog.OverwritePrompt = false;
-            // Uses the filter text as the default extension.
-            dialog.DefaultExt = Res.Strings.PluginFilter();
+            dialog.DefaultExt = Res.Strings.ImportDefaultExt();
             dialog.Filter = Res.Strings.PluginFilter();
             bool? result = dialog.ShowDialog();
             if (result == true)

@@ -51,7 +51,7 @@ namespace PluginDesigner.ViewModels
         /// <summary>
         /// Same rule for the selected command, with three exclusion tests instead of four.
         /// </summary>
-        private bool CmdFilter(object e) => ((ECommand)e).SpknCmd != ESelectedCmd.SpknCmd && !((ECommand)e).HasRevCmd && !((ECommand)e).SimCmd && !((ECommand)e).HasChangeMode && !((ECommand)e).HasSimCmds && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromCmd1) && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromCmd2) && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromCmd3);
+        private bool CmdFilter(object e) => ((ECommand)e).SpknCmd != ESelectedCmd?.SpknCmd && !((ECommand)e).HasRevCmd && !((ECommand)e).SimCmd && !((ECommand)e).HasChangeMode && !((ECommand)e).HasSimCmds && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromCmd1) && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromCmd2) && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromCmd3);
 
         /// <summary>
         /// Compares against PrimaryCmd directly rather than the spoken text of a selected command.

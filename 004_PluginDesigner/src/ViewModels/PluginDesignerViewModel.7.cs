@@ -1223,11 +1223,11 @@ namespace PluginDesigner.ViewModels
                 else
                 {
                     // Inner whitespace is removed silently, so "L SHIFT" is stored as "LSHIFT".
-                    // The result is stored under the mouse press type.
+                    // The result is stored under the hold type that the action editor opens.
                     string result = String.Concat(ESelectedKey.Where(c => !Char.IsWhiteSpace(c)));
                     ECommand.EAction NewAction = new ECommand.EAction
                     {
-                        EType = "MOUSEPRESS",
+                        EType = DesignerText.HoldDelay,
                         EValue = result,
                         EHold = 0,
                         ERepeat = 0

@@ -811,9 +811,9 @@ namespace PluginDesigner.ViewModels
                         // A part command's name must contain a '-', or index 1 throws
                         // IndexOutOfRangeException. Only the text between the first and second
                         // dash is kept: with parts "fire-burst" and a new name "shoot", the result
-                        // is "shoot burst", joined by a space, not a dash.
+                        // is "shoot-burst", named as sim commands are made.
                         string[] oldcmdname2 = oldcmdname.Split('-');
-                        string combinedcmdname = string.Join(" ", CmdBeingEdited.SpknCmd, oldcmdname2[1]);
+                        string combinedcmdname = string.Join("-", CmdBeingEdited.SpknCmd, oldcmdname2[1]);
                         LItem.SpknCmd = combinedcmdname;
                         // Partof is moved to the new name in the same step, so the part stays
                         // linked to its parent after the parent is renamed.
