@@ -805,7 +805,7 @@ namespace PluginDesigner.ViewModels
             // none of them fires until code elsewhere configures and starts it.
             _timer1 = new DispatcherTimer();
             _timer2 = new DispatcherTimer();
-            SetError = new Helpers.ErrorHelper();
+            SetError = Globals.Errors;
             _dialogService = new WindowDialogService();
             // A single JoystickHelper is shared by both joystick slots and by the gamepad polling.
             joystickHelper = new JoystickHelper();
