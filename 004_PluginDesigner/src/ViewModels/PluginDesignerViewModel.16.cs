@@ -60,10 +60,10 @@ namespace PluginDesigner.ViewModels
             ShowErrorMessage = false;
 
             string currpath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName); // Path for Mode being copied
-            currpath += bn.쩃쨨();
+            currpath += Properties.Resources.ModeFileExtension;
 
             string dest = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ESelectedModeName); // Path for new mode name designated by user
-            dest += bn.쩃쨨();
+            dest += Properties.Resources.ModeFileExtension;
 
             try
             {
