@@ -32,10 +32,10 @@ namespace PluginDesigner
         public static string SoundsFolder => Path.Combine(ProgramDirectory, "Sounds");
 
         /// <summary>
-        /// Names the plugin and mode the designer opens with (its first GPDetails); shipped with the
-        /// designer, and rewritten with the edited mode on each save.
+        /// Names the plugin and mode the designer opens with (its first GPDetails), in the data
+        /// folder; each save rewrites it with the edited mode.
         /// </summary>
-        public static string DefaultPluginFile => Path.Combine(ProgramDirectory, "DefaultPlugin.xml");
+        public static string DefaultPluginFile => Path.Combine(C.DalteviaPath, "DefaultPlugin.xml");
 
         public static bool SaveInProgress { get; set; }
 
