@@ -105,6 +105,25 @@ namespace Daltevia.Tests
         }
 
         [Fact]
+        public void Save_NamesTheEditedMode_ThatTheNextStartOpens()
+        {
+            // Save: the mode's commands to its file, then the mode's details to the default plugin file.
+            var data = new DataService();
+            var pit = new GPDetail("Racer", "Racer\\Racer.png", "Pit", "Vehicle", "", false, "", "0", "Custom", "1.0", "", "", "", "", "", "", "");
+            string modeFile = ModeFile("Racer", "Vehicle", "Pit");
+            data.SaveNewModeXml(pit, modeFile);
+            data.LoadDaXML(modeFile);
+            data.SaveXml(new ObservableCollection<GPDetail> { pit }, new ObservableCollection<ECommand> { Command("pit stop") });
+            data.SaveNewModeXml(pit, Globals.DefaultPluginFile);
+
+            // Start: the default plugin file's first details name the mode file that is loaded.
+            data.LoadDaXML(Globals.DefaultPluginFile);
+            GPDetail first = data.GetGPDetails().ElementAt(0);
+            data.LoadDaXML(Path.Combine(Globals.PluginsDirectory, first.GPName, first.ModeType, first.ModeName) + ".xml");
+            Assert.Equal("pit stop", data.GetECommands().Single().SpknCmd);
+        }
+
+        [Fact]
         public void Settings_FirstStartWritesTheDefaults_ThatLoad()
         {
             var settings = new ESettings();
