@@ -5,8 +5,8 @@ using System.IO;
 namespace PluginDesigner.LoggingModule
 {
     /// <summary>
-    /// Collects the program's trace output from start-up; WriteLog puts it in PluginDesigner.log
-    /// beside the program.
+    /// Collects the program's trace output from start-up; WriteLog adds it to PluginDesigner.log in
+    /// the data folder.
     /// </summary>
     public static class LoggingSetup
     {
@@ -24,7 +24,8 @@ namespace PluginDesigner.LoggingModule
         public static void WriteLog()
         {
             Trace.Flush();
-            File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PluginDesigner.log"), log.ToString());
+            Directory.CreateDirectory(ECORE.C.DalteviaPath);
+            File.AppendAllText(Path.Combine(ECORE.C.DalteviaPath, "PluginDesigner.log"), log.ToString());
         }
     }
 }
