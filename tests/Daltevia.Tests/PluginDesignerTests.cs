@@ -130,7 +130,7 @@ namespace Daltevia.Tests
             Assert.True(File.Exists(Path.Combine(temp, "ESettings.xml")));
             // No last command yet, instructions shown, listening off, and booleans that parse.
             Assert.Equal(("None", true, false, 5, "en-US"), (settings.E3, settings.ShowInstructions, settings.ODDActive, settings.ConfLevel, settings.AppLang));
-            Assert.Equal(("Settings", "0"), (XDocument.Load(settings.ESettingsFilePath).Root.Elements().Single().Name.LocalName, settings.LicenseStatus));
+            Assert.Equal(("Settings", "Free"), (XDocument.Load(settings.ESettingsFilePath).Root.Elements().Single().Name.LocalName, settings.LicenseStatus));
         }
 
         [Fact]

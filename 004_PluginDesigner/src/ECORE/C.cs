@@ -29,6 +29,7 @@ namespace PluginDesigner.ECORE
         public const string DefaultRdyCmdMp3 = "Ready.mp3";
         public const string DefaultScreenPos = "100 100 1210 720";
         public const string DefaultKeyNumber = "0";
+        public const string DefaultLicenseStatus = "Free";
         public const string MaxApp = "1210 720";
         public const string DalteviaApp = "Small";
         public const string DefaultLastControlType = "Keyboard";

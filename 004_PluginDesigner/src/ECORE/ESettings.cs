@@ -533,7 +533,7 @@ namespace PluginDesigner.ECORE
                 writer.WriteAttributeString(C.ERdyCmdMp3, C.DefaultRdyCmdMp3);
                 writer.WriteAttributeString(C.ELastScreenPos, C.DefaultScreenPos);
                 writer.WriteAttributeString(C.EKeyNumber, C.DefaultKeyNumber);
-                writer.WriteAttributeString(C.ELicenseStatus, C.Zero);
+                writer.WriteAttributeString(C.ELicenseStatus, C.DefaultLicenseStatus);
                 writer.WriteAttributeString(C.ELastScreenSize, C.MaxApp);
                 writer.WriteAttributeString(C.ELastScreenType, C.DalteviaApp);
                 writer.WriteAttributeString(C.ECurrentAppWindow, C.Zero);
