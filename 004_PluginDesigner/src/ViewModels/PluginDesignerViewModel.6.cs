@@ -216,7 +216,7 @@ namespace PluginDesigner.ViewModels
 			this.DeleteCmdCommand = new RelayCommand(new Action(this.RemoveCommandKeepSpeech));
 			this.EditCmdCommand = new RelayCommand(new Action(this.EditCmd));
 			this.AddCmdCommand = new RelayCommand(new Action(this.PerformAddValidations));
-			this.SaveCmdCommand = new RelayCommand(new Action(this.PerformAddValidations));
+			this.SaveCmdCommand = new RelayCommand(new Action(this.PerformEditValidations));
 			this.CancelCmdCommand = new RelayCommand(new Action(this.CancelCmdViews));
 			this.NewCmdCommand = new RelayCommand(new Action(this.AddCategory));
 			this.DeleteSimCmdCommand = new RelayCommand(new Action(this.RemoveSimCommand));
