@@ -154,7 +154,7 @@ namespace PluginDesigner.ViewModels
 			this.CancelImportExportCommand = new RelayCommand(new Action(this.AddModeCmdSet));
 			this.ImportCommandSetCommand = new RelayCommand(new Action(this.AddModeCmdSetOpenImport));
 			this.ExportCommandSetCommand = new RelayCommand(new Action(this.AddModeCmdSetOpenExport));
-			this.CancelDeleteModeCommand = new RelayCommand(new Action(this.CancelChangeMode));
+			this.CancelDeleteModeCommand = new RelayCommand(new Action(this.OnCancelDeleteMode));
 			this.ShowMouseTypeTogglesCommand = new RelayCommand(new Action(this.MouseSettings));
 			this.EditKeyCommand = new RelayCommand(new Action(this.GoToEditKey));
 			this.StopRecordKeyCommand = new RelayCommand(new Action(this.CancelEditKey));
@@ -237,12 +237,12 @@ namespace PluginDesigner.ViewModels
 			this.NewModeCommand = new AsyncCommand(_ => { this.UpdateMode(); return Task.CompletedTask; });
 			this.SaveNewModeCommand = new AsyncCommand(_ => this.MakeSimCmdBinding_Async());
 			this.LoadModeCommand = new RelayCommand(new Action(this.LoadChangeMode));
-			this.CancelEditModeNameCommand = new RelayCommand(new Action(this.CancelChangeMode));
+			this.CancelEditModeNameCommand = new RelayCommand(new Action(this.OnCancelEditModeName));
 			this.CancelLoadModeCommand = new RelayCommand(new Action(this.CancelChangeMode));
 			this.FilterbyModeTypeToLoadCommand = new RelayCommand<string>(this.ShowModeType);
 			this.DuplicateModeCommand = new AsyncCommand(_ => this.UpdateCmdAsync());
 			this.NewDuplicateModeCommand = new AsyncCommand(_ => this.SaveModeChange());
-			this.CancelDuplicateModeCommand = new RelayCommand(new Action(this.CancelChangeMode));
+			this.CancelDuplicateModeCommand = new RelayCommand(new Action(this.OnCancelDuplicateMode));
 			this.EditReverseCmdCommand = new RelayCommand<string>(new Action<string>(this.AddRevCmd), null);
 			this.NewReverseCmdCommand = new AsyncCommand(_ => { this.LoadSimpleCmd(); return Task.CompletedTask; });
 			this.AddReverseCmdCommand = new AsyncCommand(_ => { this.LoadSimpleCmd(); return Task.CompletedTask; });

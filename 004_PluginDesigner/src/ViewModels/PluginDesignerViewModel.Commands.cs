@@ -8,8 +8,8 @@ using SimpleWPF.ViewModels;
 namespace PluginDesigner.ViewModels
 {
     /// <summary>
-    /// The commands whose work had no method: the help page, the other programs, and the copy of
-    /// a command into another mode.
+    /// The commands whose work had no method: the help page, the other programs, the copy of a
+    /// command into another mode, and the cancels of the mode views.
     /// </summary>
     public partial class PluginDesignerViewModel : NavigationViewModelBase
     {
@@ -65,6 +65,36 @@ namespace PluginDesigner.ViewModels
             ShowCopyCmdSuccessView = false;
             ShowNotesView = true;
             IsUnlocked = true;
+        }
+
+        // The delete, duplicate and rename views of a mode close as the new-mode view does.
+        private void OnCancelDeleteMode()
+        {
+            ShowDeleteModeView = false;
+            IsDeletePluginChecked = false;
+            CloseModeView();
+        }
+
+        private void OnCancelDuplicateMode()
+        {
+            ShowDuplicateModeView = false;
+            CloseModeView();
+        }
+
+        private void OnCancelEditModeName()
+        {
+            ShowEditModeNameView = false;
+            CloseModeView();
+        }
+
+        private void CloseModeView()
+        {
+            ShowCmdSetOptionBtn = true;
+            ShowCmdSetOpts = false;
+            ShowNotesView = true;
+            IsUnlocked = true;
+            ESelectedModeName = string.Empty;
+            ShowErrorMessage = false;
         }
     }
 }
