@@ -1,3 +1,4 @@
+using System.Globalization;
 using System;
 using System.Windows;
 using SimpleWPF.Components;
@@ -67,8 +68,8 @@ namespace PluginDesigner.Helpers
 
             // Writes the fields directly, so loading raises no property change for the position
             // and size.
-            _windowTop = Convert.ToDouble(LastDesignerPosTop);
-            _windowLeft = Convert.ToDouble(LastDesignerPosLeft);
+            _windowTop = Convert.ToDouble(LastDesignerPosTop, CultureInfo.InvariantCulture);
+            _windowLeft = Convert.ToDouble(LastDesignerPosLeft, CultureInfo.InvariantCulture);
 
             // Expected as "height,width", in that order; Save writes the same order.
             string daSize = PluginDesigner.Properties.Settings.Default.LastDesignerSize;
@@ -76,8 +77,8 @@ namespace PluginDesigner.Helpers
             string LastDesignerSizeHeight = daSize.Split(',')[0];
             string LastDesignerSizeWidth = daSize.Split(',')[1];
 
-            _windowHeight = Convert.ToDouble(LastDesignerSizeHeight);
-            _windowWidth = Convert.ToDouble(LastDesignerSizeWidth);
+            _windowHeight = Convert.ToDouble(LastDesignerSizeHeight, CultureInfo.InvariantCulture);
+            _windowWidth = Convert.ToDouble(LastDesignerSizeWidth, CultureInfo.InvariantCulture);
 
             LastMonitorCount = Convert.ToInt32(PluginDesigner.Properties.Settings.Default.LastMonitorCount);
         }
@@ -90,10 +91,9 @@ namespace PluginDesigner.Helpers
             if (WindowState != WindowState.Minimized)
             {
                 PluginDesigner.Properties.Settings.Default.LastMonitorCount = this.LastMonitorCount.ToString();
-                // Concatenation uses the current culture. Where the decimal mark is a comma, 10.5
-                // would be written as "10,5" and split wrongly on reload.
-                PluginDesigner.Properties.Settings.Default.LastDesignerPos = WindowTop + "," + WindowLeft;
-                PluginDesigner.Properties.Settings.Default.LastDesignerSize = _windowHeight + "," + _windowWidth;
+                // Written with the invariant culture, so a comma decimal mark can't split a value.
+                PluginDesigner.Properties.Settings.Default.LastDesignerPos = FormattableString.Invariant($"{WindowTop},{WindowLeft}");
+                PluginDesigner.Properties.Settings.Default.LastDesignerSize = FormattableString.Invariant($"{_windowHeight},{_windowWidth}");
                 PluginDesigner.Properties.Settings.Default.SaveExtraSettings();
             }
         }
