@@ -111,8 +111,7 @@ namespace PluginDesigner.Services
             }
             catch (Exception IOException)
             {
-                // The error names the temp file, not the destination path that failed to save.
-                Globals.Errors.IOError(Res.Strings.SaveFailed() + IOException.Message, tempFile);
+                Globals.Errors.IOError(Res.Strings.SaveFailed() + IOException.Message, daDestinationXML);
             }
         }
 
