@@ -184,6 +184,24 @@ namespace Daltevia.Tests
         }
 
         [Fact]
+        public void CommandCopiedToAnotherMode_JoinsThatModesCommands()
+        {
+            string pit = ModeFile("Racer", "Vehicle", "Pit");
+            SaveAndLoad(pit, Command("pit stop"));
+
+            // As the copy view's confirm does: the command through the temp file into the other mode.
+            var data = new DataService();
+            data.SaveTempXml(new List<ECommand> { Command("boost", "", Action(DesignerText.KeyPressAndRelease, "B")) },
+                Path.Combine(Utility.Paths.TempFolder(), PluginDesigner.Res.Strings.CopyCmdFile()));
+            data.LoadCopyToXML(pit);
+            data.CopyToOtherCmdSet(pit);
+
+            data.LoadDaXML(pit);
+            Assert.Equal(new[] { "pit stop", "boost" }, data.GetECommands().Select(c => c.SpknCmd));
+            Assert.Equal("B", data.GetECommands().Last().ActionList.Single().EValue);
+        }
+
+        [Fact]
         public void SimChildrenAndReverse_KeepTheirLinksInTheModeFile()
         {
             ECommand shoot = Command("shoot");
