@@ -470,8 +470,6 @@ namespace PluginDesigner.ViewModels
                         EMousePosX = x2;
                         EMousePosY = y2;
                     }
-                    EMousePosX = x2;
-                    EMousePosY = y2;
                     DaMousePoint = string.Join(", ", EMousePosX, EMousePosY);
                     // Appending the offset makes it the base for the next toolbar-relative point,
                     // so the points chain one after another.
@@ -593,10 +591,9 @@ namespace PluginDesigner.ViewModels
                 int relativeX = x - (int)screenCenterX;
                 int relativeY = y - (int)screenCenterY;
 
-                if (XScale != 0 && YScale != 0)
+                if (XScaleEnd != 0 && YScaleEnd != 0)
                 {
-                    // The end point is scaled with the end factors. The guard still tests the
-                    // start factors, as written.
+                    // The end point is scaled with the end factors.
                     double modifiedRelativeX = relativeX * XScaleEnd;
                     double modifiedRelativeY = relativeY * YScaleEnd;
                     EEndPosX = (int)Math.Round(relativeX - modifiedRelativeX);
