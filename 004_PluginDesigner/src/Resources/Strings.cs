@@ -38,7 +38,7 @@ namespace PluginDesigner
         public static string InvalidWELDETRO4XPadderInstallStr() => "This installation is not valid.";
         public const string Joy_CommErr = "The joystick could not be reached.";
         public const string Joy_ConflictingButtons = "That button is already bound.";
-        public const string Joy_SetEnable = "True";
+        public const string Joy_SetEnable = "Connect the joystick first, then choose it.";
         public static string Key_Name() => "Key";
         public static string LAUNCHER_FILETYPE() => ".xml";
         public static string LAUNCHER_SETTING_FILE() => "Settings";
@@ -49,11 +49,11 @@ namespace PluginDesigner
         public static string ModeNameDuplicateError() => "A mode of that name already exists.";
         public static string ModeTypeErrorChange() => "Choose a mode type first.";
         public static string MouseModeStr() => "Choose the mouse action type";
-        public const string MouseType_Add = "Add";
-        public const string MouseType_CenterScreen = "CenterScreen";
-        public const string MouseType_CenterToolBar = "CenterToolBar";
-        public const string MouseType_CursorRel = "CursorRelative";
-        public const string MouseType_Drag = "Drag";
+        public const string MouseType_Add = DesignerText.MouseMoveAbsolute;
+        public const string MouseType_CenterScreen = DesignerText.MouseMoveAndRecenter;
+        public const string MouseType_CenterToolBar = DesignerText.MouseMoveAbsoluteRoundTrip;
+        public const string MouseType_CursorRel = DesignerText.MouseMoveRelative;
+        public const string MouseType_Drag = DesignerText.MousePointToPointStart;
         public static string NonWELDETROLicenseStatus() => "Free";
         public static string OutdatedPluginStr() => "This plugin was made for an older version.";
         public static string PluginDesignerCmdSetExportLockedStr() => "This plugin is locked: its command sets cannot be exported.";

@@ -117,9 +117,9 @@ namespace PluginDesigner.ViewModels
             {
                 if (Joy2Connected != true)
                 {
-                    ShowJoystickRecBtn = false;
-                    ShowJoystickStopBtn = true;
-                    ErrorMessage = Strings.Joy_CommErr;
+                    ShowJoystickRecBtn = true;
+                    ShowJoystickStopBtn = false;
+                    ErrorMessage = Strings.Joy_SetEnable;
                     ShowErrorMessage = true;
                 }
                 else
