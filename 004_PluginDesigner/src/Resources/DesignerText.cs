@@ -17,12 +17,12 @@ namespace PluginDesigner
         public const string KeyRelease = "Release";
         public const string LeftAlt = "LMenu";
         public const string LeftCtrl = "LControlKey";
-        public const string LeftMouse = "Left";
+        public const string LeftMouse = "LEFT";
         public const string LeftShift = "LShiftKey";
         public const string LoadMode = "REDIRECTLASTMODE";
         public const string LoadPlugin = "LOADPLUGIN";
         public const string LockedHelp = "This plugin is locked: its commands cannot be edited.";
-        public const string MiddleMouse = "Middle";
+        public const string MiddleMouse = "MIDDLE";
         public const string MouseMoveAbsolute = "MOUSEDEFAULTSTART";
         public const string MouseMoveAbsoluteLabel = "Move the mouse to a point";
         public const string MouseMoveAbsoluteRoundTrip = "MOUSEROUNDTRIP";
@@ -50,7 +50,7 @@ namespace PluginDesigner
         public const string ReturnToCoordinates = "MOUSERETURN";
         public const string RightAlt = "RMenu";
         public const string RightCtrl = "RControlKey";
-        public const string RightMouse = "Right";
+        public const string RightMouse = "RIGHT";
         public const string RightShift = "RShiftKey";
         public const string ScaleHint = "Scale: the share of the screen size, from -1 to 1.";
         public const string ScrollDown = "-2000";
