@@ -7,6 +7,7 @@ using NAudio.Wave;
 using Amazon.S3.Model;
 using System.Management;
 using Microsoft.Win32;
+using ESettings = PluginManager.ECORE.ESettings;
 
 namespace InitialSetup.Globals
 {

@@ -1,5 +1,4 @@
 using SimpleWPF.ViewModels;
-using SimpleWPF.Views;
 using System.Windows.Controls;
 
 namespace InitialSetup.Views
