@@ -543,7 +543,7 @@ namespace DalteviaUpdater.ViewModels
                 {
                     // On an IOException the reader is not closed here, so the file handle can stay
                     // open until it is collected.
-                    DasCore.SetError.IOError(io.Message, Resources.ETransferLoc);
+                    DasCore.SetError.IOError(io.Message, daFile);
                 }
                 if (!HasCBB)
                 {

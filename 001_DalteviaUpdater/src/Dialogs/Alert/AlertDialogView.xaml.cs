@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DalteviaUpdater.Dialogs.Alert
+{
+    /// <summary>
+    /// Interaction logic for AlertDialogView.xaml
+    /// </summary>
+    public partial class AlertDialogView : UserControl
+    {
+        public AlertDialogView()
+        {
+            InitializeComponent();
+        }
+    }
+}
