@@ -8,6 +8,7 @@ namespace DalteviaUpdater.ECORE
     using System.Windows;
     using DalteviaUpdater.Properties;
     using Microsoft.Win32;
+    using PluginManager.ECORE;
 
     /// <summary>
     /// Application-wide static state. All fields are null or false until StartApp runs.

@@ -15,6 +15,7 @@ using DalteviaUpdater.Properties;
 using System.Xml;
 using DalteviaUpdater.ECORE;
 using Squirrel;
+using PluginManager.ECORE;
 
 namespace DalteviaUpdater.ViewModels
 {
