@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Resources;
 using System.Runtime.Serialization;
 using System.Xml;
 using DalteviaUpdater.Helpers;
 using DalteviaUpdater.Models;
-using DalteviaUpdater.Properties;
 using DalteviaUpdater.Services;
 using DalteviaUpdater.ViewModels;
 using PluginManager.ECORE;
@@ -20,23 +17,19 @@ using Xunit;
 namespace Daltevia.Tests
 {
     /// <summary>
-    /// The updater's start decision, plugin file migration and update check, through its view model
-    /// and DataService. DasCore is static, so the tests of this class run one after another.
+    /// The updater's start decision and plugin file migration, through its view model and DataService.
+    /// DasCore is static, so the tests of this class run one after another.
     /// </summary>
     public class DalteviaUpdaterTests : IDisposable
     {
         private readonly string root = Path.Combine(Path.GetTempPath(), "DalteviaUpdaterTests_" + Guid.NewGuid().ToString("N"));
         private readonly string plugins;
-        private readonly string feed;
         private readonly List<string> dialogs = new List<string>();
 
         public DalteviaUpdaterTests()
         {
             plugins = Path.Combine(root, "Plugins") + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(plugins);
-            feed = Path.Combine(root, "Releases");
-            Directory.CreateDirectory(feed);
-            ResourceManagerField.SetValue(null, new FeedResources(feed));
             var errors = (ErrorHelper)FormatterServices.GetUninitializedObject(typeof(ErrorHelper));
             errors._dialogService = new DialogRecorder(dialogs);
             SetCore("SetError", errors);
@@ -45,7 +38,6 @@ namespace Daltevia.Tests
 
         public void Dispose()
         {
-            ResourceManagerField.SetValue(null, null);
             Directory.Delete(root, true);
         }
 
@@ -64,14 +56,12 @@ namespace Daltevia.Tests
         }
 
         [Fact]
-        public void StartBeforeUpdateCheck_MigratesPluginWhoseFirstCommandLacksHasCBB()
+        public void ConformXMLs_RewritesPluginWhoseFirstCommandLacksHasCBB()
         {
             string file = WritePlugin("MyGame", "");
-            SetCore("ESet", Settings(eulaAccepted: true, lastUpdateCheck: false));
 
-            var vm = new DalteviaUpdaterViewModel();
+            ConformXMLs();
 
-            Assert.True(vm.ShowStartupView);
             var doc = new XmlDocument();
             doc.Load(file);
             var command = (XmlElement)doc.DocumentElement.SelectSingleNode("Command");
@@ -89,43 +79,16 @@ namespace Daltevia.Tests
         }
 
         [Fact]
-        public void StartBeforeUpdateCheck_LeavesAlreadyMigratedPluginUntouched()
+        public void ConformXMLs_LeavesAlreadyMigratedPluginUntouched()
         {
             string file = WritePlugin("MyGame", " HasCBB=\"True\" XBoxButton=\"A\" Joy1Button=\"\" Joy2Button=\"\" BtnType=\"XBox\"");
             string before = File.ReadAllText(file);
             File.SetLastWriteTimeUtc(file, new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc));
-            SetCore("ESet", Settings(eulaAccepted: true, lastUpdateCheck: false));
 
-            new DalteviaUpdaterViewModel();
+            ConformXMLs();
 
             Assert.Equal(before, File.ReadAllText(file));
             Assert.Equal(new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc), File.GetLastWriteTimeUtc(file));
-        }
-
-        [Fact]
-        public void StartBeforeUpdateCheck_ReadsTheFeedFolderAndRecordsTheCheck()
-        {
-            File.WriteAllText(Path.Combine(feed, "RELEASES"),
-                "A4F67244E4166A65310C816221A12685C83F8E6F DalteviaUpdater-1.0.0-full.nupkg 600811\n");
-            ESettings settings = Settings(eulaAccepted: true, lastUpdateCheck: false);
-            SetCore("ESet", settings);
-
-            new DalteviaUpdaterViewModel();
-
-            Assert.True(settings.LastUpdateCheck);
-        }
-
-        [Fact]
-        public void StartBeforeUpdateCheck_UnreadableFeedReportsFailureAndChecksAgainNextStart()
-        {
-            ESettings settings = Settings(eulaAccepted: true, lastUpdateCheck: false);
-            SetCore("ESet", settings);
-
-            var vm = new DalteviaUpdaterViewModel();
-
-            Assert.False(settings.LastUpdateCheck);
-            Assert.False(vm.ShowUpdateView);
-            Assert.Equal(new[] { "Update Check Failed." }, dialogs);
         }
 
         [Fact]
@@ -157,6 +120,19 @@ namespace Daltevia.Tests
             Assert.Empty(dialogs);
         }
 
+        /// <summary>
+        /// The migration that the start runs before the update check. The check itself can't run under
+        /// Mono (it opens the sound output and saves the settings through WPF), so the migration is
+        /// called on a view model made on the licence path, which starts nothing.
+        /// </summary>
+        private void ConformXMLs()
+        {
+            SetCore("ESet", Settings(eulaAccepted: false, lastUpdateCheck: false));
+            var vm = new DalteviaUpdaterViewModel();
+            typeof(DalteviaUpdaterViewModel).GetMethod("ConformXMLs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, null);
+            Assert.Empty(dialogs);
+        }
+
         private string WritePlugin(string name, string commandExtra)
         {
             string dir = Path.Combine(plugins, name);
@@ -183,24 +159,6 @@ namespace Daltevia.Tests
         private static void SetCore(string field, object value)
         {
             typeof(DataService).Assembly.GetType("DalteviaUpdater.ECORE.DasCore").GetField(field).SetValue(null, value);
-        }
-
-        private static readonly FieldInfo ResourceManagerField = typeof(Resources).GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static);
-
-        /// <summary>The updater's resources, with the update feed in the test's folder.</summary>
-        private class FeedResources : ResourceManager
-        {
-            private readonly string feedFolder;
-
-            public FeedResources(string feedFolder) : base("DalteviaUpdater.Properties.Resources", typeof(Resources).Assembly)
-            {
-                this.feedFolder = feedFolder;
-            }
-
-            public override string GetString(string name, CultureInfo culture)
-            {
-                return name == "UpdateURL" ? feedFolder : base.GetString(name, culture);
-            }
         }
 
         private class DialogRecorder : IDialogService
