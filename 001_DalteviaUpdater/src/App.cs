@@ -58,8 +58,10 @@ namespace DalteviaUpdater
             }
             else
             {
-                // Ends this copy only; the copy already running keeps going.
-                Shutdown();
+                // Ends this copy only; the copy already running keeps going. It exits at once:
+                // Shutdown() would still let the StartupUri window load, and that window reads
+                // settings this copy never made.
+                Environment.Exit(0);
             }
         }
     }
