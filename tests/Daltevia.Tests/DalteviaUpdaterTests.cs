@@ -45,7 +45,7 @@ namespace Daltevia.Tests
         public void StartWithEulaNotAccepted_ShowsLicenceAndLeavesPluginsAlone()
         {
             string file = WritePlugin("MyGame", "");
-            SetCore("ESet", Settings(eulaAccepted: false, lastUpdateCheck: false));
+            SetCore("ESet", Settings(eulaAccepted: false));
 
             var vm = new DalteviaUpdaterViewModel();
 
@@ -127,7 +127,7 @@ namespace Daltevia.Tests
         /// </summary>
         private void ConformXMLs()
         {
-            SetCore("ESet", Settings(eulaAccepted: false, lastUpdateCheck: false));
+            SetCore("ESet", Settings(eulaAccepted: false));
             var vm = new DalteviaUpdaterViewModel();
             typeof(DalteviaUpdaterViewModel).GetMethod("ConformXMLs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, null);
             Assert.Empty(dialogs);
@@ -148,11 +148,10 @@ namespace Daltevia.Tests
         }
 
         /// <summary>Settings as loaded from a file, without reading or writing the real one.</summary>
-        private static ESettings Settings(bool eulaAccepted, bool lastUpdateCheck)
+        private static ESettings Settings(bool eulaAccepted)
         {
             var settings = (ESettings)FormatterServices.GetUninitializedObject(typeof(ESettings));
             settings.EULAAccepted = eulaAccepted;
-            settings.LastUpdateCheck = lastUpdateCheck;
             return settings;
         }
 
