@@ -1,6 +1,5 @@
 using TorvoTra;
 using TorvoTra.Models;
-using SimpleWPF.IOClasses;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;

@@ -1,6 +1,5 @@
 using TorvoTra;
 using TorvoTra.Models;
-using SimpleWPF.IOClasses;
 using System;
 using System.Threading;
 

@@ -1,5 +1,4 @@
 using TorvoTra.Models;
-using SimpleWPF.IOClasses;
 using System;
 using System.IO;
 using System.Threading;

@@ -1,5 +1,4 @@
 using TorvoTra.Models;
-using SimpleWPF.IOClasses;
 
 namespace Derp
 {

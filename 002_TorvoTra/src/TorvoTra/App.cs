@@ -19,6 +19,9 @@ namespace TorvoTra
                 base.OnStartup(e);
 
                 AppSession.RecordStartTime();
+                // Settings, extra settings, error helper, plugin and engine are created once,
+                // before any view model reads them.
+                DalteviaMain.SetUpDaltevia();
 
                 SimpleCore old_core = new SimpleCore();
                 // Core startup must precede template loading so the views it resolves have
@@ -27,6 +30,9 @@ namespace TorvoTra
 
                 DataTemplateManager dt_mnager = new DataTemplateManager();
                 dt_mnager.LoadDataTemplatesByConvention();
+
+                // The hub has loaded the plugin's first mode: the engine listens for its commands.
+                DalteviaMain.StartEngine();
             }
             else
             {

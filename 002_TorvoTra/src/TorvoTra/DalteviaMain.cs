@@ -4,6 +4,7 @@ using System.Xml;
 using System.Collections;
 using System.Diagnostics;
 using TorvoTra.ECORE;
+using PluginManager.ECORE;
 using TorvoTra.Models;
 using System.Threading.Tasks;
 using System.Collections.Generic;

@@ -362,6 +362,14 @@ namespace PluginManager.ECORE
 
         //File path and defaults start:
         public string ESettingsFilePath = App.ESettingsFilePath;
+
+        /// <summary>
+        /// The folder the chosen ready and standby sounds are copied into, beside the settings.
+        /// </summary>
+        public string VoicePacksDir => Path.Combine(App.LocalAppPath, "VoicePacks");
+
+        public string WavExtension => ".wav";
+
         /// <summary>
         /// The file is read only while the object is built. A missing file and a zero-length file
         /// both get the defaults written and then loaded. Any other file is loaded as it is, so

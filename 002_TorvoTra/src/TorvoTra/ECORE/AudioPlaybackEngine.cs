@@ -36,7 +36,7 @@ namespace TorvoTra.ECORE
             // Volume is set right after the reader is added to the mixer, so the very start of the
             // sound can play at the default level. The setting is in percent, for example 75
             // becomes 0.75.
-            input.Volume = Application.current.settings.DalteviaVoiceVol / 100f;
+            input.Volume = DalteviaMain.Settings.DalteviaVoiceVol / 100f;
         }
 
         private ISampleProvider ConvertToRightChannelCount(ISampleProvider input)

@@ -1069,7 +1069,7 @@ namespace TorvoTra.ECORE
 		/// </summary>
 		public CmdEngine()
 		{
-			SetError = new ErrorHelper();
+			SetError = DalteviaMain.Errors;
 			joystickHelper = new JoystickHelper();
 			GUIDList = new List<Guid>();
 			downHandler = new InputManager.KeyboardHook.KeyDownEventHandler(Down_Key);

@@ -206,7 +206,7 @@ namespace TorvoTra.ECORE
                             }
                         }
                         //for seting simulation CBBs
-                        else if (node.Attributes.GetNamedItem("commandType").Value.Equals("true"))
+                        else if (node.Attributes.GetNamedItem("commandType").Value.Equals("false"))
                         {
                             try
                             {

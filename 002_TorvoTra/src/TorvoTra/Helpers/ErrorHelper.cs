@@ -38,7 +38,7 @@ namespace TorvoTra.Helpers
         }
 
         /// <summary>
-        /// Cancel ends the app, and Yes opens the support site before forcing the app to end; any
+        /// Cancel ends the app, and Contact opens the support site before forcing the app to end; any
         /// other result just returns.
         /// </summary>
         public void NoEnglishError(string title, string message, string solution)
@@ -50,7 +50,7 @@ namespace TorvoTra.Helpers
                 // end life
                 Application.current.AppEndLife();
             }
-            if (result.ToString() == "Yes")
+            if (result.ToString() == "Contact")
             {
                 // end life
                 GotoSupportSite();
@@ -82,7 +82,7 @@ namespace TorvoTra.Helpers
 
         }
         /// <summary>
-        /// OK switches to trial mode and Cancel opens the support site, and both then force the app
+        /// OK switches to trial mode and Contact opens the support site, and both then force the app
         /// to end, so the caller never continues after either choice.
         /// </summary>
         public void LicenseRegError(string daPath)
@@ -98,7 +98,7 @@ namespace TorvoTra.Helpers
                 Application.current._isTrialMode = true;
                 Application.current.AllForcedToEndLife();
             }
-            if (result.ToString() == "Cancel")
+            if (result.ToString() == "Contact")
             {
                 // goto support site
                 GotoSupportSite();
@@ -114,7 +114,7 @@ namespace TorvoTra.Helpers
             if (result.ToString() == "OK")
             {
             }
-            if (result.ToString() == "Cancel")
+            if (result.ToString() == "Contact")
             {
                 GotoSupportSite();
             }
@@ -128,7 +128,7 @@ namespace TorvoTra.Helpers
             if (result.ToString() == "OK")
             {
             }
-            if (result.ToString() == "Cancel")
+            if (result.ToString() == "Contact")
             {
                 GotoSupportSite();
             }
@@ -141,7 +141,7 @@ namespace TorvoTra.Helpers
             if (result.ToString() == "OK")
             {
             }
-            if (result.ToString() == "Cancel")
+            if (result.ToString() == "Contact")
             {
                 GotoSupportSite();
             }
@@ -157,7 +157,7 @@ namespace TorvoTra.Helpers
             if (result.ToString() == "OK")
             {
             }
-            if (result.ToString() == "Cancel")
+            if (result.ToString() == "Contact")
             {
                 GotoSupportSite();
             }
@@ -170,7 +170,7 @@ namespace TorvoTra.Helpers
             if (result.ToString() == "OK")
             {
             }
-            if (result.ToString() == "Cancel")
+            if (result.ToString() == "Contact")
             {
                 GotoSupportSite();
             }
@@ -202,7 +202,7 @@ namespace TorvoTra.Helpers
             if (result.ToString() == "OK")
             {
             }
-            if (result.ToString() == "Cancel")
+            if (result.ToString() == "Contact")
             {
                 // Goto support site
                 GotoSupportSite();
@@ -218,7 +218,7 @@ namespace TorvoTra.Helpers
             if (result.ToString() == "OK")
             {
             }
-            if (result.ToString() == "Cancel")
+            if (result.ToString() == "Contact")
             {
                 GotoSupportSite();
             }
@@ -231,7 +231,7 @@ namespace TorvoTra.Helpers
             if (result.ToString() == "OK")
             {
             }
-            if (result.ToString() == "Cancel")
+            if (result.ToString() == "Contact")
             {
                 GotoSupportSite();
             }

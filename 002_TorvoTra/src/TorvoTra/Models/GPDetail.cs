@@ -49,6 +49,15 @@ public class GPDetail : ObservableObject
 	}
 
 	/// <summary>
+	/// The plugin, its mode and the first-loaded flag; every other value is empty.
+	/// </summary>
+	public GPDetail(string daGPName, string daGPIcon, string daModeName, string daModeType, string daLinkedTo, bool daFirstLoaded)
+		: this(daGPName, daGPIcon, daModeName, daModeType, daLinkedTo, daFirstLoaded, string.Empty, string.Empty, string.Empty,
+			string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty)
+	{
+	}
+
+	/// <summary>
 	/// Takes seventeen arguments. The sixth is the bool, and LinkedTo comes before it although the
 	/// fields declare it after. Swapped strings compile without error.
 	/// </summary>
