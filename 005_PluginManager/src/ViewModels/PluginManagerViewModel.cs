@@ -699,7 +699,7 @@ namespace PluginManager.ViewModels
                 ShowHelp = false;
             }
 
-            if (!string.IsNullOrWhiteSpace(GlobalTools.eSettingsFile.LastActiveMode))
+            if (!string.IsNullOrWhiteSpace(Path.GetDirectoryName(GlobalTools.eSettingsFile.LastActiveMode)))
             {
                 string strGPName = Path.GetDirectoryName(GlobalTools.eSettingsFile.LastActiveMode);
                 string strGPName2 = Path.GetDirectoryName(strGPName);
@@ -1860,7 +1860,7 @@ namespace PluginManager.ViewModels
                                 string xPluginDescription = oReader[Strings.ePluginListDetailNodeAttribute10];
                                 string xPluginSetup = oReader[Strings.ePluginListDetailNodeAttribute11];
 
-                                AvailablePlugins.Add(new IPDetail(xGPName, xGPIcon, xGPS3Location, xModeName, xModeType, xAuthor, xGPVideo, xDIP, xPluginVersion, xPluginDescription, xPluginSetup));
+                                AvailablePlugins.Add(new IPDetail(xGPName, xAuthor, xPluginVersion, xGPS3Location, xGPIcon, xPluginDescription, xModeName, xModeType, xGPVideo, xDIP, xPluginSetup));
                             }
                         }
                     }
@@ -1884,6 +1884,8 @@ namespace PluginManager.ViewModels
             PluginBeingEdited = ESelectedGamePlugin;
             string daPluginName = PluginBeingEdited.GPName;
             string daPluginS3Location = string.Empty;
+            // The library screen strips installed plugins from the list and clears it on leaving, so it is read again here.
+            await GetPluginData();
             foreach (IPDetail avplugin in AvailablePlugins)
             {
                 if (avplugin.GPName == PluginBeingEdited.GPName)
