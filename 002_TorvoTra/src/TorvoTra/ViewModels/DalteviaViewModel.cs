@@ -255,8 +255,8 @@ namespace TorvoTra.ViewModels
             IsUnLocked = true;
 
             //Set buttons if available
-            Constants.CmdEng.RefreshSettings();
-            Constants.CmdEng.SetHTTCLabel();
+            DalteviaMain.Engine.RefreshSettings();
+            DalteviaMain.Engine.SetHTTCLabel();
 
             var assemblyVersion1 = Assembly.GetExecutingAssembly();
             var v1 = FileVersionInfo.GetVersionInfo(assemblyVersion1.Location);
@@ -511,8 +511,8 @@ namespace TorvoTra.ViewModels
                 else if (status.Equals(Constants.RegSuc) && regedDomas == Constants.AppPath &&
                          product_ref.Equals(Constants.LFLTBRONZE))
                 {
-                    Constants.IsSilver = true;
-                    Constants.SettingsConfig.LicenseStatus = Constants.LicModSILVER;
+                    Constants.IsSilver = false;
+                    Constants.SettingsConfig.LicenseStatus = Constants.LicModBRONZE;
                     Constants.SettingsConfig.SaveESettings();
                     Navigate(new LPViewModel());
                 }
@@ -799,8 +799,8 @@ namespace TorvoTra.ViewModels
                                 {
                                     FirstLoaded = true;
                                     InstalledPlugins.Add(new GPDetail(pName, pIcon, pMode, pType, pSpReady, FirstLoaded,
-                                        pSpOpSuc, pSpTvr1, pSpTvr2, pSpTvr3, pSpTvr4, pAppHttc, pModeSt, pBanner,
-                                        pVersion, pAuthor, pDescription));
+                                        pSpOpSuc, pSpTvr1, pSpTvr2, pVersion, pDescription, pAppHttc, pModeSt, pBanner,
+                                        pSpTvr3, pAuthor, pSpTvr4));
                                 }
                             }
                         }
@@ -849,8 +849,8 @@ namespace TorvoTra.ViewModels
                                 var pPn = reader["PN"];
                                 var pRam = reader["RAM"];
 
-                                AvailablePlugins.Add(new IPDetail(pName, pVersion, pIcon, pDescription, pAuthor,
-                                    pUrl, pCpu, pGpu, pOs, pPn, pRam));
+                                AvailablePlugins.Add(new IPDetail(pName, pAuthor, pVersion, pUrl, pIcon,
+                                    pDescription, pCpu, pGpu, pOs, pPn, pRam));
                             }
                         }
                     }

@@ -8,10 +8,8 @@ using System.Text;
 using System.Windows.Input;
 using System.Windows.Threading;
 using TorvoTra.ECORE;
-using TorvoTra.Models.Enum;
 using TorvoTra.Services;
 using Newtonsoft.Json;
-using SimpleWPF.Attributes;
 using SimpleWPF.Dialog;
 using SimpleWPF.Input;
 using SimpleWPF.ViewModels;
@@ -19,6 +17,8 @@ using Path = System.IO.Path;
 
 namespace TorvoTra.ViewModels
 {
+    using TorvoTra = global::TorvoTra.Setup;
+
     /// <summary>
     /// 활성화 화면 뷰모델
     /// </summary>

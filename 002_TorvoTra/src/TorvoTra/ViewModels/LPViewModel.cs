@@ -12,6 +12,8 @@ using System.IO;
 
 namespace TorvoTra.ViewModels
 {
+    using Globals = global::DalteviaInterface.Globals;
+
     public class LPViewModel: NavigationViewModelBase
     {
 		public class RegisteredDomain

@@ -60,7 +60,7 @@ namespace TorvoTra.ViewModels
 
             OnPropertyChanged(nameof(GPList));
 
-            GPList.SortDescriptions.Add(new SortDescription("comPName", ListSortDirection.Ascending));
+            GPList.SortDescriptions.Add(new SortDescription("GPName", ListSortDirection.Ascending));
 
             OnPropertyChanged(nameof(GPList));
             LoadPluginCommand = new AsyncCommand(LoadPluginAsync);
@@ -73,7 +73,7 @@ namespace TorvoTra.ViewModels
 
         private async Task LoadPlugInAsync()
         {
-            data.SaveNewModeXml(ESelectedGamePlugin, GlobalLogger.InstalledPath());
+            data.SaveNewModeXml(ESelectedGamePlugin, Constants.GetModelsDataPath());
             await Task.Delay(50);
             Setup.LoadSettingsFile();
             Setup.LoadKeyBinding();

@@ -1737,7 +1737,7 @@ public class SettingsViewModel : NavigationViewModelBase
     {
         // The test sound is looked up in the application folder. A missing file and a playback
         // failure are reported differently.
-        var path = Path.Combine(App.App.GetAppDirectory(), Resources.TestMP3);
+        var path = Path.Combine(App.GetAppDirectory(), Resources.TestMP3);
 
         if (File.Exists(path))
             try

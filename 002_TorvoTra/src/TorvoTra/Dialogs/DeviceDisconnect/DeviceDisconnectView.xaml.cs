@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace TorvoTra.Dialogs.DeviceDisconnect
+{
+    /// <summary>
+    /// Interaction logic for DeviceDisconnectView.xaml
+    /// </summary>
+    public partial class DeviceDisconnectView : UserControl
+    {
+        public DeviceDisconnectView()
+        {
+            InitializeComponent();
+        }
+    }
+}

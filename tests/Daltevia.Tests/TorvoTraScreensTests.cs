@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+using PluginManager.ECORE;
+using TorvoTra.ECORE;
+using TorvoTra.Models;
+using TorvoTra.Services;
+using TorvoTra.ViewModels;
+using Xunit;
+
+// The programs' tests share statics (the data folder, the plugin folder, the settings), so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Daltevia.Tests
+{
+    /// <summary>
+    /// The main program's screens, run through the code under them that loads under Mono: the
+    /// program's hub (DalteviaMain) and helpers, the data service, the settings and the hub view
+    /// model's plugin update check, on folders made in a temp folder.
+    /// </summary>
+    public class TorvoTraScreensTests : IDisposable
+    {
+        private readonly string temp = Path.Combine(Path.GetTempPath(), "TorvoTraScreensTests_" + Guid.NewGuid().ToString("N"));
+
+        public TorvoTraScreensTests()
+        {
+            Directory.CreateDirectory(temp);
+            App.LocalAppPath = Path.Combine(temp, "Local");
+            Directory.CreateDirectory(App.LocalAppPath);
+        }
+
+        public void Dispose() => Directory.Delete(temp, true);
+
+        // DalteviaMain, Setup and E are internal to the program.
+        private static readonly Assembly Program = typeof(GamePlugin).Assembly;
+
+        private static Type Internal(string name) => Program.GetType("TorvoTra." + name);
+
+        private static void SetMain(string field, object value) => Internal("DalteviaMain").GetField(field).SetValue(null, value);
+
+        private static void SetProfiles(object value) => Internal("DalteviaMain").GetProperty("Profiles").SetValue(null, value);
+
+        private static object Call(string type, string method) => Internal(type).GetMethod(method).Invoke(null, null);
+
+        private static object Read(string type, string property) => Internal(type).GetProperty(property).GetValue(null);
+
+        private static string Details(string name, string mode, bool firstLoaded) =>
+            $"<GPDetails GPName=\"{name}\" GPIcon=\"{name}\\{name}.png\" ModeName=\"{mode}\" ModeType=\"Standard\" FirstLoaded=\"{firstLoaded}\" LinkedTo=\"\" GPVideo=\"\" DIP=\"\" EID=\"\" " +
+            "PluginVersion=\"1.0\" PluginDescription=\"\" PluginSetup=\"\" Ep1=\"\" Ep2=\"\" Ep3=\"\" Ep4=\"\" Ep5=\"\" />";
+
+        private void Write(string relative, string xml)
+        {
+            var path = Path.Combine(temp, relative);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, xml);
+        }
+
+        [Fact]
+        public async Task LoadPluginListsTheFirstLoadedModeOfEachInstalledPlugin()
+        {
+            Write(Path.Combine("Race", "Standard", "Drive.xml"), "<DalteviaXmlFile>" + Details("Race", "Drive", true) + "</DalteviaXmlFile>");
+            Write(Path.Combine("Race", "Standard", "Fly.xml"), "<DalteviaXmlFile>" + Details("Race", "Fly", false) + "</DalteviaXmlFile>");
+            Write(Path.Combine("Boat", "Standard", "Sail.xml"), "<DalteviaXmlFile>" + Details("Boat", "Sail", true) + "</DalteviaXmlFile>");
+            SetMain("RootFolder", temp);
+            SetProfiles(new ObservableCollection<GPDetail>());
+
+            await (Task)Call("DalteviaMain", "LoadProfilesAsync");
+            var installed = (IEnumerable<GPDetail>)Call("Setup", "GetInstalledGPDetails");
+
+            Assert.Equal(new[] { "Boat Sail", "Race Drive" }, installed.Select(p => p.GPName + " " + p.ModeName).OrderBy(p => p));
+            Assert.Equal(Path.Combine(temp, "Race\\Race.png"), installed.Single(p => p.GPName == "Race").GPIcon);
+        }
+
+        [Fact]
+        public void ChosenPluginIsWrittenAsTheModeFileTheHubReads()
+        {
+            var chosen = new GPDetail("Race", Path.Combine(temp, "Race", "Race.png"), "Drive", "Standard", "", true, "", "", "EID", "2.1", "Fast cars", "", "", "", "", "", "");
+            var modeFile = Path.Combine(temp, "ActiveMode.xml");
+            var data = new DataService();
+
+            data.SaveNewModeXml(chosen, modeFile);
+            data.LoadDaXML(modeFile);
+            var read = data.GetGPDetails().ElementAt(0);
+
+            Assert.Equal("Race\\Race.png", System.Xml.Linq.XDocument.Load(modeFile).Root.Element("GPDetails").Attribute("GPIcon").Value.Replace('/', '\\'));
+            Assert.Equal(new object[] { "Race", "Drive", "Standard", true, "2.1", "Fast cars" },
+                new object[] { read.GPName, read.ModeName, read.ModeType, read.FirstLoaded, read.PluginVersion, read.PluginDescription });
+        }
+
+        [Fact]
+        public void StoredLicenceAndPhrasesAreReadBackIntoTheProgramsSettings()
+        {
+            // The settings file as the settings and licence screens leave it; saving itself shows a
+            // WPF message box on failure, so it can't be compiled under Mono.
+            SetMain("Settings", new ESettings());
+            File.WriteAllText(App.ESettingsFilePath, File.ReadAllText(App.ESettingsFilePath)
+                .Replace("HTTCMode=\"" + ((ESettings)Read("E", "Default")).HTTCMode + "\"", "HTTCMode=\"PTT\"")
+                .Replace("LicKey=\"\"", "LicKey=\"EMY0123456789ABC\"")
+                .Replace("RdyCmd=\"Ready\"", "RdyCmd=\"\""));
+
+            Call("Setup", "LoadLicense");
+            var settings = (ESettings)Read("E", "Default");
+
+            Assert.Equal(new[] { "PTT", "EMY0123456789ABC" }, new[] { settings.HTTCMode, settings.LicKey });
+            Assert.Same(settings, Read("Setup", "Settings"));
+            // A cleared activate phrase is read as empty; the other phrase keeps its value.
+            Assert.Equal(new[] { "", "Standing by" }, new[] { settings.RdyCmd, settings.StbyCmd });
+        }
+
+        [Theory]
+        [InlineData("1.1", true)]
+        [InlineData("1.0", false)]
+        public async Task HubOffersTheManagerUpdateWhenTheLibraryHasAnotherVersion(string libraryVersion, bool update)
+        {
+            Write(Path.Combine("Race", "Daltevia_Race.xml"),
+                "<plugin name=\"Race\" icon=\"Race\\Race.png\" mode=\"Drive\" mode_type=\"Standard\" speechready=\"\" spopsuc=\"\" tvron1=\"\" tvron2=\"\" " +
+                "tvrofff1=\"off1\" tvrofff2=\"off2\" CmdEngApp=\"\" modename=\"\" banner=\"\" version=\"1.0\" author=\"Ann\" description=\"Cars\" firstloaded=\"0\" />");
+            var library = Path.Combine(temp, "PluginList.xml");
+            File.WriteAllText(library, $"<plugins><plugin name=\"Race\" version=\"{libraryVersion}\" icon=\"r.png\" description=\"Cars\" author=\"Ann\" url=\"http://localhost/Race.zip\" CPU=\"\" GPU=\"\" OS=\"\" PN=\"\" RAM=\"\" /></plugins>");
+            global::PluginManager.PathTools.PluginListAddress = library;
+            SetMain("RootFolder", temp);
+            // The view model's constructor starts WPF timers and the engine, so only its lists are set up.
+            var hub = (DalteviaViewModel)FormatterServices.GetUninitializedObject(typeof(DalteviaViewModel));
+            hub.InstalledPlugins = new ObservableCollection<GPDetail>();
+            hub.AvailablePlugins = new ObservableCollection<IPDetail>();
+            hub.ShowManagerButton = true;
+
+            hub.GetInstalledPluginData();
+            await (Task)typeof(DalteviaViewModel).GetMethod("DownloadManagerBK", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(hub, null);
+
+            Assert.Equal("1.0", hub.InstalledPlugins.Single().PluginVersion);
+            Assert.Equal(new[] { "Ann", libraryVersion, "http://localhost/Race.zip" },
+                new[] { hub.AvailablePlugins.Single().Author, hub.AvailablePlugins.Single().PluginVersion, hub.AvailablePlugins.Single().PluginS3Location });
+            Assert.Equal(update, hub.ShowManagerUpdateButton);
+            Assert.Equal(!update, hub.ShowManagerButton);
+        }
+    }
+}
