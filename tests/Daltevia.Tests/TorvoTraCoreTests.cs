@@ -12,6 +12,8 @@ using Xunit;
 
 namespace Daltevia.Tests
 {
+    // Sets PluginManager's App.LocalAppPath, as the PluginManager tests do: not in parallel with them.
+    [Collection("PluginManager")]
     public class TorvoTraCoreTests : IDisposable
     {
         private readonly string temp = Path.Combine(Path.GetTempPath(), "TorvoTraCoreTests_" + Guid.NewGuid().ToString("N"));
