@@ -1,3 +1,4 @@
+using AudioPlaybackEngine = PluginManager.ECORE.AudioPlaybackEngine;
 using PluginDesigner;
 using PluginDesigner.ECORE;
 using PluginDesigner.Models;
@@ -50,7 +51,7 @@ namespace PluginDesigner.ViewModels
                     // A press matching the button already saved in settings is rejected. The field
                     // is cleared and listening keeps running, so the user can press another
                     // button.
-                    if (Settings.Default.LastJoyButton == CBBJoyButton)
+                    if (Globals.Settings.LastJoyButton == CBBJoyButton)
                     {
                         CBBJoyButton = string.Empty;
                         ErrorMessage = Strings.Joy_ConflictingButtons;
@@ -71,7 +72,7 @@ namespace PluginDesigner.ViewModels
                 if (ex.ResultCode == ResultCode.NotAcquired || ex.ResultCode == ResultCode.InputLost)
                 {
                     StopJoystickListening();
-                    StopCaptureJoystick();
+                    StopJoystickListening();
                     ErrorMessage = Strings.Joy_CommErr;
                     ShowErrorMessage = true;
                 }
@@ -81,7 +82,7 @@ namespace PluginDesigner.ViewModels
         private void StartCaptureJoystick()
         {
             // Any previous capture is released first, so a device is never acquired twice.
-            StopCaptureJoystick();
+            StopJoystickListening();
             if (Joy1Toggle)
             {
                 if (Joy1Connected != true)
@@ -100,7 +101,7 @@ namespace PluginDesigner.ViewModels
                     ShowErrorMessage = false;
                     // The index selects the device GUID chosen in the list, and must be within
                     // GUIDList.
-                    ActiveJoystick1 = new Joystick(dInput, GUIDList[Joy1Index]);
+                    ActiveJoystick1 = new Joystick(directInput, GUIDList[Joy1Index]);
                     // This buffer holds up to 128 input events between ticks. Events beyond that
                     // are lost.
                     ActiveJoystick1.Properties.BufferSize = 128;
@@ -126,7 +127,7 @@ namespace PluginDesigner.ViewModels
                     HelpContent = string.Format(Strings.onListeningHelp);
                     TogglesEnabled = false;
                     ShowErrorMessage = false;
-                    ActiveJoystick2 = new Joystick(dInput, GUIDList[Joy2Index]);
+                    ActiveJoystick2 = new Joystick(directInput, GUIDList[Joy2Index]);
                     ActiveJoystick2.Properties.BufferSize = 128;
                     ActiveJoystick2.Acquire();
                     ListeningForJoy2 = true;
@@ -188,18 +189,18 @@ namespace PluginDesigner.ViewModels
         {
             // AppLang must be a valid culture name. A speech recognizer for that culture must be
             // installed, or the engine constructor throws.
-            var culture = new CultureInfo(Settings.Default.AppLang, false);
-            recognizer = new SpeechRecognitionEngine(culture);
-            recognizer.RequestRecognizerUpdate(culture);
+            var culture = new CultureInfo(Globals.Settings.AppLang, false);
+            _recognizer = new SpeechRecognitionEngine(culture);
+            _recognizer.RequestRecognizerUpdate(culture);
             // Short end-silence timeouts make single-word commands complete quickly.
-            recognizer.EndSilenceTimeout = TimeSpan.FromMilliseconds(150);
-            recognizer.EndSilenceTimeoutAmbiguous = TimeSpan.FromMilliseconds(200);
+            _recognizer.EndSilenceTimeout = TimeSpan.FromMilliseconds(150);
+            _recognizer.EndSilenceTimeoutAmbiguous = TimeSpan.FromMilliseconds(200);
             // Zero turns off the initial-silence and babble timeouts, so continuous recognition
             // does not stop on silence or noise.
-            recognizer.InitialSilenceTimeout = TimeSpan.FromMilliseconds(0);
-            recognizer.BabbleTimeout = TimeSpan.FromMilliseconds(0);
+            _recognizer.InitialSilenceTimeout = TimeSpan.FromMilliseconds(0);
+            _recognizer.BabbleTimeout = TimeSpan.FromMilliseconds(0);
             // Only the best match is kept. The handler reads only Result.Text.
-            recognizer.MaxAlternates = 1;
+            _recognizer.MaxAlternates = 1;
             Choices activationPhrases = new Choices();
             // Only these exact phrases can be recognized. The handler must compare against the
             // same resource strings.
@@ -209,27 +210,27 @@ namespace PluginDesigner.ViewModels
             gb.Append(activationPhrases);
             var g = new Grammar(gb);
             // The grammar loads asynchronously and may not be ready when recognition starts below.
-            recognizer.LoadGrammarAsync(g);
+            _recognizer.LoadGrammarAsync(g);
 
             try
             {
                 // This throws InvalidOperationException when no audio input device exists.
                 // Returning false leaves IsListening false, so a later start can retry.
-                recognizer.SetInputToDefaultAudioDevice();
+                _recognizer.SetInputToDefaultAudioDevice();
             }
             catch (InvalidOperationException)
             {
-                Logger.SetVolumeError();
+                Globals.Errors.SetVolumeError();
                 return false;
             }
 
             // Recognition runs in Multiple mode, so it continues after each result until it is
             // stopped.
-            recognizer.RecognizeAsync(RecognizeMode.Multiple);
+            _recognizer.RecognizeAsync(RecognizeMode.Multiple);
             // Handlers are attached to the new engine each time it is created, because the
             // previous engine is disposed when listening stops.
-            recognizer.SpeechRecognized += recognizer_SpeechRecognized_Tasks;
-            recognizer.SpeechRecognitionRejected += recognizer_SpeechRejected;
+            _recognizer.SpeechRecognized += recognizer_SpeechRecognized_Tasks;
+            _recognizer.SpeechRecognitionRejected += recognizer_SpeechRejected;
             IsListening = true;
             return true;
         }
@@ -241,17 +242,13 @@ namespace PluginDesigner.ViewModels
         private void recognizer_SpeechRecognized_Tasks(object sender, SpeechRecognizedEventArgs e)
         {
             // Cancel recognition if confidence is too low
-            if (e.Result.Confidence < Settings.Default.ConfLevel / 100f)
+            if (e.Result.Confidence < Globals.Settings.ConfLevel / 100f)
                 return;
 
             // The commands are checked with independent ifs, not else-if. Each compares against
             // exactly the texts loaded into the grammar.
             if (e.Result.Text == Strings.Speak_Wait)
             {
-                if (ODDIsActive)
-                {
-                    PlayMyMacro_Click();
-                }
             }
 
             // Mouse commands count only while mouse capture is active, which is when the stop
@@ -269,7 +266,7 @@ namespace PluginDesigner.ViewModels
                     LastCords.Add(DaMousePoint);
                     // A missing or failing sound is only logged. The position is still recorded
                     // and the step is still added either way.
-                    string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaManager);
+                    string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaManager);
                     if (File.Exists(sound))
                     {
                         try
@@ -277,16 +274,16 @@ namespace PluginDesigner.ViewModels
                             AudioPlaybackEngine.Instance.PlaySound(sound);
                         } catch (Exception ex)
                         {
-                            Logger.Mp3PlaybackError();
+                            Globals.Errors.Mp3PlaybackError();
                         }
                     }
                     else
                     {
-                        Logger.CantFindMp3Error(sound);
+                        Globals.Errors.CantFindMp3Error(sound);
                     }
                     if (AddModeActive)
                     {                        
-                        AddListBox();
+                        AddMoveMouseAction();
                     }
                     else if (EditModeActive)
                     {
@@ -295,10 +292,6 @@ namespace PluginDesigner.ViewModels
                     }
                     // Running the macro happens after the list is updated, so it includes the new
                     // step.
-                    if (ODDIsActive)
-                    {
-                        MainWindow.CallMyMacro();
-                    }
                 }
                 else if (MouseType == Strings.MouseType_CenterScreen) // Converts current position to relative to center of screen
                 {
@@ -332,7 +325,7 @@ namespace PluginDesigner.ViewModels
                     }
                     DaMousePoint = string.Join(", ", EMousePosX, EMousePosY);
 
-                    string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaManager);
+                    string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaManager);
                     if (File.Exists(sound))
                     {
                         try
@@ -340,24 +333,20 @@ namespace PluginDesigner.ViewModels
                             AudioPlaybackEngine.Instance.PlaySound(sound);
                         } catch (Exception ex)
                         {
-                            Logger.Mp3PlaybackError();
+                            Globals.Errors.Mp3PlaybackError();
                         }
                     }
                     else
                     {
-                        Logger.CantFindMp3Error(sound);
+                        Globals.Errors.CantFindMp3Error(sound);
                     }
 
-                    if (ODDIsActive)
-                    {
-                        MainWindow.CallMyMacro();
-                    }
                     // Center-relative points are added only in add mode. Edit mode is left
                     // unchanged here.
                     if (AddModeActive)
                     {
                         ClearEditCollection();
-                        CenterRelativeSet();
+                        AddMoveMouseToAction();
                     }
                 }
                 else if (MouseType == Strings.MouseType_CursorRel)
@@ -388,7 +377,7 @@ namespace PluginDesigner.ViewModels
 
                     DaMousePoint = string.Join(", ", EMousePosX, EMousePosY);
 
-                    string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaManager);
+                    string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaManager);
                     if (File.Exists(sound))
                     {
                         try
@@ -396,26 +385,22 @@ namespace PluginDesigner.ViewModels
                             AudioPlaybackEngine.Instance.PlaySound(sound);
                         } catch (Exception ex)
                         {
-                            Logger.Mp3PlaybackError();
+                            Globals.Errors.Mp3PlaybackError();
                         }
                     }
                     else
                     {
-                        Logger.CantFindMp3Error(sound);
+                        Globals.Errors.CantFindMp3Error(sound);
                     }
                     if (AddModeActive)
                     {
                         ClearEditCollection();
-                        CursorRelativeSet();
-                    }
-                    if (ODDIsActive)
-                    {
-                        MainWindow.CallMyMacro();
+                        AddMouseDownAction();
                     }
                 }
                 else if (MouseType == Strings.MouseType_Drag)
                 {
-                    string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaDrag);
+                    string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaDrag);
                     if (File.Exists(sound))
                     {
                         try
@@ -423,12 +408,12 @@ namespace PluginDesigner.ViewModels
                             AudioPlaybackEngine.Instance.PlaySound(sound);
                         } catch (Exception ex)
                         {
-                            Logger.Mp3PlaybackError();
+                            Globals.Errors.Mp3PlaybackError();
                         }
                     }
                     else
                     {
-                        Logger.CantFindMp3Error(sound);
+                        Globals.Errors.CantFindMp3Error(sound);
                     }
                 }
                 // This is a separate if, not part of the else-if chain above, so it is tested
@@ -491,7 +476,7 @@ namespace PluginDesigner.ViewModels
                     // Appending the offset makes it the base for the next toolbar-relative point,
                     // so the points chain one after another.
                     LastCords.Add(DaMousePoint);
-                    string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaManager);
+                    string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaManager);
                     if (File.Exists(sound))
                     {
                         try
@@ -499,20 +484,16 @@ namespace PluginDesigner.ViewModels
                             AudioPlaybackEngine.Instance.PlaySound(sound);
                         } catch (Exception ex)
                         {
-                            Logger.Mp3PlaybackError();
+                            Globals.Errors.Mp3PlaybackError();
                         }
                     }
                     else
                     {
-                        Logger.CantFindMp3Error(sound);
+                        Globals.Errors.CantFindMp3Error(sound);
                     }
                     if (AddModeActive)
                     {
-                        AddNewCenter();
-                    }
-                    if (ODDIsActive)
-                    {
-                        MainWindow.CallMyMacro();
+                        AddMoveMouseToAction();
                     }
                 }
             }
@@ -521,7 +502,7 @@ namespace PluginDesigner.ViewModels
                 // This empties the chain of points, so a later toolbar-relative point has no base
                 // until a new point is added.
                 LastCords.Clear();
-                string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaCan);
+                string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaCan);
                 if (File.Exists(sound))
                 {
                     try
@@ -529,21 +510,17 @@ namespace PluginDesigner.ViewModels
                         AudioPlaybackEngine.Instance.PlaySound(sound);
                     } catch (Exception ex)
                     {
-                        Logger.Mp3PlaybackError();
+                        Globals.Errors.Mp3PlaybackError();
                     }
                 }
                 else
                 {
-                    Logger.CantFindMp3Error(sound);
-                }
-                if (ODDIsActive)
-                {
-                    MainWindow.CallMyMacro();
+                    Globals.Errors.CantFindMp3Error(sound);
                 }
                 if (AddModeActive)
                 {
                     ClearEditCollection();
-                    CenterRelativeSet();
+                    AddMoveMouseToAction();
                 }
                 else if (EditModeActive)
                 {
@@ -583,7 +560,7 @@ namespace PluginDesigner.ViewModels
                             EStartPosY = relativeY;
                         }
                         DaStartPoint = string.Join(", ", EStartPosX, EStartPosY);
-                        string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaAdic);
+                        string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaAdic);
                         if (File.Exists(sound))
                         {
                             try
@@ -591,12 +568,12 @@ namespace PluginDesigner.ViewModels
                                 AudioPlaybackEngine.Instance.PlaySound(sound);
                             } catch (Exception ex)
                             {
-                                Logger.Mp3PlaybackError();
+                                Globals.Errors.Mp3PlaybackError();
                             }
                         }
                         else
                         {
-                            Logger.CantFindMp3Error(sound);
+                            Globals.Errors.CantFindMp3Error(sound);
                         }
                         // The capture timer starts only after the start point is stored.
                         triCapture.Start();
@@ -631,7 +608,7 @@ namespace PluginDesigner.ViewModels
                     EEndPosY = relativeY;
                 }
                 DaEndPoint = string.Join(", ", EEndPosX, EEndPosY);
-                string sound = Path.Combine(Directories.GetMacroDirectory(), Settings.Default.PaDone);
+                string sound = Path.Combine(Globals.SoundsFolder, Settings.Default.PaDone);
                 if (File.Exists(sound))
                 {
                     try
@@ -639,21 +616,17 @@ namespace PluginDesigner.ViewModels
                         AudioPlaybackEngine.Instance.PlaySound(sound);
                     } catch (Exception ex)
                     {
-                        Logger.Mp3PlaybackError();
+                        Globals.Errors.Mp3PlaybackError();
                     }
                 }
                 else
                 {
-                    Logger.CantFindMp3Error(sound);
+                    Globals.Errors.CantFindMp3Error(sound);
                 }
                 if (AddModeActive)
                 {
                     ClearEditCollection();
-                    AddNewDrag();
-                }
-                if (ODDIsActive)
-                {
-                    MainWindow.CallMyMacro();
+                    AddMouseAction();
                 }
             }
         }
@@ -662,11 +635,11 @@ namespace PluginDesigner.ViewModels
         {
             // The recognizer is null until the first successful start. After Dispose it must not
             // be reused; a new one is built on the next start.
-            if (recognizer != null)
+            if (_recognizer != null)
             {
-                recognizer.RecognizeAsyncStop();
-                recognizer.UnloadAllGrammars();
-                recognizer.Dispose();
+                _recognizer.RecognizeAsyncStop();
+                _recognizer.UnloadAllGrammars();
+                _recognizer.Dispose();
             }
             // The flag is cleared even with no recognizer, which lets StartTasksListening run
             // again.

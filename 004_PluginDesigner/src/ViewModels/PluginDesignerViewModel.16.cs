@@ -1,6 +1,5 @@
 using PluginDesigner.Models;
 using SharpDX.DirectInput;
-using SimpleWPF.ValidationRules;
 using SimpleWPF.ViewModels;
 using System;
 using System.Collections.ObjectModel;
@@ -10,13 +9,11 @@ using System.Speech.Synthesis;
 using System.Threading.Tasks;
 using System.Windows.Data;
 using System.Xml;
-using PluginDesigner.Common;
 using a;
 using System.Collections.Concurrent;
 using System.Windows;
 using SharpDX.XInput;
 using System.Runtime.CompilerServices;
-using SimpleWPF.Commands;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
@@ -62,10 +59,10 @@ namespace PluginDesigner.ViewModels
             ShowCmdSetOpts = false;
             ShowErrorMessage = false;
 
-            string currpath = Path.Combine(Globals.PluginsPath, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName); // Path for Mode being copied
+            string currpath = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName); // Path for Mode being copied
             currpath += bn.쩃쨨();
 
-            string dest = Path.Combine(Globals.PluginsPath, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ESelectedModeName); // Path for new mode name designated by user
+            string dest = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ESelectedModeName); // Path for new mode name designated by user
             dest += bn.쩃쨨();
 
             try
@@ -78,10 +75,10 @@ namespace PluginDesigner.ViewModels
             }
             catch (IOException iox)
             {
-                Globals.ErrorHandler.IOError(iox.Message, dest);
+                Globals.Errors.IOError(iox.Message, dest);
             }
 
-            string path = Path.Combine(Globals.PluginsPath, ModeBeingEdited.GPName, ModeBeingEdited.ModeType); // Path for designated GamePlay/ModeType folder
+            string path = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType); // Path for designated GamePlay/ModeType folder
 
             string[] currFiles = Directory.GetFiles(path, bn.짡쨑());      // Get all current mode file paths
 
@@ -110,7 +107,7 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (IOException ix)
                     {
-                        Globals.ErrorHandler.IOError(ix.Message, s);
+                        Globals.Errors.IOError(ix.Message, s);
                     }
                 }
             }
@@ -202,51 +199,6 @@ namespace PluginDesigner.ViewModels
             }
         }
 
-        private async Task SaveModeAsync(ECommand e, ECommand.EAction action)
-        {
-            // Saving is refused while a sim command edit is open; the message shows for three
-            // seconds and then the header returns.
-            if (IsSimCmdEditActive)
-            {
-                ShowNewActionHeader = false;
-                ShowErrorMessage = true;
-                ErrorMessage = bn.짡짜();
-                await Task.Delay(3000).ConfigureAwait(true);
-                ShowErrorMessage = false;
-                ShowNewActionHeader = true;
-                return;
-            }
-
-            // The flag is set before the block check and is not cleared here, so it stays set even
-            // when the save is blocked.
-            Globals.SaveInProgress = true;
-
-            if (!IsSaveBlocked())
-            {
-                ShowSavingIndicator = true;
-
-                // The selected spoken command is stored in settings so it can be restored later;
-                // with no selection that step is skipped.
-                if (ESelectedCmd != null)
-                {
-                    Globals.Settings.E3 = ESelectedCmd.SpknCmd;
-                    Globals.Settings.SaveESettings();
-                    await Task.Delay(400).ConfigureAwait(true);
-                }
-
-                // The existing mode is written first, then the new-mode file is written with the
-                // generated commands; Globals.Cleanup runs only after both.
-                data.SaveXml(GPDetails, ECommands);
-                await Task.Delay(400).ConfigureAwait(true);
-                data.SaveNewModeXml(ModeBeingEdited, E1CmdCreator.CreateCommands());
-                ShowSavingIndicator = false;
-                await Task.Delay(200).ConfigureAwait(true);
-                Globals.Cleanup();
-
-            }
-
-            return;
-        }
 
         private async Task ShowChangeModeAsync(ECommand e, ECommand.EAction action)
         {
@@ -291,14 +243,14 @@ namespace PluginDesigner.ViewModels
                 }
                 else
                 {
-                    if (CanChangeMode())
+                    if (!IsWGILocked)
                     {
                         ShowNotesView = false;
                         EditModeActive = false;
                         AddModeActive = true;
                         IsUnlocked = false;
                         GetModes(ModeBeingEdited.GPName);
-                        FilterModes();
+                        RefreshDaModeView();
                         // If filtering leaves no modes to switch to, the editor is unlocked again
                         // and an error is shown instead of opening an empty picker.
                         if (!ModeView.IsEmpty)

@@ -8,21 +8,12 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using SimpleWPF.ViewModels;
 using static PluginDesigner.Models.ECommand;
-using static PluginDesigner.Models.MouseRecord;
 using PluginDesigner.Models;
-using SimpleWPF;
 using PluginDesigner;
 using static PluginDesigner.Models.ModeModel;
-using PluginDesigner.Managers;
-using PluginDesigner.Models.Messages;
 using System.Windows;
-using SimpleWPF.Extensions.LibXboxControllerExtension.ViewModels;
-using SimpleWPF.Extensions.LibXboxControllerExtension.Models;
-using PluginDesigner.Managers.Controllers;
 using System.Drawing;
 using System.IO.Compression;
-using SimpleWPF.Extensions.LibXboxControllerExtension.Managers.WindowsGamingInput;
-using SimpleWPF.Enums;
 #endregion
 
 namespace PluginDesigner.ViewModels
@@ -49,7 +40,7 @@ namespace PluginDesigner.ViewModels
                     if (FirstLoadofPluginDesigner == true)
                         FirstLoadofPluginDesigner = false;
                     else
-                        ChangeInputMode(ESelectedModeTypeBtn.ModeType);
+                        ShowModeTypeModes(ESelectedModeTypeBtn.ModeType);
             }
         }
 
@@ -208,7 +199,7 @@ namespace PluginDesigner.ViewModels
                 // The lock state is recomputed on every assignment. Only an EID of exactly "WGI"
                 // locks it, and any other EID unlocks it.
                 OnPropertyChanged<GPDetail>(ref modeBeingEdited, value, o => o.ModeBeingEdited);
-                if (ModeBeingEdited.EID == "WGI")
+                if (ModeBeingEdited?.EID == "WGI")
                     IsWGILocked = true;
                 else
                     IsWGILocked = false;

@@ -4,17 +4,13 @@ using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Controls;
 using PluginDesigner.Models;
-using SimpleWPF.Common.Utility;
-using SimpleWPF.HelperClasses;
-using SimpleWPF.Models;
 using SimpleWPF.ViewModels;
-using SimpleWPF.UserControls;
 
 namespace PluginDesigner.ViewModels
 {
     public partial class PluginDesignerViewModel : NavigationViewModelBase
     {
-        private void EditActionCommand()
+        private void OnEditAction()
         {
             // While locked, nothing changes except the help text; no panel opens and the mode
             // flags keep their values.
@@ -461,7 +457,7 @@ namespace PluginDesigner.ViewModels
                             // being edited is reloaded and the selection cleared, so the user must
                             // pick a mode again.
                             GetModes(ModeBeingEdited.GPName);
-                            RefreshModeList();
+                            RefreshDaModeView();
                             ESelectedMode = null;
                             IsFirstLoadedSelected = false;
                             ShowChangeToView = true;
@@ -472,7 +468,7 @@ namespace PluginDesigner.ViewModels
                     case DesignerText.SwitchToMode:
                         {
                             GetModes(ModeBeingEdited.GPName);
-                            RefreshModeList();
+                            RefreshDaModeView();
                             IsFirstLoadedSelected = false;
                             ESelectedMode = null;
                             ShowChangeToView = true;
@@ -483,7 +479,7 @@ namespace PluginDesigner.ViewModels
                     case DesignerText.LoadMode:
                         {
                             GetModes(ModeBeingEdited.GPName);
-                            RefreshModeList();
+                            RefreshDaModeView();
                             IsFirstLoadedSelected = false;
                             ESelectedMode = null;
                             ShowChangeToView = true;
