@@ -1,4 +1,4 @@
-using SimpleWPF.Commanding;
+using AudioPlaybackEngine = PluginManager.ECORE.AudioPlaybackEngine;
 using SimpleWPF.ViewModels;
 using PluginDesigner.Helpers;
 using PluginDesigner.Models;
@@ -19,20 +19,14 @@ using InputManager;
 using SharpDX.XInput;
 using SharpDX.DirectInput;
 using System.Windows;
-using MainApp;
-using PluginDesigner.Messaging;
 using system = System.Windows;
 using SharpDX;
 using DirectInputDevice = SharpDX.DirectInput.Joystick;
-using SharpDX.Multimedia;
-using System.Windows.Forms.VisualStyles;
 using System.IO;
 using System.Management;
 using System.Threading.Tasks;
-using PluginDesigner.Enums;
 using System.Threading;
 using PluginDesigner.ECORE;
-using SharpDX.Win32;
 
 namespace PluginDesigner.ViewModels
 {
@@ -89,9 +83,9 @@ namespace PluginDesigner.ViewModels
             ECommand command = new ECommand
             {
                 SpknCmd = Partof,
-                Cat = SelectedCat.CatName.ToString(),
+                Cat = ESelectedCat.CatName.ToString(),
                 SimCmd = false,
-                Partof = SelectedCat.CatName.ToString(),
+                Partof = ESelectedCat.CatName.ToString(),
                 HasSimCmds = false
             };
             ESelectedMainCmd = command;
@@ -263,7 +257,7 @@ namespace PluginDesigner.ViewModels
                     var CmdsCopy = ECommands.Select(x => x);
                     string catname;
 
-                    ModeBeingEdited = new Mode();
+                    ModeBeingEdited = new GPDetail();
                     CmdBeingEdited = new ECommand();
 
                     var result = InputBox.ShowDialog("You are about to reset all commands back to the way they were when the plugin is first loaded, if edited commands are resetted you will get a notifcation if you would like to save. Please enter signature to continue.");
@@ -279,9 +273,9 @@ namespace PluginDesigner.ViewModels
                             // sets, so later edits do not change StartingCmds or
                             // StartingGPListReset.
                             ECommands = DeepCopy(StartingCmds);
-                            GPList = DeepCopy(StartingGPListReset);
+                            GPDetails = DeepCopy(StartingGPListReset);
 
-                            foreach (var modeloop in GPList)
+                            foreach (var modeloop in GPDetails)
                             {
                                 modeloop.HasBeenEdited = false;
                             }
@@ -371,7 +365,7 @@ namespace PluginDesigner.ViewModels
                 {
                     // Any failure, including a null CmdsCopy entry or a missing view, ends the
                     // reset silently apart from this log line.
-                    AppLog.Logger.Error("Error in RemoveCmdsFilter: " + er.ToString());               
+                    System.Diagnostics.Trace.TraceError("Error in RemoveCmdsFilter: " + er.ToString());               
                 }
             });
         }
@@ -525,39 +519,6 @@ namespace PluginDesigner.ViewModels
             ESelectedModeTypeBtn = (ModeModel)ModeTypesView.CurrentItem;
         }   
 
-        private void ShowModeNameInfo(string GP)
-        {
-            ShowModeNameMainButtons = true;
-
-            Modes.Clear();
-            GetModes(ModeBeingEdited.GPName);
-
-            var daModeBeignEditedName = ModeBeingEdited.ModeName;
-
-
-            ModeView = (CollectionView)new CollectionViewSource { Source = Modes }.View;
-            OnPropertyChanged(nameof(ModeView));
-
-            ModeView.Refresh();
-            ModeView.Filter = mode => ((Mode)mode).GPName == GP;
-
-            ModeView.SortDescriptions.Add(new SortDescription(nameof(Mode.ModeName), ListSortDirection.Ascending));
-            OnPropertyChanged(nameof(ModeView));
-
-            // With no modes for this GP, the edit state is turned on and the add state off.
-            // Otherwise it is the reverse.
-            if (ModeView.IsEmpty)
-            {
-
-                EditModeActive = true;
-                AddModeActive = false;
-            }
-            else
-            {
-                EditModeActive = false; 
-                AddModeActive = true;
-            }
-        }
 
         private  void RefreshDaModeView()
         {
@@ -566,8 +527,8 @@ namespace PluginDesigner.ViewModels
 
             ModeView.Refresh();
             // This lists every mode except the one being edited, matched by name.
-            ModeView.Filter = GPInfo => ((Mode)GPInfo).ModeName != ModeBeingEdited.ModeName;
-            ModeView.SortDescriptions.Add(new SortDescription(nameof(Mode.ModeName), ListSortDirection.Ascending));
+            ModeView.Filter = GPInfo => ((GPDetail)GPInfo).ModeName != ModeBeingEdited.ModeName;
+            ModeView.SortDescriptions.Add(new SortDescription(nameof(GPDetail.ModeName), ListSortDirection.Ascending));
             OnPropertyChanged(nameof(ModeView));
         }
 
@@ -857,13 +818,10 @@ namespace PluginDesigner.ViewModels
                 LastCords.Add(cords);
             }
 
-            // When ODDIsActive, the gamepad mouse is stopped instead of the listening tasks being
-            // started. StopMouseRecording mirrors this by skipping StopTasksListening.
-            if (ODDIsActive)
-            {
-                MainApp.App.GamepadMouseStop();
-            }
-            else
+            // When ODDIsActive the listening tasks already run (they start with the designer), so
+            // they are started here only otherwise. StopMouseRecording mirrors this by skipping
+            // StopTasksListening.
+            if (!ODDIsActive)
             {
                 StartTasksListening();
             }
@@ -872,7 +830,7 @@ namespace PluginDesigner.ViewModels
             // playback failure only raises a notifier and never stops the recording.
             if (MouseType == BtnSound())
             {
-                string path = Path.Combine(AppPaths.SoundFolder(), "ButtonRecordStart.mp3");
+                string path = Path.Combine(Globals.SoundsFolder, "ButtonRecordStart.mp3");
                 if (File.Exists(path))
                 {
                     try
@@ -882,17 +840,17 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        MainApp.App.ErrorNotifier.Mp3PlaybackError();
+                        Globals.Errors.Mp3PlaybackError();
                     }
                 }
                 else
                 {
-                    MainApp.App.ErrorNotifier.CantFindMp3Error(path);
+                    Globals.Errors.CantFindMp3Error(path);
                 }
             }
             else
             {
-                string path = Path.Combine(AppPaths.SoundFolder(), "MouseRecordStart.mp3");
+                string path = Path.Combine(Globals.SoundsFolder, "MouseRecordStart.mp3");
                 if (File.Exists(path))
                 {
                     try
@@ -902,12 +860,12 @@ namespace PluginDesigner.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        MainApp.App.ErrorNotifier.Mp3PlaybackError();
+                        Globals.Errors.Mp3PlaybackError();
                     }
                 }
                 else
                 {
-                    MainApp.App.ErrorNotifier.CantFindMp3Error(path);
+                    Globals.Errors.CantFindMp3Error(path);
                 }
             }
         }
@@ -963,7 +921,7 @@ namespace PluginDesigner.ViewModels
                                 }
                                 catch (Exception er)
                                 {
-                                    AppLog.Logger.Error("Error in ListenFor: " + er.ToString());                                                         
+                                    System.Diagnostics.Trace.TraceError("Error in ListenFor: " + er.ToString());                                                         
                                 }           
            
        });
@@ -981,7 +939,7 @@ namespace PluginDesigner.ViewModels
 
         private void AddCMD(object sender, EventArgs e)
         {
-            CMD();
+            ExecuteCMD();
         }
 
         private void GetXboxButton()
@@ -1100,7 +1058,7 @@ namespace PluginDesigner.ViewModels
         {
             // Choosing the same button as ButtonSettings.LastXboxButton is rejected by clearing
             // the choice and showing an error.
-            if (MainApp.App.ButtonSettings.LastXboxButton == CBBXboxButton)
+            if (Globals.Settings.LastXboxButton == CBBXboxButton)
             {
                 CBBXboxButton = string.Empty;
                 ErrorMessage = "That button is already in use.";
@@ -1159,7 +1117,7 @@ namespace PluginDesigner.ViewModels
                 {
                     // A buffered entry counts as a press when its offset name contains this text
                     // and its value is 128. If several match in one buffer, the last one wins.
-                    if (state.Offset.ToString().Contains("快") && state.Value == 128)
+                    if (state.Offset.ToString().Contains("Buttons") && state.Value == 128)
                     {
                         CBBJoyButton = state.Offset.ToString();
                         JoyButtonPress = true;
@@ -1170,7 +1128,7 @@ namespace PluginDesigner.ViewModels
                 {
                     // The same button as ButtonSettings.LastJoyButton is rejected, and listening
                     // continues so another button can be pressed.
-                    if (MainApp.App.ButtonSettings.LastJoyButton == CBBJoyButton)
+                    if (Globals.Settings.LastJoyButton == CBBJoyButton)
                     {
                         CBBJoyButton = string.Empty;
                         ErrorMessage = "That button is already in use.";
@@ -1179,7 +1137,7 @@ namespace PluginDesigner.ViewModels
                     else
                     {
                         ShowErrorMessage = false;
-                        StopJoyListen();
+                        StopJoystickListening();
                     }
                 }
             }
@@ -1189,7 +1147,7 @@ namespace PluginDesigner.ViewModels
                 // swallowed, and non-SharpDX exceptions reach the ListenFor loop and end it.
                 if (er.ResultCode == SharpDX.DirectInput.ResultCode.NotAcquired || er.ResultCode == SharpDX.DirectInput.ResultCode.InputLost)
                 {
-                    StopJoyListen();
+                    StopJoystickListening();
                     ListenFor();
                     ErrorMessage = "The connection to the joystick was lost.";
                     ShowErrorMessage = true;

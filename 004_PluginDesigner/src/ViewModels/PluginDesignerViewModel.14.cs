@@ -42,12 +42,6 @@ namespace PluginDesigner.ViewModels
         private bool SearchFilter(object e) => (e as ECommand).SpknCmd.IndexOf(SearchText, StringComparison.OrdinalIgnoreCase) >= 0 && !((ECommand)e).SimCmd && !((ECommand)e).IsOppositeCmd;
 
         /// <summary>
-        /// Hides the controller whose EID is the active mapping's, plus any entry HasDuplicate
-        /// reports against the view's whole source collection, so each pad is offered once.
-        /// </summary>
-        private bool GPFilter(object e) => ((GPDetail)e).EID != AppServices.Mapping.GetActiveEID() && !HasDuplicate((IEnumerable<GPDetail>)GPView.SourceCollection, (GPDetail)e);
-
-        /// <summary>
         /// A command can be chosen as main only if it differs from the selected main command, has
         /// no reverse, change mode or simultaneous parts, and none of its actions meet an
         /// ExcludesFromMain test.
@@ -63,54 +57,5 @@ namespace PluginDesigner.ViewModels
         /// Compares against PrimaryCmd directly rather than the spoken text of a selected command.
         /// </summary>
         private bool PrimaryCmdFilter(object e) => ((ECommand)e).SpknCmd != PrimaryCmd && !((ECommand)e).HasRevCmd && !((ECommand)e).SimCmd && !((ECommand)e).HasChangeMode && !((ECommand)e).HasSimCmds && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromPrimary1) && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromPrimary2) && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromPrimary3) && !((IEnumerable<ECommand.EAction>)((ECommand)e).ActionList.ToList()).Any<ECommand.EAction>(ExcludesFromPrimary4);
-
-        /// <summary>
-        /// Each handler ignores its command parameter and only awaits its matching operation, so
-        /// exceptions surface through the returned task.
-        /// </summary>
-        private async Task ExecuteFirstCommand(object e)
-        {
-            await FirstCommandAsync();
-        }
-
-        private async Task ExecuteSecondCommand(object e)
-        {
-            await SecondCommandAsync();
-        }
-
-        private async Task ExecuteThirdCommand(object e)
-        {
-            await ThirdCommandAsync();
-        }
-
-        private async Task ExecuteFourthCommand(object e)
-        {
-            await FourthCommandAsync();
-        }
-
-        private async Task ExecuteFifthCommand(object e)
-        {
-            await FifthCommandAsync();
-        }
-
-        private async Task ExecuteSixthCommand(object e)
-        {
-            await SixthCommandAsync();
-        }
-
-        private async Task ExecuteSeventhCommand(object e)
-        {
-            await SeventhCommandAsync();
-        }
-
-        private async Task ExecuteEighthCommand(object e)
-        {
-            await EighthCommandAsync();
-        }
-
-        private async Task ExecuteNinthCommand(object e)
-        {
-            await NinthCommandAsync();
-        }
     }
 }

@@ -1,3 +1,5 @@
+using AudioPlaybackEngine = PluginManager.ECORE.AudioPlaybackEngine;
+using PluginDesigner.Properties;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -9,9 +11,9 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows.Data;
 using System.Windows.Threading;
-using NAudio.Dmo;
 using SimpleWPF.Input;
 using SimpleWPF.ViewModels;
+using SimpleWPF.Navigation;
 using System.IO;
 using System.Windows;
 using PluginDesigner.ECORE;
@@ -19,7 +21,6 @@ using PluginDesigner.Helpers;
 using PluginDesigner.Models;
 using PluginDesigner.Services;
 using SharpDX.DirectInput;
-using SharpDX.Multimedia;
 using SharpDX.XInput;
 using InputManager;
 
@@ -33,7 +34,7 @@ namespace PluginDesigner.ViewModels
 
 		public bool IsListening = false;
 
-		public PluginDesignerViewModel()
+		public PluginDesignerViewModel() : this(NavigationStore.Default)
 		{
 			this.TogglesEnabled = true;
 			this.Joy1Connected = false;
@@ -46,9 +47,9 @@ namespace PluginDesigner.ViewModels
 			this.oddStartTimer.Tick += new EventHandler(this.OnOddStartTimerTick);
 			this.keyErrorTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(2000.0) };
 			this.keyErrorTimer.Tick += new EventHandler(this.OnKeyErrorTimerTick);
-			this.keyDownHandler = new KeyboardHook.KeyDownEventHandler(this.OnHookKeyDown);
-			this.keyUpHandler = new KeyboardHook.KeyUpEventHandler(this.OnHookKeyUp);
-			this.dialogService = new WindowDialogService();
+			this._keyDownHandler = new KeyboardHook.KeyDownEventHandler(this.KeyDown);
+			this._keyUpHandler = new KeyboardHook.KeyUpEventHandler(this.KeyPressed);
+			this._dialogService = new WindowDialogService();
 			this.ECommands = new ObservableCollection<ECommand>();
 			this.GPDetails = new ObservableCollection<GPDetail>();
 			this.InstalledPlugins = new ObservableCollection<GPDetail>();
@@ -58,7 +59,7 @@ namespace PluginDesigner.ViewModels
 			this.SelectedModeECategories = new ObservableCollection<Category>();
 			this.TempECommands = new ObservableCollection<ECommand>();
 			this.CmdSets = new ObservableCollection<GPDetail>();
-			this.data.LoadDaXML(Constants.GetDefaultPluginFile());
+			this.data.LoadDaXML(Globals.DefaultPluginFile);
 			this.LoadGPDetails(this.data.GetGPDetails());
 			this.ModeBeingEdited = this.GPDetails.ElementAt(0);
 			// The first detail is the default plugin's entry; its plugin, mode type and mode name
@@ -143,127 +144,127 @@ namespace PluginDesigner.ViewModels
 			this.IsUnlocked = true;
 			this.EditModeActive = false;
 			this.AddModeActive = true;
-			this.SaveDupCmdCommand = new RelayCommand(new Action(this.OnSaveDupCmd));
-			this.StartRecordXboxCommand = new RelayCommand(new Action(this.OnStartRecordXbox));
-			this.StopRecordXboxCommand = new RelayCommand(new Action(this.OnStopRecordXbox));
-			this.StartRecordJoystickCommand = new RelayCommand(new Action(this.OnStartRecordJoystick));
-			this.StopRecordJoystickCommand = new RelayCommand(new Action(this.OnStopRecordJoystick));
-			this.BrowseForImportCommand = new RelayCommand(new Action(this.OnBrowseForImport));
-			this.BrowseForExportCommand = new AsyncCommand(new Func<object, Task>(this.OnBrowseForExportAsync));
-			this.CancelImportExportCommand = new RelayCommand(new Action(this.OnCancelImportExport));
-			this.ImportCommandSetCommand = new RelayCommand(new Action(this.OnImportCommandSet));
-			this.ExportCommandSetCommand = new RelayCommand(new Action(this.OnExportCommandSet));
-			this.CancelDeleteModeCommand = new RelayCommand(new Action(this.OnCancelDeleteMode));
-			this.ShowMouseTypeTogglesCommand = new RelayCommand(new Action(this.OnShowMouseTypeToggles));
-			this.EditKeyCommand = new RelayCommand(new Action(this.OnEditKey));
-			this.StopRecordKeyCommand = new RelayCommand(new Action(this.OnStopRecordKey));
-			this.SearchFilterCommand = new RelayCommand(new Action(this.OnSearchFilter));
+			this.SaveDupCmdCommand = new RelayCommand(new Action(this.PerformDuplicateValidations));
+			this.StartRecordXboxCommand = new RelayCommand(new Action(this.StartListenForXBox));
+			this.StopRecordXboxCommand = new RelayCommand(new Action(this.StopXboxListen));
+			this.StartRecordJoystickCommand = new RelayCommand(new Action(this.StartCaptureJoystick));
+			this.StopRecordJoystickCommand = new RelayCommand(new Action(this.StopJoystickListening));
+			this.BrowseForImportCommand = new RelayCommand(new Action(this.AddModeCmdSetPerformImport));
+			this.BrowseForExportCommand = new AsyncCommand(_ => this.ExportCommandSetAsync());
+			this.CancelImportExportCommand = new RelayCommand(new Action(this.AddModeCmdSet));
+			this.ImportCommandSetCommand = new RelayCommand(new Action(this.AddModeCmdSetOpenImport));
+			this.ExportCommandSetCommand = new RelayCommand(new Action(this.AddModeCmdSetOpenExport));
+			this.CancelDeleteModeCommand = new RelayCommand(new Action(this.CancelChangeMode));
+			this.ShowMouseTypeTogglesCommand = new RelayCommand(new Action(this.MouseSettings));
+			this.EditKeyCommand = new RelayCommand(new Action(this.GoToEditKey));
+			this.StopRecordKeyCommand = new RelayCommand(new Action(this.CancelEditKey));
+			this.SearchFilterCommand = new RelayCommand(new Action(this.ApplySearchFilter));
 			this.ResetSimCmdListCommand = new RelayCommand(new Action(this.ResetSimCmdList));
-			this.RemoveCmdsFilterCommand = new AsyncCommand(new Func<object, Task>(this.OnRemoveCmdsFilterAsync));
-			this.NewDuplicateCmdCommand = new AsyncCommand(new Func<object, Task>(this.OnNewDuplicateCmdAsync));
-			this.ShowCommandSetOptionsCommand = new AsyncCommand(new Func<object, Task>(this.OnShowCommandSetOptionsAsync));
-			this.NewLoadAppCommand = new AsyncCommand(new Func<object, Task>(this.OnNewLoadAppAsync));
-			this.NewLaunchWebsiteCommand = new AsyncCommand(new Func<object, Task>(this.OnNewLaunchWebsiteAsync));
-			this.ShowCategoriesCommand = new RelayCommand(new Action(this.OnShowCategories));
+			this.RemoveCmdsFilterCommand = new AsyncCommand(_ => this.RemoveCmdsFilter());
+			this.NewDuplicateCmdCommand = new AsyncCommand(_ => this.PutViewCmdInDuplicateMode());
+			this.ShowCommandSetOptionsCommand = new AsyncCommand(_ => this.CopyGP());
+			this.NewLoadAppCommand = new AsyncCommand(_ => this.LoadWebsite());
+			this.NewLaunchWebsiteCommand = new AsyncCommand(_ => this.DuplicateWebsite());
+			this.ShowCategoriesCommand = new RelayCommand(new Action(this.ReselectCmdFiltered));
 			this.LaunchDocsCommand = new RelayCommand(new Action(this.OnLaunchDocs));
-			this.NewAudioFileCommand = new RelayCommand(new Action(this.OnNewAudioFile));
-			this.AddLoadPluginCommand = new RelayCommand(new Action(this.OnAddLoadPlugin));
-			this.SaveDesignerProgressCommand = new AsyncCommand(new Func<object, Task>(this.OnSaveDesignerProgressAsync));
-			this.NewExcCmdCommand = new AsyncCommand(new Func<object, Task>(this.OnNewExcCmdAsync));
-			this.BrowseImageCommand = new RelayCommand(new Action(this.OnBrowseImage));
-			this.RecordMouseBtnCommand = new RelayCommand(new Action(this.OnRecordMouseBtn));
-			this.StopRecordMouseBtnCommand = new RelayCommand(new Action(this.OnStopRecordMouseBtn));
+			this.NewAudioFileCommand = new RelayCommand(new Action(this.ButtonAddAction));
+			this.AddLoadPluginCommand = new RelayCommand(new Action(this.AddLoadPluginAction));
+			this.SaveDesignerProgressCommand = new AsyncCommand(_ => this.saveChanges());
+			this.NewExcCmdCommand = new AsyncCommand(_ => this.ExecuteCommand());
+			this.BrowseImageCommand = new RelayCommand(new Action(this.LoadPluginIcon));
+			this.RecordMouseBtnCommand = new RelayCommand(new Action(this.StartMouseRecording));
+			this.StopRecordMouseBtnCommand = new RelayCommand(new Action(this.StopMouseRecording));
 			this.NavToDalteviaCommand = new AsyncCommand(new Func<object, Task>(this.OnNavToDalteviaAsync));
 			this.OpenPluginManagerCommand = new AsyncCommand(new Func<object, Task>(this.OnOpenPluginManagerAsync));
-			this.IncreaseXCommand = new RelayCommand(new Action(this.OnIncreaseX));
-			this.IncreaseYCommand = new RelayCommand(new Action(this.OnIncreaseY));
-			this.DecreaseXCommand = new RelayCommand(new Action(this.OnDecreaseX));
-			this.DecreaseYCommand = new RelayCommand(new Action(this.OnDecreaseY));
-			this.IncreaseXScaleCommand = new RelayCommand(new Action(this.OnIncreaseXScale));
-			this.IncreaseYScaleCommand = new RelayCommand(new Action(this.OnIncreaseYScale));
-			this.DecreaseXScaleCommand = new RelayCommand(new Action(this.OnDecreaseXScale));
-			this.DecreaseYScaleCommand = new RelayCommand(new Action(this.OnDecreaseYScale));
-			this.IncreaseXScaleEndCommand = new RelayCommand(new Action(this.OnIncreaseXScaleEnd));
-			this.IncreaseYScaleEndCommand = new RelayCommand(new Action(this.OnIncreaseYScaleEnd));
-			this.DecreaseXScaleEndCommand = new RelayCommand(new Action(this.OnDecreaseXScaleEnd));
-			this.DecreaseYScaleEndCommand = new RelayCommand(new Action(this.OnDecreaseYScaleEnd));
-			this.IncreaseHoldBetweenCommand = new RelayCommand(new Action(this.OnIncreaseHoldBetween));
-			this.DecreaseHoldBetweenCommand = new RelayCommand(new Action(this.OnDecreaseHoldBetween));
-			this.IncreaseMiniHoldBetweenCommand = new RelayCommand(new Action(this.OnIncreaseMiniHoldBetween));
-			this.DecreaseMiniHoldBetweenCommand = new RelayCommand(new Action(this.OnDecreaseMiniHoldBetween));
-			this.IncreaseMiniRepeatCommand = new RelayCommand(new Action(this.OnIncreaseMiniRepeat));
-			this.DecreaseMiniRepeatCommand = new RelayCommand(new Action(this.OnDecreaseMiniRepeat));
-			this.IncreaseHoldBeforeCommand = new RelayCommand(new Action(this.OnIncreaseHoldBefore));
-			this.DecreaseHoldBeforeCommand = new RelayCommand(new Action(this.OnDecreaseHoldBefore));
-			this.IncreaseHoldAfterCommand = new RelayCommand(new Action(this.OnIncreaseHoldAfter));
-			this.DecreaseHoldAfterCommand = new RelayCommand(new Action(this.OnDecreaseHoldAfter));
-			this.IncreaseRepeatCommand = new RelayCommand(new Action(this.OnIncreaseRepeat));
-			this.DecreaseRepeatCommand = new RelayCommand(new Action(this.OnDecreaseRepeat));
-			this.IncreaseScrollCommand = new RelayCommand(new Action(this.OnIncreaseScroll));
-			this.DecreaseScrollCommand = new RelayCommand(new Action(this.OnDecreaseScroll));
+			this.IncreaseXCommand = new RelayCommand(new Action(this.IncreaseMousePosX));
+			this.IncreaseYCommand = new RelayCommand(new Action(this.IncreaseMousePosY));
+			this.DecreaseXCommand = new RelayCommand(new Action(this.DecreaseMousePosX));
+			this.DecreaseYCommand = new RelayCommand(new Action(this.DecreaseMousePosY));
+			this.IncreaseXScaleCommand = new RelayCommand(new Action(this.IncreaseXScale));
+			this.IncreaseYScaleCommand = new RelayCommand(new Action(this.IncreaseYScale));
+			this.DecreaseXScaleCommand = new RelayCommand(new Action(this.DecreaseXScale));
+			this.DecreaseYScaleCommand = new RelayCommand(new Action(this.DecreaseYScale));
+			this.IncreaseXScaleEndCommand = new RelayCommand(new Action(this.IncreaseXScaleEnd));
+			this.IncreaseYScaleEndCommand = new RelayCommand(new Action(this.IncreaseYScaleEnd));
+			this.DecreaseXScaleEndCommand = new RelayCommand(new Action(this.DecreaseXScaleEnd));
+			this.DecreaseYScaleEndCommand = new RelayCommand(new Action(this.DecreaseYScaleEnd));
+			this.IncreaseHoldBetweenCommand = new RelayCommand(new Action(this.IncreaseHoldBetween));
+			this.DecreaseHoldBetweenCommand = new RelayCommand(new Action(this.DecreaseHoldBetween));
+			this.IncreaseMiniHoldBetweenCommand = new RelayCommand(new Action(this.IncreaseActionHold));
+			this.DecreaseMiniHoldBetweenCommand = new RelayCommand(new Action(this.DecreaseActionHold));
+			this.IncreaseMiniRepeatCommand = new RelayCommand(new Action(this.IncreaseActionRepeat));
+			this.DecreaseMiniRepeatCommand = new RelayCommand(new Action(this.DecreaseActionRepeat));
+			this.IncreaseHoldBeforeCommand = new RelayCommand(new Action(this.IncreaseHoldBefore));
+			this.DecreaseHoldBeforeCommand = new RelayCommand(new Action(this.DecreaseHoldBefore));
+			this.IncreaseHoldAfterCommand = new RelayCommand(new Action(this.IncreaseHoldAfter));
+			this.DecreaseHoldAfterCommand = new RelayCommand(new Action(this.DecreaseHoldAfter));
+			this.IncreaseRepeatCommand = new RelayCommand(new Action(this.IncreaseRepeat));
+			this.DecreaseRepeatCommand = new RelayCommand(new Action(this.DecreaseRepeat));
+			this.IncreaseScrollCommand = new RelayCommand(new Action(this.IncreaseScrollAmount));
+			this.DecreaseScrollCommand = new RelayCommand(new Action(this.DecreaseScrollAmount));
 			this.ResetCmdListCommand = new RelayCommand(new Action(this.ResetCmdList));
 			this.FilterCmdListByCatCommand = new RelayCommand<string>(new Action<string>(this.FilterCmdListByCat), null);
-			this.FilterbySimCommand = new RelayCommand<string>(new Action<string>(this.OnFilterbySim), null);
-			this.DuplicateActionCommand = new RelayCommand(new Action(this.OnDuplicateAction));
-			this.DeleteActionCommand = new RelayCommand(new Action(this.OnDeleteAction));
+			this.FilterbySimCommand = new RelayCommand<string>(this.GoToAddSimCmd);
+			this.DuplicateActionCommand = new RelayCommand(new Action(this.AdvancedOptions));
+			this.DeleteActionCommand = new RelayCommand(new Action(this.ButtonRemove));
 			this.EditActionCommand = new RelayCommand(new Action(this.OnEditAction));
 			this.NewActionCommand = new RelayCommand<string>(new Action<string>(this.OnNewAction), null);
-			this.CancelActionCommand = new RelayCommand(new Action(this.OnCancelAction));
-			this.SaveActionEditCommand = new RelayCommand(new Action(this.OnSaveActionEdit));
-			this.MoveActionDownCommand = new RelayCommand(new Action(this.OnMoveActionDown));
-			this.MoveActionUpCommand = new RelayCommand(new Action(this.OnMoveActionUp));
-			this.DeleteCmdCommand = new RelayCommand(new Action(this.OnDeleteCmd));
-			this.EditCmdCommand = new RelayCommand(new Action(this.OnEditCmd));
-			this.AddCmdCommand = new RelayCommand(new Action(this.OnAddCmd));
-			this.SaveCmdCommand = new RelayCommand(new Action(this.OnSaveCmd));
-			this.CancelCmdCommand = new RelayCommand(new Action(this.OnCancelCmd));
-			this.NewCmdCommand = new RelayCommand(new Action(this.OnNewCmd));
-			this.DeleteSimCmdCommand = new RelayCommand(new Action(this.OnDeleteSimCmd));
-			this.EditSimCmdCommand = new RelayCommand(new Action(this.OnEditSimCmd));
-			this.AddSimCmdCommand = new RelayCommand(new Action(this.OnAddSimCmd));
-			this.SaveSimCmdCommand = new RelayCommand(new Action(this.OnSaveSimCmd));
-			this.CancelSimCmdCommand = new RelayCommand(new Action(this.OnCancelSimCmd));
-			this.NewSimCmdCommand = new RelayCommand(new Action(this.OnNewSimCmd));
-			this.NewCopyCmdToModeCommand = new AsyncCommand(new Func<object, Task>(this.OnNewCopyCmdToModeAsync));
+			this.CancelActionCommand = new RelayCommand(new Action(this.CancelActionEdit));
+			this.SaveActionEditCommand = new RelayCommand(new Action(this.ApplyActionEdit));
+			this.MoveActionDownCommand = new RelayCommand(new Action(this.MoveActionDown));
+			this.MoveActionUpCommand = new RelayCommand(new Action(this.MoveActionUp));
+			this.DeleteCmdCommand = new RelayCommand(new Action(this.RemoveCommandKeepSpeech));
+			this.EditCmdCommand = new RelayCommand(new Action(this.EditCmd));
+			this.AddCmdCommand = new RelayCommand(new Action(this.PerformAddValidations));
+			this.SaveCmdCommand = new RelayCommand(new Action(this.PerformAddValidations));
+			this.CancelCmdCommand = new RelayCommand(new Action(this.CancelCmdViews));
+			this.NewCmdCommand = new RelayCommand(new Action(this.AddCategory));
+			this.DeleteSimCmdCommand = new RelayCommand(new Action(this.RemoveSimCommand));
+			this.EditSimCmdCommand = new RelayCommand(new Action(this.AddSimCmd));
+			this.AddSimCmdCommand = new RelayCommand(new Action(this.StartNewSimCmd));
+			this.SaveSimCmdCommand = new RelayCommand(new Action(this.SaveNewSimCmd));
+			this.CancelSimCmdCommand = new RelayCommand(new Action(this.CanceltheSimCmd));
+			this.NewSimCmdCommand = new RelayCommand(new Action(this.StartNewSimCmd));
+			this.NewCopyCmdToModeCommand = new AsyncCommand(_ => this.CopyCmdToModeAsync(this.ESelectedCmd, this.ESelectedAction));
 			this.CopyCmdtoModeCommand = new AsyncCommand(new Func<object, Task>(this.OnCopyCmdToModeAsync));
-			this.NewDeleteModeCommand = new AsyncCommand(new Func<object, Task>(this.OnNewDeleteModeAsync));
-			this.DeleteModeCommand = new RelayCommand(new Action(this.OnDeleteMode));
-			this.NewLoadModeCommand = new AsyncCommand(new Func<object, Task>(this.OnNewLoadModeAsync));
-			this.NewEditModeNameCommand = new AsyncCommand(new Func<object, Task>(this.OnNewEditModeNameAsync));
-			this.SaveEditModeNameCommand = new AsyncCommand(new Func<object, Task>(this.OnSaveEditModeNameAsync));
-			this.NewLoadPluginCommand = new AsyncCommand(new Func<object, Task>(this.OnNewLoadPluginAsync));
-			this.CancelNewModeCommand = new RelayCommand(new Action(this.OnCancelNewMode));
-			this.NewModeCommand = new AsyncCommand(new Func<object, Task>(this.OnNewModeAsync));
-			this.SaveNewModeCommand = new AsyncCommand(new Func<object, Task>(this.OnSaveNewModeAsync));
-			this.LoadModeCommand = new RelayCommand(new Action(this.OnLoadMode));
-			this.CancelEditModeNameCommand = new RelayCommand(new Action(this.OnCancelEditModeName));
-			this.CancelLoadModeCommand = new RelayCommand(new Action(this.OnCancelLoadMode));
-			this.FilterbyModeTypeToLoadCommand = new RelayCommand<string>(new Action<string>(this.OnFilterbyModeTypeToLoad), null);
-			this.DuplicateModeCommand = new AsyncCommand(new Func<object, Task>(this.OnDuplicateModeAsync));
-			this.NewDuplicateModeCommand = new AsyncCommand(new Func<object, Task>(this.OnNewDuplicateModeAsync));
-			this.CancelDuplicateModeCommand = new RelayCommand(new Action(this.OnCancelDuplicateMode));
-			this.EditReverseCmdCommand = new RelayCommand<string>(new Action<string>(this.OnEditReverseCmd), null);
-			this.NewReverseCmdCommand = new AsyncCommand(new Func<object, Task>(this.OnNewReverseCmdAsync));
-			this.AddReverseCmdCommand = new AsyncCommand(new Func<object, Task>(this.OnAddReverseCmdAsync));
-			this.DeleteReverseCmdCommand = new AsyncCommand(new Func<object, Task>(this.OnDeleteReverseCmdAsync));
-			this.SaveReverseCmdCommand = new RelayCommand(new Action(this.OnSaveReverseCmd));
-			this.CancelReverseCmdCommand = new RelayCommand(new Action(this.OnCancelReverseCmd));
-			this.NewChangeToCommand = new AsyncCommand(new Func<object, Task>(this.OnNewChangeToAsync));
-			this.BrowseForRevMp3Command = new RelayCommand(new Action(this.OnBrowseForRevMp3));
-			this.BrowseForOppRevMp3Command = new RelayCommand(new Action(this.OnBrowseForOppRevMp3));
-			this.AddChangeModeCommand = new RelayCommand(new Action(this.OnAddChangeMode));
-			this.AddSendTextCommand = new RelayCommand(new Action(this.OnAddSendText));
-			this.AddExecuteCmdCommand = new RelayCommand(new Action(this.OnAddExecuteCmd));
-			this.AddHoldCommand = new RelayCommand(new Action(this.OnAddHold));
-			this.AddLoadAppCommand = new RelayCommand(new Action(this.OnAddLoadApp));
-			this.BrowseForAppCommand = new RelayCommand(new Action(this.OnBrowseForApp));
-			this.BrowseForMp3Command = new RelayCommand(new Action(this.OnBrowseForMp3));
-			this.AddMp3Command = new RelayCommand(new Action(this.OnAddMp3));
-			this.AddLoadWebsiteCommand = new RelayCommand(new Action(this.OnAddLoadWebsite));
-			this.AddKeyCommand = new RelayCommand(new Action(this.OnAddKey));
-			this.AddMouseCommand = new RelayCommand(new Action(this.OnAddMouse));
-			this.EditNotesCommand = new RelayCommand(new Action(this.OnEditNotes));
-			this.SaveNotesCommand = new RelayCommand(new Action(this.OnSaveNotes));
+			this.NewDeleteModeCommand = new AsyncCommand(_ => this.PutModeInDuplicateMode());
+			this.DeleteModeCommand = new RelayCommand(() => this.DeleteModeTask());
+			this.NewLoadModeCommand = new AsyncCommand(_ => { this.ChangeMode(); return Task.CompletedTask; });
+			this.NewEditModeNameCommand = new AsyncCommand(_ => this.PutModeNameInEditMode());
+			this.SaveEditModeNameCommand = new AsyncCommand(_ => this.EditModeName());
+			this.NewLoadPluginCommand = new AsyncCommand(_ => { this.GetPluginData(); return Task.CompletedTask; });
+			this.CancelNewModeCommand = new RelayCommand(new Action(this.CancelNewMode));
+			this.NewModeCommand = new AsyncCommand(_ => { this.UpdateMode(); return Task.CompletedTask; });
+			this.SaveNewModeCommand = new AsyncCommand(_ => this.MakeSimCmdBinding_Async());
+			this.LoadModeCommand = new RelayCommand(new Action(this.LoadChangeMode));
+			this.CancelEditModeNameCommand = new RelayCommand(new Action(this.CancelChangeMode));
+			this.CancelLoadModeCommand = new RelayCommand(new Action(this.CancelChangeMode));
+			this.FilterbyModeTypeToLoadCommand = new RelayCommand<string>(this.ShowModeType);
+			this.DuplicateModeCommand = new AsyncCommand(_ => this.UpdateCmdAsync());
+			this.NewDuplicateModeCommand = new AsyncCommand(_ => this.SaveModeChange());
+			this.CancelDuplicateModeCommand = new RelayCommand(new Action(this.CancelChangeMode));
+			this.EditReverseCmdCommand = new RelayCommand<string>(new Action<string>(this.AddRevCmd), null);
+			this.NewReverseCmdCommand = new AsyncCommand(_ => { this.LoadSimpleCmd(); return Task.CompletedTask; });
+			this.AddReverseCmdCommand = new AsyncCommand(_ => { this.LoadSimpleCmd(); return Task.CompletedTask; });
+			this.DeleteReverseCmdCommand = new AsyncCommand(_ => { this.RemovePrimaryCmdRevActions(); return Task.CompletedTask; });
+			this.SaveReverseCmdCommand = new RelayCommand(new Action(this.SaveRevCmdChoice));
+			this.CancelReverseCmdCommand = new RelayCommand(new Action(this.CanceltheRevCmd));
+			this.NewChangeToCommand = new AsyncCommand(_ => this.ShowChangeModeAsync(this.ESelectedCmd, this.ESelectedAction));
+			this.BrowseForRevMp3Command = new RelayCommand(new Action(this.LoadPrimaryMp3));
+			this.BrowseForOppRevMp3Command = new RelayCommand(new Action(this.LoadOppositeMp3));
+			this.AddChangeModeCommand = new RelayCommand(new Action(this.AddModeChangeAction));
+			this.AddSendTextCommand = new RelayCommand(new Action(this.AddSendTextAction));
+			this.AddExecuteCmdCommand = new RelayCommand(new Action(this.InsertCMD));
+			this.AddHoldCommand = new RelayCommand(new Action(this.AddHoldAction));
+			this.AddLoadAppCommand = new RelayCommand(new Action(this.AddAppAction));
+			this.BrowseForAppCommand = new RelayCommand(new Action(this.LoadApp));
+			this.BrowseForMp3Command = new RelayCommand(new Action(this.LoadSoundFile));
+			this.AddMp3Command = new RelayCommand(new Action(this.AddMp3Action));
+			this.AddLoadWebsiteCommand = new RelayCommand(new Action(this.AddWebsiteAction));
+			this.AddKeyCommand = new RelayCommand(new Action(this.AddAction));
+			this.AddMouseCommand = new RelayCommand(new Action(this.AddMouseButtonAction));
+			this.EditNotesCommand = new RelayCommand(new Action(this.EnableNotesEdit));
+			this.SaveNotesCommand = new RelayCommand(new Action(this.SaveNotes));
 			// With no commands nothing can be selected, so a tip is shown instead; every branch
 			// below assumes CurrentItem is non-null.
 			if (this.ECommands.Count != 0)
@@ -353,7 +354,7 @@ namespace PluginDesigner.ViewModels
 		/// </summary>
 		private void OnKeyErrorTimerTick(object e, EventArgs @as)
 		{
-			string path = Path.Combine(Constants.GetSoundsFolder(), "KeyPressError.mp3");
+			string path = Path.Combine(Globals.SoundsFolder, "KeyPressError.mp3");
 			if (File.Exists(path))
 			{
 				try
@@ -406,7 +407,7 @@ namespace PluginDesigner.ViewModels
 				}
 				else if (text2 == "MouseAction")
 				{
-					this.PrepareMouseView();
+					this.MouseSettings();
 					this.MouseLabel = Resources.MouseDefaultLabel;
 					this.HelpContent = string.Format(Resources.MouseAddHelp, Array.Empty<object>());
 					this.ShowMouseView = true;
@@ -498,11 +499,11 @@ namespace PluginDesigner.ViewModels
 				}
 				else if (text2 == "ExecuteCommand")
 				{
-					this.OpenExecuteCmdView();
+					_ = this.ExecuteCommand();
 				}
 				else if (text2 == "LoadApplication")
 				{
-					this.OpenLoadAppView();
+					_ = this.LoadWebsite();
 				}
 				else if (text2 == "SendText")
 				{
