@@ -38,6 +38,7 @@ namespace DalteviaUpdater.ECORE
             IsDalteviaViewLoaded = false;
             GetdaGPDirectory();
             ESet = new ESettings();
+            PluginManager.SettingsStore.ESettings = ESet;
             LSet = new ExtraSettings();
             SetError = new ErrorHelper();
             SetRegFoAccent();

@@ -99,7 +99,12 @@ namespace PluginManager
 
     public static class SettingsStore
     {
-        public static ESettings ESettings => Functions.Settings;
+        // Another program that uses this part's sound engine hands in the settings it made.
+        public static ESettings ESettings
+        {
+            get => Functions.Settings;
+            set => Functions.Settings = value;
+        }
         public static ExtraSettings ExtraSettings => Functions.ExtraSettingsData;
     }
 
