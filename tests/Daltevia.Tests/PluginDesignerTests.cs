@@ -12,6 +12,9 @@ using Xunit;
 
 namespace Daltevia.Tests
 {
+    using Globals = PluginDesigner.Globals;
+    using Strings = PluginDesigner.Strings;
+
     /// <summary>
     /// The designer's jobs through its data service, settings and models, on a data folder made in a
     /// temp folder. The view model holds WPF brushes and can't load under Mono, so each job is

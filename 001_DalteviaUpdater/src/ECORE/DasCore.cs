@@ -8,6 +8,7 @@ namespace DalteviaUpdater.ECORE
     using System.Windows;
     using DalteviaUpdater.Properties;
     using Microsoft.Win32;
+    using PluginManager.ECORE;
 
     /// <summary>
     /// Application-wide static state. All fields are null or false until StartApp runs.
@@ -37,6 +38,7 @@ namespace DalteviaUpdater.ECORE
             IsDalteviaViewLoaded = false;
             GetdaGPDirectory();
             ESet = new ESettings();
+            PluginManager.SettingsStore.ESettings = ESet;
             LSet = new ExtraSettings();
             SetError = new ErrorHelper();
             SetRegFoAccent();
