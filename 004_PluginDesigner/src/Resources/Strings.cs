@@ -16,8 +16,8 @@ namespace PluginDesigner
         public static string FALSE_STR() => "False";
         public static string FileIncorrectError() => "This is not a command set file (.zip).";
         public static string FirstLoaded() => "FirstLoaded";
-        public static string GPDetail() => "GPDetails";
-        public static string GPDetailPluginList() => "GPDetails";
+        public static string GPDetail() => "']";
+        public static string GPDetailPluginList() => "//*[@GPName='";
         public static string GPIcon() => "GPIcon";
         public static string GPList() => "GPList";
         public static string GPName() => "GPName";
