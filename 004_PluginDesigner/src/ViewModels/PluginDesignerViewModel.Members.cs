@@ -176,11 +176,11 @@ namespace PluginDesigner.ViewModels
             }
         }
 
-        /// <summary>Refuses the designer on a machine it is not licensed for.</summary>
+        /// <summary>Refuses the designer on a machine it is not licensed for: the program ends here.</summary>
         private void ErrorMessageBox()
         {
             MessageBox.Show("This copy of the plugin designer is not licensed for this machine.", "Plugin Designer", MessageBoxButton.OK, MessageBoxImage.Error);
-            Application.Current?.Shutdown();
+            Environment.Exit(1);
         }
 
         /// <summary>The designer's window, from any thread.</summary>
