@@ -32,12 +32,12 @@ namespace Daltevia.Tests
         // A mode file as the plugin reader takes it: the plugin's details, its active mode and its commands.
         private string WriteMode(string folder, string mode, params string[] commands)
         {
-            var path = Path.Combine(folder, "Race", "Standard", mode + ".xml");
+            var path = Path.Combine(folder, "Race", "Vehicle", mode + ".xml");
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, "<DalteviaXmlFile>" +
-                $"<GPDetails GPName=\"Race\" GPIcon=\"Race\\Race.png\" ModeName=\"{mode}\" ModeType=\"Standard\" FirstLoaded=\"True\" LinkedTo=\"\" GPVideo=\"\" DIP=\"\" EID=\"\" " +
+                $"<GPDetails GPName=\"Race\" GPIcon=\"Race\\Race.png\" ModeName=\"{mode}\" ModeType=\"Vehicle\" FirstLoaded=\"True\" LinkedTo=\"\" GPVideo=\"\" DIP=\"\" EID=\"\" " +
                 "PluginVersion=\"1.0\" PluginDescription=\"\" PluginSetup=\"\" Ep1=\"\" Ep2=\"\" Ep3=\"\" Ep4=\"\" Ep5=\"\" />" +
-                $"<ActiveMode Game_Name=\"Race\" Game_icon=\"Race\\Race.png\" Execute_mode_name=\"{mode}\" execute_type=\"Standard\" First_Loaded=\"true\" />" +
+                $"<ActiveMode Game_Name=\"Race\" Game_icon=\"Race\\Race.png\" Execute_mode_name=\"{mode}\" execute_type=\"Vehicle\" First_Loaded=\"true\" />" +
                 string.Concat(commands) + "</DalteviaXmlFile>");
             return path;
         }
@@ -74,7 +74,7 @@ namespace Daltevia.Tests
             Assert.Equal(2, plugin.commandList[0].actionList.Count);
             Assert.Equal("Race", plugin.ActivePluginName);
             Assert.Equal("Drive", plugin.ActiveModeName);
-            Assert.Equal("Standard", plugin.ActiveModeType);
+            Assert.Equal("Vehicle", plugin.ActiveModeType);
             Assert.True(plugin.ActiveFirstLoaded);
             Assert.Equal(path, plugin.LastActiveMode);
             Assert.False(plugin.LoadGamePlugin(Path.Combine(temp, "missing.xml")));
@@ -91,7 +91,7 @@ namespace Daltevia.Tests
             Main.GetField("Plugin").SetValue(null, plugin);
             WriteMode(plugins, "Fly");
             var drive = WriteMode(plugins, "Drive",
-                Command("true", "Take off", "", Action("W", "300") + Action("LP", "Race\\Standard\\Fly.xml")));
+                Command("true", "Take off", "", Action("W", "300") + Action("LP", "Race\\Vehicle\\Fly.xml")));
             File.Copy(drive, CurrentModeFile());
             plugin.LoadGamePlugin(drive);
 

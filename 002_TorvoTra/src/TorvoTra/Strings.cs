@@ -5,9 +5,10 @@ namespace TorvoTra
 {
     /// <summary>
     /// The names, patterns and keys DalteviaMain reads. The attribute names are those of the
-    /// GPDetails element that DataService writes; the default profile is the stock plugin shipped
-    /// under Daltevia_Plugin. Texts that no file of the program fixes stay hidden: each returns
-    /// its own name.
+    /// GPDetails element that DataService writes; the profile markers are the mode types
+    /// (Character, Vehicle, Interface, and Misc, the type of the stock plugin shipped under
+    /// Daltevia_Plugin). Texts that no file of the program fixes stay hidden: each returns its
+    /// own name.
     /// </summary>
     static class Strings
     {
@@ -16,23 +17,23 @@ namespace TorvoTra
         public static string InfoB() => nameof(InfoB);
         public static string InfoC() => nameof(InfoC);
 
-        // The stock profile: plugin, icon, mode, mode type, EID, version, description and setup
+        // The stock plugin: name, icon, mode, mode type, EID, version, description and setup
         public static string DefaultProfileName() => "Daltevia";
         public static string DefaultProfileSubfolder() => "Daltevia.png";
-        public static string DefaultArg3() => "Default";
-        public static string DefaultArg4() => "Standard";
+        public static string DefaultArg3() => "Daltevia";
+        public static string DefaultArg4() => "Misc";
         public static string DefaultArg9() => "WGI";
-        public static string DefaultArg10() => "1.0";
+        public static string DefaultArg10() => "1.0.0";
         public static string DefaultArg11() => nameof(DefaultArg11);
         public static string DefaultArg12() => string.Empty;
-        public static string DefaultProfileFile() => "Default.xml";
+        public static string DefaultProfileFile() => "Daltevia.xml";
 
         public static string ProfileSearchPattern() => "*.xml";
         public static string AllFoldersPattern() => "*";
         public static string AllFilesPattern() => "*.*";
-        public static string ProfileMarker1() => nameof(ProfileMarker1);
-        public static string ProfileMarker2() => nameof(ProfileMarker2);
-        public static string ProfileMarker3() => nameof(ProfileMarker3);
+        public static string ProfileMarker1() => "Character";
+        public static string ProfileMarker2() => "Vehicle";
+        public static string ProfileMarker3() => "Interface";
 
         // GPDetails attributes, in the order of the GPDetail constructor
         public static string IdAttribute() => "GPName";
