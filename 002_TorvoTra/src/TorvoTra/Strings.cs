@@ -6,9 +6,9 @@ namespace TorvoTra
     /// <summary>
     /// The names, patterns and keys DalteviaMain reads. The attribute names are those of the
     /// GPDetails element that DataService writes; the profile markers are the mode types
-    /// (Character, Vehicle, Interface, and Misc, the type of the stock plugin shipped under
-    /// Daltevia_Plugin). Texts that no file of the program fixes stay hidden: each returns its
-    /// own name.
+    /// (Character, Vehicle, Interface, and Standard, the type of the stock plugin shipped under
+    /// Daltevia_Plugin, as the settings' first LastActiveMode). Texts that no file of the program
+    /// fixes stay hidden: each returns its own name.
     /// </summary>
     static class Strings
     {
@@ -21,7 +21,7 @@ namespace TorvoTra
         public static string DefaultProfileName() => "Daltevia";
         public static string DefaultProfileSubfolder() => "Daltevia.png";
         public static string DefaultArg3() => "Daltevia";
-        public static string DefaultArg4() => "Misc";
+        public static string DefaultArg4() => "Standard";
         public static string DefaultArg9() => "WGI";
         public static string DefaultArg10() => "1.0.0";
         public static string DefaultArg11() => nameof(DefaultArg11);
