@@ -35,7 +35,7 @@ namespace InitialSetup.Helpers
                     
                     a.i.셣());
 
-            var errorDialog = new Dialogs.Alert.AlertDialogViewModel(daContent.Item1, daContent.Item2);
+            var errorDialog = new PluginManager.Dialogs.Alert.AlertDialogViewModel(daContent.Item1, daContent.Item2);
             var results = _dialogService.OpenDialog(errorDialog);
             // Results are compared as strings, so they depend on the result type's ToString text.
             if (results.ToString() == a.i.섺솕())
@@ -237,7 +237,7 @@ namespace InitialSetup.Helpers
                     a.i.섺셞());
            
             var deviceDisConnectError =
-                new Dialogs.DeviceDisconnect.DeviceDisconnectViewModel(daContent.Item1, daContent.Item2, daContent.Item3);
+                new PluginManager.Dialogs.DeviceDisconnect.DeviceDisconnectViewModel(daContent.Item1, daContent.Item2, daContent.Item3);
             var results = _dialogService.OpenDialog(deviceDisConnectError);
             if (results.ToString() == a.i.섺섽())
             {
@@ -261,7 +261,7 @@ namespace InitialSetup.Helpers
                     a.i.섺셲());
 
             var noControllerOnRefresh =
-                new Dialogs.DeviceDisconnect.DeviceDisconnectViewModel(daContent.Item1, daContent.Item2, daContent.Item3);
+                new PluginManager.Dialogs.DeviceDisconnect.DeviceDisconnectViewModel(daContent.Item1, daContent.Item2, daContent.Item3);
             var results = _dialogService.OpenDialog(noControllerOnRefresh);
             if (results.ToString() == a.i.섺섽())
             {
