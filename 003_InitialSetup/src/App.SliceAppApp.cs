@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using InitialSetup.Globals;
 using InitialSetup.Helpers;
@@ -16,7 +15,7 @@ namespace InitialSetup
         public static class SliceAppApp
         {
             /// <summary>
-            ///     The main program, started from the folder of this program
+            ///     The main program, named when it can't be started
             /// </summary>
             private const string MainProgram = "Daltevia Interface.exe";
 
@@ -39,17 +38,13 @@ namespace InitialSetup
             /// </summary>
             public static void LaunchApp()
             {
-                var app = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MainProgram);
                 try
                 {
-                    var process = new Process();
-                    process.StartInfo.FileName = app;
-                    process.StartInfo.ErrorDialog = true;
-                    process.Start();
+                    PluginManager.GlobalTools.NavigateToDaltevia();
                 }
                 catch (Exception ex)
                 {
-                    PRDE.GeneralError(ex.Message, app);
+                    PRDE.GeneralError(ex.Message, MainProgram);
                 }
 
                 SetupSession.CloseSetup();
