@@ -31,8 +31,6 @@ namespace TorvoTra
                 DataTemplateManager dt_mnager = new DataTemplateManager();
                 dt_mnager.LoadDataTemplatesByConvention();
 
-                // The hub has loaded the plugin's first mode: the engine listens for its commands.
-                DalteviaMain.StartEngine();
             }
             else
             {
