@@ -434,7 +434,7 @@ namespace PluginManager.ECORE
                 w.WriteAttributeString("SetDone", "False");
                 w.WriteAttributeString("DalteviaVersion", "3.3.2.0");
                 w.WriteAttributeString("HTTCStatus", "True");
-                w.WriteAttributeString("HTTCMode", "Hold");
+                w.WriteAttributeString("HTTCMode", "Hot Mic");
                 w.WriteAttributeString("HTTCKey1", "Enter");
                 w.WriteAttributeString("HTTCKey2", "");
                 w.WriteAttributeString("HTTCKey3", "");
@@ -450,7 +450,7 @@ namespace PluginManager.ECORE
                 w.WriteAttributeString("LastAudioOutput", "");
                 w.WriteAttributeString("LastSpeechProfile", "");
                 w.WriteAttributeString("ActiveOnLoad", "True");
-                w.WriteAttributeString("AppLang", "English");
+                w.WriteAttributeString("AppLang", "en-US");
                 w.WriteAttributeString("StbyCmd", "Standing by");
                 w.WriteAttributeString("StbyCmdMp3","StandingBy.mp3");
                 w.WriteAttributeString("RdyCmd", "Ready");
@@ -475,8 +475,8 @@ namespace PluginManager.ECORE
                 w.WriteAttributeString("Installed", "False");
                 w.WriteAttributeString("LastActiveMode", "Standard");
                 w.WriteAttributeString("DalteviaExpanded", "True");
-                w.WriteAttributeString("E1", "");
-                w.WriteAttributeString("E2", "");
+                w.WriteAttributeString("E1", "50");
+                w.WriteAttributeString("E2", "250");
                 w.WriteAttributeString("E3", "");
                 w.WriteAttributeString("E4", "");
                 w.WriteAttributeString("E5", "");              
