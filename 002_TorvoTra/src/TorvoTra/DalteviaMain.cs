@@ -162,16 +162,17 @@ namespace TorvoTra
         private static void EnsureProfileFiles()
         {
 
-            if (!Directory.Exists(AppPaths.DataFolder()))
+            // RootFolder lies in the data folder: making it makes both, before ProfileExists lists it.
+            if (!Directory.Exists(RootFolder))
             {
                 try
                 {
-                    Directory.CreateDirectory(AppPaths.DataFolder());
+                    Directory.CreateDirectory(RootFolder);
                 }
                 catch (IOException ex)
                 {
 
-                    Errors.IOError(ex.Message, AppPaths.DataFolder());
+                    Errors.IOError(ex.Message, RootFolder);
                 }
             }
 

@@ -4,13 +4,14 @@ using TorvoTra.Helpers;
 namespace Globals
 {
     /// <summary>
-    /// The program's folder, which holds its resources and the installed plugins.
+    /// The program's folder, which holds its resources, and the shared data folder, which holds
+    /// the installed plugins.
     /// </summary>
     static class StaticFilePath
     {
         public static string StartPathFolder => AppPaths.InstallFolder();
 
-        public static string PluginDirectory => AppPaths.InstallFolder();
+        public static string PluginDirectory => AppPaths.DataFolder();
     }
 
     /// <summary>
@@ -21,7 +22,7 @@ namespace Globals
     {
         public static bool IsConfigured;
 
-        public static string StartPathFolder => StaticFilePath.StartPathFolder;
+        public static string StartPathFolder => StaticFilePath.PluginDirectory;
 
         public static ErrorHelper error => DalteviaMain.Errors;
     }

@@ -6,9 +6,9 @@ namespace TorvoTra
     /// <summary>
     /// The names, patterns and keys DalteviaMain reads. The attribute names are those of the
     /// GPDetails element that DataService writes; the profile markers are the mode types
-    /// (Character, Vehicle, Interface, and Standard, the type of the stock plugin shipped under
-    /// Daltevia_Plugin, as the settings' first LastActiveMode). Texts that no file of the program
-    /// fixes stay hidden: each returns its own name.
+    /// (Character, Vehicle, Interface, and Standard, the type of the stock plugin shipped beside
+    /// the program as Daltevia and copied into RootFolder, as the settings' first LastActiveMode).
+    /// Texts that no file of the program fixes stay hidden: each returns its own name.
     /// </summary>
     static class Strings
     {
