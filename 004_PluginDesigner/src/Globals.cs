@@ -24,10 +24,10 @@ namespace PluginDesigner
         public static string ProgramDirectory => AppDomain.CurrentDomain.BaseDirectory;
 
         /// <summary>
-        /// The plugins folder shared with the plugin manager: a folder per plugin, with a folder per
-        /// mode type holding its mode files.
+        /// The plugins folder shared with the plugin manager and the main program: a folder per
+        /// plugin, with a folder per mode type holding its mode files.
         /// </summary>
-        public static string PluginsDirectory => Path.Combine(C.DalteviaPath, "Plugins");
+        public static string PluginsDirectory => Path.Combine(C.DalteviaPath, "Daltevia_Plugin");
 
         public static string SoundsFolder => Path.Combine(ProgramDirectory, "Sounds");
 

@@ -147,7 +147,7 @@ namespace PluginManager
         public const string DalteviaServiceName = "Daltevia Interface";
 
         // Start-up: folders, the built-in plugin's record and the plugin scan
-        public static string GamePath() => Path.Combine(ECORE.App.LocalAppPath, "Plugins");
+        public static string GamePath() => Path.Combine(ECORE.App.LocalAppPath, "Daltevia_Plugin");
         public static string DataPath() => ECORE.App.LocalAppPath;
         public static string CoreId() => MessageIDDelKeyProgram;
         public static string CoreFolder() => CoreId() + EditIconExtension;
