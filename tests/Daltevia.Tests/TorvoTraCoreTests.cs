@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
@@ -104,6 +105,20 @@ namespace Daltevia.Tests
             Assert.Equal("Fly", plugin.ActiveModeName);
             Assert.Equal("Fly", XDocument.Load(CurrentModeFile()).Root.Element("GPDetails").Attribute("ModeName").Value);
             Assert.True((bool)Get("IsActive"));
+        }
+
+        [Fact]
+        public void FirstStartPutsTheStockPluginWhereThePluginManagerListsIt()
+        {
+            // A fresh machine: no data folder yet. The main program's start, then the plugin manager's.
+            PluginManager.ECORE.App.LocalAppPath = Path.Combine(temp, "Local");
+            foreach (var step in new[] { "InitPaths", "EnsureProfileFiles", "LoadCurrentProfile" })
+                Main.GetMethod(step, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
+            typeof(PluginManager.Functions).GetMethod("InitializePaths", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+
+            var stock = PluginManager.GlobalTools.GetInstalledPlugins().Single();
+            Assert.Equal(new[] { "Daltevia", "Standard" }, new[] { stock.GPName, stock.ModeType });
+            Assert.True(File.Exists(Path.Combine(temp, "Local", "Daltevia_Plugin", "Daltevia", "Standard", "Daltevia.xml")));
         }
 
         [Fact]
