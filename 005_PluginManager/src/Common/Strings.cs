@@ -152,7 +152,7 @@ namespace PluginManager
         public static string CoreId() => MessageIDDelKeyProgram;
         public static string CoreFolder() => CoreId() + EditIconExtension;
         public static string CoreName() => MessageIDDelKeyProgram;
-        public static string CoreTag() => "Misc";
+        public static string CoreTag() => "Standard";
         public static string CoreUpdate() => WellalixStudios;
         public static string CoreReleaseDate() => DefaultPluginVersion;
         public static string CoreLanguage() => "The commands built into Daltevia.";
