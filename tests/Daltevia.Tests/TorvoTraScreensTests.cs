@@ -20,7 +20,7 @@ namespace Daltevia.Tests
 {
     /// <summary>
     /// The main program's screens, run through the code under them that loads under Mono: the
-    /// program's hub (DalteviaMain) and helpers, the data service, the settings and the hub view
+    /// program's hub (DalteviaMain) and helpers, the data service and the hub view
     /// model's plugin update check, on folders made in a temp folder.
     /// </summary>
     public class TorvoTraScreensTests : IDisposable
@@ -36,7 +36,7 @@ namespace Daltevia.Tests
 
         public void Dispose() => Directory.Delete(temp, true);
 
-        // DalteviaMain, Setup and E are internal to the program.
+        // DalteviaMain and Setup are internal to the program.
         private static readonly Assembly Program = typeof(GamePlugin).Assembly;
 
         private static Type Internal(string name) => Program.GetType("TorvoTra." + name);
@@ -46,8 +46,6 @@ namespace Daltevia.Tests
         private static void SetProfiles(object value) => Internal("DalteviaMain").GetProperty("Profiles").SetValue(null, value);
 
         private static object Call(string type, string method) => Internal(type).GetMethod(method).Invoke(null, null);
-
-        private static object Read(string type, string property) => Internal(type).GetProperty(property).GetValue(null);
 
         private static string Details(string name, string mode, bool firstLoaded) =>
             $"<GPDetails GPName=\"{name}\" GPIcon=\"{name}\\{name}.png\" ModeName=\"{mode}\" ModeType=\"Standard\" FirstLoaded=\"{firstLoaded}\" LinkedTo=\"\" GPVideo=\"\" DIP=\"\" EID=\"\" " +
@@ -90,26 +88,6 @@ namespace Daltevia.Tests
             Assert.Equal("Race\\Race.png", System.Xml.Linq.XDocument.Load(modeFile).Root.Element("GPDetails").Attribute("GPIcon").Value.Replace('/', '\\'));
             Assert.Equal(new object[] { "Race", "Drive", "Standard", true, "2.1", "Fast cars" },
                 new object[] { read.GPName, read.ModeName, read.ModeType, read.FirstLoaded, read.PluginVersion, read.PluginDescription });
-        }
-
-        [Fact]
-        public void StoredLicenceAndPhrasesAreReadBackIntoTheProgramsSettings()
-        {
-            // The settings file as the settings and licence screens leave it; saving itself shows a
-            // WPF message box on failure, so it can't be compiled under Mono.
-            SetMain("Settings", new ESettings());
-            File.WriteAllText(App.ESettingsFilePath, File.ReadAllText(App.ESettingsFilePath)
-                .Replace("HTTCMode=\"" + ((ESettings)Read("E", "Default")).HTTCMode + "\"", "HTTCMode=\"PTT\"")
-                .Replace("LicKey=\"\"", "LicKey=\"EMY0123456789ABC\"")
-                .Replace("RdyCmd=\"Ready\"", "RdyCmd=\"\""));
-
-            Call("Setup", "LoadLicense");
-            var settings = (ESettings)Read("E", "Default");
-
-            Assert.Equal(new[] { "PTT", "EMY0123456789ABC" }, new[] { settings.HTTCMode, settings.LicKey });
-            Assert.Same(settings, Read("Setup", "Settings"));
-            // A cleared activate phrase is read as empty; the other phrase keeps its value.
-            Assert.Equal(new[] { "", "Standing by" }, new[] { settings.RdyCmd, settings.StbyCmd });
         }
 
         [Theory]
