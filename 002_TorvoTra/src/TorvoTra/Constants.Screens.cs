@@ -81,9 +81,14 @@ namespace TorvoTra
         public static string GetAvailablePluginsPath() => global::PluginManager.PathTools.PluginListAddress;
 
         /// <summary>
-        /// The licence is in force: the engine listens for the plugin's commands.
+        /// The licence is in force: the engine listens for the plugin's commands. An engine already
+        /// listening takes the commands and phrases of the plugin and settings the hub now holds.
         /// </summary>
-        public static void QueryServerDalteviaSite() => DalteviaMain.StartEngine();
+        public static void QueryServerDalteviaSite()
+        {
+            Derp.ActiveLoadedApp.ReadMode();
+            DalteviaMain.StartEngine();
+        }
 
         /// <summary>
         /// Lets go of any key the engine holds before the user leaves the hub.
