@@ -59,34 +59,10 @@ namespace TorvoTra
         {
             position.LastMonitorCount = SWF.Screen.AllScreens.Length;
 
-            // Each value is turned into text with any "." replaced by ",", then parsed with the
-            // current culture. Under a culture whose decimal separator is ",", 812.5 becomes
-            // "812,5" and parses back to 812.5.
-            string s_height = Height.ToString();
-            string fin_height = string.Empty;
-            if (s_height.Contains(".")) fin_height = s_height.Replace(".", ",");
-            else fin_height = s_height;
-
-            string s_width = Width.ToString();
-            string fin_width = string.Empty;
-            if (s_width.Contains(".")) fin_width = s_width.Replace(".", ",");
-            else fin_width = s_width;
-
-            position.WindowHeight = Convert.ToDouble(fin_height);
-            position.WindowWidth = Convert.ToDouble(fin_width);
-
-            string fin_top = string.Empty;
-            string s_top = Top.ToString();
-            if (s_top.Contains(".")) fin_top = s_top.Replace(".", ",");
-            else fin_top = s_top;
-
-            string fin_left = string.Empty;
-            string s_left = Left.ToString();
-            if (s_left.Contains(".")) fin_left = s_left.Replace(".", ",");
-            else fin_left = s_left;
-
-            position.WindowTop = Convert.ToDouble(fin_top);
-            position.WindowLeft = Convert.ToDouble(fin_left);
+            position.WindowHeight = Height;
+            position.WindowWidth = Width;
+            position.WindowTop = Top;
+            position.WindowLeft = Left;
             position.Save();
         }
 
