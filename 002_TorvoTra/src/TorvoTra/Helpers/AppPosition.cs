@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows;
 using SimpleWPF.Components;
 
@@ -70,8 +71,8 @@ namespace TorvoTra.Helpers
 					','
 				})[1];
 			// Fields are set directly, so only LastMonitorCount raises a change notification here.
-			windowTop = Convert.ToDouble(text);
-			windowLeft = Convert.ToDouble(text2);
+			windowTop = Convert.ToDouble(text, CultureInfo.InvariantCulture);
+			windowLeft = Convert.ToDouble(text2, CultureInfo.InvariantCulture);
 			// The order is height then width, matching Save.
 			var start2 = global::DalteviaInterface.Globals.Settings.LastDalteviaSize;
 			var text3 = start2.Split(new char[]
@@ -82,8 +83,8 @@ namespace TorvoTra.Helpers
 				{
 					','
 				})[1];
-			windowHeight = Convert.ToDouble(text3);
-			windowWidth = Convert.ToDouble(text4);
+			windowHeight = Convert.ToDouble(text3, CultureInfo.InvariantCulture);
+			windowWidth = Convert.ToDouble(text4, CultureInfo.InvariantCulture);
 			LastMonitorCount = Convert.ToInt32(global::DalteviaInterface.Globals.Settings.LastMonitorCount);
 		}
 
@@ -93,13 +94,13 @@ namespace TorvoTra.Helpers
 			// The order must stay top,left and height,width to match Load.
 			global::DalteviaInterface.Globals.Settings.LastDalteviaPos = string.Join(",", new object[]
 			{
-				windowTop,
-				windowLeft
+				windowTop.ToString(CultureInfo.InvariantCulture),
+				windowLeft.ToString(CultureInfo.InvariantCulture)
 			});
 			global::DalteviaInterface.Globals.Settings.LastDalteviaSize = string.Join(",", new object[]
 			{
-				windowHeight,
-				windowWidth
+				windowHeight.ToString(CultureInfo.InvariantCulture),
+				windowWidth.ToString(CultureInfo.InvariantCulture)
 			});
 			global::DalteviaInterface.Globals.Settings.SaveExtraSettings();
 		}
