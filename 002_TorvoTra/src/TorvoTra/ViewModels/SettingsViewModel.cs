@@ -1315,7 +1315,7 @@ public class SettingsViewModel : NavigationViewModelBase
                 }
                 else
                 {
-                    ErrorMessage = Resources.Joy1Error;
+                    ErrorMessage = Resources.Joy2Error;
                     ShowErrorMessage = true;
                     ShowJoystickGrid = false;
                     ShowJoy2Btn = false;
