@@ -81,12 +81,12 @@ namespace TorvoTra
         public static string GetAvailablePluginsPath() => global::PluginManager.PathTools.PluginListAddress;
 
         /// <summary>
-        /// The licence is in force: the engine listens for the plugin's commands. An engine already
-        /// listening takes the commands and phrases of the plugin and settings the hub now holds.
+        /// The licence is in force: the engine listens for the plugin's commands, started afresh so
+        /// that it takes the plugin and the settings the hub now holds.
         /// </summary>
         public static void QueryServerDalteviaSite()
         {
-            Derp.ActiveLoadedApp.ReadMode();
+            DalteviaMain.StopEngine();
             DalteviaMain.StartEngine();
         }
 
