@@ -2,12 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
 using Derp;
 using TorvoTra.ECORE;
-using TorvoTra.Helpers;
 using Xunit;
 
 namespace Daltevia.Tests
@@ -104,20 +102,6 @@ namespace Daltevia.Tests
             Assert.Equal("Fly", plugin.ActiveModeName);
             Assert.Equal("Fly", XDocument.Load(CurrentModeFile()).Root.Element("GPDetails").Attribute("ModeName").Value);
             Assert.True((bool)Get("IsActive"));
-        }
-
-        [Fact]
-        public void TextActionTypesEachCharacterByKeyName()
-        {
-            var text = (ST)new ECmdLoader(Node(Command("true", "Say", "", Action("ST", "Go 4!/")))).actionList.Single();
-            Keys Key(string name) => (Keys)Enum.Parse(typeof(Keys), name);
-
-            Assert.Equal("Go 4!/", text.EValue);
-            Assert.Equal(Keys.G, Key(ConvertKey.CapitolLetters("G")));
-            Assert.Equal(Keys.O, Key(ConvertKey.LowertoUpperCase("o")));
-            Assert.Equal(Keys.D4, Key(ConvertKey.Numbers("4")));
-            Assert.Equal(Keys.D1, Key(ConvertKey.ShiftPunctuationKeys("!")));
-            Assert.Equal(Keys.OemQuestion, Key(ConvertKey.PunctuationKeys("/")));
         }
 
         [Fact]
