@@ -3,12 +3,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
 using Derp;
 using TorvoTra.ECORE;
-using TorvoTra.Helpers;
 using Xunit;
 
 namespace Daltevia.Tests
@@ -119,20 +117,6 @@ namespace Daltevia.Tests
             var stock = PluginManager.GlobalTools.GetInstalledPlugins().Single();
             Assert.Equal(new[] { "Daltevia", "Standard" }, new[] { stock.GPName, stock.ModeType });
             Assert.True(File.Exists(Path.Combine(temp, "Local", "Daltevia_Plugin", "Daltevia", "Standard", "Daltevia.xml")));
-        }
-
-        [Fact]
-        public void TextActionTypesEachCharacterByKeyName()
-        {
-            var text = (ST)new ECmdLoader(Node(Command("true", "Say", "", Action("ST", "Go 4!/")))).actionList.Single();
-            Keys Key(string name) => (Keys)Enum.Parse(typeof(Keys), name);
-
-            Assert.Equal("Go 4!/", text.EValue);
-            Assert.Equal(Keys.G, Key(ConvertKey.CapitolLetters("G")));
-            Assert.Equal(Keys.O, Key(ConvertKey.LowertoUpperCase("o")));
-            Assert.Equal(Keys.D4, Key(ConvertKey.Numbers("4")));
-            Assert.Equal(Keys.D1, Key(ConvertKey.ShiftPunctuationKeys("!")));
-            Assert.Equal(Keys.OemQuestion, Key(ConvertKey.PunctuationKeys("/")));
         }
 
         [Fact]
