@@ -364,9 +364,10 @@ namespace PluginManager.ECORE
         public string ESettingsFilePath = App.ESettingsFilePath;
 
         /// <summary>
-        /// The folder the chosen ready and standby sounds are copied into, beside the settings.
+        /// The voice pack beside the programs: the default ready and standby sounds, and the chosen
+        /// ones copied in.
         /// </summary>
-        public string VoicePacksDir => Path.Combine(App.LocalAppPath, "VoicePacks");
+        public string VoicePacksDir => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Daltevia Voice Pack");
 
         public string WavExtension => ".wav";
 
@@ -452,9 +453,9 @@ namespace PluginManager.ECORE
                 w.WriteAttributeString("ActiveOnLoad", "True");
                 w.WriteAttributeString("AppLang", "en-US");
                 w.WriteAttributeString("StbyCmd", "Standing by");
-                w.WriteAttributeString("StbyCmdMp3","StandingBy.mp3");
+                w.WriteAttributeString("StbyCmdMp3", Path.Combine(VoicePacksDir, "StandingBy.mp3"));
                 w.WriteAttributeString("RdyCmd", "Ready");
-                w.WriteAttributeString("RdyCmdMp3", "Ready.mp3");
+                w.WriteAttributeString("RdyCmdMp3", Path.Combine(VoicePacksDir, "Ready.mp3"));
                 // LastScreenPos holds four space-separated numbers and LastScreenSize holds two.
                 // The last two numbers here, 1210 720, are the same as the default size.
                 w.WriteAttributeString("LastScreenPos", "100 100 1210 720");
