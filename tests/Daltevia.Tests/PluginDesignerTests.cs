@@ -164,7 +164,7 @@ namespace Daltevia.Tests
             ECommand fire = Command("fire", "",
                 Action(DesignerText.KeyPressAndRelease, "A"),
                 Action(DesignerText.KeyCombo, string.Join(",", DesignerText.LeftShift, "", DesignerText.LeftCtrl, "A", "5", "10")),
-                Action(DesignerText.MousePressAndHold, string.Join(",", 640, 360)),
+                Action(DesignerText.MouseMoveAbsolute, string.Join(",", 640, 360)),
                 Action(DesignerText.MouseScroll, DesignerText.ScrollDown, 5, 3),
                 Action(DesignerText.HoldDelay, "250"),
                 Action(DesignerText.AppLoad, @"C:\Games\racer.exe"),
@@ -181,7 +181,7 @@ namespace Daltevia.Tests
             Assert.Equal(fire.ActionList.Select(a => (a.EType, a.EValue, a.EHold, a.ERepeat)), loaded.ActionList.Select(a => (a.EType, a.EValue, a.EHold, a.ERepeat)));
             // The key combo: shift, alt, ctrl, key, hold before, hold after.
             Assert.Equal(new[] { DesignerText.LeftShift, "", DesignerText.LeftCtrl, "A", "5", "10" }, byType[DesignerText.KeyCombo].EValue.Split(','));
-            Assert.Equal(new[] { 640, 360 }, byType[DesignerText.MousePressAndHold].EValue.Split(',').Select(int.Parse));
+            Assert.Equal(new[] { 640, 360 }, byType[DesignerText.MouseMoveAbsolute].EValue.Split(',').Select(int.Parse));
             Assert.Equal(new[] { 0.25, -0.5 }, loaded.ModeToChangeTo.Split(',').Select(double.Parse));
             Assert.Equal("RandomMp3List", byType[DesignerText.PlayMp3].Flag1);
         }

@@ -35,7 +35,7 @@ namespace PluginDesigner
         public const string MousePointToPointEndLabel = "Drag from point to point: end";
         public const string MousePointToPointStart = "MOUSEDASTART";
         public const string MousePointToPointStartLabel = "Drag from point to point: start";
-        public const string MousePressAndHold = "MOUSEDOWN";
+        public const string MousePressAndHold = "MOUSEHOLD";
         public const string MousePressAndHoldLabel = "Mouse button press and hold";
         public const string MousePressAndRelease = "MOUSEPRESS";
         public const string MousePressAndReleaseLabel = "Mouse button press and release";

@@ -486,9 +486,7 @@ namespace PluginDesigner.ViewModels
 
                 if (MPressAndReleaseToggle)
                 {
-                    // MouseType reuses the keyboard resource key for the same action, so key and
-                    // mouse entries share one label.
-                    MouseType = Application.Current.FindResource("K_PressAndReleaseToggle").ToString();
+                    MouseType = DesignerText.MousePressAndRelease;
                     MouseLabel = Application.Current.FindResource("L_Button").ToString();
                     ShowMouseTypes = false;
                     ShowMouseLock = false;
@@ -537,7 +535,7 @@ namespace PluginDesigner.ViewModels
                 OnPropertyChanged(ref _MPressAndHoldToggle, value);
                 if (MPressAndHoldToggle)
                 {
-                    MouseType = Application.Current.FindResource("K_PressAndHoldToggle").ToString();
+                    MouseType = DesignerText.MousePressAndHold;
                     MouseLabel = Application.Current.FindResource("L_KeyState").ToString();
                     ShowMouseTypes = false;
                     ShowMouseLock = false;
@@ -580,7 +578,7 @@ namespace PluginDesigner.ViewModels
                 OnPropertyChanged(ref _MReleaseToggle, value);
                 if (MReleaseToggle)
                 {
-                    MouseType = Application.Current.FindResource("K_ReleaseToggle").ToString();
+                    MouseType = DesignerText.MouseRelease;
                     MouseLabel = Application.Current.FindResource("L_Button").ToString();
                     ShowMouseTypes = false;
                     ShowMouseLock = false;
