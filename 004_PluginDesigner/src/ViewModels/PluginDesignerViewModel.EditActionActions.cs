@@ -488,7 +488,7 @@ namespace PluginDesigner.ViewModels
                     //finish edit
                     FinishMouseEdit();
                 }
-                else if (MouseType == "Scroll Wheel")
+                else if (MouseType == DesignerText.MouseScroll)
                 {
                     // With neither direction chosen this only shows the error. The branches below
                     // leave the view open in that case.
