@@ -225,7 +225,7 @@ namespace PluginDesigner.ViewModels
                     //adjust back mouse position to center of screen
                     if (ReturnToCords is not null)
                     {
-                        // Negates the recorded offset so the matching "Mouse Move" steps send the
+                        // Negates the recorded offset so the matching MOUSEMOVE steps send the
                         // pointer back the way it came. For example, 300,-120 becomes -300,120.
                         // The steps are matched on Flag1 here, but on KeyLock in the later
                         // branches.
@@ -234,7 +234,7 @@ namespace PluginDesigner.ViewModels
                         var revAdjDragDest = string.Join(",", revAdjValX, revAdjValY);
                         foreach (var pair in ESelectedCmd!.ActionList)
                         {
-                            if (pair.Flag1 == ESelectedAction.Flag1 && pair.EType == "Mouse Move") {
+                            if (pair.Flag1 == ESelectedAction.Flag1 && pair.EType == "MOUSEMOVE") {
                                 pair.EValue = revAdjDragDest;
                             }
                         }
@@ -262,12 +262,12 @@ namespace PluginDesigner.ViewModels
                         ESelectedAction.Flag1 = XScale.ToString();
                         ESelectedAction.Flag2 = YScale.ToString();
 
-                        // Linked "Mouse Move" steps with the same KeyLock are rescaled with the
+                        // Linked MOUSEMOVE steps with the same KeyLock are rescaled with the
                         // same difference and take the new scale. Each EValue must split on ','
                         // into at least two numbers, or the index or conversion throws.
                         foreach (var pair in ESelectedCmd!.ActionList)
                         {
-                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
                                 // This reads the value the reverse-offset loop above just wrote.
                                 // That loop must stay before this one, or the un-negated value
                                 // would be rescaled.
@@ -309,7 +309,7 @@ namespace PluginDesigner.ViewModels
                     var revAdjDragDest = string.Join(",", revAdjValX, revAdjValY);
                     foreach (var pair in ESelectedCmd!.ActionList)
                     {
-                        if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                        if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
                             pair.EValue = revAdjDragDest;
                         }
                     }
@@ -338,7 +338,7 @@ namespace PluginDesigner.ViewModels
 
                         foreach (var pair in ESelectedCmd!.ActionList)
                         {
-                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
                                 var tmpEValue = pair.EValue!;
                                 var tmpEValX = tmpEValue.Split(',')[0];
                                 var tmpEValY = tmpEValue.Split(',')[1];
@@ -385,7 +385,7 @@ namespace PluginDesigner.ViewModels
                     var revAdjDragDest = string.Join(",", revAdjValX, revAdjValY);
                     foreach (var pair in ESelectedCmd!.ActionList)
                     {
-                        if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                        if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
                             pair.EValue = revAdjDragDest;
                         }
                     }
@@ -416,7 +416,7 @@ namespace PluginDesigner.ViewModels
 
                         foreach (var pair in ESelectedCmd!.ActionList)
                         {
-                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
                                 var tmpEValue = pair.EValue!;
                                 var tmpEValX = tmpEValue.Split(',')[0];
                                 var tmpEValY = tmpEValue.Split(',')[1];
