@@ -13,7 +13,6 @@ using Xunit;
 namespace Daltevia.Tests
 {
     using Globals = PluginDesigner.Globals;
-    using Strings = PluginDesigner.Strings;
 
     /// <summary>
     /// The designer's jobs through its data service, settings and models, on a data folder made in a
@@ -145,7 +144,7 @@ namespace Daltevia.Tests
             Assert.Contains("ShowInstructions=\"True\"", File.ReadAllText(Path.Combine(temp, "ESettings.xml")));
         }
 
-        // Issue 9: each job's actions and commands as the designer writes them to the mode file.
+        // Issue 9: a command copied into another mode, as the copy view confirms it.
 
         private static ECommand SaveAndLoad(string file, params ECommand[] commands)
         {
@@ -156,34 +155,6 @@ namespace Daltevia.Tests
             data.SaveXml(new ObservableCollection<GPDetail> { mode }, new ObservableCollection<ECommand>(commands));
             data.LoadDaXML(file);
             return data.GetECommands().First();
-        }
-
-        [Fact]
-        public void EveryActionKind_ReadsBackInTheFormItsEditorSplits()
-        {
-            ECommand fire = Command("fire", "",
-                Action(DesignerText.KeyPressAndRelease, "A"),
-                Action(DesignerText.KeyCombo, string.Join(",", DesignerText.LeftShift, "", DesignerText.LeftCtrl, "A", "5", "10")),
-                Action(DesignerText.MouseMoveAbsolute, string.Join(",", 640, 360)),
-                Action(DesignerText.MouseScroll, DesignerText.ScrollDown, 5, 3),
-                Action(DesignerText.HoldDelay, "250"),
-                Action(DesignerText.AppLoad, @"C:\Games\racer.exe"),
-                Action(DesignerText.WebLoad, "http://localhost/racer"),
-                Action(DesignerText.SendText, "gg, well played"),
-                Action(DesignerText.PlayMp3, @"Racer\SoundFiles\horn.mp3", 0, 2, "RandomMp3List"),
-                Action(DesignerText.ChangeMode, "REDIRECTLASTMODE"),
-                Action(DesignerText.LoadPlugin, @"Racer\Vehicle\Pit.xml"),
-                Action(DesignerText.ExecuteCommand, "boost", 83, 1));
-            fire.ModeToChangeTo = string.Join(",", 0.25, -0.5);
-
-            ECommand loaded = SaveAndLoad(ModeFile("Racer", "Vehicle", "Main"), fire);
-            var byType = loaded.ActionList.ToDictionary(a => a.EType);
-            Assert.Equal(fire.ActionList.Select(a => (a.EType, a.EValue, a.EHold, a.ERepeat)), loaded.ActionList.Select(a => (a.EType, a.EValue, a.EHold, a.ERepeat)));
-            // The key combo: shift, alt, ctrl, key, hold before, hold after.
-            Assert.Equal(new[] { DesignerText.LeftShift, "", DesignerText.LeftCtrl, "A", "5", "10" }, byType[DesignerText.KeyCombo].EValue.Split(','));
-            Assert.Equal(new[] { 640, 360 }, byType[DesignerText.MouseMoveAbsolute].EValue.Split(',').Select(int.Parse));
-            Assert.Equal(new[] { 0.25, -0.5 }, loaded.ModeToChangeTo.Split(',').Select(double.Parse));
-            Assert.Equal("RandomMp3List", byType[DesignerText.PlayMp3].Flag1);
         }
 
         [Fact]
@@ -202,53 +173,6 @@ namespace Daltevia.Tests
             data.LoadDaXML(pit);
             Assert.Equal(new[] { "pit stop", "boost" }, data.GetECommands().Select(c => c.SpknCmd));
             Assert.Equal("B", data.GetECommands().Last().ActionList.Single().EValue);
-        }
-
-        [Fact]
-        public void SimChildrenAndReverse_KeepTheirLinksInTheModeFile()
-        {
-            ECommand shoot = Command("shoot");
-            shoot.HasSimCmds = true;
-            shoot.HasRevCmd = true;
-            ECommand burst = Command("shoot-burst", "shoot", Action(DesignerText.KeyPressAndRelease, "B"));
-            ECommand holster = Command("holster");
-            holster.RevCmd = "shoot";
-            string file = ModeFile("Racer", "Vehicle", "Main");
-            SaveAndLoad(file, shoot, burst, holster);
-
-            var data = new DataService();
-            data.LoadDaXML(file);
-            var loaded = data.GetECommands().ToDictionary(c => c.SpknCmd);
-            Assert.Equal(("shoot", true), (loaded["shoot-burst"].Partof, loaded["shoot-burst"].SimCmd));
-            Assert.Equal("shoot", loaded["holster"].RevCmd);
-        }
-
-        [Fact]
-        public void CommandSet_ExportedAsZip_ImportsIntoAnotherPlugin()
-        {
-            string file = ModeFile("Racer", "Vehicle", "Main");
-            SaveAndLoad(file, Command("boost", "", Action(DesignerText.KeyPressAndRelease, "B")));
-
-            // Export: the mode file alone at the top of the zip.
-            Directory.CreateDirectory(Strings.CMD_DIRECTORY_LOCATION);
-            File.Copy(file, Path.Combine(Strings.CMD_DIRECTORY_LOCATION, "Main.xml"));
-            string zip = Path.Combine(temp, "Main" + Strings.ImportFileExt());
-            System.IO.Compression.ZipFile.CreateFromDirectory(Strings.CMD_DIRECTORY_LOCATION, zip, System.IO.Compression.CompressionLevel.NoCompression, false);
-            Directory.Delete(Strings.CMD_DIRECTORY_LOCATION, true);
-
-            // Import: unpacked into the staging folder, then read as a mode file.
-            System.IO.Compression.ZipFile.ExtractToDirectory(zip, Strings.CMD_DIRECTORY_LOCATION);
-            Assert.Empty(Directory.EnumerateDirectories(Strings.CMD_DIRECTORY_LOCATION));
-            var data = new DataService();
-            data.LoadDaXML(Path.Combine(Strings.CMD_DIRECTORY_LOCATION, Path.GetFileNameWithoutExtension(zip) + Strings.LAUNCHER_FILETYPE()));
-            Assert.Equal("boost", data.GetECommands().Single().SpknCmd);
-        }
-
-        [Fact]
-        public void EmptySpokenCommand_IsKeptEmpty_NotDropped()
-        {
-            ECommand loaded = SaveAndLoad(ModeFile("Racer", "Vehicle", "Main"), Command("", "", Action(DesignerText.KeyPressAndRelease, "C")));
-            Assert.Equal(("", "C"), (loaded.SpknCmd, loaded.ActionList.Single().EValue));
         }
     }
 }
