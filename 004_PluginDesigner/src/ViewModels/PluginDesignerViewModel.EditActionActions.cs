@@ -731,7 +731,7 @@ namespace PluginDesigner.ViewModels
                 {
                     ESelectedAction.EValue = ESelectedKey;
                     ESelectedAction.ERepeat = Repeat;
-                    // The random option is stored as the text "True" or "False".
+                    // The random option is stored as AddMp3Action writes it.
                     ESelectedAction.Flag1 = IsRandomMp3Checked ? "RandomMp3List" : "KeyLoad";
                     ShowMp3View = false;
                     ShowNotesView = true;
