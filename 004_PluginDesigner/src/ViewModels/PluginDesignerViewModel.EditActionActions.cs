@@ -159,7 +159,7 @@ namespace PluginDesigner.ViewModels
             // Each view is checked with its own if, so one call handles every view that is open.
             if (ShowMouseView)
             {
-                if (MouseType == "Mouse Click")
+                if (MouseType == DesignerText.MouseMoveAbsolute)
                 {
                     if(ShowMouseStopBtn){
                         ErrorMessage = Properties.Resources.MouseInputStopBtn;
@@ -179,7 +179,7 @@ namespace PluginDesigner.ViewModels
                         FinishMouseEdit();
                     }
                 }
-                else if (MouseType == "Mouse Move")
+                else if (MouseType == DesignerText.MouseMoveAbsoluteRoundTrip)
                 {
                     HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
                     //figure out mouse position according to multi monitor drag relationship
@@ -218,7 +218,7 @@ namespace PluginDesigner.ViewModels
                     //finish edit
                     FinishMouseEdit();
                 }
-                else if (MouseType == "Mouse Move Return")
+                else if (MouseType == DesignerText.MouseMoveAndRecenter)
                 {
                     HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
 
