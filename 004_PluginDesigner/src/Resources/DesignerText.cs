@@ -29,7 +29,7 @@ namespace PluginDesigner
         public const string MouseMoveAbsoluteRoundTripLabel = "Move the mouse to a point and back";
         public const string MouseMoveAndRecenter = "MOUSEDISTART";
         public const string MouseMoveAndRecenterLabel = "Move the mouse and return to centre";
-        public const string MouseMoveRelative = "MOUSEDEFAULTMOVE";
+        public const string MouseMoveRelative = "MOUSEDOWN";
         public const string MouseMoveRelativeLabel = "Move the mouse by an offset";
         public const string MousePointToPointEnd = "MOUSEDAEND";
         public const string MousePointToPointEndLabel = "Drag from point to point: end";
