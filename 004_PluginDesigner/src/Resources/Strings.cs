@@ -7,7 +7,7 @@ namespace PluginDesigner
     {
         public static string AddSetStr() => "Choose a command set to add to this plugin.";
         public const string BrokenFileInfo = "This file is damaged and could not be read.";
-        public static string CMD_DIRECTORY_LOCATION => Path.Combine(PluginDesigner.ECORE.C.DalteviaPath, "Temp", "CommandSet");
+        public static string CMD_DIRECTORY_LOCATION => Directory.CreateDirectory(Path.Combine(PluginDesigner.ECORE.C.DalteviaPath, "Temp", "CommandSet")).FullName;
         public static string CmdSetDirPattern() => "*";
         public static string CmdSetFilePattern() => "*.xml";
         public static string ContactSupportStr() => "Please contact support.";

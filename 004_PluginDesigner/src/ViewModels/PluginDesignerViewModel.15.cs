@@ -25,7 +25,7 @@ namespace PluginDesigner.ViewModels
             if (string.IsNullOrEmpty(exportPath))
                 return;
             ImportExportPath = exportPath;
-            string tmpDir = StageExport();
+            string tmpDir = Strings.CMD_DIRECTORY_LOCATION;
             if (File.Exists(ImportExportPath))
             {
                 ShowErrorMessage = true;

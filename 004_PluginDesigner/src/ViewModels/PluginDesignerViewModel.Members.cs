@@ -103,16 +103,6 @@ namespace PluginDesigner.ViewModels
             ShowTipMessage = true;
         }
 
-        /// <summary>Copies the mode being edited into the emptied export folder, which is then zipped.</summary>
-        private string StageExport()
-        {
-            string folder = Strings.CMD_DIRECTORY_LOCATION;
-            Directory.CreateDirectory(folder);
-            string modeFile = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName + Properties.Resources.ModeFileExtension);
-            File.Copy(modeFile, Path.Combine(folder, Path.GetFileName(modeFile)), true);
-            return folder;
-        }
-
         private void EndLocation() => DaEndPoint = string.Empty;
 
         private void StartLocation() => DaStartPoint = string.Empty;
