@@ -938,13 +938,16 @@ namespace PluginDesigner.ViewModels
             }
             else
             {
-                // Other step types copy without a KeyLock value.
+                // Other step types copy without a KeyLock value, keeping their flags (the mp3
+                // choice, a move's scales).
                 var newAction = new EAction
                 {
                     EType = ESelectedAction.EType,
                     EValue = ESelectedAction.EValue,
                     EHold = ESelectedAction.EHold,
-                    ERepeat = ESelectedAction.ERepeat
+                    ERepeat = ESelectedAction.ERepeat,
+                    Flag1 = ESelectedAction.Flag1,
+                    Flag2 = ESelectedAction.Flag2
                 };
                 ESelectedCmd!.ActionList.Add(newAction);
                 ESelectedAction = newAction;
