@@ -221,8 +221,8 @@ namespace PluginDesigner.ViewModels
 			this.NewCmdCommand = new RelayCommand(new Action(this.AddCategory));
 			this.DeleteSimCmdCommand = new RelayCommand(new Action(this.RemoveSimCommand));
 			this.EditSimCmdCommand = new RelayCommand(new Action(this.AddSimCmd));
-			this.AddSimCmdCommand = new RelayCommand(new Action(this.StartNewSimCmd));
-			this.SaveSimCmdCommand = new RelayCommand(new Action(this.SaveNewSimCmd));
+			this.AddSimCmdCommand = new RelayCommand(new Action(this.SaveNewSimCmd));
+			this.SaveSimCmdCommand = new RelayCommand(new Action(this.SaveEditedSimCmd));
 			this.CancelSimCmdCommand = new RelayCommand(new Action(this.CanceltheSimCmd));
 			this.NewSimCmdCommand = new RelayCommand(new Action(this.StartNewSimCmd));
 			this.NewCopyCmdToModeCommand = new AsyncCommand(_ => this.CopyCmdToModeAsync(this.ESelectedCmd, this.ESelectedAction));
