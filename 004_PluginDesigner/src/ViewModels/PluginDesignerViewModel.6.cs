@@ -232,7 +232,7 @@ namespace PluginDesigner.ViewModels
 			this.NewLoadModeCommand = new AsyncCommand(_ => { this.ChangeMode(); return Task.CompletedTask; });
 			this.NewEditModeNameCommand = new AsyncCommand(_ => this.PutModeNameInEditMode());
 			this.SaveEditModeNameCommand = new AsyncCommand(_ => this.EditModeName());
-			this.NewLoadPluginCommand = new AsyncCommand(_ => { this.GetPluginData(); return Task.CompletedTask; });
+			this.NewLoadPluginCommand = new AsyncCommand(new Func<object, Task>(this.OnNewLoadPluginAsync));
 			this.CancelNewModeCommand = new RelayCommand(new Action(this.CancelNewMode));
 			this.NewModeCommand = new AsyncCommand(_ => { this.UpdateMode(); return Task.CompletedTask; });
 			this.SaveNewModeCommand = new AsyncCommand(_ => this.MakeSimCmdBinding_Async());

@@ -8,8 +8,8 @@ using SimpleWPF.ViewModels;
 namespace PluginDesigner.ViewModels
 {
     /// <summary>
-    /// The commands whose work had no method: the help page, the other programs, the copy of a
-    /// command into another mode, and the cancels of the mode views.
+    /// The commands whose work had no method: the help page, the other programs, the load-plugin
+    /// view, the copy of a command into another mode, and the cancels of the mode views.
     /// </summary>
     public partial class PluginDesignerViewModel : NavigationViewModelBase
     {
@@ -41,6 +41,26 @@ namespace PluginDesigner.ViewModels
             {
                 Globals.Errors.IOError(Properties.Resources.KeyInputEmptyPath, path);
             }
+        }
+
+        /// <summary>
+        /// Opens the load-plugin view for a new action of the selected command, listing the
+        /// plugins as its edit does; AddLoadPluginAction adds the chosen one.
+        /// </summary>
+        private Task OnNewLoadPluginAsync(object e)
+        {
+            if (ESelectedCmd != null)
+            {
+                ShowNotesView = false;
+                EditModeActive = false;
+                AddModeActive = true;
+                IsUnlocked = false;
+                ESelectedAction = new ECommand.EAction();
+                InstalledPlugins.Clear();
+                ShowLoadPluginView = true;
+                GetPluginData();
+            }
+            return Task.CompletedTask;
         }
 
         /// <summary>
