@@ -29,13 +29,13 @@ namespace PluginDesigner
         public const string MouseMoveAbsoluteRoundTripLabel = "Move the mouse to a point and back";
         public const string MouseMoveAndRecenter = "MOUSEDISTART";
         public const string MouseMoveAndRecenterLabel = "Move the mouse and return to centre";
-        public const string MouseMoveRelative = "MOUSEDEFAULTMOVE";
+        public const string MouseMoveRelative = "MOUSEDOWN";
         public const string MouseMoveRelativeLabel = "Move the mouse by an offset";
         public const string MousePointToPointEnd = "MOUSEDAEND";
         public const string MousePointToPointEndLabel = "Drag from point to point: end";
         public const string MousePointToPointStart = "MOUSEDASTART";
         public const string MousePointToPointStartLabel = "Drag from point to point: start";
-        public const string MousePressAndHold = "MOUSEDOWN";
+        public const string MousePressAndHold = "MOUSEHOLD";
         public const string MousePressAndHoldLabel = "Mouse button press and hold";
         public const string MousePressAndRelease = "MOUSEPRESS";
         public const string MousePressAndReleaseLabel = "Mouse button press and release";

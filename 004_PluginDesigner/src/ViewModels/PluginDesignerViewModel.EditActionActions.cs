@@ -159,7 +159,7 @@ namespace PluginDesigner.ViewModels
             // Each view is checked with its own if, so one call handles every view that is open.
             if (ShowMouseView)
             {
-                if (MouseType == "Mouse Click")
+                if (MouseType == DesignerText.MouseMoveAbsolute)
                 {
                     if(ShowMouseStopBtn){
                         ErrorMessage = Properties.Resources.MouseInputStopBtn;
@@ -179,7 +179,7 @@ namespace PluginDesigner.ViewModels
                         FinishMouseEdit();
                     }
                 }
-                else if (MouseType == "Mouse Move")
+                else if (MouseType == DesignerText.MouseMoveAbsoluteRoundTrip)
                 {
                     HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
                     //figure out mouse position according to multi monitor drag relationship
@@ -218,14 +218,14 @@ namespace PluginDesigner.ViewModels
                     //finish edit
                     FinishMouseEdit();
                 }
-                else if (MouseType == "Mouse Move Return")
+                else if (MouseType == DesignerText.MouseMoveAndRecenter)
                 {
                     HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
 
                     //adjust back mouse position to center of screen
                     if (ReturnToCords is not null)
                     {
-                        // Negates the recorded offset so the matching "Mouse Move" steps send the
+                        // Negates the recorded offset so the matching MOUSEMOVE steps send the
                         // pointer back the way it came. For example, 300,-120 becomes -300,120.
                         // The steps are matched on Flag1 here, but on KeyLock in the later
                         // branches.
@@ -234,7 +234,7 @@ namespace PluginDesigner.ViewModels
                         var revAdjDragDest = string.Join(",", revAdjValX, revAdjValY);
                         foreach (var pair in ESelectedCmd!.ActionList)
                         {
-                            if (pair.Flag1 == ESelectedAction.Flag1 && pair.EType == "Mouse Move") {
+                            if (pair.Flag1 == ESelectedAction.Flag1 && pair.EType == "MOUSEMOVE") {
                                 pair.EValue = revAdjDragDest;
                             }
                         }
@@ -262,12 +262,12 @@ namespace PluginDesigner.ViewModels
                         ESelectedAction.Flag1 = XScale.ToString();
                         ESelectedAction.Flag2 = YScale.ToString();
 
-                        // Linked "Mouse Move" steps with the same KeyLock are rescaled with the
+                        // Linked MOUSEMOVE steps with the same KeyLock are rescaled with the
                         // same difference and take the new scale. Each EValue must split on ','
                         // into at least two numbers, or the index or conversion throws.
                         foreach (var pair in ESelectedCmd!.ActionList)
                         {
-                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
                                 // This reads the value the reverse-offset loop above just wrote.
                                 // That loop must stay before this one, or the un-negated value
                                 // would be rescaled.
@@ -309,7 +309,7 @@ namespace PluginDesigner.ViewModels
                     var revAdjDragDest = string.Join(",", revAdjValX, revAdjValY);
                     foreach (var pair in ESelectedCmd!.ActionList)
                     {
-                        if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                        if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
                             pair.EValue = revAdjDragDest;
                         }
                     }
@@ -338,7 +338,7 @@ namespace PluginDesigner.ViewModels
 
                         foreach (var pair in ESelectedCmd!.ActionList)
                         {
-                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
                                 var tmpEValue = pair.EValue!;
                                 var tmpEValX = tmpEValue.Split(',')[0];
                                 var tmpEValY = tmpEValue.Split(',')[1];
@@ -385,7 +385,7 @@ namespace PluginDesigner.ViewModels
                     var revAdjDragDest = string.Join(",", revAdjValX, revAdjValY);
                     foreach (var pair in ESelectedCmd!.ActionList)
                     {
-                        if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                        if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
                             pair.EValue = revAdjDragDest;
                         }
                     }
@@ -416,7 +416,7 @@ namespace PluginDesigner.ViewModels
 
                         foreach (var pair in ESelectedCmd!.ActionList)
                         {
-                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "Mouse Move") {
+                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
                                 var tmpEValue = pair.EValue!;
                                 var tmpEValX = tmpEValue.Split(',')[0];
                                 var tmpEValY = tmpEValue.Split(',')[1];
@@ -488,7 +488,7 @@ namespace PluginDesigner.ViewModels
                     //finish edit
                     FinishMouseEdit();
                 }
-                else if (MouseType == "Scroll Wheel")
+                else if (MouseType == DesignerText.MouseScroll)
                 {
                     // With neither direction chosen this only shows the error. The branches below
                     // leave the view open in that case.
@@ -731,7 +731,7 @@ namespace PluginDesigner.ViewModels
                 {
                     ESelectedAction.EValue = ESelectedKey;
                     ESelectedAction.ERepeat = Repeat;
-                    // The random option is stored as the text "True" or "False".
+                    // The random option is stored as AddMp3Action writes it.
                     ESelectedAction.Flag1 = IsRandomMp3Checked ? "RandomMp3List" : "KeyLoad";
                     ShowMp3View = false;
                     ShowNotesView = true;
@@ -938,13 +938,16 @@ namespace PluginDesigner.ViewModels
             }
             else
             {
-                // Other step types copy without a KeyLock value.
+                // Other step types copy without a KeyLock value, keeping their flags (the mp3
+                // choice, a move's scales).
                 var newAction = new EAction
                 {
                     EType = ESelectedAction.EType,
                     EValue = ESelectedAction.EValue,
                     EHold = ESelectedAction.EHold,
-                    ERepeat = ESelectedAction.ERepeat
+                    ERepeat = ESelectedAction.ERepeat,
+                    Flag1 = ESelectedAction.Flag1,
+                    Flag2 = ESelectedAction.Flag2
                 };
                 ESelectedCmd!.ActionList.Add(newAction);
                 ESelectedAction = newAction;
