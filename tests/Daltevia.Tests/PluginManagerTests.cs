@@ -257,7 +257,7 @@ namespace Daltevia.Tests
 
             Assert.False(Directory.Exists(Path.Combine(plugins, "Foo")));
             Assert.Equal(new[] { "Bar" }, vm.InstalledPlugins.Select(p => p.GPName));
-            Assert.Equal("Bar", (string)XDocument.Load(PathTools.ActiveModeXmlPath()).Root.Element("GamePlugin").Attribute("GPName"));
+            Assert.Equal("Bar", (string)XDocument.Load(PathTools.ActiveModeXmlPath()).Root.Element("GPDetails").Attribute("GPName"));
         }
 
         [Fact]
@@ -268,8 +268,9 @@ namespace Daltevia.Tests
 
             vm.data.SaveNewModeXml(vm.ESelectedGamePlugin, PathTools.ActiveModeXmlPath());
 
-            var reader = new DataService();
-            reader.LoadDaXML(NonStaticData.LauncherPaths.LauncherXML());
+            // The main program reads the active mode the manager hands it.
+            var reader = new TorvoTra.Services.DataService();
+            reader.LoadDaXML(PathTools.ActiveModeXmlPath());
             var active = reader.GetGPDetails().Single();
             Assert.Equal("Foo", active.GPName);
             Assert.Equal(Windows(Path.Combine(plugins, "Foo", "Foo.png")), Windows(active.GPIcon));

@@ -50,16 +50,15 @@ namespace PluginManager.Services
         }
 
         /// <summary>
-        /// Builds one GPDetail for each child of the root whose name contains "GamePlugin". Every
+        /// Builds one GPDetail for each child of the root whose name contains "GPDetails". Every
         /// attribute read below must exist on such an element, or GetNamedItem returns null and the
         /// read throws.
         /// </summary>
         public List<GPDetail> GetGPDetails()
         {
             var gpDetails = new List<GPDetail>();
-            // A substring match, so an element named "GamePlugins" or "MyGamePlugin" is also taken
-            // as a plugin entry.
-            string elementName = "GamePlugin";
+            // A substring match, so an element named "MyGPDetails" is also taken as a plugin entry.
+            string elementName = "GPDetails";
             XmlNodeList list = doc.DocumentElement.ChildNodes;
             foreach (XmlNode xn in list)
             {
@@ -97,8 +96,8 @@ namespace PluginManager.Services
         }
 
         /// <summary>
-        /// Overwrites daxmlPath with a GamePlugins root that holds exactly one GamePlugin entry
-        /// built from GPDetails.
+        /// Overwrites daxmlPath with a DalteviaXmlFile root that holds exactly one GPDetails entry
+        /// built from GPDetails, the form the main program and the designer read.
         /// </summary>
         public void SaveNewModeXml(GPDetail GPDetails, string daxmlPath)
         {
@@ -114,9 +113,9 @@ namespace PluginManager.Services
             {
                 {
                     xmlWriter.WriteStartDocument();
-                    xmlWriter.WriteStartElement("GamePlugins");
+                    xmlWriter.WriteStartElement("DalteviaXmlFile");
                     xmlWriter.WriteComment("GamePlugin list");
-                    xmlWriter.WriteStartElement("GamePlugin");
+                    xmlWriter.WriteStartElement("GPDetails");
                     xmlWriter.WriteAttributeString("GPName", GPDetails.GPName);
                     xmlWriter.WriteAttributeString("GPIcon", daGPIcon);
                     xmlWriter.WriteAttributeString("ModeName", GPDetails.ModeName);
