@@ -32,10 +32,11 @@ namespace PluginDesigner
         public static string SoundsFolder => Path.Combine(ProgramDirectory, "Sounds");
 
         /// <summary>
-        /// Names the plugin and mode the designer opens with (its first GPDetails), in the data
-        /// folder; each save rewrites it with the edited mode.
+        /// Names the plugin and mode the designer opens with (its first GPDetails): the active mode
+        /// file in the data folder, which the main program and the plugin manager write before they
+        /// start the designer; each save rewrites it with the edited mode.
         /// </summary>
-        public static string DefaultPluginFile => Path.Combine(C.DalteviaPath, "DefaultPlugin.xml");
+        public static string DefaultPluginFile => Path.Combine(C.DalteviaPath, "ActiveMode.xml");
 
         public static bool SaveInProgress { get; set; }
 
