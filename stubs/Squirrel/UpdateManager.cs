@@ -77,7 +77,7 @@ namespace Squirrel
         {
             string text = IsUrl
                 ? Encoding.UTF8.GetString(await urlDownloader.DownloadUrl(FeedItem("RELEASES")))
-                : File.ReadAllText(FeedItem("RELEASES"));
+                : await Task.Run(() => File.ReadAllText(FeedItem("RELEASES")));
             progress?.Invoke(50);
             var entries = ReleaseEntry.ParseReleaseFile(text).Where(e => !e.IsDelta).ToList();
             if (entries.Count == 0) throw new InvalidOperationException("The RELEASES file lists no full package.");
