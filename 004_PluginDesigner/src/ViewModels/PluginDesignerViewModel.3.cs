@@ -387,6 +387,7 @@ namespace PluginDesigner.ViewModels
                 // starts.
                 if (XBoxToggle == true)
                 {
+                    _ = CheckConnectedControllersAsync();
                     ShowErrorMessage = false;
                     ShowCBBBox = true;
                     ShowJoystickKey = false;
@@ -525,6 +526,7 @@ namespace PluginDesigner.ViewModels
                 // key and button fields with joystick 2.
                 if (Joy1Toggle == true)
                 {
+                    _ = CheckConnectedControllersAsync();
                     ShowErrorMessage = false;
                     ShowCBBBox = true;
                     ShowJoystickKey = true;
@@ -561,6 +563,7 @@ namespace PluginDesigner.ViewModels
                 // Mirrors Joy1Toggle; both joysticks write to the same CBBJoyButton field.
                 if (Joy2Toggle == true)
                 {
+                    _ = CheckConnectedControllersAsync();
                     ShowErrorMessage = false;
                     ShowCBBBox = true;
                     ShowJoystickKey = true;
