@@ -138,20 +138,20 @@ namespace PluginDesigner.ViewModels
         }
 
         /// <summary>
-        /// This assumes each toggled joystick was created and acquired by StartCaptureJoystick.
-        /// Unacquire runs before Dispose so the device is released cleanly.
+        /// Only a toggled joystick that StartCaptureJoystick acquired and is listening to is
+        /// released. Unacquire runs before Dispose so the device is released cleanly.
         /// </summary>
         private void StopJoystickListening()
         {
             // The toggles are re-enabled so the user can choose devices again after capture ends.
             TogglesEnabled = true;
-            if (Joy1Toggle)
+            if (Joy1Toggle && ListeningForJoy1)
             {
                 ActiveJoystick1.Unacquire();
                 ActiveJoystick1.Dispose();
                 ListeningForJoy1 = false;
             }
-            if (Joy2Toggle)
+            if (Joy2Toggle && ListeningForJoy2)
             {
                 ActiveJoystick2.Unacquire();
                 ActiveJoystick2.Dispose();
