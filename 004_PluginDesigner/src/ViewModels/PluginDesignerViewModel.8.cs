@@ -183,8 +183,9 @@ namespace PluginDesigner.ViewModels
                             MouseLabel = DesignerText.MousePressAndReleaseLabel;
                             ShowMouseView = true;
                             // Only mouse press-and-release reads KeyLock; the other mouse kinds
-                            // leave KeyLockStatus as it was.
-                            KeyLockStatus = Convert.ToBoolean(ESelectedAction.KeyLock);
+                            // leave KeyLockStatus as it was. The clicks of a mouse move are saved
+                            // with an empty KeyLock, which reads as unlocked.
+                            KeyLockStatus = ESelectedAction.KeyLock != string.Empty && Convert.ToBoolean(ESelectedAction.KeyLock);
                             ESelectedKey = ESelectedAction.EValue;
                             Repeat = ESelectedAction.ERepeat;
                             HoldBetween = ESelectedAction.EHold;
