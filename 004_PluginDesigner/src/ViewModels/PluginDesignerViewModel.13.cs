@@ -442,9 +442,9 @@ namespace PluginDesigner.ViewModels
                         relativeXa = relativeX1;
                         relativeYa = relativeY1;
                     }
-                    // At least one point must already be recorded. Last() throws on an empty list,
-                    // which happens right after a "clear" command.
-                    string lastPos = LastCords.Last();
+                    // With no point recorded yet, at the start or right after a "clear" command,
+                    // the offset is taken from the centre itself.
+                    string lastPos = LastCords.LastOrDefault() ?? "0, 0";
                     int x3;
                     int y3;
                     // Entries are stored as "X, Y". The Y part keeps a leading space, and

@@ -462,7 +462,8 @@ namespace PluginDesigner.ViewModels
 
         /// <summary>
         /// Adds a start action and a press but sets no lock, selection or view state and does not
-        /// refresh. The caller must do those.
+        /// refresh. The caller must do those. A round trip's start action keeps its own kind, so it
+        /// is edited as a round trip.
         /// </summary>
         private void AddMoveMouseToAction()
         {
@@ -471,7 +472,7 @@ namespace PluginDesigner.ViewModels
 
             ECommand.EAction NewAction = new ECommand.EAction
             {
-                EType = "MOUSEDISTART",
+                EType = MouseType == DesignerText.MouseMoveAbsoluteRoundTrip ? MouseType : "MOUSEDISTART",
                 EValue = DaMousePoint,
                 EHold = HoldBetween,
                 ERepeat = Repeat,
