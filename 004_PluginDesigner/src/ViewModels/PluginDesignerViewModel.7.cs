@@ -356,6 +356,7 @@ namespace PluginDesigner.ViewModels
             // sequence.
             ESelectedAction = NewAction8;
 
+            StopMouseRecording();
             ShowMouseView = false;
             IsUnlocked = true;
             EditModeActive = false;
@@ -444,6 +445,7 @@ namespace PluginDesigner.ViewModels
 
             ESelectedAction = NewAction4;
 
+            StopMouseRecording();
             ShowMouseView = false;
             IsUnlocked = true;
             EditModeActive = false;
