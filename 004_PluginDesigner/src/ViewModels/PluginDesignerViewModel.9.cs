@@ -29,8 +29,8 @@ namespace PluginDesigner.ViewModels
         {
             if (IsWGILocked == false)
             {
-                // The player key, JAW and background actions clear HasChangeMode on removal. That
-                // flag is set from the same action types that HasChangeModeAction looks for.
+                // The change-mode actions clear HasChangeMode on removal; a command holds only one
+                // of them.
                 if (ESelectedAction.EType == TextCommandPlayerKey)
                 {
                     // Reset toggle after removal
@@ -45,7 +45,7 @@ namespace PluginDesigner.ViewModels
                     ESelectedCmd.ActionList.Remove(ESelectedAction);
                     RefreshAfterActionEdit();
                 }
-                else if (ESelectedAction.EType == TextCommandControlCharacterBackground)
+                else if (ESelectedAction.EType == TextCommandChangeMode)
                 {
                     // Reset toggle after removal
                     ESelectedCmd.HasChangeMode = false;

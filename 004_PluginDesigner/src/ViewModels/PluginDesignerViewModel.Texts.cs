@@ -30,8 +30,8 @@ namespace PluginDesigner.ViewModels
         private const string TextCommandExecuteCmd = DesignerText.ExecuteCommand;
         private const string TextCommandSound = DesignerText.PlayMp3;
         private const string TextCommandChangeMode = DesignerText.ChangeMode;
-        private const string TextCommandPlayerKey = DesignerText.AppLoad;
-        private const string TextCommandPlayerJAW = DesignerText.WebLoad;
+        private const string TextCommandPlayerKey = DesignerText.SwitchToMode;
+        private const string TextCommandPlayerJAW = DesignerText.LoadMode;
         private const string TextCommandControlCharacterBackground = DesignerText.LoadPlugin;
 
         private static string ButtonPress => Resources.BtnMainPress;
