@@ -138,20 +138,20 @@ namespace PluginDesigner.ViewModels
         }
 
         /// <summary>
-        /// This assumes each toggled joystick was created and acquired by StartCaptureJoystick.
-        /// Unacquire runs before Dispose so the device is released cleanly.
+        /// Only a toggled joystick that StartCaptureJoystick acquired and is listening to is
+        /// released. Unacquire runs before Dispose so the device is released cleanly.
         /// </summary>
         private void StopJoystickListening()
         {
             // The toggles are re-enabled so the user can choose devices again after capture ends.
             TogglesEnabled = true;
-            if (Joy1Toggle)
+            if (Joy1Toggle && ListeningForJoy1)
             {
                 ActiveJoystick1.Unacquire();
                 ActiveJoystick1.Dispose();
                 ListeningForJoy1 = false;
             }
-            if (Joy2Toggle)
+            if (Joy2Toggle && ListeningForJoy2)
             {
                 ActiveJoystick2.Unacquire();
                 ActiveJoystick2.Dispose();
@@ -442,9 +442,9 @@ namespace PluginDesigner.ViewModels
                         relativeXa = relativeX1;
                         relativeYa = relativeY1;
                     }
-                    // At least one point must already be recorded. Last() throws on an empty list,
-                    // which happens right after a "clear" command.
-                    string lastPos = LastCords.Last();
+                    // With no point recorded yet, at the start or right after a "clear" command,
+                    // the offset is taken from the centre itself.
+                    string lastPos = LastCords.LastOrDefault() ?? "0, 0";
                     int x3;
                     int y3;
                     // Entries are stored as "X, Y". The Y part keeps a leading space, and
