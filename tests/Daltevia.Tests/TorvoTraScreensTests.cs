@@ -47,8 +47,8 @@ namespace Daltevia.Tests
 
         private static object Call(string type, string method) => Internal(type).GetMethod(method).Invoke(null, null);
 
-        private static string Details(string name, string mode, bool firstLoaded) =>
-            $"<GPDetails GPName=\"{name}\" GPIcon=\"{name}\\{name}.png\" ModeName=\"{mode}\" ModeType=\"Standard\" FirstLoaded=\"{firstLoaded}\" LinkedTo=\"\" GPVideo=\"\" DIP=\"\" EID=\"\" " +
+        private static string Details(string name, string mode, bool firstLoaded, string type = "Standard") =>
+            $"<GPDetails GPName=\"{name}\" GPIcon=\"{name}\\{name}.png\" ModeName=\"{mode}\" ModeType=\"{type}\" FirstLoaded=\"{firstLoaded}\" LinkedTo=\"\" GPVideo=\"\" DIP=\"\" EID=\"\" " +
             "PluginVersion=\"1.0\" PluginDescription=\"\" PluginSetup=\"\" Ep1=\"\" Ep2=\"\" Ep3=\"\" Ep4=\"\" Ep5=\"\" />";
 
         private void Write(string relative, string xml)
@@ -59,11 +59,12 @@ namespace Daltevia.Tests
         }
 
         [Fact]
-        public async Task LoadPluginListsTheFirstLoadedModeOfEachInstalledPlugin()
+        public async Task LoadPluginListsTheFirstLoadedModeOfEachInstalledPluginOfAnyModeType()
         {
             Write(Path.Combine("Race", "Standard", "Drive.xml"), "<DalteviaXmlFile>" + Details("Race", "Drive", true) + "</DalteviaXmlFile>");
             Write(Path.Combine("Race", "Standard", "Fly.xml"), "<DalteviaXmlFile>" + Details("Race", "Fly", false) + "</DalteviaXmlFile>");
-            Write(Path.Combine("Boat", "Standard", "Sail.xml"), "<DalteviaXmlFile>" + Details("Boat", "Sail", true) + "</DalteviaXmlFile>");
+            // A new plugin's first mode in the designer is of the type Misc.
+            Write(Path.Combine("Boat", "Misc", "Sail.xml"), "<DalteviaXmlFile>" + Details("Boat", "Sail", true, "Misc") + "</DalteviaXmlFile>");
             SetMain("RootFolder", temp);
             SetProfiles(new ObservableCollection<GPDetail>());
 

@@ -1000,7 +1000,7 @@ namespace TorvoTra
 
                 // A file is considered only if its path contains one of these markers. A path
                 // containing several markers is examined once per marker.
-                string[] markers = new string[] { Strings.ProfileMarker1(), Strings.ProfileMarker2(), Strings.ProfileMarker3(), Strings.DefaultArg4() };
+                string[] markers = new string[] { Strings.ProfileMarker1(), Strings.ProfileMarker2(), Strings.ProfileMarker3(), Strings.ProfileMarker4(), Strings.DefaultArg4() };
 
                 foreach (string marker in markers)
                 {

@@ -6,8 +6,9 @@ namespace TorvoTra
     /// <summary>
     /// The names, patterns and keys DalteviaMain reads. The attribute names are those of the
     /// GPDetails element that DataService writes; the profile markers are the mode types
-    /// (Character, Vehicle, Interface, and Standard, the type of the stock plugin shipped beside
-    /// the program as Daltevia and copied into RootFolder, as the settings' first LastActiveMode).
+    /// (Character, Vehicle, Interface and Misc, the types the designer writes, and Standard, the
+    /// type of the stock plugin shipped beside the program as Daltevia and copied into RootFolder,
+    /// as the settings' first LastActiveMode).
     /// Texts that no file of the program fixes stay hidden: each returns its own name.
     /// </summary>
     static class Strings
@@ -34,6 +35,7 @@ namespace TorvoTra
         public static string ProfileMarker1() => "Character";
         public static string ProfileMarker2() => "Vehicle";
         public static string ProfileMarker3() => "Interface";
+        public static string ProfileMarker4() => "Misc";
 
         // GPDetails attributes, in the order of the GPDetail constructor
         public static string IdAttribute() => "GPName";
