@@ -94,11 +94,16 @@ namespace Daltevia.Tests
         [Theory]
         [InlineData("1.1", true)]
         [InlineData("1.0", false)]
-        public async Task HubOffersTheManagerUpdateWhenTheLibraryHasAnotherVersion(string libraryVersion, bool update)
+        public async Task HubOffersTheManagerUpdateOfAnInstalledPluginOlderThanTheLibrarys(string libraryVersion, bool update)
         {
-            Write(Path.Combine("Race", "Daltevia_Race.xml"),
-                "<plugin name=\"Race\" icon=\"Race\\Race.png\" mode=\"Drive\" mode_type=\"Standard\" speechready=\"\" spopsuc=\"\" tvron1=\"\" tvron2=\"\" " +
-                "tvrofff1=\"off1\" tvrofff2=\"off2\" CmdEngApp=\"\" modename=\"\" banner=\"\" version=\"1.0\" author=\"Ann\" description=\"Cars\" firstloaded=\"0\" />");
+            // The plugin's first mode and a second one, as the plugin manager writes them.
+            Directory.CreateDirectory(Path.Combine(temp, "Race", "Character"));
+            foreach (var mode in new[] { "Drive", "Fly" })
+            {
+                var written = new global::PluginManager.Models.GPDetail("Race", "Race.png", mode, "Character", "", mode == "Drive",
+                    "", "0", "Custom", "1.0", "Cars", "", "", "", "", "", "");
+                new global::PluginManager.Services.DataService().SaveNewModeXml(written, Path.Combine(temp, "Race", "Character", mode + ".xml"));
+            }
             var library = Path.Combine(temp, "PluginList.xml");
             File.WriteAllText(library, $"<plugins><plugin name=\"Race\" version=\"{libraryVersion}\" icon=\"r.png\" description=\"Cars\" author=\"Ann\" url=\"http://localhost/Race.zip\" CPU=\"\" GPU=\"\" OS=\"\" PN=\"\" RAM=\"\" /></plugins>");
             global::PluginManager.PathTools.PluginListAddress = library;
@@ -112,7 +117,7 @@ namespace Daltevia.Tests
             hub.GetInstalledPluginData();
             await (Task)typeof(DalteviaViewModel).GetMethod("DownloadManagerBK", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(hub, null);
 
-            Assert.Equal("1.0", hub.InstalledPlugins.Single().PluginVersion);
+            Assert.Equal("Race 1.0", hub.InstalledPlugins.Single().GPName + " " + hub.InstalledPlugins.Single().PluginVersion);
             Assert.Equal(new[] { "Ann", libraryVersion, "http://localhost/Race.zip" },
                 new[] { hub.AvailablePlugins.Single().Author, hub.AvailablePlugins.Single().PluginVersion, hub.AvailablePlugins.Single().PluginS3Location });
             Assert.Equal(update, hub.ShowManagerUpdateButton);

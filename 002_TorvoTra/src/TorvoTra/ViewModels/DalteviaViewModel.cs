@@ -757,7 +757,9 @@ namespace TorvoTra.ViewModels
 
         public void GetInstalledPluginData()
         {
-            var files = System.IO.Directory.EnumerateFiles(Constants.InstalledPluginsPath, "Daltevia_*.xml", SearchOption.AllDirectories);
+            // The mode files under the plugins folder: each plugin's first-loaded GPDetails entry
+            // names it and its version, as the plugin manager lists them.
+            var files = System.IO.Directory.EnumerateFiles(Constants.InstalledPluginsPath, "*.xml", SearchOption.AllDirectories);
 
             foreach (var file in files)
             {
@@ -775,32 +777,32 @@ namespace TorvoTra.ViewModels
                     {
                         if (reader.IsStartElement())
                         {
-                            if (reader.MoveToAttribute("name"))
+                            if (reader.MoveToAttribute("GPName"))
                             {
-                                var pName = reader.GetAttribute("name");
-                                var pIcon = Path.Combine(Constants.InstalledPluginsPath, reader.GetAttribute("icon"));
-                                var pMode = reader.GetAttribute("mode");
-                                var pType = reader.GetAttribute("mode_type");
-                                var pSpReady = reader.GetAttribute("speechready");
-                                var pSpOpSuc = reader.GetAttribute("spopsuc");
-                                var pSpTvr1 = reader.GetAttribute("tvron1");
-                                var pSpTvr2 = reader.GetAttribute("tvron2");
-                                var pSpTvr3 = reader.GetAttribute("tvrofff1");
-                                var pSpTvr4 = reader.GetAttribute("tvrofff2");
-                                var pAppHttc = reader.GetAttribute("CmdEngApp");
-                                var pModeSt = reader.GetAttribute("modename");
-                                var pBanner = reader.GetAttribute("banner");
-                                var pVersion = reader.GetAttribute("version");
-                                var pAuthor = reader.GetAttribute("author");
-                                var pDescription = reader.GetAttribute("description");
+                                var pName = reader.GetAttribute("GPName");
+                                var pIcon = Path.Combine(Constants.InstalledPluginsPath, reader.GetAttribute("GPIcon"));
+                                var pMode = reader.GetAttribute("ModeName");
+                                var pType = reader.GetAttribute("ModeType");
+                                var pLinkedTo = reader.GetAttribute("LinkedTo");
+                                var pVideo = reader.GetAttribute("GPVideo");
+                                var pDip = reader.GetAttribute("DIP");
+                                var pEid = reader.GetAttribute("EID");
+                                var pEp3 = reader.GetAttribute("Ep3");
+                                var pEp5 = reader.GetAttribute("Ep5");
+                                var pSetup = reader.GetAttribute("PluginSetup");
+                                var pEp1 = reader.GetAttribute("Ep1");
+                                var pEp2 = reader.GetAttribute("Ep2");
+                                var pVersion = reader.GetAttribute("PluginVersion");
+                                var pEp4 = reader.GetAttribute("Ep4");
+                                var pDescription = reader.GetAttribute("PluginDescription");
                                 FirstLoaded = false;
 
-                                if (reader.GetAttribute("firstloaded").Equals("0"))
+                                if (reader.GetAttribute("FirstLoaded").Equals(bool.TrueString))
                                 {
                                     FirstLoaded = true;
-                                    InstalledPlugins.Add(new GPDetail(pName, pIcon, pMode, pType, pSpReady, FirstLoaded,
-                                        pSpOpSuc, pSpTvr1, pSpTvr2, pVersion, pDescription, pAppHttc, pModeSt, pBanner,
-                                        pSpTvr3, pAuthor, pSpTvr4));
+                                    InstalledPlugins.Add(new GPDetail(pName, pIcon, pMode, pType, pLinkedTo, FirstLoaded,
+                                        pVideo, pDip, pEid, pVersion, pDescription, pSetup, pEp1, pEp2,
+                                        pEp3, pEp4, pEp5));
                                 }
                             }
                         }
