@@ -91,6 +91,20 @@ namespace Daltevia.Tests
                 new object[] { read.GPName, read.ModeName, read.ModeType, read.FirstLoaded, read.PluginVersion, read.PluginDescription });
         }
 
+        [Fact]
+        public void InfoShowsTheCommandsOfTheActiveModesOwnFile()
+        {
+            Write(Path.Combine("Race", "Misc", "Drive.xml"), "<DalteviaXmlFile>" + Details("Race", "Drive", true, "Misc") +
+                "<ECommand SpknCmd=\"boost\" Cat=\"\" SimCmd=\"False\" Partof=\"\" HasSimCmds=\"False\" HasRevCmd=\"False\" IsOppositeCmd=\"False\" RevCmd=\"\" " +
+                "RevMp3=\"\" HasChangeMode=\"False\" ModeToChangeTo=\"\" HasRevAction=\"False\" Descrip=\"\" CritNotes=\"\" /></DalteviaXmlFile>");
+            Write(Path.Combine("Local", "ActiveMode.xml"), "<DalteviaXmlFile>" + Details("Race", "Drive", true, "Misc") + "</DalteviaXmlFile>");
+            SetMain("RootFolder", temp);
+
+            var info = new InfoViewModel();
+
+            Assert.Equal("Race Drive boost", info.PluginInfo.GPName + " " + info.PluginInfo.ModeName + " " + info.ECommands.Single().SpknCmd);
+        }
+
         [Theory]
         [InlineData("1.1", true)]
         [InlineData("1.0", false)]

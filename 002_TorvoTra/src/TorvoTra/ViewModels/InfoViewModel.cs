@@ -37,11 +37,12 @@ namespace TorvoTra.ViewModels
             data.LoadDaXML(Constants.GetModelsDataPath());
             PluginInfo = data.GetGPDetails().ElementAt(0);
 
-            // The commands are read from the mode file the plugin loaded last.
+            // The commands are read from the active mode's own file: <plugins>\<plugin>\<mode type>\<mode>.xml.
             ECommands = new List<ECommand>();
-            if (File.Exists(Constants.CmdEng.LastActiveMode))
+            var modeFile = Path.Combine(Constants.InstalledPluginsPath, PluginInfo.GPName, PluginInfo.ModeType, PluginInfo.ModeName + ".xml");
+            if (File.Exists(modeFile))
             {
-                data.LoadDaXML(Constants.CmdEng.LastActiveMode);
+                data.LoadDaXML(modeFile);
                 ECommands = data.GetECommands();
             }
 
