@@ -70,10 +70,14 @@ namespace SimpleWPF.Dialog
 
         public T OpenDialog<T>(DialogViewModelBase<T> viewModel)
         {
-            // A window shows once, and only on the thread that made it: later or other-thread calls get a new one.
-            bool ownThread = !(window is DispatcherObject owner) || owner.CheckAccess();
-            IDialogWindow dialog = windowUsed || !ownThread ? (IDialogWindow)Activator.CreateInstance(window.GetType()) : window;
-            windowUsed |= ownThread;
+            // A call from another thread shows the dialog on the thread that made the window (a worker thread can't make one).
+            if (window is DispatcherObject owner && !owner.CheckAccess())
+            {
+                return owner.Dispatcher.Invoke(() => OpenDialog(viewModel));
+            }
+            // A window shows once: later calls get a new one.
+            IDialogWindow dialog = windowUsed ? (IDialogWindow)Activator.CreateInstance(window.GetType()) : window;
+            windowUsed = true;
             dialog.DataContext = viewModel;
             dialog.ShowDialog();
             return viewModel.DialogResult;
