@@ -47,8 +47,8 @@ namespace Daltevia.Tests
 
         private static object Call(string type, string method) => Internal(type).GetMethod(method).Invoke(null, null);
 
-        private static string Details(string name, string mode, bool firstLoaded) =>
-            $"<GPDetails GPName=\"{name}\" GPIcon=\"{name}\\{name}.png\" ModeName=\"{mode}\" ModeType=\"Standard\" FirstLoaded=\"{firstLoaded}\" LinkedTo=\"\" GPVideo=\"\" DIP=\"\" EID=\"\" " +
+        private static string Details(string name, string mode, bool firstLoaded, string type = "Standard") =>
+            $"<GPDetails GPName=\"{name}\" GPIcon=\"{name}\\{name}.png\" ModeName=\"{mode}\" ModeType=\"{type}\" FirstLoaded=\"{firstLoaded}\" LinkedTo=\"\" GPVideo=\"\" DIP=\"\" EID=\"\" " +
             "PluginVersion=\"1.0\" PluginDescription=\"\" PluginSetup=\"\" Ep1=\"\" Ep2=\"\" Ep3=\"\" Ep4=\"\" Ep5=\"\" />";
 
         private void Write(string relative, string xml)
@@ -59,11 +59,12 @@ namespace Daltevia.Tests
         }
 
         [Fact]
-        public async Task LoadPluginListsTheFirstLoadedModeOfEachInstalledPlugin()
+        public async Task LoadPluginListsTheFirstLoadedModeOfEachInstalledPluginOfAnyModeType()
         {
             Write(Path.Combine("Race", "Standard", "Drive.xml"), "<DalteviaXmlFile>" + Details("Race", "Drive", true) + "</DalteviaXmlFile>");
             Write(Path.Combine("Race", "Standard", "Fly.xml"), "<DalteviaXmlFile>" + Details("Race", "Fly", false) + "</DalteviaXmlFile>");
-            Write(Path.Combine("Boat", "Standard", "Sail.xml"), "<DalteviaXmlFile>" + Details("Boat", "Sail", true) + "</DalteviaXmlFile>");
+            // A new plugin's first mode in the designer is of the type Misc.
+            Write(Path.Combine("Boat", "Misc", "Sail.xml"), "<DalteviaXmlFile>" + Details("Boat", "Sail", true, "Misc") + "</DalteviaXmlFile>");
             SetMain("RootFolder", temp);
             SetProfiles(new ObservableCollection<GPDetail>());
 
@@ -90,14 +91,33 @@ namespace Daltevia.Tests
                 new object[] { read.GPName, read.ModeName, read.ModeType, read.FirstLoaded, read.PluginVersion, read.PluginDescription });
         }
 
+        [Fact]
+        public void InfoShowsTheCommandsOfTheActiveModesOwnFile()
+        {
+            Write(Path.Combine("Race", "Misc", "Drive.xml"), "<DalteviaXmlFile>" + Details("Race", "Drive", true, "Misc") +
+                "<ECommand SpknCmd=\"boost\" Cat=\"\" SimCmd=\"False\" Partof=\"\" HasSimCmds=\"False\" HasRevCmd=\"False\" IsOppositeCmd=\"False\" RevCmd=\"\" " +
+                "RevMp3=\"\" HasChangeMode=\"False\" ModeToChangeTo=\"\" HasRevAction=\"False\" Descrip=\"\" CritNotes=\"\" /></DalteviaXmlFile>");
+            Write(Path.Combine("Local", "ActiveMode.xml"), "<DalteviaXmlFile>" + Details("Race", "Drive", true, "Misc") + "</DalteviaXmlFile>");
+            SetMain("RootFolder", temp);
+
+            var info = new InfoViewModel();
+
+            Assert.Equal("Race Drive boost", info.PluginInfo.GPName + " " + info.PluginInfo.ModeName + " " + info.ECommands.Single().SpknCmd);
+        }
+
         [Theory]
         [InlineData("1.1", true)]
         [InlineData("1.0", false)]
-        public async Task HubOffersTheManagerUpdateWhenTheLibraryHasAnotherVersion(string libraryVersion, bool update)
+        public async Task HubOffersTheManagerUpdateOfAnInstalledPluginOlderThanTheLibrarys(string libraryVersion, bool update)
         {
-            Write(Path.Combine("Race", "Daltevia_Race.xml"),
-                "<plugin name=\"Race\" icon=\"Race\\Race.png\" mode=\"Drive\" mode_type=\"Standard\" speechready=\"\" spopsuc=\"\" tvron1=\"\" tvron2=\"\" " +
-                "tvrofff1=\"off1\" tvrofff2=\"off2\" CmdEngApp=\"\" modename=\"\" banner=\"\" version=\"1.0\" author=\"Ann\" description=\"Cars\" firstloaded=\"0\" />");
+            // The plugin's first mode and a second one, as the plugin manager writes them.
+            Directory.CreateDirectory(Path.Combine(temp, "Race", "Character"));
+            foreach (var mode in new[] { "Drive", "Fly" })
+            {
+                var written = new global::PluginManager.Models.GPDetail("Race", "Race.png", mode, "Character", "", mode == "Drive",
+                    "", "0", "Custom", "1.0", "Cars", "", "", "", "", "", "");
+                new global::PluginManager.Services.DataService().SaveNewModeXml(written, Path.Combine(temp, "Race", "Character", mode + ".xml"));
+            }
             var library = Path.Combine(temp, "PluginList.xml");
             File.WriteAllText(library, $"<plugins><plugin name=\"Race\" version=\"{libraryVersion}\" icon=\"r.png\" description=\"Cars\" author=\"Ann\" url=\"http://localhost/Race.zip\" CPU=\"\" GPU=\"\" OS=\"\" PN=\"\" RAM=\"\" /></plugins>");
             global::PluginManager.PathTools.PluginListAddress = library;
@@ -111,7 +131,7 @@ namespace Daltevia.Tests
             hub.GetInstalledPluginData();
             await (Task)typeof(DalteviaViewModel).GetMethod("DownloadManagerBK", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(hub, null);
 
-            Assert.Equal("1.0", hub.InstalledPlugins.Single().PluginVersion);
+            Assert.Equal("Race 1.0", hub.InstalledPlugins.Single().GPName + " " + hub.InstalledPlugins.Single().PluginVersion);
             Assert.Equal(new[] { "Ann", libraryVersion, "http://localhost/Race.zip" },
                 new[] { hub.AvailablePlugins.Single().Author, hub.AvailablePlugins.Single().PluginVersion, hub.AvailablePlugins.Single().PluginS3Location });
             Assert.Equal(update, hub.ShowManagerUpdateButton);
