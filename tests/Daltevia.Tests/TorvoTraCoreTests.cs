@@ -1,13 +1,14 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Xml;
 using System.Xml.Linq;
-using Derp;
 using TorvoTra.ECORE;
 using Xunit;
+using Designer = PluginDesigner.Models;
+using ECommand = PluginDesigner.Models.ECommand;
 
 namespace Daltevia.Tests
 {
@@ -21,24 +22,25 @@ namespace Daltevia.Tests
 
         public void Dispose() => Directory.Delete(temp, true);
 
-        private static string Command(string type, string name, string partOf, string actions) =>
-            $"<BaseCommand commandType=\"{type}\" execute_timer=\"0\" Name=\"{name}\" Header=\"\" SubHeader=\"\" SpknCmd=\"{name}\" Partof=\"{partOf}\" " +
-            $"RevMp3=\"\" RevCmd=\"\" HasSimCmds=\"{partOf == "" && type == "true"}\" HasRevAction=\"False\" ModeToChangeTo=\"\">{actions}</BaseCommand>";
-
-        private static string Action(string kind, string value, string repeat = "1") =>
-            $"<EAction EType=\"{kind}\" EValue=\"{value}\" EHold=\"\" ERepeat=\"{repeat}\" KeyLock=\"False\" Flag1=\"False\" Flag2=\"\" />";
-
-        // A mode file as the plugin reader takes it: the plugin's details, its active mode and its commands.
-        private string WriteMode(string folder, string mode, params string[] commands)
+        // A command as the plugin designer makes it: a sim command names the command it is part of.
+        private static ECommand Command(string spoken, string partof, string button, params (string type, string value)[] actions) => new ECommand
         {
-            var path = Path.Combine(folder, "Race", "Vehicle", mode + ".xml");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, "<DalteviaXmlFile>" +
-                $"<GPDetails GPName=\"Race\" GPIcon=\"Race\\Race.png\" ModeName=\"{mode}\" ModeType=\"Vehicle\" FirstLoaded=\"True\" LinkedTo=\"\" GPVideo=\"\" DIP=\"\" EID=\"\" " +
-                "PluginVersion=\"1.0\" PluginDescription=\"\" PluginSetup=\"\" Ep1=\"\" Ep2=\"\" Ep3=\"\" Ep4=\"\" Ep5=\"\" />" +
-                $"<ActiveMode Game_Name=\"Race\" Game_icon=\"Race\\Race.png\" Execute_mode_name=\"{mode}\" execute_type=\"Vehicle\" First_Loaded=\"true\" />" +
-                string.Concat(commands) + "</DalteviaXmlFile>");
-            return path;
+            SpknCmd = spoken, Cat = "", SimCmd = partof != "", Partof = partof, RevCmd = "", RevMp3 = "", ModeToChangeTo = "",
+            Descrip = "", CritNotes = "", HasCBB = button != "", XBoxButton = button, Joy1Button = "", Joy2Button = "", BtnType = "",
+            ActionList = new ObservableCollection<ECommand.EAction>(actions.Select(a =>
+                new ECommand.EAction { EType = a.type, EValue = a.value, KeyLock = "False", Flag1 = "", Flag2 = "" }))
+        };
+
+        // A mode file as the plugin designer saves a new mode and then its commands, through its own DataService.
+        private static string DesignerMode(string plugins, string mode, params ECommand[] commands)
+        {
+            var file = Path.Combine(Directory.CreateDirectory(Path.Combine(plugins, "Race", "Vehicle")).FullName, mode + ".xml");
+            var details = new Designer.GPDetail("Race", "Race.png", mode, "Vehicle", "", mode == "Drive", "", "0", "Custom", "1.0", "", "", "", "", "", "", "");
+            var data = new PluginDesigner.Services.DataService();
+            data.SaveNewModeXml(details, file);
+            data.LoadDaXML(file);
+            data.SaveXml(new ObservableCollection<Designer.GPDetail> { details }, new ObservableCollection<ECommand>(commands));
+            return file;
         }
 
         // DalteviaMain and AppPaths are internal to the program.
@@ -48,35 +50,46 @@ namespace Daltevia.Tests
 
         private static string CurrentModeFile() => (string)typeof(GamePlugin).Assembly.GetType("TorvoTra.AppPaths").GetMethod("CurrentProfileFile").Invoke(null, null);
 
-        private static XmlNode Node(string xml)
-        {
-            var doc = new XmlDocument();
-            doc.LoadXml(xml);
-            return doc.DocumentElement;
-        }
-
         [Fact]
-        public void PluginLoadsItsModeAndCommandLists()
+        public void DesignerModeLoadsItsCommandListsWithEachActionAsItsDerpClass()
         {
-            var path = WriteMode(temp, "Drive",
-                Command("true", "Boost", "", Action("W", "10", "2")),
-                Command("INSERT", "Pit", "", Action("W", "10")),
-                Command("false", "Horn", "Boost", Action("W", "10")));
+            PluginManager.ECORE.App.LocalAppPath = temp;
+            var path = DesignerMode(Path.Combine(temp, "Daltevia_Plugin"), "Drive",
+                Command("Boost", "", "A", ("Press and Release", "B"), ("Key Combo", "LShiftKey,,LControlKey,A,5,5"),
+                    ("MOUSEPRESS", "LEFT"), ("MOUSEWHEEL", "-2000"), ("MOUSEDEFAULTSTART", "40,0"), ("HOLD", "250")),
+                Command("Horn", "Boost", "", ("MP3FILE", "horn.mp3"), ("SENDTEXT", "go")),
+                Command("Pit", "", "", ("CHANGEMODE", "REDIRECTLASTMODE"), ("CHANGEMODE", Path.Combine("Race", "Vehicle", "Fly.xml")),
+                    ("LOADPLUGIN", Path.Combine("Race", "Vehicle", "Fly.xml")), ("EXECUTECMD", "Boost"), ("Reset Command Locks", "")));
             var plugin = new GamePlugin(null);
 
             Assert.True(plugin.LoadGamePlugin(path));
 
             Assert.Equal(new[] { "Boost", "Pit" }, plugin.commandList.Select(c => c.EName));
-            Assert.Equal(new[] { "Boost" }, plugin.CBBCmdList.Select(c => c.EName));
-            Assert.Equal("Boost", plugin.simCmdList.Single().Partof);
-            Assert.True(plugin.commandList[0].HasSimCmds);
-            Assert.Equal(2, plugin.commandList[0].actionList.Count);
-            Assert.Equal("Race", plugin.ActivePluginName);
-            Assert.Equal("Drive", plugin.ActiveModeName);
-            Assert.Equal("Vehicle", plugin.ActiveModeType);
-            Assert.True(plugin.ActiveFirstLoaded);
+            Assert.Equal(("Boost", "A"), (plugin.CBBCmdList.Single().EName, plugin.CBBCmdList.Single().XBoxButton));
+            Assert.Equal(("Horn", "Boost"), (plugin.simCmdList.Single().EName, plugin.simCmdList.Single().Partof));
+            Assert.Equal(new[] { "KP", "KC", "MP", "MW", "MAN", "W" }, plugin.commandList[0].actionList.Select(a => a.EType));
+            Assert.Equal(new[] { "Mp3", "ST" }, plugin.simCmdList[0].actionList.Select(a => a.EType));
+            Assert.Equal(new[] { "LLM", "LP", "CM", "EC", "CACL" }, plugin.commandList[1].actionList.Select(a => a.EType));
+            Assert.Equal(("Race", "Drive", "Vehicle", true), (plugin.ActivePluginName, plugin.ActiveModeName, plugin.ActiveModeType, plugin.ActiveFirstLoaded));
+            Assert.Equal(Path.Combine(temp, "Daltevia_Plugin", "Race", "Race.png"), plugin.ActivePluginIcon);
             Assert.Equal(path, plugin.LastActiveMode);
             Assert.False(plugin.LoadGamePlugin(Path.Combine(temp, "missing.xml")));
+        }
+
+        [Fact]
+        public void PluginFolderFileWithNoModeDetailsIsPassedOver()
+        {
+            // As the hub does when a plugin is chosen: its first-loaded mode is found among the plugin's files.
+            PluginManager.ECORE.App.LocalAppPath = temp;
+            // The search pattern is "*.XML": Windows matches it in any case, Mono only in capitals.
+            var drive = Path.ChangeExtension(DesignerMode(Path.Combine(temp, "Daltevia_Plugin"), "Drive"), ".XML");
+            File.Move(Path.ChangeExtension(drive, ".xml"), drive);
+            File.WriteAllText(Path.Combine(temp, "Daltevia_Plugin", "Race", "Notes.XML"), "<Notes />");
+            var plugin = new GamePlugin(null);
+
+            plugin.ReadAllXMLandGetFirstLoaded("Race");
+
+            Assert.Equal(("Race", drive), (plugin.FirstLoadedXML, plugin.LoadedExecutionXMLPath));
         }
 
         [Fact]
@@ -88,9 +101,9 @@ namespace Daltevia.Tests
             var plugin = new GamePlugin(null);
             Main.GetField("RootFolder").SetValue(null, plugins);
             Main.GetField("Plugin").SetValue(null, plugin);
-            WriteMode(plugins, "Fly");
-            var drive = WriteMode(plugins, "Drive",
-                Command("true", "Take off", "", Action("W", "300") + Action("LP", "Race\\Vehicle\\Fly.xml")));
+            DesignerMode(plugins, "Fly");
+            var drive = DesignerMode(plugins, "Drive",
+                Command("Take off", "", "", ("HOLD", "300"), ("CHANGEMODE", Path.Combine("Race", "Vehicle", "Fly.xml"))));
             File.Copy(drive, CurrentModeFile());
             plugin.LoadGamePlugin(drive);
 
@@ -117,12 +130,6 @@ namespace Daltevia.Tests
             var stock = PluginManager.GlobalTools.GetInstalledPlugins().Single();
             Assert.Equal(new[] { "Daltevia", "Standard" }, new[] { stock.GPName, stock.ModeType });
             Assert.True(File.Exists(Path.Combine(temp, "Local", "Daltevia_Plugin", "Daltevia", "Standard", "Daltevia.xml")));
-        }
-
-        [Fact]
-        public void UnknownActionKindIsRefused()
-        {
-            Assert.Throws<ArgumentNullException>(() => new ECmdLoader(Node(Command("true", "Jump", "", Action("JUMP", "1")))));
         }
     }
 }

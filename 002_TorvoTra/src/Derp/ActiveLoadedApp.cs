@@ -147,6 +147,6 @@ namespace Derp
 
         public const string OpenDropDownAction = "open";
 
-        public static string KeyLockOn => Constants.룞();
+        public static string KeyLockOn => Constants.FlagOn();
     }
 }

@@ -4,7 +4,7 @@ namespace Derp
 {
     /// <summary>
     /// The names ECmdLoader reads from a command node and its action nodes (the names the plugin
-    /// designer writes), the prefix of the action kinds, the value that turns a flag on, and the
+    /// designer writes), the namespace of the action classes, the values that turn a flag on, and the
     /// punctuation typed without Shift. The texts of the error messages stay hidden: each returns
     /// its own name.
     /// </summary>
@@ -36,8 +36,12 @@ namespace Derp
         // Namespace of the action classes
         public static string 뤛() => "Derp.";
 
-        // A flag's on value, as the designer writes a bool
+        // A flag's on value, as the designer writes a bool (a key action's KeyLock)
         public static string 룞() => bool.TrueString;
+
+        // The on value of a mode change's KeyLock and an mp3's random Flag1, as the designer
+        // writes them; the off value is "KeyLoad"
+        public static string FlagOn() => "RandomMp3List";
 
         public static string 룀() => nameof(룀);
 

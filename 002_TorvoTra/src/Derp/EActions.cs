@@ -4,14 +4,15 @@ using TorvoTra.Helpers;
 namespace Derp
 {
     /// <summary>
-    /// Base of the action classes that ECmdLoader builds from a command's action nodes by kind
-    /// name ("Derp." + EType). Each action keeps the values of its node and runs with ERun.
+    /// Base of the action classes that ECmdLoader builds from a command's action nodes, by the
+    /// class that its table gives for the node's EType. Each action keeps the values of its node
+    /// and runs with ERun.
     /// </summary>
     public abstract class EActions
     {
         protected EActions(string ThisValue)
         {
-            // The kind is the class name, the same text the action node carries as EType.
+            // The kind is the class name, the one ECmdLoader's table gives for the node's EType.
             EType = GetType().Name;
         }
 

@@ -37,6 +37,23 @@ namespace Derp
         private Random rnd2 = new Random();
         private Random rnd3 = new Random();
         private Random rnd4 = new Random();
+
+        /// <summary>
+        /// The action kinds that the plugin designer writes as EType, each to the action class
+        /// that does it. A mode change names its target in its value: back to the last mode, the
+        /// master mode it is in, or a mode file.
+        /// </summary>
+        private static readonly Dictionary<string, string> ActionClasses = new Dictionary<string, string>
+        {
+            { "Press and Release", "KP" }, { "Press and Hold", "KD" }, { "Release", "KU" }, { "Key Combo", "KC" },
+            { "Reset Key Monitors", "RAKM" }, { "Reset Command Locks", "CACL" },
+            { "MOUSEPRESS", "MP" }, { "MOUSEHOLD", "MD" }, { "MOUSEUP", "MU" }, { "MOUSEWHEEL", "MW" },
+            { "MOUSEDEFAULTSTART", "MAN" }, { "MOUSEMOVE", "RTP" }, { "MOUSEDOWN", "MMR" }, { "MOUSEDISTART", "MMAR" },
+            { "MOUSEDASTART", "MSP" }, { "MOUSEDAEND", "MEP" },
+            { "HOLD", "W" }, { "LOADAPP", "LA" }, { "OPENWEBSITE", "LW" }, { "SENDTEXT", "ST" }, { "MP3FILE", "Mp3" },
+            { "CHANGEMODE", "LP" }, { "REDIRECTLASTMODE", "LLM" }, { "REDIRECTMASTER", "LLMM" },
+            { "LOADPLUGIN", "CM" }, { "EXECUTECMD", "EC" },
+        };
         public ECmdLoader(string daName)
         {
             EName = daName;
@@ -81,9 +98,13 @@ namespace Derp
                     string EKeyLock = node.Attributes.GetNamedItem(Constants.뤪()).Value;
                     string EFlag = node.Attributes.GetNamedItem(Constants.룱()).Value;
                     string variant = node.Attributes.GetNamedItem(Constants.뤉()).Value;
-                    // The action type name is built by prepending a prefix to the kind attribute.
-                    // An unknown kind gives a null type, and CreateInstance then throws.
-                    Type? type = Type.GetType(Constants.뤛() + EValueKind);
+                    // The action type name is built by prepending a prefix to the class of the kind
+                    // (of the value, for a mode change). An unknown kind gives a null type, and
+                    // CreateInstance then throws.
+                    if (EValueKind == "CHANGEMODE" && ActionClasses.ContainsKey(EValue))
+                        EValueKind = EValue;
+                    ActionClasses.TryGetValue(EValueKind, out string actionClass);
+                    Type? type = Type.GetType(Constants.뤛() + actionClass);
                     // The constructor found must accept five strings in the order value, hold, key
                     // lock, flag, variant.
                     object? instance = Activator.CreateInstance(type, new object[] { EValue, EHold, EKeyLock, EFlag, variant });
@@ -121,7 +142,7 @@ namespace Derp
                 // the remaining actions and the random pick.
                 if (!룖.뤟.룈뤯)
                 {
-                    if (cmd.Flag1 == Constants.룞())
+                    if (cmd.Flag1 == Constants.FlagOn())
                     {
                         RandomCBBActionsList.Add(cmd);
                         PlayCBBRandom = true;
@@ -197,7 +218,7 @@ namespace Derp
             {
                 if(!룖.뤟.룈뤯)
                 {
-                    if (cmd.Flag1 == Constants.룞())
+                    if (cmd.Flag1 == Constants.FlagOn())
                     {
                         RandomActionsList.Add(cmd);
                         PlayRandom = true;
@@ -265,7 +286,7 @@ namespace Derp
             {
                 if (!룖.뤟.룈뤯)
                 {
-                    if (cmd.Flag1 == Constants.룞())
+                    if (cmd.Flag1 == Constants.FlagOn())
                     {
                         ECRandomActionsList.Add(cmd);
                         PlayECRandom = true;
@@ -332,7 +353,7 @@ namespace Derp
             {
                 if (!룖.뤟.룈뤎)
                 {
-                    if (cmd.Flag1 == Constants.룞())
+                    if (cmd.Flag1 == Constants.FlagOn())
                     {
                         SimCmdRandoActionsList.Add(cmd);
                         PlaySimRandom = true;

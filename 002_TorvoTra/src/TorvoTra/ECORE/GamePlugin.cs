@@ -18,13 +18,13 @@ namespace TorvoTra.ECORE
     public class GamePlugin : ObservableObject
     {
         /// <summary>
-        /// Receives both "true" and "INSERT" commands, in file order.
+        /// Receives every command that is not a sim command, in file order.
         /// </summary>
         public List<ECmdLoader> commandList;
         public List<ECmdLoader> simCmdList;
         /// <summary>
-        /// Receives only "true" commands, as separate ECmdLoader objects from the ones in
-        /// commandList.
+        /// Receives only the commands bound to a controller button, as separate ECmdLoader
+        /// objects from the ones in commandList.
         /// </summary>
         public List<ECmdLoader> CBBCmdList;
         GPDetail _LoadedPlugin;
@@ -155,23 +155,30 @@ namespace TorvoTra.ECORE
             XmlNodeList gamePluginList = docu.DocumentElement.ChildNodes;
             foreach (XmlNode node in gamePluginList)
             {
-                // Uses Contains, so any element whose name includes "BaseCommand" is treated as a
-                // command.
-                if (node.Name.Contains("BaseCommand"))
+                // Uses Contains, so any element whose name includes "ECommand" is treated as a
+                // command: the commands of the mode file that the plugin designer writes.
+                if (node.Name.Contains("ECommand"))
                 {
-                    // All five attributes must be present for this branch. Otherwise only
-                    // commandType is checked below.
-                    if (
-                        node.Attributes.GetNamedItem("commandType") != null
-                        && node.Attributes.GetNamedItem("execute_timer") != null
-                        && node.Attributes.GetNamedItem("Name") != null
-                        && node.Attributes.GetNamedItem("Header") != null
-                        && node.Attributes.GetNamedItem("SubHeader") != null
-                    )
+                    // A sim command (SimCmd "True", as the designer writes a bool) runs beside the
+                    // command it is part of.
+                    if (node.Attributes.GetNamedItem("SimCmd").Value.Equals(bool.TrueString))
                     {
-                        // The match is exact and case-sensitive. "True" or "TRUE" do not take this
-                        // path.
-                        if (node.Attributes.GetNamedItem("commandType").Value.Equals("true"))
+                        try
+                        {
+                            ECmdLoader simcommand = new ECmdLoader(node);
+                            simCmdList.Add(simcommand);
+                        }
+                        catch
+                        {
+                            PluginListView.error.AlertError(StaticStringsClass.LoadCFGBaseActionErrorTitle, StaticStringsClass.LoadCFGBaseSIMActionErrorMsg);
+                        }
+                    }
+                    else
+                    {
+                        // A command bound to a controller button also goes to the controller list.
+                        // Older mode files have no HasCBB, as the designer reads them.
+                        if (node.Attributes.GetNamedItem("HasCBB") != null
+                            && node.Attributes.GetNamedItem("HasCBB").Value.Equals(bool.TrueString))
                         {
                             // Set before the loader runs, so it stays true even if construction
                             // throws.
@@ -182,8 +189,6 @@ namespace TorvoTra.ECORE
                                 // share an instance.
                                 ECmdLoader basecommand = new ECmdLoader(node);
                                 CBBCmdList.Add(basecommand);
-                                ECmdLoader newbasecommand = new ECmdLoader(node);
-                                commandList.Add(newbasecommand);
                             }
                             catch
                             {
@@ -192,82 +197,38 @@ namespace TorvoTra.ECORE
                                 PluginListView.error.AlertError(StaticStringsClass.LoadCFGBaseActionErrorTitle, StaticStringsClass.LoadCFGBaseActionErrorMsg);
                             }
                         }
-                        //for seting new insert type
-                        else if (node.Attributes.GetNamedItem("commandType").Value.Equals("INSERT"))
+                        try
                         {
-                            try
-                            {
-                                ECmdLoader insertcommand = new ECmdLoader(node);
-                                commandList.Add(insertcommand);
-                            }
-                            catch
-                            {
-                                PluginListView.error.AlertError(StaticStringsClass.LoadCFGBaseActionErrorTitle, StaticStringsClass.LoadCFGBaseActionErrorMsg);
-                            }
+                            ECmdLoader newbasecommand = new ECmdLoader(node);
+                            commandList.Add(newbasecommand);
                         }
-                        //for seting simulation CBBs
-                        else if (node.Attributes.GetNamedItem("commandType").Value.Equals("false"))
+                        catch
                         {
-                            try
-                            {
-                                ECmdLoader simcommand = new ECmdLoader(node);
-                                simCmdList.Add(simcommand);
-                            }
-                            catch
-                            {
-                                PluginListView.error.AlertError(StaticStringsClass.LoadCFGBaseActionErrorTitle, StaticStringsClass.LoadCFGBaseSIMActionErrorMsg);
-                            }
-                        }
-                    }
-                    else
-                    {
-                        //for seting new insert type
-                        if (node.Attributes.GetNamedItem("commandType").Value.Equals("INSERT"))
-                        {
-                                try
-                                {
-                                    ECmdLoader insertcommand = new ECmdLoader(node);
-                                    commandList.Add(insertcommand);
-                                }
-                                catch
-                                {
-                                    PluginListView.error.AlertError(StaticStringsClass.LoadCFGBaseActionErrorTitle, StaticStringsClass.LoadCFGBaseActionErrorMsg);
-                                }
-                        }
-                        //for seting simulation CBBs
-                        else if (node.Attributes.GetNamedItem("commandType").Value.Equals("true"))
-                        {
-                            try
-                            {
-                                ECmdLoader simcommand = new ECmdLoader(node);
-                                simCmdList.Add(simcommand);
-                            }
-                            catch
-                            {
-                                PluginListView.error.AlertError(StaticStringsClass.LoadCFGBaseActionErrorTitle, StaticStringsClass.LoadCFGBaseSIMActionErrorMsg);
-                            }
+                            PluginListView.error.AlertError(StaticStringsClass.LoadCFGBaseActionErrorTitle, StaticStringsClass.LoadCFGBaseActionErrorMsg);
                         }
                     }
 
                 }
-                // Checked separately from BaseCommand. Each ActiveMode node overwrites the
+                // Checked separately from ECommand. Each GPDetails node overwrites the
                 // previous values, so the last one in the file wins.
-                if (node.Name.Contains("ActiveMode"))
+                if (node.Name.Contains("GPDetails"))
                 {
-                    GamePlugin.CurrentActivePlugin = node.Attributes["Game_Name"].Value;
-                    ActivePluginName = node.Attributes["Game_Name"].Value;
-                    // Game_icon is taken relative to PluginListView.StartPathFolder. For example,
-                    // "icons/a.png" becomes StartPathFolder\icons\a.png.
-                    GamePlugin.CurrentActivePluginIcon = Path.Combine(PluginListView.StartPathFolder, node.Attributes["Game_icon"].Value);
-                    ActivePluginIcon = Path.Combine(PluginListView.StartPathFolder, node.Attributes["Game_icon"].Value);
-                    GamePlugin.CurrentActiveMode = node.Attributes["Execute_mode_name"].Value;
-                    ActiveModeName = node.Attributes["Execute_mode_name"].Value;
-                    ActiveModeType = node.Attributes["execute_type"].Value;
-                    // Only recorded when an ActiveMode node exists. A file without one leaves the
+                    GamePlugin.CurrentActivePlugin = node.Attributes["GPName"].Value;
+                    ActivePluginName = node.Attributes["GPName"].Value;
+                    // GPIcon is taken relative to the plugins folder in
+                    // PluginListView.StartPathFolder. For example, "Race\Race.png" becomes
+                    // StartPathFolder\Daltevia_Plugin\Race\Race.png.
+                    GamePlugin.CurrentActivePluginIcon = Path.Combine(PluginListView.StartPathFolder, "Daltevia_Plugin", node.Attributes["GPIcon"].Value);
+                    ActivePluginIcon = Path.Combine(PluginListView.StartPathFolder, "Daltevia_Plugin", node.Attributes["GPIcon"].Value);
+                    GamePlugin.CurrentActiveMode = node.Attributes["ModeName"].Value;
+                    ActiveModeName = node.Attributes["ModeName"].Value;
+                    ActiveModeType = node.Attributes["ModeType"].Value;
+                    // Only recorded when a GPDetails node exists. A file without one leaves the
                     // earlier path in place.
                     LoadedExecutionXMLPath = daWholeGPPath;
-                    // Only the exact string "true" sets the flag. Any other value clears it.
-                    if (node.Attributes["First_Loaded"].Value.Equals("true"))
+                    // Only "True", as the designer writes a bool, sets the flag. Any other value
+                    // clears it.
+                    if (node.Attributes["FirstLoaded"].Value.Equals(bool.TrueString))
                     {
                         ActiveFirstLoaded = true;
                     }
@@ -287,8 +248,9 @@ namespace TorvoTra.ECORE
             return true;
         }
         /// <summary>
-        /// Loads every XML under the plugin folder, including subfolders, whose ActiveMode is
-        /// marked First_Loaded. Each load replaces the last one, so the last file enumerated wins.
+        /// Loads every XML under the plugin folder, including subfolders, whose GPDetails is
+        /// marked FirstLoaded; a file with no GPDetails is passed over. Each load replaces the
+        /// last one, so the last file enumerated wins.
         /// </summary>
         public void ReadAllXMLandGetFirstLoaded(string daFolderName)
         {
@@ -302,11 +264,12 @@ namespace TorvoTra.ECORE
                 {
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.Load(file);
-                    // Reads the first ActiveMode anywhere in the document, while LoadGamePlugin
+                    // Reads the first GPDetails anywhere in the document, while LoadGamePlugin
                     // reads only direct children of the root.
-                    if (xmlDoc.SelectSingleNode("//ActiveMode").Attributes.GetNamedItem("First_Loaded").Value.Equals("true"))
+                    XmlNode details = xmlDoc.SelectSingleNode("//GPDetails");
+                    if (details != null && details.Attributes.GetNamedItem("FirstLoaded").Value.Equals(bool.TrueString))
                     {
-                        FirstLoadedXML = xmlDoc.SelectSingleNode("//ActiveMode").Attributes.GetNamedItem("Game_Name").Value;
+                        FirstLoadedXML = details.Attributes.GetNamedItem("GPName").Value;
                         LoadGamePlugin(file);
                     }
                     else
