@@ -1269,7 +1269,9 @@ namespace TorvoTra.ECORE
 			{
 				list.Add(daLocalCmd.EName);
 			}
-			grammarBuilder.Append(new Choices(list.ToArray()));
+			// Choices throws on an empty phrase: a quiet or cancel phrase left unset, or an
+			// unnamed command, is left out.
+			grammarBuilder.Append(new Choices(list.Where(phrase => !string.IsNullOrWhiteSpace(phrase)).ToArray()));
 			if (XBoxConnected)
 			{
 				ListeningForXBox = true;
