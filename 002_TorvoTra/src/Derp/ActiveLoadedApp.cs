@@ -3,6 +3,7 @@ using TorvoTra;
 using TorvoTra.ECORE;
 using TorvoTra.Models;
 using TorvoTra.Services;
+using Application = System.Windows.Application;
 
 namespace Derp
 {
@@ -44,12 +45,20 @@ namespace Derp
             }
         }
 
+        /// <summary>
+        /// As the hub does it: a listening engine is stopped and started afresh on the hub's
+        /// thread, which created it, so that it takes the mode just loaded. Restarting
+        /// recognition straight after stopping it throws while it is still stopping.
+        /// </summary>
         private static void ReloadGrammars()
         {
             if (DalteviaMain.Engine.IsListening)
             {
-                DalteviaMain.FlushGrammars();
-                DalteviaMain.SetGrammars();
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    DalteviaMain.StopEngine();
+                    DalteviaMain.StartEngine();
+                });
             }
         }
     }
