@@ -1,6 +1,7 @@
 using TorvoTra;
 using TorvoTra.Models;
 using System;
+using System.IO;
 using System.Threading;
 
 namespace Derp
@@ -46,8 +47,9 @@ namespace Derp
             try
             {
                 // This capture must come before the overwrite on the next line, or MyThread would
-                // load the mode that was just stored.
-                daEValue = ActiveLoadedApp.Settings.LastActiveMode;
+                // load the mode that was just stored. The hub stores the mode as "<Mode>.exe", so
+                // the mode file is taken by its own extension.
+                daEValue = Path.ChangeExtension(ActiveLoadedApp.Settings.LastActiveMode, ".xml");
                 ActiveLoadedApp.Settings.LastActiveMode = ActiveLoadedApp.ProfileSettings.LastActiveMode;
                 // Saves the settings now, so the new last-active mode is stored even if loading
                 // fails afterwards.

@@ -40,10 +40,10 @@ public class LLMM : EActions
             if (KeyLock == SetKeyLock.VisualPtp())
                 PanelsView.Ptp.VisualPtpScreenShot(false);
 
-            // Captured before the thread starts so the plugin receives the mode name as it was at
+            // Captured before the thread starts so the plugin receives the mode file as it was at
             // this point.
-            var modeName = Program.Mac.ActiveModeName;
-            var thread = new Thread(o => { PanelsView.Ptpp.RunThisPlugin(modeName); }) { IsBackground = false };
+            var modePath = Program.Mac.LastActiveMode;
+            var thread = new Thread(o => { PanelsView.Ptpp.RunThisPlugin(modePath); }) { IsBackground = false };
             // STA must be set before Start; it is what lets the plugin use UI components on this
             // worker thread.
             thread.SetApartmentState(ApartmentState.STA);
