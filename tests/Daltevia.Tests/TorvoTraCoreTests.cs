@@ -56,7 +56,7 @@ namespace Daltevia.Tests
             PluginManager.ECORE.App.LocalAppPath = temp;
             var path = DesignerMode(Path.Combine(temp, "Daltevia_Plugin"), "Drive",
                 Command("Boost", "", "A", ("Press and Release", "B"), ("Key Combo", "LShiftKey,,LControlKey,A,5,5"),
-                    ("MOUSEPRESS", "LEFT"), ("MOUSEWHEEL", "-2000"), ("MOUSEDEFAULTSTART", "40,0"), ("HOLD", "250")),
+                    ("MOUSEPRESS", "LEFT"), ("MOUSEWHEEL", "-2000"), ("MOUSEDEFAULTSTART", "40,0"), ("MOUSEROUNDTRIP", "40,0"), ("HOLD", "250")),
                 Command("Horn", "Boost", "", ("MP3FILE", "horn.mp3"), ("SENDTEXT", "go")),
                 Command("Pit", "", "", ("CHANGEMODE", "REDIRECTLASTMODE"), ("CHANGEMODE", Path.Combine("Race", "Vehicle", "Fly.xml")),
                     ("LOADPLUGIN", Path.Combine("Race", "Vehicle", "Fly.xml")), ("EXECUTECMD", "Boost"), ("Reset Command Locks", "")));
@@ -67,7 +67,7 @@ namespace Daltevia.Tests
             Assert.Equal(new[] { "Boost", "Pit" }, plugin.commandList.Select(c => c.EName));
             Assert.Equal(("Boost", "A"), (plugin.CBBCmdList.Single().EName, plugin.CBBCmdList.Single().XBoxButton));
             Assert.Equal(("Horn", "Boost"), (plugin.simCmdList.Single().EName, plugin.simCmdList.Single().Partof));
-            Assert.Equal(new[] { "KP", "KC", "MP", "MW", "MAN", "W" }, plugin.commandList[0].actionList.Select(a => a.EType));
+            Assert.Equal(new[] { "KP", "KC", "MP", "MW", "MAN", "MMAR", "W" }, plugin.commandList[0].actionList.Select(a => a.EType));
             Assert.Equal(new[] { "Mp3", "ST" }, plugin.simCmdList[0].actionList.Select(a => a.EType));
             Assert.Equal(new[] { "LLM", "LP", "CM", "EC", "CACL" }, plugin.commandList[1].actionList.Select(a => a.EType));
             Assert.Equal(("Race", "Drive", "Vehicle", true), (plugin.ActivePluginName, plugin.ActiveModeName, plugin.ActiveModeType, plugin.ActiveFirstLoaded));

@@ -48,7 +48,7 @@ namespace Derp
             { "Press and Release", "KP" }, { "Press and Hold", "KD" }, { "Release", "KU" }, { "Key Combo", "KC" },
             { "Reset Key Monitors", "RAKM" }, { "Reset Command Locks", "CACL" },
             { "MOUSEPRESS", "MP" }, { "MOUSEHOLD", "MD" }, { "MOUSEUP", "MU" }, { "MOUSEWHEEL", "MW" },
-            { "MOUSEDEFAULTSTART", "MAN" }, { "MOUSEMOVE", "RTP" }, { "MOUSEDOWN", "MMR" }, { "MOUSEDISTART", "MMAR" },
+            { "MOUSEDEFAULTSTART", "MAN" }, { "MOUSEMOVE", "RTP" }, { "MOUSEDOWN", "MMR" }, { "MOUSEDISTART", "MMAR" }, { "MOUSEROUNDTRIP", "MMAR" },
             { "MOUSEDASTART", "MSP" }, { "MOUSEDAEND", "MEP" },
             { "HOLD", "W" }, { "LOADAPP", "LA" }, { "OPENWEBSITE", "LW" }, { "SENDTEXT", "ST" }, { "MP3FILE", "Mp3" },
             { "CHANGEMODE", "LP" }, { "REDIRECTLASTMODE", "LLM" }, { "REDIRECTMASTER", "LLMM" },
