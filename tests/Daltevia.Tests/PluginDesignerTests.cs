@@ -55,6 +55,13 @@ namespace Daltevia.Tests
         private static ECommand.EAction Action(string type, string value, int hold = 5, int repeat = 0, string flag1 = "", string flag2 = "") =>
             new ECommand.EAction { EType = type, EValue = value, EHold = hold, ERepeat = repeat, KeyLock = "", Flag1 = flag1, Flag2 = flag2 };
 
+        [Fact]
+        public void OwnResources_AreReadFromTheBuiltProgram()
+        {
+            // Every step of the start and of the command and action editors reads these.
+            Assert.Equal((".xml", "Default"), (PluginDesigner.Properties.Resources.ModeFileExtension, PluginDesigner.Properties.Resources.DefaultPluginName));
+        }
+
         // Issue 8: the start loads the plugin and its mode, the list shows their commands, save writes them back.
 
         [Fact]

@@ -36,6 +36,8 @@ namespace PluginDesigner.ViewModels
 
 		public PluginDesignerViewModel() : this(NavigationStore.Default)
 		{
+			// The sound engine of the plugin manager plays every cue at the volume of these settings.
+			PluginManager.SettingsStore.ESettings = new PluginManager.ECORE.ESettings();
 			this.TogglesEnabled = true;
 			this.Joy1Connected = false;
 			this.Joy2Connected = false;
