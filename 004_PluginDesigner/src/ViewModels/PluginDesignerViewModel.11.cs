@@ -222,6 +222,15 @@ namespace PluginDesigner.ViewModels
             /*Check Numbers of Modes were on start: anything above 1 this is fine -- save remove of node for last*/
             if (IsModesAvailable())
             {
+                // The whole plugin goes only when its box is ticked; otherwise the chosen mode's file alone.
+                string installLocation = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName);
+                GPDetail chosenMode = ESelectedMode ?? ModeBeingEdited;
+                if (!IsDeletePluginChecked)
+                {
+                    File.Delete(Path.Combine(installLocation, chosenMode.ModeType, chosenMode.ModeName + Properties.Resources.ModeFileExtension));
+                }
+                else
+                {
                 /*Remove the GP's detail nodes from all XML files in the Installation folder*/
                 IEnumerable<string> filesToDelete = Directory.EnumerateFiles(Globals.PluginsDirectory, Strings.XmlFileExt(), SearchOption.AllDirectories);
                 foreach (string file in filesToDelete)
@@ -251,16 +260,28 @@ namespace PluginDesigner.ViewModels
                     }
                 }
 
+                // The whole GP folder for the edited mode is removed after its entries are
+                // stripped from every XML file.
+                DeleteModeFolder(installLocation);
+                }
+
                 ShowCmdSetOptionBtn = true;
                 ShowCmdSetOpts = false;
                 data.SetETransfertoLauncher();
 
-                string settingsFilePath = Path.Combine(Globals.PluginsDirectory, Strings.LAUNCHER_SETTING_FILE(), Strings.XML_TYPES_FOLDER(), Strings.XML_SETTINGS());
-                // The whole GP folder for the edited mode is removed after its entries are
-                // stripped from every XML file.
-                string installLocation = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName);
-
-                DeleteModeFolder(installLocation);
+                // Loaded next: the edited mode if it remains, else another mode of the plugin; with the
+                // plugin gone, the mode the active mode file names, else a mode of another plugin.
+                string settingsFilePath = Path.Combine(installLocation, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName + Properties.Resources.ModeFileExtension);
+                if (!File.Exists(settingsFilePath) && IsDeletePluginChecked)
+                {
+                    data.LoadDaXML(Globals.DefaultPluginFile);
+                    GPDetail active = data.GetGPDetails().ElementAt(0);
+                    settingsFilePath = Path.Combine(Globals.PluginsDirectory, active.GPName, active.ModeType, active.ModeName + Properties.Resources.ModeFileExtension);
+                }
+                if (!File.Exists(settingsFilePath))
+                {
+                    settingsFilePath = Directory.EnumerateFiles(IsDeletePluginChecked ? Globals.PluginsDirectory : installLocation, Strings.XmlFileExt(), SearchOption.AllDirectories).FirstOrDefault() ?? settingsFilePath;
+                }
 
                 ShowErrorMessage = false;
                 ShowDeleteModeView = false;
