@@ -502,7 +502,7 @@ namespace PluginDesigner.ViewModels
                     // Selection moves to the new sub-command, so later edits act on it and not on
                     // the parent.
                     ESelectedCmd = NewSimCmd;
-                    ResetCmdList();
+                    RefreshCmdsPartOfSimCmd();
                     ShowSaveButton = false;
                 }
             }
@@ -563,7 +563,7 @@ namespace PluginDesigner.ViewModels
                 // not kept anywhere.
                 ESelectedCmd.SpknCmd = string.Join("-", ESelectedMainCmd.SpknCmd, ESelectedKey);
                 ESelectedCmd.Partof = ESelectedMainCmd.SpknCmd;
-                ResetCmdList();
+                RefreshCmdsPartOfSimCmd();
             }
         }
 

@@ -107,6 +107,7 @@ namespace PluginDesigner.ViewModels
 
                 public void ResetCmdList()
         {          
+            ECommand selected = ESelectedCmd;
          IsCmdsFiltered = false;
            IsUnlocked = true;
             ShowSimCmdStuff = false;
@@ -118,11 +119,15 @@ namespace PluginDesigner.ViewModels
 
             CmdView = (CollectionView)new CollectionViewSource { Source = ECommands }.View;
             OnPropertyChanged(nameof(CmdView));
-            // Commands with an empty Cat are the top-level list. Categorised commands only appear
-            // through FilterCmdListByCat.
-            CmdView.Filter = cmds => ((ECommand)cmds).Cat == "";
+            // Every command of the mode but the sim commands, which are listed under their parent;
+            // the command selected before stays selected while it is in the mode.
+            CmdView.Filter = cmds => !((ECommand)cmds).SimCmd;
             CmdView.SortDescriptions.Add(new SortDescription(nameof(ECommand.SpknCmd), ListSortDirection.Ascending));
             OnPropertyChanged(nameof(CmdView));
+            if (!CmdView.MoveCurrentTo(selected))
+            {
+                CmdView.MoveCurrentToFirst();
+            }
             if (ESelectedCmd != null)
             {
                 //this if is mainly for when used clicks add sim commands without first selecting a commmand,
@@ -157,7 +162,7 @@ namespace PluginDesigner.ViewModels
                     // refresh. Each call adds another SpknCmd sort description to the same view.
                     using (CmdView.DeferRefresh())
                     {
-                        CmdView.Filter = cmds => ((ECommand)cmds).Cat == "";
+                        CmdView.Filter = cmds => !((ECommand)cmds).SimCmd;
                         CmdView.SortDescriptions.Add(new SortDescription(nameof(ECommand.SpknCmd), ListSortDirection.Ascending));
                         OnPropertyChanged(nameof(CmdView));
                     }
@@ -226,11 +231,13 @@ namespace PluginDesigner.ViewModels
         {
 
             var SelectedSimPartOf = ESelectedCmd.Partof;
+            ECommand selected = ESelectedCmd;
             CmdView = (CollectionView)new CollectionViewSource { Source = ECommands }.View;
             OnPropertyChanged(nameof(CmdView));
             CmdView.Filter = cmds => ((ECommand)cmds).Partof == SelectedSimPartOf;
             CmdView.SortDescriptions.Add(new SortDescription(nameof(ECommand.SpknCmd), ListSortDirection.Ascending));
             OnPropertyChanged(nameof(CmdView));
+            CmdView.MoveCurrentTo(selected);
 
             ShowSimCmdStuff = true;
             ShowCmdStuff = false;
@@ -623,7 +630,7 @@ namespace PluginDesigner.ViewModels
 
                 using (CmdView.DeferRefresh())
                 {
-                    CmdView.Filter = cmds => ((ECommand)cmds).Cat == "";
+                    CmdView.Filter = cmds => !((ECommand)cmds).SimCmd;
                     CmdView.SortDescriptions.Add(new SortDescription(nameof(ECommand.SpknCmd), ListSortDirection.Ascending));
                     OnPropertyChanged(nameof(CmdView));
                 }

@@ -245,8 +245,9 @@ namespace PluginDesigner.ViewModels
                 // The details and commands are saved first, then the mode file, with a short wait
                 // between the two saves.
                 data.SaveNewModeXml(ModeBeingEdited, Globals.DefaultPluginFile);
-                //and rehighlight the buttons
-                ReselectCmdFiltered();
+                //and rehighlight the saved command in the list as it stands
+                CmdView.MoveCurrentTo(ESelectedCmd);
+                ShowSavingIndicator = false;
             }
         }
 
