@@ -333,14 +333,18 @@ namespace PluginDesigner.ViewModels
 
         private void SaveRevCmdChoice()
         {
-            // Outside edit mode, this method only reports a missing reverse command. It never
-            // saves or closes the view there.
+            // Outside edit mode, a new pair: a missing reverse command is reported, a chosen one
+            // is paired with the command.
             if (!EditModeActive)
             {
                 if (ESelectedRevCmd == null)
                 {
                     ErrorMessage = Properties.Resources.ErrorRevCmdMissing;
                     ShowErrorMessage = true;
+                }
+                else
+                {
+                    _ = SaveReverseCommandAsync();
                 }
             }
             else

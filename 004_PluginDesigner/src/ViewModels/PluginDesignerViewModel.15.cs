@@ -14,6 +14,72 @@ namespace PluginDesigner.ViewModels
 {
     public partial class PluginDesignerViewModel : NavigationViewModelBase
     {
+        /// <summary>
+        /// Links the selected command with its opposite: the selected command takes the primary
+        /// clip, the opposite takes the opposite clip, and each records the other's spoken text.
+        /// </summary>
+        private async Task SaveReverseCommandAsync()
+        {
+            // All three checks run before any state changes, so a missing choice or clip leaves
+            // both commands untouched.
+            if (ESelectedRevCmd is null)
+            {
+                ErrorMessage = bn.쩃쨠();
+                ShowErrorMessage = true;
+                return;
+            }
+            if (string.IsNullOrWhiteSpace(ESelectedPrimaryMp3))
+            {
+                ErrorMessage = bn.쩃짒();
+                ShowErrorMessage = true;
+                return;
+            }
+            if (string.IsNullOrWhiteSpace(ESelectedOppositeMp3))
+            {
+                ErrorMessage = bn.쩃쩅();
+                ShowErrorMessage = true;
+                return;
+            }
+            // When the chosen opposite is already paired the pairing is refused; the error stays
+            // visible for four seconds and then hides itself.
+            if (IsRevCmdPaired())
+            {
+                ErrorMessage = string.Format(ESelectedRevCmd.SpknCmd + bn.짻짊());
+                ShowErrorMessage = true;
+                HelpContent = string.Format(bn.짻짿());
+                await Task.Delay(4_000);
+                ShowErrorMessage = false;
+                return;
+            }
+            else
+            {
+                HelpContent = string.Format(bn.짻쩂());
+                ShowErrorMessage = false;
+                ShowRevCmdView = false;
+            }
+            IsUnlocked = true;
+            EditModeActive = false;
+            AddModeActive = true;
+            ShowNotesView = true;
+            ESelectedCmd.RevCmd = ESelectedRevCmd.SpknCmd;
+            ESelectedCmd.HasRevCmd = true;
+            ESelectedCmd.RevMp3 = ESelectedPrimaryMp3;
+            // Every command whose spoken text matches is marked, so duplicate spoken texts all
+            // become opposites.
+            foreach (ECommand e in ECommands)
+            {
+                if (e.SpknCmd == ESelectedRevCmd.SpknCmd)
+                {
+                    e.HasRevCmd = true;
+                    e.IsOppositeCmd = true;
+                    e.RevCmd = ESelectedCmd.SpknCmd;
+                    e.RevMp3 = ESelectedOppositeMp3;
+                }
+            }
+            await Task.Delay(200);
+            CmdBeingEdited = ESelectedCmd;
+            RefreshAfterActionEdit();
+        }
 
         /// <summary>
         /// The file-exists check returns early, so an existing archive is never overwritten.

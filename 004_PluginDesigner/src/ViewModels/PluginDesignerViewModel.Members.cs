@@ -50,6 +50,9 @@ namespace PluginDesigner.ViewModels
             return ECommands.Any(c => c.ActionList.Any(a => a.EType == TextCommandExecuteCmd && a.EValue == ESelectedCmd.SpknCmd));
         }
 
+        /// <summary>The chosen opposite is already one of a pair.</summary>
+        private bool IsRevCmdPaired() => ESelectedRevCmd.HasRevCmd;
+
         private void FilterViewByText(string gpName)
         {
             CmdSetView.Filter = o => ((GPDetail)o).GPName == gpName;
