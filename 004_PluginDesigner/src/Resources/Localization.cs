@@ -14,11 +14,11 @@ namespace PluginDesigner
         public const string TA = ".xml";
         public const string TAPattern = "*.xml";
         public const string Temp = "Temp";
-        public const string daCopyAttributeVal = "Copy";
+        public const string daCopyAttributeVal = "CHANGEMODE";
         public const string daDateModifiedAttName = "FirstLoaded";
-        public const string daDescriptionNode = "Descrip";
+        public const string daDescriptionNode = "/DalteviaXmlFile/GPDetails";
         public const string daElementName = "GPDetails";
-        public const string daEntryTagName = "ECommand";
+        public const string daEntryTagName = "EAction";
         public const string daGPDIP = "DIP";
         public const string daGPEID = "EID";
         public const string daGPEp1 = "Ep1";
@@ -33,7 +33,7 @@ namespace PluginDesigner
         public const string daGPPluginVersion = "PluginVersion";
         public const string daGPVideo = "GPVideo";
         public const string daNameAttName = "ModeName";
-        public const string daPathAttributeName = "Path";
+        public const string daPathAttributeName = "EType";
         public const string daRootElementName = "DalteviaXmlFile";
         public const string daTypeAttName = "ModeType";
         public const string daValueAttributeName = "EValue";

@@ -384,17 +384,16 @@ namespace PluginDesigner.ViewModels
                         XmlDocument doc2 = new XmlDocument();
                         doc2.Load(file);
 
-                        //Get all the command elements in the file
+                        //Get all the action elements in the file
                         foreach (XmlNode node in doc2.GetElementsByTagName(Localization.daEntryTagName))
                         {
 
-                            // Only entries whose path attribute equals the copy value are touched;
-                            // any other entry keeps its value even when it contains the old mode
-                            // name.
+                            // Only change-mode actions are touched; any other action keeps its
+                            // value even when it contains the old mode name.
                             if (node.Attributes.GetNamedItem(Localization.daPathAttributeName).Value == Localization.daCopyAttributeVal)
                             {
-                                //every picked file path needs to be updated to the new mode name
-                                if (node.Attributes.GetNamedItem(Localization.daValueAttributeName).Value.Contains(ModeBeingEdited.ModeName))
+                                //every change-mode action to the renamed mode needs to name it anew
+                                if (node.Attributes.GetNamedItem(Localization.daValueAttributeName).Value == Path.Combine(ModeBeingEdited.GPName, ModeBeingEdited.ModeType, ModeBeingEdited.ModeName) + Localization.TA)
                                 {
                                     // The stored path is relative: plugin folder, mode type
                                     // folder, then the new mode name plus the extension.
