@@ -119,9 +119,9 @@ namespace PluginDesigner.ViewModels
 
             CmdView = (CollectionView)new CollectionViewSource { Source = ECommands }.View;
             OnPropertyChanged(nameof(CmdView));
-            // Every command of the mode but the sim commands, which are listed under their parent;
-            // the command selected before stays selected while it is in the mode.
-            CmdView.Filter = cmds => !((ECommand)cmds).SimCmd;
+            // Every command of the mode; the command selected before stays selected while it is in
+            // the mode.
+            CmdView.Filter = null;
             CmdView.SortDescriptions.Add(new SortDescription(nameof(ECommand.SpknCmd), ListSortDirection.Ascending));
             OnPropertyChanged(nameof(CmdView));
             if (!CmdView.MoveCurrentTo(selected))
@@ -162,7 +162,7 @@ namespace PluginDesigner.ViewModels
                     // refresh. Each call adds another SpknCmd sort description to the same view.
                     using (CmdView.DeferRefresh())
                     {
-                        CmdView.Filter = cmds => !((ECommand)cmds).SimCmd;
+                        CmdView.Filter = null;
                         CmdView.SortDescriptions.Add(new SortDescription(nameof(ECommand.SpknCmd), ListSortDirection.Ascending));
                         OnPropertyChanged(nameof(CmdView));
                     }
@@ -630,7 +630,7 @@ namespace PluginDesigner.ViewModels
 
                 using (CmdView.DeferRefresh())
                 {
-                    CmdView.Filter = cmds => !((ECommand)cmds).SimCmd;
+                    CmdView.Filter = null;
                     CmdView.SortDescriptions.Add(new SortDescription(nameof(ECommand.SpknCmd), ListSortDirection.Ascending));
                     OnPropertyChanged(nameof(CmdView));
                 }

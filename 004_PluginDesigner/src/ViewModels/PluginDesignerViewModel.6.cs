@@ -85,9 +85,8 @@ namespace PluginDesigner.ViewModels
 			// items.
 			this.CmdView = (CollectionView)new CollectionViewSource { Source = this.ECommands }.View;
 			this.OnPropertyChanged(Resources.CmdViewProperty);
-			// The filter and sort are set after the property change is raised; the bound list
-			// refreshes when they are applied.
-			this.CmdView.Filter = new Predicate<object>(this.CmdFilter);
+			// The list holds all of the mode's commands. The sort is set after the property change
+			// is raised; the bound list refreshes when it is applied.
 			this.CmdView.SortDescriptions.Add(new SortDescription(Resources.CmdSortProperty, ListSortDirection.Ascending));
 			this.CatView = (CollectionView)new CollectionViewSource { Source = this.ECategories }.View;
 			this.OnPropertyChanged(Resources.CatViewProperty);
