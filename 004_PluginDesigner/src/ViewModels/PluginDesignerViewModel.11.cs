@@ -314,6 +314,8 @@ namespace PluginDesigner.ViewModels
 
                 /*Capture the 1st Loaded GP SPKN Data details into the TextBoxes instead of ID selected to avoid emptying text boxes*/
                 ModeBeingEdited = GPDetails.ElementAt(0);
+                // The active mode file names the loaded mode, not one that was deleted.
+                data.SaveNewModeXml(ModeBeingEdited, Globals.DefaultPluginFile);
 
                 LoadCats(GetCategoryList());
                 CatView = new CollectionViewSource { Source = ECategories }.View;

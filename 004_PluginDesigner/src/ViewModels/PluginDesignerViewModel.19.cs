@@ -438,6 +438,8 @@ namespace PluginDesigner.ViewModels
                 LoadCmds(data.GetECommands());
                 LoadGPDetails(data.GetGPDetails());
                 ModeBeingEdited = GPDetails.ElementAt(0);
+                // The active mode file names the mode under its new name, as a save would.
+                data.SaveNewModeXml(ModeBeingEdited, Globals.DefaultPluginFile);
                 LoadCats(GetCategoryList());
                 CatView = (CollectionView)new CollectionViewSource { Source = ECategories }.View;
                 OnPropertyChanged(Localization.Temp);
