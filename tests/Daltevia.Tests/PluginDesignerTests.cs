@@ -55,6 +55,13 @@ namespace Daltevia.Tests
         private static ECommand.EAction Action(string type, string value, int hold = 5, int repeat = 0, string flag1 = "", string flag2 = "") =>
             new ECommand.EAction { EType = type, EValue = value, EHold = hold, ERepeat = repeat, KeyLock = "", Flag1 = flag1, Flag2 = flag2 };
 
+        [Fact]
+        public void OwnResources_AreReadFromTheBuiltProgram()
+        {
+            // Every step of the start and of the command and action editors reads these.
+            Assert.Equal((".xml", "Default"), (PluginDesigner.Properties.Resources.ModeFileExtension, PluginDesigner.Properties.Resources.DefaultPluginName));
+        }
+
         // Issue 8: the start loads the plugin and its mode, the list shows their commands, save writes them back.
 
         [Fact]
@@ -142,6 +149,20 @@ namespace Daltevia.Tests
             File.WriteAllText(Path.Combine(temp, "ESettings.xml"), "");
             Assert.Equal("None", new ESettings().E3);
             Assert.Contains("ShowInstructions=\"True\"", File.ReadAllText(Path.Combine(temp, "ESettings.xml")));
+        }
+
+        [Fact]
+        public void RenameMode_NamesTheModeFilesDetailsAndChangeModeActions()
+        {
+            // The rename sets the new name on the details entry and rewrites the change-mode actions' targets.
+            string file = ModeFile("Racer", "Vehicle", "Main");
+            SaveAndLoad(file, Command("to pit", "", Action(PluginDesigner.Properties.Resources.ChangeToModeLabel, "Racer\\Vehicle\\Pit.xml")));
+            var doc = new System.Xml.XmlDocument();
+            doc.Load(file);
+            Assert.Equal("Main", ((System.Xml.XmlElement)doc.SelectSingleNode(Localization.daDescriptionNode)).GetAttribute(Localization.daNameAttName));
+            System.Xml.XmlNode action = doc.GetElementsByTagName(Localization.daEntryTagName)[0];
+            Assert.Equal(Localization.daCopyAttributeVal, action.Attributes.GetNamedItem(Localization.daPathAttributeName).Value);
+            Assert.Equal("Racer\\Vehicle\\Pit.xml", action.Attributes[1].Value);
         }
 
         // Issue 9: a command copied into another mode, as the copy view confirms it.

@@ -36,6 +36,8 @@ namespace PluginDesigner.ViewModels
 
 		public PluginDesignerViewModel() : this(NavigationStore.Default)
 		{
+			// The sound engine of the plugin manager plays every cue at the volume of these settings.
+			PluginManager.SettingsStore.ESettings = new PluginManager.ECORE.ESettings();
 			this.TogglesEnabled = true;
 			this.Joy1Connected = false;
 			this.Joy2Connected = false;
@@ -83,9 +85,8 @@ namespace PluginDesigner.ViewModels
 			// items.
 			this.CmdView = (CollectionView)new CollectionViewSource { Source = this.ECommands }.View;
 			this.OnPropertyChanged(Resources.CmdViewProperty);
-			// The filter and sort are set after the property change is raised; the bound list
-			// refreshes when they are applied.
-			this.CmdView.Filter = new Predicate<object>(this.CmdFilter);
+			// The list holds all of the mode's commands. The sort is set after the property change
+			// is raised; the bound list refreshes when it is applied.
 			this.CmdView.SortDescriptions.Add(new SortDescription(Resources.CmdSortProperty, ListSortDirection.Ascending));
 			this.CatView = (CollectionView)new CollectionViewSource { Source = this.ECategories }.View;
 			this.OnPropertyChanged(Resources.CatViewProperty);
