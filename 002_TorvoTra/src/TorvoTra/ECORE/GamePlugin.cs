@@ -215,11 +215,10 @@ namespace TorvoTra.ECORE
                 {
                     GamePlugin.CurrentActivePlugin = node.Attributes["GPName"].Value;
                     ActivePluginName = node.Attributes["GPName"].Value;
-                    // GPIcon is taken relative to the plugins folder in
-                    // PluginListView.StartPathFolder. For example, "Race\Race.png" becomes
-                    // StartPathFolder\Daltevia_Plugin\Race\Race.png.
-                    GamePlugin.CurrentActivePluginIcon = Path.Combine(PluginListView.StartPathFolder, "Daltevia_Plugin", node.Attributes["GPIcon"].Value);
-                    ActivePluginIcon = Path.Combine(PluginListView.StartPathFolder, "Daltevia_Plugin", node.Attributes["GPIcon"].Value);
+                    // GPIcon is taken relative to the plugins folder. For example, "Race\Race.png"
+                    // becomes <data folder>\Daltevia_Plugin\Race\Race.png.
+                    GamePlugin.CurrentActivePluginIcon = Path.Combine(Strings.RootFolder(), node.Attributes["GPIcon"].Value);
+                    ActivePluginIcon = Path.Combine(Strings.RootFolder(), node.Attributes["GPIcon"].Value);
                     GamePlugin.CurrentActiveMode = node.Attributes["ModeName"].Value;
                     ActiveModeName = node.Attributes["ModeName"].Value;
                     ActiveModeType = node.Attributes["ModeType"].Value;
