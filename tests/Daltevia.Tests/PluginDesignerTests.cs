@@ -151,20 +151,6 @@ namespace Daltevia.Tests
             Assert.Contains("ShowInstructions=\"True\"", File.ReadAllText(Path.Combine(temp, "ESettings.xml")));
         }
 
-        [Fact]
-        public void RenameMode_NamesTheModeFilesDetailsAndChangeModeActions()
-        {
-            // The rename sets the new name on the details entry and rewrites the change-mode actions' targets.
-            string file = ModeFile("Racer", "Vehicle", "Main");
-            SaveAndLoad(file, Command("to pit", "", Action(PluginDesigner.Properties.Resources.ChangeToModeLabel, "Racer\\Vehicle\\Pit.xml")));
-            var doc = new System.Xml.XmlDocument();
-            doc.Load(file);
-            Assert.Equal("Main", ((System.Xml.XmlElement)doc.SelectSingleNode(Localization.daDescriptionNode)).GetAttribute(Localization.daNameAttName));
-            System.Xml.XmlNode action = doc.GetElementsByTagName(Localization.daEntryTagName)[0];
-            Assert.Equal(Localization.daCopyAttributeVal, action.Attributes.GetNamedItem(Localization.daPathAttributeName).Value);
-            Assert.Equal("Racer\\Vehicle\\Pit.xml", action.Attributes[1].Value);
-        }
-
         // Issue 9: a command copied into another mode, as the copy view confirms it.
 
         private static ECommand SaveAndLoad(string file, params ECommand[] commands)

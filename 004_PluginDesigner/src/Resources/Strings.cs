@@ -41,7 +41,6 @@ namespace PluginDesigner
         public const string Joy_SetEnable = "Connect the joystick first, then choose it.";
         public static string Key_Name() => "Key";
         public static string LAUNCHER_FILETYPE() => ".xml";
-        public static string LAUNCHER_SETTING_FILE() => "Settings";
         public static string LoadingPluginDesignerStr() => "Loading the plugin designer...";
         public static string MissingSpknsInd() => "Some spoken commands are missing.";
         public static string ModeErrorChange() => "Choose a mode to load first.";
@@ -102,8 +101,6 @@ namespace PluginDesigner
         public const string Speak_Wait = "wait";
         public static string WELDETROExportNonWELDETROStr() => "Exporting command sets needs a licensed copy.";
         public const string WelroZoPluginStr = "Plugin";
-        public static string XML_SETTINGS() => "Settings.xml";
-        public static string XML_TYPES_FOLDER() => "Types";
         public static string XmlFileExt() => "*.xml";
         public const string onListeningHelp = "Listening: press the controller button to bind.";
         public const string waitingJoyHelp = "Waiting for a joystick button...";

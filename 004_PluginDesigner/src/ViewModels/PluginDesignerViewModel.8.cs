@@ -441,6 +441,7 @@ namespace PluginDesigner.ViewModels
                     case DesignerText.AppLoad:
                         {
                             ShowLoadAppView = true;
+                            ESelectedKey = ESelectedAction.EValue;
                             break;
                         }
                     #endregion
@@ -448,6 +449,7 @@ namespace PluginDesigner.ViewModels
                     case DesignerText.WebLoad:
                         {
                             ShowLoadWebsiteView = true;
+                            ESelectedKey = ESelectedAction.EValue;
                             break;
                         }
                     #endregion
@@ -461,6 +463,7 @@ namespace PluginDesigner.ViewModels
                             RefreshDaModeView();
                             ESelectedMode = null;
                             IsFirstLoadedSelected = false;
+                            IsClearKeyMonitorsChecked = ESelectedAction.KeyLock == "RandomMp3List";
                             ShowChangeToView = true;
                             break;
                         }

@@ -171,12 +171,19 @@ namespace PluginDesigner.ViewModels
                         var tmpNum1 = Convert.ToString(EMousePosX);
                         var tmpNum2 = Convert.ToString(EMousePosY);
                         // Clicks store the point as "x,y" unscaled and leave Flag1/Flag2
-                        // untouched.
+                        // untouched; the paired MOUSEMOVE (same KeyLock) returns by the negated
+                        // point, and the pairing lock stays.
                         ESelectedKey = string.Join(",", tmpNum1, tmpNum2);
                         ESelectedAction.EValue = ESelectedKey;
+                        foreach (var pair in ESelectedCmd!.ActionList)
+                        {
+                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
+                                pair.EValue = string.Join(",", -EMousePosX, -EMousePosY);
+                            }
+                        }
 
                         //finish edit
-                        FinishMouseEdit();
+                        FinishMouseEdit(true);
                     }
                 }
                 else if (MouseType == DesignerText.MouseMoveAbsoluteRoundTrip)
@@ -596,7 +603,7 @@ namespace PluginDesigner.ViewModels
                 {
                     ESelectedAction.EValue = Resources.ChangeToPrevTempMode;
                     ESelectedAction.EType = Resources.ChangeToPrevTempModeLabel;
-                    ESelectedAction.KeyLock = IsClearKeyMonitorsChecked.ToString();
+                    ESelectedAction.KeyLock = IsClearKeyMonitorsChecked ? "RandomMp3List" : "KeyLoad";
                     // The mode list is cleared once the step is saved, so it is filled afresh the
                     // next time the view opens.
                     Modes!.Clear();
@@ -612,7 +619,7 @@ namespace PluginDesigner.ViewModels
                 {
                     ESelectedAction.EValue = Resources.ChangeToPrevMasterMode;
                     ESelectedAction.EType = Resources.ChangeToPrevMasterLabel;
-                    ESelectedAction.KeyLock = IsClearKeyMonitorsChecked.ToString();
+                    ESelectedAction.KeyLock = IsClearKeyMonitorsChecked ? "RandomMp3List" : "KeyLoad";
                     Modes!.Clear();
 
                     ShowChangeToView = false;
@@ -637,7 +644,7 @@ namespace PluginDesigner.ViewModels
                         ESelectedAction.EValue = eValAppend;
                         ESelectedAction.EType = Resources.ChangeToModeLabel;
                         ESelectedAction.Flag1 = lastMasterPath;
-                        ESelectedAction.KeyLock = IsClearKeyMonitorsChecked.ToString();
+                        ESelectedAction.KeyLock = IsClearKeyMonitorsChecked ? "RandomMp3List" : "KeyLoad";
                         Modes!.Clear();
 
                         ShowChangeToView = false;
@@ -662,7 +669,7 @@ namespace PluginDesigner.ViewModels
 
                         ESelectedAction.EValue = eValAppend;
                         ESelectedAction.EType = Resources.ChangeToModeLabel;
-                        ESelectedAction.KeyLock = IsClearKeyMonitorsChecked.ToString();
+                        ESelectedAction.KeyLock = IsClearKeyMonitorsChecked ? "RandomMp3List" : "KeyLoad";
                         Modes!.Clear();
 
                         ShowChangeToView = false;
@@ -767,14 +774,15 @@ namespace PluginDesigner.ViewModels
         }
         /// <summary>
         /// Shared ending for mouse edits. It stores the type, hold, repeat and lock state, hides
-        /// the mouse view, clears the button toggles and refreshes.
+        /// the mouse view, clears the button toggles and refreshes. A paired move keeps its
+        /// pairing lock.
         /// </summary>
-        private void FinishMouseEdit()
+        private void FinishMouseEdit(bool keepPairingLock = false)
         {
             ESelectedAction.EType = MouseType;
             ESelectedAction.EHold = HoldBetween;
             ESelectedAction.ERepeat = Repeat;
-            ESelectedAction.KeyLock = KeyLockStatus.ToString();
+            if (!keepPairingLock) ESelectedAction.KeyLock = KeyLockStatus.ToString();
             ShowMouseView = false;
             IsUnlocked = true;
             EditModeActive = false;

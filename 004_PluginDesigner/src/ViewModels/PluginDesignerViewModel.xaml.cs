@@ -1026,6 +1026,8 @@ namespace PluginDesigner.ViewModels
         /// </summary>
         public void GetModes(string daGPFolderName) // a parameter is used for when changing the mod from the combo box
         {
+            // The list holds the modes of one plugin, each once.
+            Modes.Clear();
             // Will call File Not Found exception and not just return empty list.
             string modesDir = Path.Combine(Globals.PluginsDirectory, daGPFolderName);
             // A missing plugin folder throws here, outside the per-file try.
