@@ -175,12 +175,7 @@ namespace PluginDesigner.ViewModels
                         // point, and the pairing lock stays.
                         ESelectedKey = string.Join(",", tmpNum1, tmpNum2);
                         ESelectedAction.EValue = ESelectedKey;
-                        foreach (var pair in ESelectedCmd!.ActionList)
-                        {
-                            if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
-                                pair.EValue = string.Join(",", -EMousePosX, -EMousePosY);
-                            }
-                        }
+                        SetPairedReturnMoves();
 
                         //finish edit
                         FinishMouseEdit(true);
@@ -311,15 +306,7 @@ namespace PluginDesigner.ViewModels
                     HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
 
                     //adjust back mouse position to center of screen
-                    int revAdjValX = EMousePosX * -1;
-                    int revAdjValY = EMousePosY * -1;
-                    var revAdjDragDest = string.Join(",", revAdjValX, revAdjValY);
-                    foreach (var pair in ESelectedCmd!.ActionList)
-                    {
-                        if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
-                            pair.EValue = revAdjDragDest;
-                        }
-                    }
+                    SetPairedReturnMoves();
 
                     //figure out mouse position according to multi monitor drag relationship
                     double flag1 = Convert.ToDouble(ESelectedAction.Flag1);
@@ -387,15 +374,7 @@ namespace PluginDesigner.ViewModels
                     HelpContent = string.Format(Properties.Resources.SelvedorInAppMouseHelpContent);
 
                     //adjust back mouse position to center of screen
-                    int revAdjValX = EMousePosX * -1;
-                    int revAdjValY = EMousePosY * -1;
-                    var revAdjDragDest = string.Join(",", revAdjValX, revAdjValY);
-                    foreach (var pair in ESelectedCmd!.ActionList)
-                    {
-                        if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
-                            pair.EValue = revAdjDragDest;
-                        }
-                    }
+                    SetPairedReturnMoves();
 
                     //figure out mouse position according to multi monitor drag relationship
                     double flag1 = Convert.ToDouble(ESelectedAction.Flag1);
@@ -769,6 +748,22 @@ namespace PluginDesigner.ViewModels
                 {
                     ErrorMessage = Properties.Resources.NullValue;
                     ShowErrorMessage = true;
+                }
+            }
+        }
+        /// <summary>
+        /// The MOUSEMOVE steps paired with the edited step by its KeyLock take the negated point,
+        /// so the pointer comes back the way it went.
+        /// </summary>
+        private void SetPairedReturnMoves()
+        {
+            int revAdjValX = EMousePosX * -1;
+            int revAdjValY = EMousePosY * -1;
+            var revAdjDragDest = string.Join(",", revAdjValX, revAdjValY);
+            foreach (var pair in ESelectedCmd!.ActionList)
+            {
+                if (pair.KeyLock == ESelectedAction.KeyLock && pair.EType == "MOUSEMOVE") {
+                    pair.EValue = revAdjDragDest;
                 }
             }
         }
