@@ -59,9 +59,13 @@ namespace Daltevia.Tests
         public void ConformXMLs_RewritesPluginWhoseFirstCommandLacksHasCBB()
         {
             string file = WritePlugin("MyGame", "");
+            // A malformed plugin file beside it is passed over and left as it is.
+            string broken = Path.Combine(plugins, "Broken.xml");
+            File.WriteAllText(broken, "<EAGP><GamePluginDetails GPName=\"Broken\"></EAGP>");
 
             ConformXMLs();
 
+            Assert.Equal("<EAGP><GamePluginDetails GPName=\"Broken\"></EAGP>", File.ReadAllText(broken));
             var doc = new XmlDocument();
             doc.Load(file);
             var command = (XmlElement)doc.DocumentElement.SelectSingleNode("Command");

@@ -540,6 +540,10 @@ namespace DalteviaUpdater.ViewModels
                     reader.Close();
                     reader.Dispose();
                 }
+                catch (XmlException)
+                {
+                    reader.Close();
+                }
                 catch (IOException io)
                 {
                     // On an IOException the reader is not closed here, so the file handle can stay
