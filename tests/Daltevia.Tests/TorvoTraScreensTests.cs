@@ -65,13 +65,16 @@ namespace Daltevia.Tests
             Write(Path.Combine("Race", "Standard", "Fly.xml"), "<DalteviaXmlFile>" + Details("Race", "Fly", false) + "</DalteviaXmlFile>");
             // A new plugin's first mode in the designer is of the type Misc.
             Write(Path.Combine("Boat", "Misc", "Sail.xml"), "<DalteviaXmlFile>" + Details("Boat", "Sail", true, "Misc") + "</DalteviaXmlFile>");
+            // Paths that hold two mode types' names are looked at twice, and listed once.
+            Write(Path.Combine("Jet", "Vehicle", "Standard.xml"), "<DalteviaXmlFile>" + Details("Jet", "Standard", true, "Vehicle") + "</DalteviaXmlFile>");
+            Write(Path.Combine("Tank", "Character", "Interface.xml"), "<DalteviaXmlFile>" + Details("Tank", "Interface", true, "Character") + "</DalteviaXmlFile>");
             SetMain("RootFolder", temp);
             SetProfiles(new ObservableCollection<GPDetail>());
 
             await (Task)Call("DalteviaMain", "LoadProfilesAsync");
             var installed = (IEnumerable<GPDetail>)Call("Setup", "GetInstalledGPDetails");
 
-            Assert.Equal(new[] { "Boat Sail", "Race Drive" }, installed.Select(p => p.GPName + " " + p.ModeName).OrderBy(p => p));
+            Assert.Equal(new[] { "Boat Sail", "Jet Standard", "Race Drive", "Tank Interface" }, installed.Select(p => p.GPName + " " + p.ModeName).OrderBy(p => p));
             Assert.Equal(Path.Combine(temp, "Race\\Race.png"), installed.Single(p => p.GPName == "Race").GPIcon);
         }
 

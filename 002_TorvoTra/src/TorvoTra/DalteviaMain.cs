@@ -1010,22 +1010,21 @@ namespace TorvoTra
                         continue;
                     }
 
-                    // The first matching file is always read. Later files are read only if at
-                    // least one loaded file's path does not contain this file's grandparent
-                    // folder.
+                    // The first matching file is always read. Later files are read only if no
+                    // loaded file's path contains this file's grandparent folder.
                     if (loadedFiles.Count > 0)
                     {
 
                         string profileFolder = Path.GetDirectoryName(profileFile);
                         string parentFolder = Path.GetDirectoryName(profileFolder);
-                        bool isNewProfile = false;
+                        bool isNewProfile = true;
 
                         foreach (string loadedFile in loadedFiles)
                         {
 
-                            if (!loadedFile.Contains(parentFolder))
+                            if (loadedFile.Contains(parentFolder))
                             {
-                                isNewProfile = true;
+                                isNewProfile = false;
                             }
                         }
 
