@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
+using NAudio.Wave;
+using NAudio.Wave.SampleProviders;
 using TorvoTra.ECORE;
 using Xunit;
 using Designer = PluginDesigner.Models;
@@ -116,6 +118,24 @@ namespace Daltevia.Tests
             Assert.Equal("Fly", plugin.ActiveModeName);
             Assert.Equal("Fly", XDocument.Load(CurrentModeFile()).Root.Element("GPDetails").Attribute("ModeName").Value);
             Assert.True((bool)Get("IsActive"));
+        }
+
+        [Fact]
+        public void SoundPlayedToItsEndFreesItsFile()
+        {
+            // As the engine's AudioPlaybackEngine plays a ready or standby sound: the file's reader,
+            // wrapped to free it at its end, on the mixer.
+            var sound = Path.Combine(temp, "Ready.wav");
+            var format = WaveFormat.CreateIeeeFloatWaveFormat(44100, 2);
+            using (var writer = new WaveFileWriter(sound, format)) writer.WriteSamples(new float[1000], 0, 1000);
+            var reader = typeof(GamePlugin).Assembly.GetType("TorvoTra.ECORE.AutoDisposeFileReader");
+            var mixer = new MixingSampleProvider(format);
+            mixer.AddMixerInput((ISampleProvider)Activator.CreateInstance(reader, new AudioFileReader(sound)));
+
+            mixer.Read(new float[4410], 0, 4410);
+
+            Assert.Empty(mixer.MixerInputs);
+            using (File.Open(sound, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
         }
 
         [Fact]

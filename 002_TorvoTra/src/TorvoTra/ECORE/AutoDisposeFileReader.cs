@@ -22,9 +22,9 @@ namespace TorvoTra.ECORE
             if (_isDisposed)
                 return 0;
             var read = _audioFileReader.Read(buffer, offset, count);
-            // A read of 0 signals the end, and from then on every read returns 0, which lets the
-            // mixer remove this input.
-            if (read == 0)
+            // A read shorter than requested signals the end, and from then on every read returns 0,
+            // which lets the mixer remove this input.
+            if (read < count)
             {
                 _audioFileReader.Dispose();
                 _isDisposed = true;
