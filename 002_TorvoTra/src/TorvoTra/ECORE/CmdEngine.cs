@@ -961,6 +961,7 @@ namespace TorvoTra.ECORE
 				{
 					Index = UserIndex.One;
 					ActiveXboxController = new Controller(Index);
+					XBoxPollTimer?.Stop();
 					XBoxPollTimer = new DispatcherTimer
 					{
 						Interval = TimeSpan.FromMilliseconds(CBBReleaseTime)
@@ -986,6 +987,12 @@ namespace TorvoTra.ECORE
 				OnPropertyChanged(ref listeningForJoy1, value, "ListeningForJoy1");
 				if (ListeningForJoy1)
 				{
+					if (Joy1PollTimer != null && Joy1PollTimer.IsEnabled)
+					{
+						Joy1PollTimer.Stop();
+						ActiveJoystick1.Unacquire();
+						ActiveJoystick1.Dispose();
+					}
 					// Acquire is required before GetBufferedData. A buffer size of 128 holds the
 					// events that arrive between two ticks.
 					ActiveJoystick1 = new Joystick(directInput, GUIDList[Joy1Index]);
@@ -1020,6 +1027,12 @@ namespace TorvoTra.ECORE
 				OnPropertyChanged(ref listeningForJoy2, value, "ListeningForJoy2");
 				if (ListeningForJoy2)
 				{
+					if (Joy2PollTimer != null && Joy2PollTimer.IsEnabled)
+					{
+						Joy2PollTimer.Stop();
+						ActiveJoystick2.Unacquire();
+						ActiveJoystick2.Dispose();
+					}
 					ActiveJoystick2 = new Joystick(directInput, GUIDList[Joy2Index]);
 					ActiveJoystick2.Properties.BufferSize = 128;
 					ActiveJoystick2.Acquire();
