@@ -104,9 +104,10 @@ namespace TorvoTra.ViewModels
 
         public AppViewModel()
         {
-            // Starts in Normal state; the restore and maximize button flags stay false until
-            // MaximizeWindow or RestoreWindow sets them.
+            // Starts in Normal state with the maximize button shown and the restore button hidden.
             CurWindowState = WindowState.Normal;
+            ShowRestoreBtn = false;
+            ShowMaximizeBtn = true;
 
             // Only minimize is exposed as a command; MaximizeWindow and RestoreWindow have no
             // command here.
