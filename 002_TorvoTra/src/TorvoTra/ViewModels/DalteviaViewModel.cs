@@ -763,6 +763,7 @@ namespace TorvoTra.ViewModels
 
             foreach (var file in files)
             {
+                XmlReader reader = null;
                 try
                 {
                     // Create the XmlReader object.
@@ -771,7 +772,7 @@ namespace TorvoTra.ViewModels
                     settings.IgnoreComments = true;
                     settings.CloseInput = true;
 
-                    var reader = XmlReader.Create(file, settings);
+                    reader = XmlReader.Create(file, settings);
 
                     while (reader.Read())
                     {
@@ -814,6 +815,14 @@ namespace TorvoTra.ViewModels
                 catch (IOException fail)
                 {
                     Constants.ErrorHandler.IOError(fail.Message, file);
+                }
+                catch (Exception fail)
+                {
+                    Constants.ErrorHandler.IOError(fail.Message, file);
+                }
+                finally
+                {
+                    reader?.Dispose();
                 }
             }
         }
