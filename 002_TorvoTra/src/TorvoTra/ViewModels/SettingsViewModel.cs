@@ -983,7 +983,7 @@ public class SettingsViewModel : NavigationViewModelBase
             {
                 if (E.Default.HTTCMode == Resources.SettingsViewModel_HTTCORPFC_HTTC) HTTCToggle = true;
                 if (E.Default.HTTCMode == Resources.SettingsViewModel_HTTCORPFC_PFC) PFCToggle = true;
-                if (!(KeyToggle && XBoxToggle && Joy1Toggle) || !Joy2Toggle) KeyToggle = true;
+                if (!(KeyToggle || XBoxToggle || Joy1Toggle || Joy2Toggle)) KeyToggle = true;
                 E.Default.HTTCStatus = true;
                 ShowHTTCDisabled = false;
                 ShowHTTCEnabled = true;
@@ -2845,9 +2845,9 @@ public class SettingsViewModel : NavigationViewModelBase
     /// <summary>
     /// If both joystick toggles are on, both sticks are acquired and both poll at once.
     /// </summary>
-    private void Execute_StartRecordJoystick()
+    private async void Execute_StartRecordJoystick()
     {
-        GetControllerStatus();
+        await GetControllerStatus();
 
         if (Joy1Toggle)
         {
@@ -2908,16 +2908,16 @@ public class SettingsViewModel : NavigationViewModelBase
         TogglesEnabled = true;
         ListeningforKeys = false;
 
-        // Which stick is released follows the toggles. The stick being released must have been
-        // acquired by Execute_StartRecordJoystick first.
-        if (Joy1Toggle)
+        // Which stick is released follows the toggles; only a stick that Execute_StartRecordJoystick
+        // acquired and listens to is released.
+        if (Joy1Toggle && ListeningForJoy1)
         {
             ActiveJoystick1.Unacquire();
             ActiveJoystick1.Dispose();
             ListeningForJoy1 = false;
         }
 
-        if (Joy2Toggle)
+        if (Joy2Toggle && ListeningForJoy2)
         {
             ActiveJoystick2.Unacquire();
             ActiveJoystick2.Dispose();
