@@ -35,7 +35,7 @@ namespace InitialSetup
         private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             //Alt-Tastenkombinationen (z. B. Alt+F4) und Escape werden unterdrückt
-            if ((Keyboard.Modifiers == ModifierKeys.Alt) || (e.SystemKey == Key.Escape))
+            if ((Keyboard.Modifiers == ModifierKeys.Alt) || (e.Key == Key.Escape) || (e.SystemKey == Key.Escape))
             {
                 e.Handled = true;
             }
