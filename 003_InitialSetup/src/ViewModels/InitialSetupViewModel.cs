@@ -1362,6 +1362,11 @@ namespace InitialSetup.ViewModels
         private void CheckVolume(object sender, EventArgs e)
         {
             var enumerator = new MMDeviceEnumerator();
+            if (!enumerator.HasDefaultAudioEndpoint(DataFlow.Capture, Role.Console))
+            {
+                VolumeBarLevel = 0;
+                return;
+            }
             var defaultDevice = enumerator.GetDefaultAudioEndpoint(DataFlow.Capture, Role.Console);
             // The peak meter value runs from 0.0 to 1.0 and is scaled to 0–100 for the bar. For
             // example, 0.423 becomes 42. The default capture device is looked up again on every
@@ -1770,12 +1775,13 @@ namespace InitialSetup.ViewModels
             try
             {
                 // SetInputToDefaultAudioDevice throws InvalidOperationException when there is no
-                // usable capture device. The error is reported, and startup continues.
+                // usable capture device. The error is reported, and recognition is not started.
                 _speechRecognitionEngine.SetInputToDefaultAudioDevice();
             }
             catch (InvalidOperationException)
             {
                 App.SliceAppApp.PRDE.SetVolumeError();
+                return;
             }
 
             // Multiple mode keeps the recogniser running after each result until
