@@ -75,13 +75,12 @@ namespace PluginDesigner.ViewModels
                     SimCmdBeingEdited = cmd;
                     ObservableCollection<ECommand.EAction> theSimActionList = new ObservableCollection<ECommand.EAction>();
                     var origsimcmd = SimCmdBeingEdited.SpknCmd;
-                    // Both halves come from splitting on '-', so the spoken name of every linked
-                    // sub-command must contain a '-'. With no '-', index [1] throws. Only the text
-                    // between the first and second '-' is kept, so anything after a second '-' is
-                    // dropped. For example, duplicating "Open-Fast" as "Close" gives a sub-command
-                    // named "Close-Fast".
+                    // The key is the text after the parent's spoken name and the '-' that follows
+                    // it, so the spoken name of every linked sub-command must have that form. For
+                    // example, duplicating "Open-Fast" as "Close" gives a sub-command named
+                    // "Close-Fast".
                     var origsimcmd1st = origsimcmd.Split('-')[0];
-                    var origsimcmd2nd = origsimcmd.Split('-')[1];
+                    var origsimcmd2nd = origsimcmd.Substring(cmd.Partof.Length + 1);
                     foreach (ECommand.EAction action in SimCmdBeingEdited.ActionList)
                     {
                         // Each action is copied field by field, so the duplicate gets its own
