@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Dynamic;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
@@ -461,8 +462,8 @@ namespace PluginDesigner.ViewModels
 						}
 						if (commas.Count == 1)
 						{
-							double xScale = Convert.ToDouble(text.Split(new char[] { ',' })[0]);
-							double yScale = Convert.ToDouble(text.Split(new char[] { ',' })[1]);
+							double xScale = Convert.ToDouble(text.Split(new char[] { ',' })[0], CultureInfo.InvariantCulture);
+							double yScale = Convert.ToDouble(text.Split(new char[] { ',' })[1], CultureInfo.InvariantCulture);
 							this.XScale = xScale;
 							this.YScale = yScale;
 						}
@@ -470,10 +471,10 @@ namespace PluginDesigner.ViewModels
 						{
 							// The end scale is set only in the four-value form; with two values
 							// XScaleEnd and YScaleEnd keep whatever they held before.
-							double xScale = Convert.ToDouble(text.Split(new char[] { ',' })[0]);
-							double yScale = Convert.ToDouble(text.Split(new char[] { ',' })[1]);
-							double xScaleEnd = Convert.ToDouble(text.Split(new char[] { ',' })[2]);
-							double yScaleEnd = Convert.ToDouble(text.Split(new char[] { ',' })[3]);
+							double xScale = Convert.ToDouble(text.Split(new char[] { ',' })[0], CultureInfo.InvariantCulture);
+							double yScale = Convert.ToDouble(text.Split(new char[] { ',' })[1], CultureInfo.InvariantCulture);
+							double xScaleEnd = Convert.ToDouble(text.Split(new char[] { ',' })[2], CultureInfo.InvariantCulture);
+							double yScaleEnd = Convert.ToDouble(text.Split(new char[] { ',' })[3], CultureInfo.InvariantCulture);
 							this.XScale = xScale;
 							this.YScale = yScale;
 							this.XScaleEnd = xScaleEnd;
