@@ -5,6 +5,7 @@ using PluginManager.Services;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Management;
@@ -204,6 +205,10 @@ namespace PluginManager
             {
                 Errors.AccessError(ex.Message, oInstallerPath);
             }
+            catch (Win32Exception ex)
+            {
+                Errors.AccessError(ex.Message, oInstallerPath);
+            }
             // Reached whether or not the installer started, as long as no other exception escaped.
             // The application exits even after an access error has been reported.
             Application.Current.Shutdown();
@@ -225,6 +230,10 @@ namespace PluginManager
                 process.Start();
             }
             catch (UnauthorizedAccessException ex)
+            {
+                Errors.AccessError(ex.Message, oMaintainancePath);
+            }
+            catch (Win32Exception ex)
             {
                 Errors.AccessError(ex.Message, oMaintainancePath);
             }
@@ -339,11 +348,10 @@ namespace PluginManager
                                             // Reset before each element so the flag reflects only
                                             // this element.
                                             IsInstalled = false;
-                                            // If the installed attribute is missing, Equals is
-                                            // called on null and throws NullReferenceException.
-                                            // Only IOException is handled below. Only an exact
+                                            // If the installed attribute is missing, the element
+                                            // counts as not installed. Only an exact
                                             // match with TrueValue counts as installed.
-                                            if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                            if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                             {
                                                 // Added once for each installed element, so one file
                                                 // can be recorded more than once. For the skip check
@@ -405,7 +413,7 @@ namespace PluginManager
                                         string mMD5 = reader.GetAttribute(Strings.AttrMD5());
                                         string mInstalleds = reader.GetAttribute(Strings.AttrInstalleds());
                                         IsInstalled = false;
-                                        if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                        if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                         {
                                             oVFFs.Add(ePath);
                                             IsInstalled = true;
@@ -483,7 +491,7 @@ namespace PluginManager
                                             string mMD5 = reader.GetAttribute(Strings.AttrMD5());
                                             string mInstalleds = reader.GetAttribute(Strings.AttrInstalleds());
                                             IsInstalled = false;
-                                            if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                            if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                             {
                                                 oVFFs.Add(ePath);
                                                 IsInstalled = true;
@@ -537,7 +545,7 @@ namespace PluginManager
                                         string mMD5 = reader.GetAttribute(Strings.AttrMD5());
                                         string mInstalleds = reader.GetAttribute(Strings.AttrInstalleds());
                                         IsInstalled = false;
-                                        if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                        if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                         {
                                             oVFFs.Add(ePath);
                                             IsInstalled = true;
@@ -614,8 +622,8 @@ namespace PluginManager
                                             string mInstalleds = reader.GetAttribute(Strings.AttrInstalleds());
                                             IsInstalled = false;
                                             // The same exact, case-sensitive comparison. A missing
-                                            // attribute throws here as well.
-                                            if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                            // attribute counts as not installed here as well.
+                                            if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                             {
                                                 oVFFs.Add(ePath);
                                                 IsInstalled = true;
@@ -670,7 +678,7 @@ namespace PluginManager
                                         string mMD5 = reader.GetAttribute(Strings.AttrMD5());
                                         string mInstalleds = reader.GetAttribute(Strings.AttrInstalleds());
                                         IsInstalled = false;
-                                        if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                        if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                         {
                                             oVFFs.Add(ePath);
                                             IsInstalled = true;
@@ -751,7 +759,7 @@ namespace PluginManager
                                             // A core record written by EnsureCoreXml is marked
                                             // installed. Whether it passes this check depends on
                                             // how SaveNewModeXml writes that flag.
-                                            if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                            if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                             {
                                                 oVFFs.Add(ePath);
                                                 IsInstalled = true;
@@ -806,7 +814,7 @@ namespace PluginManager
                                         string mMD5 = reader.GetAttribute(Strings.AttrMD5());
                                         string mInstalleds = reader.GetAttribute(Strings.AttrInstalleds());
                                         IsInstalled = false;
-                                        if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                        if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                         {
                                             oVFFs.Add(ePath);
                                             IsInstalled = true;
