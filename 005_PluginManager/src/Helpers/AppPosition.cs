@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows;
 using SimpleWPF.Components;
 
@@ -68,20 +69,20 @@ namespace PluginManager.Helpers
         /// <summary>
         /// Expects each stored value as two comma-separated numbers, "top,left" and "height,width";
         /// a value without a comma throws IndexOutOfRange and a non-number throws FormatException.
-        /// Parsing uses the current culture, so a decimal comma splits a value in two.
+        /// Values are written and parsed with the invariant culture, so the decimal separator is a point.
         /// </summary>
         private void Init() {
             var loaderPos = SettingsStore.ExtraSettings.LastManagerPos;
             var loaderPosA = loaderPos.Split(',')[0];
             var loaderPosB = loaderPos.Split(',')[1];
-            windowTop = Convert.ToDouble(loaderPosA);
-            windowLeft = Convert.ToDouble(loaderPosB);
+            windowTop = Convert.ToDouble(loaderPosA, CultureInfo.InvariantCulture);
+            windowLeft = Convert.ToDouble(loaderPosB, CultureInfo.InvariantCulture);
             
             var loaderSize = SettingsStore.ExtraSettings.LastManagerSize;
             var loaderSizeA = loaderSize.Split(',')[0];
             var loaderSizeB = loaderSize.Split(',')[1];
-            windowHeight = Convert.ToDouble(loaderSizeA);
-            windowWidth = Convert.ToDouble(loaderSizeB);
+            windowHeight = Convert.ToDouble(loaderSizeA, CultureInfo.InvariantCulture);
+            windowWidth = Convert.ToDouble(loaderSizeB, CultureInfo.InvariantCulture);
 
             // Convert.ToInt32 gives 0 for a null string.
             LastMonitorCount = Convert.ToInt32(SettingsStore.ExtraSettings.LastMonitorCount);
@@ -93,8 +94,8 @@ namespace PluginManager.Helpers
             if (windowState == WindowState.Minimized) return;
             SettingsStore.ExtraSettings.LastMonitorCount = LastMonitorCount.ToString();
             // Written in the same "top,left" order Init reads back.
-            SettingsStore.ExtraSettings.LastManagerPos = $"{windowTop},{windowLeft}";
-            SettingsStore.ExtraSettings.LastManagerSize = $"{windowHeight},{windowWidth}";
+            SettingsStore.ExtraSettings.LastManagerPos = FormattableString.Invariant($"{windowTop},{windowLeft}");
+            SettingsStore.ExtraSettings.LastManagerSize = FormattableString.Invariant($"{windowHeight},{windowWidth}");
             SettingsStore.ExtraSettings.SaveExtraSettings();
         }
     }
