@@ -59,6 +59,10 @@ namespace PluginManager.Services
             var gpDetails = new List<GPDetail>();
             // A substring match, so an element named "MyGPDetails" is also taken as a plugin entry.
             string elementName = "GPDetails";
+            if (doc?.DocumentElement == null)
+            {
+                return gpDetails;
+            }
             XmlNodeList list = doc.DocumentElement.ChildNodes;
             foreach (XmlNode xn in list)
             {
