@@ -1922,6 +1922,14 @@ namespace PluginManager.ViewModels
                         }
                     }
                 }
+                if (!File.Exists(strdownloadedpath))
+                {
+                    // Keep the installed plugin when no new package was downloaded
+                    ShowPluginInfoView = true;
+                    ShowUpdatePluginView = false;
+                    IsUnlocked = true;
+                    return;
+                }
                 await Task.Delay(1000);
                 CanProcess(10);
                 await Task.Delay(1000);
@@ -2124,43 +2132,53 @@ namespace PluginManager.ViewModels
                     settings.IgnoreWhitespace = true;
                     settings.IgnoreComments = true;
                     settings.CloseInput = true;
-                    XmlReader oReader = XmlReader.Create(xmlFiles, settings);
-                    while (oReader.Read())
+                    using (XmlReader oReader = XmlReader.Create(xmlFiles, settings))
                     {
-                        if (oReader.IsStartElement())
+                        while (oReader.Read())
                         {
-                            if (oReader.MoveToAttribute(Strings.XMLAttributeName))
+                            if (oReader.IsStartElement())
                             {
-                                string daPluginName = oReader.GetAttribute(Strings.XMLAttributeName);
-                                string daPluginIcon = Path.Combine(GlobalTools.eInstalledPluginDirs, oReader.GetAttribute(Strings.XMLAttributeIcon));
-                                string daModeName = oReader.GetAttribute(Strings.XMLAttributeMode);
-                                string daModeType = oReader.GetAttribute(Strings.XMLAttributeModeType);
-                                string daGPInstalled = oReader.GetAttribute(Strings.ePluginInstallData);
-                                string daGPVideo = oReader.GetAttribute(Strings.XMLAttributeVideo);
-                                string daGPDIP = oReader.GetAttribute(Strings.XMLAttributeDIP);
-                                string daGPAuthor = oReader.GetAttribute(Strings.XMLAttributeAuthor);
-                                string daGPVersion = oReader.GetAttribute(Strings.XMLAttributeVersion);
-                                string daGPDescription = oReader.GetAttribute(Strings.XMLAttributeDescription);
-                                string daGPSetup = oReader.GetAttribute(Strings.XMLAttributeSetup);
-                                string daGPEp1 = oReader.GetAttribute(Strings.XMLAttributeEp1);
-                                string daGPEp2 = oReader.GetAttribute(Strings.XMLAttributeEp2);
-                                string daGPEp3 = oReader.GetAttribute(Strings.XMLAttributeEp3);
-                                string daGPEp4 = oReader.GetAttribute(Strings.XMLAttributeEp4);
-                                string daGPEp5 = oReader.GetAttribute(Strings.XMLAttributeEp5);
-
-                                FirstLoaded = false;
-                                if (oReader.GetAttribute(Strings.ePluginInstalled).Equals(Strings.Stringtrue))
+                                if (oReader.MoveToAttribute(Strings.XMLAttributeName))
                                 {
-                                    FirstLoaded = true;
-                                    InstalledPlugins.Add(new GPDetail(daPluginName, daPluginIcon, daModeName, daModeType, daGPInstalled, FirstLoaded, daGPVideo, daGPDIP, daGPAuthor, daGPVersion, daGPDescription, daGPSetup, daGPEp1, daGPEp2, daGPEp3, daGPEp4, daGPEp5));
+                                    string daPluginName = oReader.GetAttribute(Strings.XMLAttributeName);
+                                    string daPluginIcon = Path.Combine(GlobalTools.eInstalledPluginDirs, oReader.GetAttribute(Strings.XMLAttributeIcon));
+                                    string daModeName = oReader.GetAttribute(Strings.XMLAttributeMode);
+                                    string daModeType = oReader.GetAttribute(Strings.XMLAttributeModeType);
+                                    string daGPInstalled = oReader.GetAttribute(Strings.ePluginInstallData);
+                                    string daGPVideo = oReader.GetAttribute(Strings.XMLAttributeVideo);
+                                    string daGPDIP = oReader.GetAttribute(Strings.XMLAttributeDIP);
+                                    string daGPAuthor = oReader.GetAttribute(Strings.XMLAttributeAuthor);
+                                    string daGPVersion = oReader.GetAttribute(Strings.XMLAttributeVersion);
+                                    string daGPDescription = oReader.GetAttribute(Strings.XMLAttributeDescription);
+                                    string daGPSetup = oReader.GetAttribute(Strings.XMLAttributeSetup);
+                                    string daGPEp1 = oReader.GetAttribute(Strings.XMLAttributeEp1);
+                                    string daGPEp2 = oReader.GetAttribute(Strings.XMLAttributeEp2);
+                                    string daGPEp3 = oReader.GetAttribute(Strings.XMLAttributeEp3);
+                                    string daGPEp4 = oReader.GetAttribute(Strings.XMLAttributeEp4);
+                                    string daGPEp5 = oReader.GetAttribute(Strings.XMLAttributeEp5);
+
+                                    FirstLoaded = false;
+                                    if (Strings.Stringtrue.Equals(oReader.GetAttribute(Strings.ePluginInstalled)))
+                                    {
+                                        FirstLoaded = true;
+                                        InstalledPlugins.Add(new GPDetail(daPluginName, daPluginIcon, daModeName, daModeType, daGPInstalled, FirstLoaded, daGPVideo, daGPDIP, daGPAuthor, daGPVersion, daGPDescription, daGPSetup, daGPEp1, daGPEp2, daGPEp3, daGPEp4, daGPEp5));
+                                    }
                                 }
                             }
                         }
+                        oReader.Close();
+                        oReader.Dispose();
                     }
-                    oReader.Close();
-                    oReader.Dispose();
                 }
                 catch (IOException exception)
+                {
+                    GlobalTools.eErrorHandler.IOError(exception.Message, xmlFiles);
+                }
+                catch (XmlException exception)
+                {
+                    GlobalTools.eErrorHandler.IOError(exception.Message, xmlFiles);
+                }
+                catch (ArgumentException exception)
                 {
                     GlobalTools.eErrorHandler.IOError(exception.Message, xmlFiles);
                 }
