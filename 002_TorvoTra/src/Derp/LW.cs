@@ -1,5 +1,7 @@
 using TorvoTra;
 using TorvoTra.Models;
+using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -46,7 +48,7 @@ namespace Derp
                 PD.StartInfo.ErrorDialog = true;
                 PD.Start();
             }
-            catch (IOException ee)
+            catch (Exception ee) when (ee is IOException || ee is Win32Exception)
             {
                 Thread daThread = new Thread(() => SetError.IOError(ee.Message, EValue));
 
