@@ -281,22 +281,22 @@ namespace PluginManager
                         // Example: for "G\a\b\x.xml", innerPath is "G\a\b" and outerPath is "G\a".
                         string innerPath = Path.GetDirectoryName(ePath);
                         string outerPath = Path.GetDirectoryName(innerPath);
-                        bool cResult = false;
+                        bool cResult = true;
 
-                        // cResult becomes true as soon as any recorded path does not contain
-                        // outerPath. So the file is skipped only when every recorded path contains
-                        // outerPath. Example: with recorded "G\a\c\y.xml" and "G\d\z.xml",
-                        // outerPath "G\a" is parsed, because the second path does not contain it.
+                        // cResult becomes false as soon as any recorded path contains outerPath.
+                        // So the file is parsed only when no recorded path contains outerPath.
+                        // Example: with recorded "G\a\c\y.xml" and "G\d\z.xml", outerPath "G\a"
+                        // is skipped, because the first path contains it.
                         // The check is a plain substring match, not a folder-boundary match.
                         foreach (var vPath in oVFFs)
                         {
-                            if (vPath.Contains(outerPath))
+                            if (!vPath.Contains(outerPath))
                             {
                                 continue;
                             }
                             else
                             {
-                                cResult = true;
+                                cResult = false;
                             }
                         }
                         if (cResult)
@@ -445,17 +445,17 @@ namespace PluginManager
                         string innerPath = Path.GetDirectoryName(ePath);
                         string outerPath = Path.GetDirectoryName(innerPath);
 
-                        bool cResult = false;
+                        bool cResult = true;
                         foreach (var vPath in oVFFs)
                         {
                             // The same grandparent-folder rule as for the first marker.
-                            if (vPath.Contains(outerPath))
+                            if (!vPath.Contains(outerPath))
                             {
                                 continue;
                             }
                             else
                             {
-                                cResult = true;
+                                cResult = false;
                             }
                         }
                         if (cResult)
@@ -575,17 +575,17 @@ namespace PluginManager
                         string innerPath = Path.GetDirectoryName(ePath);
                         string outerPath = Path.GetDirectoryName(innerPath);
 
-                        bool cResult = false;
+                        bool cResult = true;
                         foreach (var vPath in oVFFs)
                         {
                             // The same grandparent-folder substring rule as above.
-                            if (vPath.Contains(outerPath))
+                            if (!vPath.Contains(outerPath))
                             {
                                 continue;
                             }
                             else
                             {
-                                cResult = true;
+                                cResult = false;
                             }
                         }
                         if (cResult)
@@ -710,17 +710,17 @@ namespace PluginManager
                         string innerPath = Path.GetDirectoryName(ePath);
                         string outerPath = Path.GetDirectoryName(innerPath);
 
-                        bool cResult = false;
+                        bool cResult = true;
                         foreach (var vPath in oVFFs)
                         {
                             // The same grandparent-folder substring rule as above.
-                            if (vPath.Contains(outerPath))
+                            if (!vPath.Contains(outerPath))
                             {
                                 continue;
                             }
                             else
                             {
-                                cResult = true;
+                                cResult = false;
                             }
                         }
                         if (cResult)
