@@ -328,8 +328,8 @@ namespace PluginManager
                                             string mID = reader.GetAttribute(Strings.AttrId());
                                             // Relative paths are resolved under GamePath. A null
                                             // path attribute makes Path.Combine throw
-                                            // ArgumentNullException, and the IOException handler
-                                            // below does not catch that.
+                                            // ArgumentNullException, which the handler below
+                                            // reports like a malformed file.
                                             string mPath = Path.Combine(GamePath, reader.GetAttribute(Strings.AttrPath()));
                                             string mName = reader.GetAttribute(Strings.AttrName());
                                             string mVersion = reader.GetAttribute(Strings.AttrVersion());
@@ -371,7 +371,7 @@ namespace PluginManager
                                 oSettings = null;
                                 reader = null;
                             }
-                            catch (IOException ex)
+                            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                             {
                                  Errors.IOError(ex.Message, ePath);
                             }
@@ -427,7 +427,7 @@ namespace PluginManager
                             oSettings = null;
                             reader = null;
                         }
-                        catch (IOException ex)
+                        catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                         {
                             // The error is reported and the scan continues.
                             Errors.IOError(ex.Message, ePath);
@@ -505,7 +505,7 @@ namespace PluginManager
                                 oSettings = null;
                                 reader = null;
                             }
-                            catch (IOException ex)
+                            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                             {
                                 // The error is reported and the scan continues.
                                 Errors.IOError(ex.Message, ePath);
@@ -559,7 +559,7 @@ namespace PluginManager
                             oSettings = null;
                             reader = null;
                         }
-                        catch (IOException ex)
+                        catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                         {
                             // The error is reported and the scan continues.
                             Errors.IOError(ex.Message, ePath);
@@ -637,7 +637,7 @@ namespace PluginManager
                                 oSettings = null;
                                 reader = null;
                             }
-                            catch (IOException ex)
+                            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                             {
                                  // The error is reported and the scan continues.
                                  Errors.IOError(ex.Message, ePath);
@@ -692,7 +692,7 @@ namespace PluginManager
                             oSettings = null;
                             reader = null;
                         }
-                        catch (IOException ex)
+                        catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                         {
                             // The error is reported and the scan continues.
                             Errors.IOError(ex.Message, ePath);
@@ -773,7 +773,7 @@ namespace PluginManager
                                 oSettings = null;
                                 reader = null;
                             }
-                            catch (IOException ex)
+                            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                             {
                                  // The error is reported and the scan continues.
                                  Errors.IOError(ex.Message, ePath);
@@ -828,7 +828,7 @@ namespace PluginManager
                             oSettings = null;
                             reader = null;
                         }
-                        catch (IOException ex)
+                        catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                         {
                             // The error is reported and the scan continues.
                             Errors.IOError(ex.Message, ePath);

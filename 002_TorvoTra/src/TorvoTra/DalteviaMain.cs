@@ -1087,7 +1087,7 @@ namespace TorvoTra
                             // Only elements whose active attribute equals the active value are
                             // added. Those files are also recorded in loadedFiles for the folder
                             // check above.
-                            if (reader.GetAttribute(Strings.ActiveAttribute()).Equals(Strings.ActiveValue()))
+                            if (string.Equals(reader.GetAttribute(Strings.ActiveAttribute()), Strings.ActiveValue()))
                             {
 
                                 loadedFiles.Add(profileFile);
@@ -1102,7 +1102,7 @@ namespace TorvoTra
                 reader.Close();
                 reader.Dispose();
             }
-            catch (IOException ex)
+            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
             {
 
                 Errors.IOError(ex.Message, profileFile);

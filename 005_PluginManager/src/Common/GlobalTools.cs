@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -52,7 +53,7 @@ namespace PluginManager
                         }
                     }
                 }
-                catch (IOException exception)
+                catch (Exception exception) when (exception is IOException || exception is XmlException || exception is ArgumentException)
                 {
                     eErrorHandler.IOError(exception.Message, xmlFile);
                 }
