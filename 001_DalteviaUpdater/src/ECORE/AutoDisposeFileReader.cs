@@ -22,8 +22,9 @@ namespace DalteviaUpdater.ECORE
             if (isDisposed)
                 return 0;
             int read = reader.Read(buffer, offset, count);
-            // A zero-length read marks the end of the file.
-            if (read == 0)
+            // A read shorter than requested marks the end of the file, and the mixer removes the
+            // input after it.
+            if (read < count)
             {
                 reader.Dispose();
                 isDisposed = true;

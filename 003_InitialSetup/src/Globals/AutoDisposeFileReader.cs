@@ -33,9 +33,9 @@ namespace InitialSetup.Globals
             if (isDisposed)
                 return 0;
             int read = reader.Read(buffer, offset, count);
-            // A zero-length read marks the end of the file; the reader is disposed once and the
-            // flag blocks a second dispose.
-            if (read == 0)
+            // A read shorter than requested marks the end of the file, and the mixer removes the
+            // input after it; the reader is disposed once and the flag blocks a second dispose.
+            if (read < count)
             {
                 reader.Dispose();
                 isDisposed = true;

@@ -21,9 +21,9 @@ namespace PluginManager.ECORE
             if (isDisposed)
                 return 0;
             int read = reader.Read(buffer, offset, count);
-            // Zero samples means end of file; the reader is disposed here and later reads return 0
-            // without touching it.
-            if (read == 0)
+            // Fewer samples than asked for means end of file, and the mixer removes the input after
+            // such a read; the reader is disposed here and later reads return 0 without touching it.
+            if (read < count)
             {
                 reader.Dispose();
                 isDisposed = true;
