@@ -40,7 +40,7 @@ namespace DalteviaUpdater
         /// </summary>
         private void NavigationWindow_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (Keyboard.Modifiers == ModifierKeys.Alt || e.SystemKey == Key.Escape)
+            if (Keyboard.Modifiers == ModifierKeys.Alt || e.Key == Key.Escape || e.SystemKey == Key.Escape)
             {
                 e.Handled = true;
             }

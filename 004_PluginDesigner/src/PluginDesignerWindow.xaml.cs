@@ -122,7 +122,7 @@ namespace PluginDesigner
         {
             // Swallows Alt combinations and Escape so they never reach the window's system
             // handling.
-            if (Keyboard.Modifiers == ModifierKeys.Alt || e.SystemKey == Key.Escape)
+            if (Keyboard.Modifiers == ModifierKeys.Alt || e.Key == Key.Escape || e.SystemKey == Key.Escape)
                 e.Handled = true;
         }
 

@@ -74,8 +74,8 @@ namespace TorvoTra
 
         private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            // Swallows Alt chords and Alt+Escape so system keys do not reach the window.
-            if(Keyboard.Modifiers == ModifierKeys.Alt || e.SystemKey == Key.Escape) e.Handled = true;
+            // Swallows Alt chords and Escape so they do not reach the window.
+            if(Keyboard.Modifiers == ModifierKeys.Alt || e.Key == Key.Escape || e.SystemKey == Key.Escape) e.Handled = true;
         }
 
         private void Window_Closed(object sender, EventArgs e)
