@@ -942,6 +942,11 @@ namespace TorvoTra.ViewModels
         private void dtClockTime_Tick(object sender, EventArgs e)
         {
             var enumerator = new MMDeviceEnumerator();
+            if (!enumerator.HasDefaultAudioEndpoint(DataFlow.Capture, Role.Console))
+            {
+                VolumeBarLevel = 0;
+                return;
+            }
             var device = enumerator.GetDefaultAudioEndpoint(DataFlow.Capture, Role.Console);
             VolumeBarLevel = (int) Math.Round((device.AudioMeterInformation.MasterPeakValue * 100));
         }
