@@ -808,12 +808,10 @@ namespace PluginDesigner.ViewModels
                     {
                         //Replace the first part of the LItem.SpknCmd (the old name) with the edited version
                         string oldcmdname = LItem.SpknCmd;
-                        // A part command's name must contain a '-', or index 1 throws
-                        // IndexOutOfRangeException. Only the text between the first and second
-                        // dash is kept: with parts "fire-burst" and a new name "shoot", the result
-                        // is "shoot-burst", named as sim commands are made.
-                        string[] oldcmdname2 = oldcmdname.Split('-');
-                        string combinedcmdname = string.Join("-", CmdBeingEdited.SpknCmd, oldcmdname2[1]);
+                        // The key is the text after the old name and the '-' that follows it: with
+                        // parts "fire-burst" and a new name "shoot", the result is "shoot-burst",
+                        // named as sim commands are made.
+                        string combinedcmdname = string.Join("-", CmdBeingEdited.SpknCmd, oldcmdname.Substring(LItem.Partof.Length + 1));
                         LItem.SpknCmd = combinedcmdname;
                         // Partof is moved to the new name in the same step, so the part stays
                         // linked to its parent after the parent is renamed.
