@@ -240,7 +240,7 @@ namespace PluginDesigner.ViewModels
 
             // The command keeps all four scale values, comma-joined, in ModeToChangeTo, for example
             // "1.5,1.5,2,2".
-            ESelectedCmd.ModeToChangeTo = string.Join(",", XScale, YScale, XScaleEnd, YScaleEnd);
+            ESelectedCmd.ModeToChangeTo = FormattableString.Invariant($"{XScale},{YScale},{XScaleEnd},{YScaleEnd}");
 
             ECommand.EAction NewAction = new ECommand.EAction
             {
@@ -384,7 +384,7 @@ namespace PluginDesigner.ViewModels
             Random rnd = new Random();
             int lock1 = rnd.Next(1, 10000);
             // Only two scale values are stored here, unlike the four stored in AddMouseAction.
-            ESelectedCmd.ModeToChangeTo = string.Join(",", XScale, YScale);
+            ESelectedCmd.ModeToChangeTo = FormattableString.Invariant($"{XScale},{YScale}");
 
             ECommand.EAction NewAction = new ECommand.EAction
             {
@@ -470,7 +470,7 @@ namespace PluginDesigner.ViewModels
         private void AddMoveMouseToAction()
         {
             HelpContent = string.Format("In this button setup there is no hold time between clicks,\nyou can adjust the time between each key with \"Hold Between\"");
-            ESelectedCmd.ModeToChangeTo = string.Join(",", XScale, YScale);
+            ESelectedCmd.ModeToChangeTo = FormattableString.Invariant($"{XScale},{YScale}");
 
             ECommand.EAction NewAction = new ECommand.EAction
             {
