@@ -3,6 +3,7 @@ namespace DalteviaUpdater.Helpers
     using DalteviaUpdater.ECORE;
     using SimpleWPF.Components;
     using System;
+    using System.Globalization;
     using System.Windows;
 
     /// <summary>
@@ -69,14 +70,14 @@ namespace DalteviaUpdater.Helpers
             var daPos = DasCore.LSet.LastDalteviaPos;
             var daTop = daPos.Split(new[] { ',' })[0];
             var daLeft = daPos.Split(new[] { ',' })[1];
-            _windowTop = Convert.ToDouble(daTop);
-            _windowLeft = Convert.ToDouble(daLeft);
+            _windowTop = Convert.ToDouble(daTop, CultureInfo.InvariantCulture);
+            _windowLeft = Convert.ToDouble(daLeft, CultureInfo.InvariantCulture);
 
             var daSize = DasCore.LSet.LastDalteviaSize;
             var daHeight = daSize.Split(new[] { ',' })[0];
             var daWidth = daSize.Split(new[] { ',' })[1];
-            _windowHeight = Convert.ToDouble(daHeight);
-            _windowWidth = Convert.ToDouble(daWidth);
+            _windowHeight = Convert.ToDouble(daHeight, CultureInfo.InvariantCulture);
+            _windowWidth = Convert.ToDouble(daWidth, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
