@@ -5,6 +5,7 @@ using PluginManager.Services;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Management;
@@ -204,6 +205,10 @@ namespace PluginManager
             {
                 Errors.AccessError(ex.Message, oInstallerPath);
             }
+            catch (Win32Exception ex)
+            {
+                Errors.AccessError(ex.Message, oInstallerPath);
+            }
             // Reached whether or not the installer started, as long as no other exception escaped.
             // The application exits even after an access error has been reported.
             Application.Current.Shutdown();
@@ -225,6 +230,10 @@ namespace PluginManager
                 process.Start();
             }
             catch (UnauthorizedAccessException ex)
+            {
+                Errors.AccessError(ex.Message, oMaintainancePath);
+            }
+            catch (Win32Exception ex)
             {
                 Errors.AccessError(ex.Message, oMaintainancePath);
             }
@@ -272,22 +281,22 @@ namespace PluginManager
                         // Example: for "G\a\b\x.xml", innerPath is "G\a\b" and outerPath is "G\a".
                         string innerPath = Path.GetDirectoryName(ePath);
                         string outerPath = Path.GetDirectoryName(innerPath);
-                        bool cResult = false;
+                        bool cResult = true;
 
-                        // cResult becomes true as soon as any recorded path does not contain
-                        // outerPath. So the file is skipped only when every recorded path contains
-                        // outerPath. Example: with recorded "G\a\c\y.xml" and "G\d\z.xml",
-                        // outerPath "G\a" is parsed, because the second path does not contain it.
+                        // cResult becomes false as soon as any recorded path contains outerPath.
+                        // So the file is parsed only when no recorded path contains outerPath.
+                        // Example: with recorded "G\a\c\y.xml" and "G\d\z.xml", outerPath "G\a"
+                        // is skipped, because the first path contains it.
                         // The check is a plain substring match, not a folder-boundary match.
                         foreach (var vPath in oVFFs)
                         {
-                            if (vPath.Contains(outerPath))
+                            if (!vPath.Contains(outerPath))
                             {
                                 continue;
                             }
                             else
                             {
-                                cResult = true;
+                                cResult = false;
                             }
                         }
                         if (cResult)
@@ -319,8 +328,8 @@ namespace PluginManager
                                             string mID = reader.GetAttribute(Strings.AttrId());
                                             // Relative paths are resolved under GamePath. A null
                                             // path attribute makes Path.Combine throw
-                                            // ArgumentNullException, and the IOException handler
-                                            // below does not catch that.
+                                            // ArgumentNullException, which the handler below
+                                            // reports like a malformed file.
                                             string mPath = Path.Combine(GamePath, reader.GetAttribute(Strings.AttrPath()));
                                             string mName = reader.GetAttribute(Strings.AttrName());
                                             string mVersion = reader.GetAttribute(Strings.AttrVersion());
@@ -339,11 +348,10 @@ namespace PluginManager
                                             // Reset before each element so the flag reflects only
                                             // this element.
                                             IsInstalled = false;
-                                            // If the installed attribute is missing, Equals is
-                                            // called on null and throws NullReferenceException.
-                                            // Only IOException is handled below. Only an exact
+                                            // If the installed attribute is missing, the element
+                                            // counts as not installed. Only an exact
                                             // match with TrueValue counts as installed.
-                                            if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                            if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                             {
                                                 // Added once for each installed element, so one file
                                                 // can be recorded more than once. For the skip check
@@ -363,7 +371,7 @@ namespace PluginManager
                                 oSettings = null;
                                 reader = null;
                             }
-                            catch (IOException ex)
+                            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                             {
                                  Errors.IOError(ex.Message, ePath);
                             }
@@ -405,7 +413,7 @@ namespace PluginManager
                                         string mMD5 = reader.GetAttribute(Strings.AttrMD5());
                                         string mInstalleds = reader.GetAttribute(Strings.AttrInstalleds());
                                         IsInstalled = false;
-                                        if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                        if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                         {
                                             oVFFs.Add(ePath);
                                             IsInstalled = true;
@@ -419,7 +427,7 @@ namespace PluginManager
                             oSettings = null;
                             reader = null;
                         }
-                        catch (IOException ex)
+                        catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                         {
                             // The error is reported and the scan continues.
                             Errors.IOError(ex.Message, ePath);
@@ -437,17 +445,17 @@ namespace PluginManager
                         string innerPath = Path.GetDirectoryName(ePath);
                         string outerPath = Path.GetDirectoryName(innerPath);
 
-                        bool cResult = false;
+                        bool cResult = true;
                         foreach (var vPath in oVFFs)
                         {
                             // The same grandparent-folder rule as for the first marker.
-                            if (vPath.Contains(outerPath))
+                            if (!vPath.Contains(outerPath))
                             {
                                 continue;
                             }
                             else
                             {
-                                cResult = true;
+                                cResult = false;
                             }
                         }
                         if (cResult)
@@ -483,7 +491,7 @@ namespace PluginManager
                                             string mMD5 = reader.GetAttribute(Strings.AttrMD5());
                                             string mInstalleds = reader.GetAttribute(Strings.AttrInstalleds());
                                             IsInstalled = false;
-                                            if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                            if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                             {
                                                 oVFFs.Add(ePath);
                                                 IsInstalled = true;
@@ -497,7 +505,7 @@ namespace PluginManager
                                 oSettings = null;
                                 reader = null;
                             }
-                            catch (IOException ex)
+                            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                             {
                                 // The error is reported and the scan continues.
                                 Errors.IOError(ex.Message, ePath);
@@ -537,7 +545,7 @@ namespace PluginManager
                                         string mMD5 = reader.GetAttribute(Strings.AttrMD5());
                                         string mInstalleds = reader.GetAttribute(Strings.AttrInstalleds());
                                         IsInstalled = false;
-                                        if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                        if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                         {
                                             oVFFs.Add(ePath);
                                             IsInstalled = true;
@@ -551,7 +559,7 @@ namespace PluginManager
                             oSettings = null;
                             reader = null;
                         }
-                        catch (IOException ex)
+                        catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                         {
                             // The error is reported and the scan continues.
                             Errors.IOError(ex.Message, ePath);
@@ -567,17 +575,17 @@ namespace PluginManager
                         string innerPath = Path.GetDirectoryName(ePath);
                         string outerPath = Path.GetDirectoryName(innerPath);
 
-                        bool cResult = false;
+                        bool cResult = true;
                         foreach (var vPath in oVFFs)
                         {
                             // The same grandparent-folder substring rule as above.
-                            if (vPath.Contains(outerPath))
+                            if (!vPath.Contains(outerPath))
                             {
                                 continue;
                             }
                             else
                             {
-                                cResult = true;
+                                cResult = false;
                             }
                         }
                         if (cResult)
@@ -614,8 +622,8 @@ namespace PluginManager
                                             string mInstalleds = reader.GetAttribute(Strings.AttrInstalleds());
                                             IsInstalled = false;
                                             // The same exact, case-sensitive comparison. A missing
-                                            // attribute throws here as well.
-                                            if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                            // attribute counts as not installed here as well.
+                                            if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                             {
                                                 oVFFs.Add(ePath);
                                                 IsInstalled = true;
@@ -629,7 +637,7 @@ namespace PluginManager
                                 oSettings = null;
                                 reader = null;
                             }
-                            catch (IOException ex)
+                            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                             {
                                  // The error is reported and the scan continues.
                                  Errors.IOError(ex.Message, ePath);
@@ -670,7 +678,7 @@ namespace PluginManager
                                         string mMD5 = reader.GetAttribute(Strings.AttrMD5());
                                         string mInstalleds = reader.GetAttribute(Strings.AttrInstalleds());
                                         IsInstalled = false;
-                                        if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                        if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                         {
                                             oVFFs.Add(ePath);
                                             IsInstalled = true;
@@ -684,7 +692,7 @@ namespace PluginManager
                             oSettings = null;
                             reader = null;
                         }
-                        catch (IOException ex)
+                        catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                         {
                             // The error is reported and the scan continues.
                             Errors.IOError(ex.Message, ePath);
@@ -702,17 +710,17 @@ namespace PluginManager
                         string innerPath = Path.GetDirectoryName(ePath);
                         string outerPath = Path.GetDirectoryName(innerPath);
 
-                        bool cResult = false;
+                        bool cResult = true;
                         foreach (var vPath in oVFFs)
                         {
                             // The same grandparent-folder substring rule as above.
-                            if (vPath.Contains(outerPath))
+                            if (!vPath.Contains(outerPath))
                             {
                                 continue;
                             }
                             else
                             {
-                                cResult = true;
+                                cResult = false;
                             }
                         }
                         if (cResult)
@@ -751,7 +759,7 @@ namespace PluginManager
                                             // A core record written by EnsureCoreXml is marked
                                             // installed. Whether it passes this check depends on
                                             // how SaveNewModeXml writes that flag.
-                                            if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                            if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                             {
                                                 oVFFs.Add(ePath);
                                                 IsInstalled = true;
@@ -765,7 +773,7 @@ namespace PluginManager
                                 oSettings = null;
                                 reader = null;
                             }
-                            catch (IOException ex)
+                            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                             {
                                  // The error is reported and the scan continues.
                                  Errors.IOError(ex.Message, ePath);
@@ -806,7 +814,7 @@ namespace PluginManager
                                         string mMD5 = reader.GetAttribute(Strings.AttrMD5());
                                         string mInstalleds = reader.GetAttribute(Strings.AttrInstalleds());
                                         IsInstalled = false;
-                                        if (reader.GetAttribute(Strings.AttrInstalled()).Equals(Strings.TrueValue()))
+                                        if (string.Equals(reader.GetAttribute(Strings.AttrInstalled()), Strings.TrueValue()))
                                         {
                                             oVFFs.Add(ePath);
                                             IsInstalled = true;
@@ -820,7 +828,7 @@ namespace PluginManager
                             oSettings = null;
                             reader = null;
                         }
-                        catch (IOException ex)
+                        catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
                         {
                             // The error is reported and the scan continues.
                             Errors.IOError(ex.Message, ePath);

@@ -1010,22 +1010,21 @@ namespace TorvoTra
                         continue;
                     }
 
-                    // The first matching file is always read. Later files are read only if at
-                    // least one loaded file's path does not contain this file's grandparent
-                    // folder.
+                    // The first matching file is always read. Later files are read only if no
+                    // loaded file's path contains this file's grandparent folder.
                     if (loadedFiles.Count > 0)
                     {
 
                         string profileFolder = Path.GetDirectoryName(profileFile);
                         string parentFolder = Path.GetDirectoryName(profileFolder);
-                        bool isNewProfile = false;
+                        bool isNewProfile = true;
 
                         foreach (string loadedFile in loadedFiles)
                         {
 
-                            if (!loadedFile.Contains(parentFolder))
+                            if (loadedFile.Contains(parentFolder))
                             {
-                                isNewProfile = true;
+                                isNewProfile = false;
                             }
                         }
 
@@ -1088,7 +1087,7 @@ namespace TorvoTra
                             // Only elements whose active attribute equals the active value are
                             // added. Those files are also recorded in loadedFiles for the folder
                             // check above.
-                            if (reader.GetAttribute(Strings.ActiveAttribute()).Equals(Strings.ActiveValue()))
+                            if (string.Equals(reader.GetAttribute(Strings.ActiveAttribute()), Strings.ActiveValue()))
                             {
 
                                 loadedFiles.Add(profileFile);
@@ -1103,7 +1102,7 @@ namespace TorvoTra
                 reader.Close();
                 reader.Dispose();
             }
-            catch (IOException ex)
+            catch (Exception ex) when (ex is IOException || ex is XmlException || ex is ArgumentException)
             {
 
                 Errors.IOError(ex.Message, profileFile);
