@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using TorvoTra;
 
 namespace Derp
 {
@@ -32,13 +33,13 @@ namespace Derp
             {
                 // Any exception from the chained command ends up in the catch below, not only
                 // lookup failures.
-                룖.뤟.룈룽.RunDaECCmd(EValue);
+                DalteviaMain.Engine.RunDaECCmd(EValue);
             }
             catch (Exception)
             {
                 // The last spoken command is read before starting the thread, so the error message
                 // holds the value from the moment of failure.
-                string lastSpokenCmd = 룖.뤟.룈룽.LastSpokenCmd;
+                string lastSpokenCmd = DalteviaMain.Engine.LastSpokenCmd;
                 Thread thread = new Thread(() =>
                 {
                     SetError.GeneralError(Constants.뤕룢() + EValue + Constants.뤕뤦(),

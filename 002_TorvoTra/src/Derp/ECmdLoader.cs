@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Xml;
+using TorvoTra;
 
 namespace Derp
 {
@@ -140,7 +141,7 @@ namespace Derp
             {
                 // The flag is checked before every action, so setting it while the loop runs skips
                 // the remaining actions and the random pick.
-                if (!룖.뤟.룈뤯)
+                if (!App.daCancel)
                 {
                     if (cmd.Flag1 == Constants.FlagOn())
                     {
@@ -155,7 +156,7 @@ namespace Derp
                         {
                             bool bannedKey = false;
                             // The stored keys are copied with ToList before they are compared.
-                            var ListOfSKeys = 룖.뤟.룈룽.StoredKeys.ToList();
+                            var ListOfSKeys = DalteviaMain.Engine.StoredKeys.ToList();
                             foreach (var sKey in ListOfSKeys)
                             {
                                 if (cmd.EValue == sKey)
@@ -197,7 +198,7 @@ namespace Derp
             // never gets a count of zero here.
             if (PlayCBBRandom)
             {
-                if (!룖.뤟.룈뤯)
+                if (!App.daCancel)
                 {
                     int c = rnd1.Next(RandomCBBActionsList.Count);
                     RandomCBBActionsList[c].ERun();
@@ -205,7 +206,7 @@ namespace Derp
                 }
             }
             // The stop flag is cleared after the run, so the next run starts unblocked.
-            룖.뤟.룈뤯 = false;
+            App.daCancel = false;
         }
 
         /// <summary>
@@ -216,7 +217,7 @@ namespace Derp
             RandomActionsList = new List<EActions>();
             foreach (EActions cmd in actionList)
             {
-                if(!룖.뤟.룈뤯)
+                if(!App.daCancel)
                 {
                     if (cmd.Flag1 == Constants.FlagOn())
                     {
@@ -228,7 +229,7 @@ namespace Derp
                         if(cmd.KeyLock == Constants.룞())
                         {
                             bool bannedKey = false;
-                            var ListOfSKeys = 룖.뤟.룈룽.StoredKeys.ToList();
+                            var ListOfSKeys = DalteviaMain.Engine.StoredKeys.ToList();
                             foreach(var sKey in ListOfSKeys)
                             {
                                 if (cmd.EValue == sKey)
@@ -265,14 +266,14 @@ namespace Derp
             }
             if (PlayRandom)
             {
-                if(!룖.뤟.룈뤯)
+                if(!App.daCancel)
                 {
                     int c = rnd1.Next(RandomActionsList.Count);
                     RandomActionsList[c].ERun();
                     PlayRandom = false;
                 }
             }
-            룖.뤟.룈뤯 = false;
+            App.daCancel = false;
         }
 
         /// <summary>
@@ -284,7 +285,7 @@ namespace Derp
             ECRandomActionsList = new List<EActions>();
             foreach (EActions cmd in actionList)
             {
-                if (!룖.뤟.룈뤯)
+                if (!App.daCancel)
                 {
                     if (cmd.Flag1 == Constants.FlagOn())
                     {
@@ -296,7 +297,7 @@ namespace Derp
                         if (cmd.KeyLock == Constants.룞())
                         {
                             bool bannedKey = false;
-                            var ListOfSKeys = 룖.뤟.룈룽.StoredKeys.ToList();
+                            var ListOfSKeys = DalteviaMain.Engine.StoredKeys.ToList();
                             foreach (var sKey in ListOfSKeys)
                             {
                                 if (cmd.EValue == sKey)
@@ -333,7 +334,7 @@ namespace Derp
             }
             if (PlayECRandom)
             {
-                if (!룖.뤟.룈뤯)
+                if (!App.daCancel)
                 {
                     int c = rnd3.Next(ECRandomActionsList.Count);
                     ECRandomActionsList[c].ERun();
@@ -343,7 +344,7 @@ namespace Derp
         }
 
         /// <summary>
-        /// Uses the separate flag 룖.뤟.룈뤎 instead. Every action that is not random and not
+        /// Uses the separate flag App.releaseCancel instead. Every action that is not random and not
         /// key-locked runs with a 15 ms pause, with no special case for delays.
         /// </summary>
         public void runSimCmdWithRandomAction()
@@ -351,7 +352,7 @@ namespace Derp
             SimCmdRandoActionsList = new List<EActions>();
             foreach (EActions cmd in actionList)
             {
-                if (!룖.뤟.룈뤎)
+                if (!App.releaseCancel)
                 {
                     if (cmd.Flag1 == Constants.FlagOn())
                     {
@@ -363,7 +364,7 @@ namespace Derp
                         if (cmd.KeyLock == Constants.룞())
                         {
                             bool bannedKey = false;
-                            var ListOfSKeys = 룖.뤟.룈룽.StoredKeys.ToList();
+                            var ListOfSKeys = DalteviaMain.Engine.StoredKeys.ToList();
                             foreach (var sKey in ListOfSKeys)
                             {
                                 if (cmd.EValue == sKey)
@@ -388,7 +389,7 @@ namespace Derp
             }
             if (PlaySimRandom)
             {
-                if (!룖.뤟.룈뤎)
+                if (!App.releaseCancel)
                 {
                     int c = rnd2.Next(SimCmdRandoActionsList.Count);
                     SimCmdRandoActionsList[c].ERun();
@@ -396,7 +397,7 @@ namespace Derp
                 }
             }
 
-            룖.뤟.룈뤎 = false;
+            App.releaseCancel = false;
         }
     }
 }

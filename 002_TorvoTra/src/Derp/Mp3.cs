@@ -2,11 +2,12 @@ using System;
 using System.IO;
 using System.Threading;
 using TorvoTra.ECORE;
+using TorvoTra;
 
 namespace Derp
 {
     /// <summary>
-    /// Plays an audio file whose path is relative to the folder in 룖.뤟.룈룘.
+    /// Plays an audio file whose path is relative to the folder in App.RevMp3Folder.
     /// </summary>
     public class Mp3 : EActions
     {
@@ -31,7 +32,7 @@ namespace Derp
         public override void ERun()
         {
             // Path.Combine returns EValue unchanged when EValue is an absolute path.
-            var ekmp3Location = Path.Combine(룖.뤟.룈룘, EValue);
+            var ekmp3Location = Path.Combine(App.RevMp3Folder, EValue);
             // A missing file shows an error instead of throwing. Both error paths show their UI on
             // an STA thread and wait for it with Join.
             if (File.Exists(ekmp3Location))
@@ -44,7 +45,7 @@ namespace Derp
                 {
                     Thread thread = new Thread(() =>
                     {
-                        룖.뤟.룈뤁.Mp3PlaybackError();
+                        DalteviaMain.Errors.Mp3PlaybackError();
                     });
                     thread.SetApartmentState(ApartmentState.STA);
                     thread.Start();

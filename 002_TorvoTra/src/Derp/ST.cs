@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Windows.Forms;
+using TorvoTra;
 
 namespace Derp
 {
@@ -33,11 +34,11 @@ namespace Derp
             {
                 // SkipKeys stays true while typing, so that other code can ignore these simulated
                 // presses. It is reset only on normal completion, not when the catch below runs.
-                룖.뤟.룈룽.SkipKeys = true;
+                DalteviaMain.Engine.SkipKeys = true;
                 // The same call is made to read a window handle and then again with that handle,
                 // before any key is sent.
-                nint gtfWindow = 룖.뤨.룖();
-                룖.뤨.룖(gtfWindow);
+                nint gtfWindow = WindowTools.GetTargetWindow();
+                WindowTools.FocusWindow(gtfWindow);
 
                 foreach (var ch in EValue)
                 {
@@ -128,7 +129,7 @@ namespace Derp
                         }
                     }
                 }
-                룖.뤟.룈룽.SkipKeys = false;
+                DalteviaMain.Engine.SkipKeys = false;
             }
             catch (ThreadStateException cantSend)
             {

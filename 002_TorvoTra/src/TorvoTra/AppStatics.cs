@@ -23,9 +23,9 @@ namespace TorvoTra
 
         public static bool appdebug;
 
-        public static bool daCancel { get => 룖.뤟.룈뤯; set => 룖.뤟.룈뤯 = value; }
+        public static bool daCancel;
 
-        public static bool releaseCancel { get => 룖.뤟.룈뤎; set => 룖.뤟.룈뤎 = value; }
+        public static bool releaseCancel;
 
         /// <summary>
         /// The ready and standby sounds are kept in the voice pack folder.
