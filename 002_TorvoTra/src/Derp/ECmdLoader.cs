@@ -68,44 +68,44 @@ namespace Derp
         {
             actionList = new List<EActions>();
 
-            EName = element.Attributes[Constants.룖()].Value;
-            Partof = element.Attributes[Constants.룷()].Value;
-            RevMp3 = element.Attributes[Constants.룹()].Value;
-            RevCmd = element.Attributes[Constants.뤥()].Value;
-            HasSimCmds = Convert.ToBoolean(element.Attributes[Constants.룈()!].Value);
-            HasRevAction = Convert.ToBoolean(element.Attributes[Constants.뤨()!].Value);
-            ModeToChangeTo = element.Attributes[Constants.룙()].Value;
-            if (element.Attributes[Constants.뤟()] != null)
-                XBoxButton = element.Attributes[Constants.뤟()].Value;
-            if (element.Attributes[Constants.룲()] != null)
-                Joy1Button = element.Attributes[Constants.룲()].Value;
-            if (element.Attributes[Constants.뤕()] != null)
-                Joy2Button = element.Attributes[Constants.뤕()].Value;
-            if (element.Attributes[Constants.룳()] != null)
-                BtnType = element.Attributes[Constants.룳()].Value;
+            EName = element.Attributes[Constants.SpknCmdAttribute()].Value;
+            Partof = element.Attributes[Constants.PartofAttribute()].Value;
+            RevMp3 = element.Attributes[Constants.RevMp3Attribute()].Value;
+            RevCmd = element.Attributes[Constants.RevCmdAttribute()].Value;
+            HasSimCmds = Convert.ToBoolean(element.Attributes[Constants.HasSimCmdsAttribute()].Value);
+            HasRevAction = Convert.ToBoolean(element.Attributes[Constants.HasRevActionAttribute()].Value);
+            ModeToChangeTo = element.Attributes[Constants.ModeToChangeToAttribute()].Value;
+            if (element.Attributes[Constants.XBoxButtonAttribute()] != null)
+                XBoxButton = element.Attributes[Constants.XBoxButtonAttribute()].Value;
+            if (element.Attributes[Constants.Joy1ButtonAttribute()] != null)
+                Joy1Button = element.Attributes[Constants.Joy1ButtonAttribute()].Value;
+            if (element.Attributes[Constants.Joy2ButtonAttribute()] != null)
+                Joy2Button = element.Attributes[Constants.Joy2ButtonAttribute()].Value;
+            if (element.Attributes[Constants.BtnTypeAttribute()] != null)
+                BtnType = element.Attributes[Constants.BtnTypeAttribute()].Value;
 
             foreach (XmlNode node in element.ChildNodes)
             {
                 // Child nodes are matched with Contains, not equality, so any node whose name
                 // contains the marker is read as an action.
-                if (node.Name.Contains(Constants.룏()))
+                if (node.Name.Contains(Constants.ActionElement()))
                 {
-                    var EValueKind = node.Attributes.GetNamedItem(Constants.뤠()).Value;
-                    var EValue = node.Attributes.GetNamedItem(Constants.루()).Value;
-                    var EHold = node.Attributes.GetNamedItem(Constants.뤑()).Value;
+                    var EValueKind = node.Attributes.GetNamedItem(Constants.ETypeAttribute()).Value;
+                    var EValue = node.Attributes.GetNamedItem(Constants.EValueAttribute()).Value;
+                    var EHold = node.Attributes.GetNamedItem(Constants.EHoldAttribute()).Value;
                     // The repeat count must parse as an integer. A value of 0 or less still adds
                     // the action once, and a value of 3 adds the same instance three times.
-                    int ERepeat = Convert.ToInt32(node.Attributes.GetNamedItem(Constants.뤲()).Value);
-                    string EKeyLock = node.Attributes.GetNamedItem(Constants.뤪()).Value;
-                    string EFlag = node.Attributes.GetNamedItem(Constants.룱()).Value;
-                    string variant = node.Attributes.GetNamedItem(Constants.뤉()).Value;
+                    int ERepeat = Convert.ToInt32(node.Attributes.GetNamedItem(Constants.ERepeatAttribute()).Value);
+                    string EKeyLock = node.Attributes.GetNamedItem(Constants.KeyLockAttribute()).Value;
+                    string EFlag = node.Attributes.GetNamedItem(Constants.Flag1Attribute()).Value;
+                    string variant = node.Attributes.GetNamedItem(Constants.Flag2Attribute()).Value;
                     // The action type name is built by prepending a prefix to the class of the kind
                     // (of the value, for a mode change). An unknown kind gives a null type, and
                     // CreateInstance then throws.
                     if (EValueKind == "CHANGEMODE" && ActionClasses.ContainsKey(EValue))
                         EValueKind = EValue;
                     ActionClasses.TryGetValue(EValueKind, out string actionClass);
-                    Type? type = Type.GetType(Constants.뤛() + actionClass);
+                    Type? type = Type.GetType(Constants.ActionNamespace() + actionClass);
                     // The constructor found must accept five strings in the order value, hold, key
                     // lock, flag, variant.
                     object? instance = Activator.CreateInstance(type, new object[] { EValue, EHold, EKeyLock, EFlag, variant });
@@ -152,7 +152,7 @@ namespace Derp
                     else
                     {
                         // A key-locked action is skipped when its value matches any stored key.
-                        if (cmd.KeyLock == Constants.룞())
+                        if (cmd.KeyLock == Constants.FlagTrue())
                         {
                             bool bannedKey = false;
                             // The stored keys are copied with ToList before they are compared.
@@ -226,7 +226,7 @@ namespace Derp
                     }
                     else
                     {
-                        if(cmd.KeyLock == Constants.룞())
+                        if(cmd.KeyLock == Constants.FlagTrue())
                         {
                             bool bannedKey = false;
                             var ListOfSKeys = DalteviaMain.Engine.StoredKeys.ToList();
@@ -294,7 +294,7 @@ namespace Derp
                     }
                     else
                     {
-                        if (cmd.KeyLock == Constants.룞())
+                        if (cmd.KeyLock == Constants.FlagTrue())
                         {
                             bool bannedKey = false;
                             var ListOfSKeys = DalteviaMain.Engine.StoredKeys.ToList();
@@ -361,7 +361,7 @@ namespace Derp
                     }
                     else
                     {
-                        if (cmd.KeyLock == Constants.룞())
+                        if (cmd.KeyLock == Constants.FlagTrue())
                         {
                             bool bannedKey = false;
                             var ListOfSKeys = DalteviaMain.Engine.StoredKeys.ToList();

@@ -99,16 +99,16 @@ namespace Derp
                                 // Only the characters in this list are typed without Shift. Every
                                 // other character is sent with Shift held, using
                                 // ShiftPunctuationKeys.
-                                if (daCh == Constants.룈뤢() ||
-                                    daCh == Constants.룈룓() ||
-                                    daCh == Constants.뤞() ||
-                                    daCh == Constants.뤂() ||
-                                    daCh == Constants.룈룒() ||
-                                    daCh == Constants.룈룆() ||
-                                    daCh == Constants.룈뤣() ||
-                                    daCh == Constants.룈룐() ||
-                                    daCh == Constants.룈뤓() ||
-                                    daCh == Constants.룈룬())
+                                if (daCh == Strings.Punctuation1() ||
+                                    daCh == Strings.Punctuation2() ||
+                                    daCh == Strings.Punctuation3() ||
+                                    daCh == Strings.Punctuation4() ||
+                                    daCh == Strings.Punctuation5() ||
+                                    daCh == Strings.Punctuation6() ||
+                                    daCh == Strings.Punctuation7() ||
+                                    daCh == Strings.Punctuation8() ||
+                                    daCh == Strings.Punctuation9() ||
+                                    daCh == Strings.Punctuation10())
                                 {
                                     string symbol = TorvoTra.Helpers.ConvertKey.PunctuationKeys(daCh);
                                     InputManager.Keyboard.KeyDown((Keys)Enum.Parse(typeof(Keys), symbol));
