@@ -62,7 +62,7 @@ namespace Daltevia.Tests
             Assert.Equal((".xml", "Default"), (PluginDesigner.Properties.Resources.ModeFileExtension, PluginDesigner.Properties.Resources.DefaultPluginName));
         }
 
-        // Issue 8: the start loads the plugin and its mode, the list shows their commands, save writes them back.
+        // The start loads the plugin and its mode, the list shows their commands, save writes them back.
 
         [Fact]
         public void ModeXml_LoadedAndSavedBack_InTheNamesTheMainProgramReads()
@@ -151,7 +151,7 @@ namespace Daltevia.Tests
             Assert.Contains("ShowInstructions=\"True\"", File.ReadAllText(Path.Combine(temp, "ESettings.xml")));
         }
 
-        // Issue 9: a command copied into another mode, as the copy view confirms it.
+        // A command copied into another mode, as the copy view confirms it.
 
         private static ECommand SaveAndLoad(string file, params ECommand[] commands)
         {
