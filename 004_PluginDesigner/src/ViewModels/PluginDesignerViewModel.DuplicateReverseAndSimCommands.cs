@@ -79,7 +79,6 @@ namespace PluginDesigner.ViewModels
                     // it, so the spoken name of every linked sub-command must have that form. For
                     // example, duplicating "Open-Fast" as "Close" gives a sub-command named
                     // "Close-Fast".
-                    var origsimcmd1st = origsimcmd.Split('-')[0];
                     var origsimcmd2nd = origsimcmd.Substring(cmd.Partof.Length + 1);
                     foreach (ECommand.EAction action in SimCmdBeingEdited.ActionList)
                     {
