@@ -201,11 +201,7 @@ namespace PluginManager
                 process.StartInfo.ErrorDialog = true;
                 process.Start();
             }
-            catch (UnauthorizedAccessException ex)
-            {
-                Errors.AccessError(ex.Message, oInstallerPath);
-            }
-            catch (Win32Exception ex)
+            catch (Exception ex) when (ex is UnauthorizedAccessException || ex is Win32Exception)
             {
                 Errors.AccessError(ex.Message, oInstallerPath);
             }
@@ -229,11 +225,7 @@ namespace PluginManager
                 process.StartInfo.ErrorDialog = true;
                 process.Start();
             }
-            catch (UnauthorizedAccessException ex)
-            {
-                Errors.AccessError(ex.Message, oMaintainancePath);
-            }
-            catch (Win32Exception ex)
+            catch (Exception ex) when (ex is UnauthorizedAccessException || ex is Win32Exception)
             {
                 Errors.AccessError(ex.Message, oMaintainancePath);
             }

@@ -2166,19 +2166,9 @@ namespace PluginManager.ViewModels
                                 }
                             }
                         }
-                        oReader.Close();
-                        oReader.Dispose();
                     }
                 }
-                catch (IOException exception)
-                {
-                    GlobalTools.eErrorHandler.IOError(exception.Message, xmlFiles);
-                }
-                catch (XmlException exception)
-                {
-                    GlobalTools.eErrorHandler.IOError(exception.Message, xmlFiles);
-                }
-                catch (ArgumentException exception)
+                catch (Exception exception) when (exception is IOException || exception is XmlException || exception is ArgumentException)
                 {
                     GlobalTools.eErrorHandler.IOError(exception.Message, xmlFiles);
                 }

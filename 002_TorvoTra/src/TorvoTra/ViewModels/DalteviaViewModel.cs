@@ -808,13 +808,6 @@ namespace TorvoTra.ViewModels
                             }
                         }
                     }
-
-                    reader.Close();
-                    reader.Dispose();
-                }
-                catch (IOException fail)
-                {
-                    Constants.ErrorHandler.IOError(fail.Message, file);
                 }
                 catch (Exception fail)
                 {
