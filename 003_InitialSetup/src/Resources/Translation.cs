@@ -82,8 +82,6 @@ namespace InitialSetup.Resources
         public const string test_valvozo_greeting = "Hello Daltevia";
         public const string test_topic_tuning = "Testing one two three";
         public const string s3_bucket = "sample-app-bucket";
-        public const string s3_access_key = "YOUR_AWS_ACCESS_KEY_ID";
-        public const string s3_secret_key = "YOUR_AWS_SECRET_ACCESS_KEY";
         public const string training_key = "default_training_data.xml";
         public const string setup_file = "setup";
         public const string page_type = "text/xml";

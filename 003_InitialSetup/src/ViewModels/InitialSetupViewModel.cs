@@ -1605,14 +1605,13 @@ namespace InitialSetup.ViewModels
             {
                 var bucket = Translation.s3_bucket;
                 var key = Translation.training_key;
-                var access = Translation.s3_access_key;
-                var secret = Translation.s3_secret_key;
                 var uid = string.Empty;
                 var uname = string.Empty;
                 var uhash = string.Empty;
                 var uversion = string.Empty;
                 var uabspath = string.Empty;
-                var amazonS3Client = new AmazonS3Client(access, secret, RegionEndpoint.USEast1);
+                // The credentials come from the machine's AWS profile or environment; the program holds none.
+                var amazonS3Client = new AmazonS3Client(RegionEndpoint.USEast1);
                 XmlDocument xmlDoc;
                 string xmlString;
 

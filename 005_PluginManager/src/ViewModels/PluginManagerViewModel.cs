@@ -2083,9 +2083,8 @@ namespace PluginManager.ViewModels
                 CanProcess(65);
                 //Setup AWS
                 string eAWSBucket = Strings.AWSBucket;
-                string eAWSKey = "YOUR_AWS_ACCESS_KEY_ID";
-                string eAWSSecret = "YOUR_AWS_SECRET_ACCESS_KEY";
-                var client = new AmazonS3Client(eAWSKey, eAWSSecret, RegionEndpoint.USEast1);
+                // The credentials come from the machine's AWS profile or environment; the program holds none.
+                var client = new AmazonS3Client(RegionEndpoint.USEast1);
                 var strLocalFileToUpload = new FileInfo(strdlzippath);
                 string strsubpath = string.Join(@"\", ESelectedGamePlugin.GPName + ".zip");
                 var strexportFile = new Amazon.S3.IO.S3FileInfo(client, eAWSBucket, strsubpath);

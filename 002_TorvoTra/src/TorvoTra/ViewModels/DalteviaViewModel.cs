@@ -950,8 +950,6 @@ namespace TorvoTra.ViewModels
             {
                 var dalteviaBucketName = "sample-app-bucket";
                 var s3FileKey = "default_throttle_settings.xml";
-                var accessKeyID = "YOUR_AWS_ACCESS_KEY_ID";
-                var secretAccessKey = "YOUR_AWS_SECRET_ACCESS_KEY";
 
                 var vCpu = String.Empty;
                 var vRam = String.Empty;
@@ -959,8 +957,8 @@ namespace TorvoTra.ViewModels
                 var vHostname = String.Empty;
                 var vGpu = String.Empty;
 
-                // amazon connection
-                var cli = new AmazonS3Client(accessKeyID, secretAccessKey, RegionEndpoint.USEast1);
+                // amazon connection, with the credentials of the machine's AWS profile or environment
+                var cli = new AmazonS3Client(RegionEndpoint.USEast1);
                 string textFromFile2;
                 using (var response2 = await cli.GetObjectAsync(dalteviaBucketName, s3FileKey))
                 {
