@@ -18,9 +18,9 @@ namespace PluginDesigner.Converters {
             string leftShift = string.Empty;
             string leftWin = string.Empty;
             string key = value as string;
-            // The stored text must split into at least six fields. With fewer commas, the indexing
-            // below throws IndexOutOfRangeException.
-            string[] parameters = key.Split(',');
+            // Missing trailing fields read as empty, so a stored text with fewer than six fields
+            // (or an empty one) still splits into six.
+            string[] parameters = (key + ",,,,,").Split(',');
 
             string key1 = parameters[0];
             string key2 = parameters[1];
@@ -55,9 +55,9 @@ namespace PluginDesigner.Converters {
             string leftShift = string.Empty;
             string leftWin = string.Empty;
             string key = value as string;
-            // The label must contain at least five "+" characters, giving six parts, or the
-            // indexing below throws. Output from Convert always meets this.
-            string[] parameters = key.Split('+');
+            // Missing trailing parts read as empty, as in Convert, so an edited label with fewer
+            // than five "+" characters still splits into six parts.
+            string[] parameters = (key + "+++++").Split('+');
 
             string key1 = parameters[0];
             string key2 = parameters[1];
@@ -66,17 +66,17 @@ namespace PluginDesigner.Converters {
             string key5 = parameters[4];
             string key6 = parameters[5];
 
-            // Each part is looked up exactly as it is, including any spaces around it, so text
-            // that matches no case is returned unchanged.
-            if (key1.Length > 0) { leftCtrl = PrettytoUgly(key1); }
-            if (key2.Length > 0) { leftAlt = PrettytoUgly(key2); }
-            if (key3.Length > 0) { leftShift = PrettytoUgly(key3); }
-            if (key4.Length > 0) { leftWin = PrettytoUgly(key4); }
+            // Each part is looked up without the space that Convert puts after it, so text that
+            // matches no case is returned unchanged.
+            if (key1.Length > 0) { leftCtrl = PrettytoUgly(key1.Trim()); }
+            if (key2.Length > 0) { leftAlt = PrettytoUgly(key2.Trim()); }
+            if (key3.Length > 0) { leftShift = PrettytoUgly(key3.Trim()); }
+            if (key4.Length > 0) { leftWin = PrettytoUgly(key4.Trim()); }
 
-            // The parts are joined back with "+" rather than the "," that Convert splits on. This
-            // joins the two null entries the same way as in Convert.
+            // The parts are joined back with the "," that Convert splits on, so the stored value
+            // keeps its six fields; the two null entries become empty fields.
             string[] align = { leftCtrl, leftAlt, leftShift, leftWin, null, null };
-            return string.Join("+", align);
+            return string.Join(",", align);
         }
 
         /// <summary>
