@@ -68,14 +68,19 @@ namespace PluginDesigner.ViewModels
             try
             {
                 // File.Copy without overwrite throws IOException when dest already exists; the
-                // duplicate-name check above is what normally keeps that from happening, and a
-                // failure is only reported, not returned from, so the method still goes on to load
-                // dest.
+                // duplicate-name check above is what normally keeps that from happening. A failed
+                // copy is reported and ends the duplicate, so the editor keeps the mode it shows.
                 File.Copy(currpath, dest);
             }
             catch (IOException iox)
             {
                 Globals.Errors.IOError(iox.Message, dest);
+                return;
+            }
+            catch (UnauthorizedAccessException uax)
+            {
+                Globals.Errors.AccessError(uax.Message, dest);
+                return;
             }
 
             string path = Path.Combine(Globals.PluginsDirectory, ModeBeingEdited.GPName, ModeBeingEdited.ModeType); // Path for designated GamePlay/ModeType folder
@@ -85,8 +90,7 @@ namespace PluginDesigner.ViewModels
             foreach (string s in currFiles)
             {
                 // The file list comes from Directory.GetFiles on the same folder that dest was
-                // built from, so an exact string match finds the copied file; if the copy failed
-                // above, no entry matches and the rename step is skipped.
+                // built from, so an exact string match finds the copied file.
                 if (s.Equals(dest)) // If path of file equals dest path
                 {
                     try

@@ -13,13 +13,18 @@ namespace PluginDesigner.ViewModels
         /// <summary>
         /// Builds a copy of the selected command for the duplicate view. The spoken phrase and the
         /// button bindings are blank and HasCBB is false, so the copy starts with no input bound.
-        /// It is refused while another Configurator holds the lock.
+        /// It is refused while another Configurator holds the lock, and does nothing while no
+        /// command is selected.
         /// </summary>
         public async Task PutViewCmdInDuplicateMode()
         {
             if (IsWGILocked)
             {
                 HelpContent = "Modes for input profile are locked by another Configurator! Wait a second and try again!";
+                return;
+            }
+            if (ESelectedCmd == null)
+            {
                 return;
             }
             CancelCmdViews();

@@ -113,10 +113,10 @@ namespace PluginDesigner.ViewModels
             {
                 HelpContent = EnglishStatics.WGI_LOCKED_MESSAGE;
             }
-            else
+            // With no command selected there is nothing to reverse.
+            else if (ESelectedCmd != null)
             {
                 HelpContent = string.Format(EnglishStatics.ADD_SIMPLE_CMD_MESSAGE);
-                // Throws when ESelectedCmd is null; this method does not check it.
                 PrimaryCmd = ESelectedCmd.SpknCmd;
 
                 UpdateRevCmdView();

@@ -647,7 +647,8 @@ namespace PluginDesigner.ViewModels
                 }
 
                 // Delete all "sub" Folders.
-                foreach (var subDir in Directory.GetDirectories(folder, Resourses.AllFolderPattern, SearchOption.AllDirectories))
+                // Deepest first, so that each folder is empty of folders when it is deleted.
+                foreach (var subDir in Directory.GetDirectories(folder, Resourses.AllFolderPattern, SearchOption.AllDirectories).OrderByDescending(d => d.Length))
                 {
                     foreach (var file in Directory.GetFiles(subDir, Resourses.AllFilePattern, SearchOption.AllDirectories))
                     {
@@ -916,8 +917,9 @@ namespace PluginDesigner.ViewModels
                                 installed = false;
                                 // The installed flag is compared as text against
                                 // Globals.ActiveInstalled, so its casing and spelling must match
-                                // exactly. Only records that match are added.
-                                if (reader.GetAttribute(Resourses.pINstalled).Equals(Globals.ActiveInstalled))
+                                // exactly. Only records that match are added; a record without
+                                // the flag is not installed.
+                                if (string.Equals(reader.GetAttribute(Resourses.pINstalled), Globals.ActiveInstalled))
                                 {
                                     installed = true;
                                     InstalledPlugins.Add(new GPDetail(GPName, EXPath, GPIconPath, GPDesc, 
@@ -1098,8 +1100,9 @@ namespace PluginDesigner.ViewModels
         #region Searching
         private void ApplySearchFilter()
         {
-            // There is nothing to filter when the command view is empty.
-            if (CmdView.IsEmpty) return;
+            // There is nothing to filter when the view has no commands behind it. IsEmpty would
+            // also hold when the current filter hides them all.
+            if (!CmdView.SourceCollection.Cast<object>().Any()) return;
 
             // An empty search text leaves the current filter and panel visibility unchanged. Only
             // a non-empty search switches the panels to the filtered command list.
