@@ -43,14 +43,17 @@ public class LLMM : EActions
             // Captured before the thread starts so the plugin receives the mode file as it was at
             // this point.
             var modePath = Program.Mac.LastActiveMode;
-            var thread = new Thread(o => { PanelsView.Ptpp.RunThisPlugin(modePath); }) { IsBackground = false };
+            Exception pluginError = null;
+            var thread = new Thread(o => { try { PanelsView.Ptpp.RunThisPlugin(modePath); } catch (Exception e) { pluginError = e; } }) { IsBackground = false };
             // STA must be set before Start; it is what lets the plugin use UI components on this
             // worker thread.
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             // Join blocks until the plugin returns, so panels reappear and settings are saved only
-            // after it finishes.
+            // after it finishes. What the plugin threw is thrown here, for the catch below.
             thread.Join();
+            if (pluginError != null)
+                throw pluginError;
 
             PanelsView.ShowAll();
 
